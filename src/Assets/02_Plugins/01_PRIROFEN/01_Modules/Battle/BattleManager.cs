@@ -1,0 +1,6 @@
+namespace GA.Battle
+{
+    public class BattleManager : MonoSingleton<BattleManager> {
+    }
+
+}

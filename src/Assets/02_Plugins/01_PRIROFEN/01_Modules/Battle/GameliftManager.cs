@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+namespace GA.Battle
+{
+    public class GameliftManager : MonoBase
+    {
+    }
+}

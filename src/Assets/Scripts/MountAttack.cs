@@ -1,0 +1,31 @@
+using UnityEngine;
+using DarkTonic.MasterAudio;
+
+namespace GA
+{
+    public class MountAOEAttack : MountAttack
+    {
+        public event EventHandler OnAttack;
+
+        public override void RegisterOnAttackEvent(MountAttack.EventHandler temp)
+        {
+            this.OnAttack -= temp;
+            this.OnAttack += temp;
+        }
+
+        protected override void AutoAttack()
+        {
+            if (currentTargets.Count > 0)
+            {
+                for (int i = 0; i < currentTargets.Count; i++)
+                {
+                    AttackLogic(currentTargets[i], attackSettings.attackDamage, OnAttack, 0);
+                }
+            }
+            else
+            {
+                this.StopAttack();
+            }
+        }
+    }
+}

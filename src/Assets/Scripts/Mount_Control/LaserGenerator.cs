@@ -1,0 +1,7 @@
+using UnityEngine;
+
+namespace GA
+{
+    public class LaserGenerator : MonoBehaviour {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using GA;
+using GA.Network;
+
+public class TempDebug : MonoBehaviour
+{
+
+}

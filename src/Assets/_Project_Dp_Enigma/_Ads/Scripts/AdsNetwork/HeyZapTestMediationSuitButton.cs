@@ -1,0 +1,11 @@
+using UnityEngine;
+using Heyzap;
+
+public class HeyZapTestMediationSuitButton : MonoBehaviour
+{
+
+    public void OpenTestMediation()
+    {
+    }
+
+}

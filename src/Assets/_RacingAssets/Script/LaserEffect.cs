@@ -1,0 +1,8 @@
+using UnityEngine;
+using DarkTonic.MasterAudio;
+
+namespace GA
+{
+	public class LaserEffect : MonoBehaviour {
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+[System.Serializable]
+public class InfoItem
+{
+    public string name;
+    public string description;
+    public Sprite image;
+    public Sprite disabledImage;
+}
