@@ -1,0 +1,22 @@
+// Unity engine stand-in (plain stand-in): the UNet base types that networked behaviours derive from; nothing is sent.
+namespace UnityEngine.Networking
+{
+    public class NetworkBehaviour : MonoBehaviour
+    {
+        public bool isServer { get; set; }
+        public bool isClient { get; set; }
+        public bool isLocalPlayer { get; set; }
+        public bool hasAuthority { get; set; }
+
+        public virtual bool OnSerialize(NetworkWriter writer, bool initialState) { return false; }
+        public virtual void OnDeserialize(NetworkReader reader, bool initialState) { }
+    }
+
+    public class NetworkWriter
+    {
+    }
+
+    public class NetworkReader
+    {
+    }
+}
