@@ -48,6 +48,7 @@ namespace Player
             }
 
             Scenes.Register();
+            BackendData.Hand();
             Engine.LoadScene(scene ?? Scenes.First);
             var end = seconds < 0f ? UpperBound : seconds;
             taps.Sort((a, b) => a.Key.CompareTo(b.Key));

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using GA;
 using Player;
 using Prirofen.Core;
+using Prirofen.Framework;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
@@ -46,9 +47,9 @@ namespace Tests
         [Fact]
         public void PopupStackOpensBehindTheBlockAndClosesFromBackAndBlock()
         {
-            Engine.LoadScene("SplashLogin");
+            Engine.LoadScene("PrirofenCore");
             Engine.Step();
-            var popups = Object.FindObjectOfType<PopupManager>();
+            var popups = JalviLio.Get.Popup;
             var opened = new List<object>();
             Notification.AddListener("POPUP_OPEN", info => opened.Add(info.Get(0)));
 
@@ -76,9 +77,9 @@ namespace Tests
         [Fact]
         public void UiStackGoesBackToThePreviousScreen()
         {
-            Engine.LoadScene("SplashLogin");
+            Engine.LoadScene("PrirofenCore");
             Engine.Step();
-            var ui = Object.FindObjectOfType<UiManager>();
+            var ui = JalviLio.Get.UiScene;
 
             ui.OpenUI("Home");
             Engine.Tap("Canvas/OpenShop");

@@ -417,7 +417,7 @@ namespace GA
 
         //********* league related functions ************
 
-        public static void SetOldLeagueListbyId(string leagueId, List<LeagueModule.LBData> leagueList)
+        public static void SetOldLeagueListbyId(string leagueId, List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData> leagueList)
         {
             for (int i = 0; i < GetLeagueModuleInfo().leagueData.Count; i++)
             {
@@ -429,7 +429,7 @@ namespace GA
             }
         }
 
-        public static void SetCurrentLeagueListbyId(string leagueId, List<LeagueModule.LBData> leagueList)
+        public static void SetCurrentLeagueListbyId(string leagueId, List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData> leagueList)
         {
             for (int i = 0; i < GetLeagueModuleInfo().leagueData.Count; i++)
             {
@@ -441,10 +441,10 @@ namespace GA
             }
         }
 
-        public static List<LeagueModule.LBData> GetOldLeagueListById(string leagueId)
+        public static List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData> GetOldLeagueListById(string leagueId)
         {
-            List<LeagueModule.LeagueInstanceData> leagueList = GetLeagueModuleInfo().leagueData;
-            List<LeagueModule.LBData> result = new List<LeagueModule.LBData>();
+            List<Prirofen.Gamesparks.Modules.League.LeagueModule.LeagueInstanceData> leagueList = GetLeagueModuleInfo().leagueData;
+            List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData> result = new List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData>();
             for (int i = 0; i < leagueList.Count; i++)
             {
                 if (leagueList[i].leagueId == leagueId)
@@ -456,10 +456,10 @@ namespace GA
             return result;
         }
 
-        public static List<LeagueModule.LBData> GetCurrentLeagueListById(string leagueId)
+        public static List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData> GetCurrentLeagueListById(string leagueId)
         {
-            List<LeagueModule.LeagueInstanceData> leagueList = GetLeagueModuleInfo().leagueData;
-            List<LeagueModule.LBData> result = new List<LeagueModule.LBData>();
+            List<Prirofen.Gamesparks.Modules.League.LeagueModule.LeagueInstanceData> leagueList = GetLeagueModuleInfo().leagueData;
+            List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData> result = new List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData>();
             for (int i = 0; i < leagueList.Count; i++)
             {
                 if (leagueList[i].leagueId == leagueId)
@@ -471,10 +471,10 @@ namespace GA
             return result;
         }
 
-        public static List<LeagueModule.LBData> GetOldLeagueListByType(string leagueType)
+        public static List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData> GetOldLeagueListByType(string leagueType)
         {
-            List<LeagueModule.LeagueInstanceData> leagueList = GetLeagueModuleInfo().leagueData;
-            List<LeagueModule.LBData> result = new List<LeagueModule.LBData>();
+            List<Prirofen.Gamesparks.Modules.League.LeagueModule.LeagueInstanceData> leagueList = GetLeagueModuleInfo().leagueData;
+            List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData> result = new List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData>();
             for (int i = 0; i < leagueList.Count; i++)
             {
                 if (leagueList[i].leagueType == leagueType)
@@ -486,10 +486,10 @@ namespace GA
             return result;
         }
 
-        public static List<LeagueModule.LBData> GetCurrentLeagueListByType(string leagueType)
+        public static List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData> GetCurrentLeagueListByType(string leagueType)
         {
-            List<LeagueModule.LeagueInstanceData> leagueList = GetLeagueModuleInfo().leagueData;
-            List<LeagueModule.LBData> result = new List<LeagueModule.LBData>();
+            List<Prirofen.Gamesparks.Modules.League.LeagueModule.LeagueInstanceData> leagueList = GetLeagueModuleInfo().leagueData;
+            List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData> result = new List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData>();
             for (int i = 0; i < leagueList.Count; i++)
             {
                 if (leagueList[i].leagueType == leagueType)
@@ -503,7 +503,7 @@ namespace GA
 
         public static string GetCurrentLeagueIDbyType(string leagueType)
         {
-            List<LeagueModule.LeagueInstanceData> leagueList = GetLeagueModuleInfo().leagueData;
+            List<Prirofen.Gamesparks.Modules.League.LeagueModule.LeagueInstanceData> leagueList = GetLeagueModuleInfo().leagueData;
             string result = string.Empty;
             for (int i = 0; i < leagueList.Count; i++)
             {
@@ -518,7 +518,7 @@ namespace GA
 
         public static string GetLeagueDivisionNameByType(string leagueType)
         {
-            List<LeagueModule.LeagueInstanceData> leagueList = GetLeagueModuleInfo().leagueData;
+            List<Prirofen.Gamesparks.Modules.League.LeagueModule.LeagueInstanceData> leagueList = GetLeagueModuleInfo().leagueData;
             string result = string.Empty;
             for (int i = 0; i < leagueList.Count; i++)
             {
@@ -533,7 +533,7 @@ namespace GA
 
         public static string SetLeagueDivisionNameByType(string leagueType, string divName)
         {
-            List<LeagueModule.LeagueInstanceData> leagueList = GetLeagueModuleInfo().leagueData;
+            List<Prirofen.Gamesparks.Modules.League.LeagueModule.LeagueInstanceData> leagueList = GetLeagueModuleInfo().leagueData;
             for (int i = 0; i < leagueList.Count; i++)
             {
                 if (leagueList[i].leagueType == leagueType)
@@ -545,7 +545,7 @@ namespace GA
             return divName;
         }
 
-        public static LeagueModule.LeagueDataModel GetLeagueModuleInfo()
+        public static Prirofen.Gamesparks.Modules.League.LeagueModule.LeagueDataModel GetLeagueModuleInfo()
         {
             return pdo.leagueModule;
         }
@@ -697,7 +697,7 @@ namespace GA
         public List<BattleChestItem> battleChest { get; set; }
         public Dictionary<string, MountItem> mounts { get; set; }
         public Dictionary<string, PrestigeItem> prestigeWallet { get;set;}
-        public LeagueModule.LeagueDataModel leagueModule;
+        public Prirofen.Gamesparks.Modules.League.LeagueModule.LeagueDataModel leagueModule;
        
     }
         

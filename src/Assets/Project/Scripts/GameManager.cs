@@ -28,14 +28,14 @@ public class GameManager : MonoSingleton<GameManager>
     
     public ProductionInfo prodInfo;
     public LanguageSettings languageSettings;
-    public CALVONOR.PlayerCloud playerCloud;
+    public GA.PlayerCloud playerCloud;
     public CurrencyData currencyData;
-    public CALVONOR.IconResource iconData;
+    public GA.IconResource iconData;
 
-    public CALVONOR.Analytic.AnalyticManager analyticManager;
+    public GA.Analytic.AnalyticManager analyticManager;
     public AdsNetworkManager adsNetwork;
 
-    public CALVONOR.GlobalClientSettings globalSettings;
+    public GA.GlobalClientSettings globalSettings;
 
     public System.Action tryAgainCallback;
 
@@ -60,14 +60,14 @@ public class GameManager : MonoSingleton<GameManager>
 
         LanguageSettings.SetLanguage();
 
-        playerCloud = new CALVONOR.PlayerCloud();
+        playerCloud = new GA.PlayerCloud();
         StartCoroutine(OneSecondUpdate());
 
         BuildData build = BuildData.LoadResource();
         BuildDateText = build.GetDateText();
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
-        CALVONOR.Social.PushNotificationManager.gcmSenderID = prodInfo.gcmSenderID;
+        GA.Social.PushNotificationManager.gcmSenderID = prodInfo.gcmSenderID;
         JsonRpc = new JsonRpcManager();
         JsonRpc.AddHandler<VersionData>("version", (vd) => {
             Debug.LogFormat("{0}: {1}, {2}\n Region {3},Cloud {4}",
@@ -118,7 +118,7 @@ public class GameManager : MonoSingleton<GameManager>
 
     public void OnApplicationQuit()
     {
-        CALVONOR.Trace.Instance.ShutDown();
+        GA.Trace.Instance.ShutDown();
         Debug.Log("GameManager : OnApplicationQuit");
 
     }

@@ -22,7 +22,7 @@ namespace Prirofen.Gamesparks.Modules.Inventory
 		private static ConsumableBattleModel ItemTableModel {
 			get {
 				if (_model == null) {
-					_model = MetaCloud.getConsumableModel();
+					_model = GA.MetaCloud.getConsumableModel();
 				}
 				return _model;
 			}

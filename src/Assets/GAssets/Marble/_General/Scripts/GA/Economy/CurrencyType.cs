@@ -1,0 +1,8 @@
+public enum CurrencyType
+{
+    Gold,
+    Gems,
+    Cash,
+    AdsTicket,
+    PrestigeFreeForAll
+}

@@ -1,0 +1,7 @@
+namespace GA
+{
+	[System.Serializable]
+	public class MountLevelRange
+	{
+	}
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace GA
+{
+    [Serializable]
+    public class DateRangeModel
+    {
+        public long endDate;
+    }
+}

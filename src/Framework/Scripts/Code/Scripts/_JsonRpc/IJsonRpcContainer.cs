@@ -1,0 +1,7 @@
+namespace Prirofen.JsonRpc
+{
+	public interface IJsonRpcContainer
+	{
+		void Invoke(string data);
+	}
+}

@@ -1,0 +1,9 @@
+namespace GA
+{
+    [System.Serializable]
+    public class SplashLoadingStepInfo
+    {
+        public SplashLoadingType type;
+        public string text;
+    }
+}

@@ -1,0 +1,12 @@
+namespace GA
+{
+    public enum SplashLoadingType
+    {
+        kInit,
+        kLogin,
+        kRetrieveMetaCloud,
+        kRetrieveApiKey,
+        kRetrieveMountCollection,
+        kRetrievePlayerBundle
+    }
+}

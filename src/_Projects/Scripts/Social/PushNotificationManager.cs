@@ -1,0 +1,7 @@
+namespace GA.Social
+{
+    public class PushNotificationManager : MonoSingleton<PushNotificationManager>
+    {
+        public static string gcmSenderID;
+    }
+}
