@@ -151,10 +151,9 @@ namespace Player
             return manager;
         }
 
-        /// <summary>The data modules and services of the first scene.</summary>
-        public static void Services()
+        /// <summary>The data modules: each scene holds its own, listening for the backend's data updates.</summary>
+        public static void Modules()
         {
-            new GameObject("GameSparksMonitorSceneTimer", typeof(GameSparksMonitorSceneTimer));
             new GameObject("Modules", typeof(CurrencyWalletModule), typeof(PrestigeWalletModule), typeof(MountModule), typeof(ConsumableModule));
         }
 
@@ -184,13 +183,15 @@ namespace Player
             new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
             var prodInfo = ProdInfo();
             GameManagerObject(prodInfo);
-            Services();
+            new GameObject("GameSparksMonitorSceneTimer", typeof(GameSparksMonitorSceneTimer));
+            Modules();
             SplashUi();
         }
 
         public static void MainMenu()
         {
             new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+            Modules();
             var canvas = Ui("Canvas", null, typeof(Canvas));
             var profile = Ui("Profile", canvas.transform);
             var version = Label("Version", profile.transform, "").gameObject.AddComponent<ServerModeSettingsScreen>();

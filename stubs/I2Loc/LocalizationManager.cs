@@ -11,24 +11,21 @@ namespace I2.Loc
         public static string[] GlobalSources = { "I2Languages" };
 
         static readonly List<LanguageSource> sources = new List<LanguageSource>();
-        static string currentLanguage;
+        const string PrefKey = "I2 Language";
 
         public static string CurrentLanguage
         {
             get
             {
                 var all = Sources;
-                if (currentLanguage == null && all.Count > 0)
-                {
-                    currentLanguage = GetLanguageFromCode(GetLanguageCode(Application.systemLanguage.ToString()));
-                    if (currentLanguage.Length == 0) currentLanguage = all[0].Languages[0].Name;
-                }
-                return currentLanguage ?? string.Empty;
+                if (PlayerPrefs.HasKey(PrefKey) || all.Count == 0) return PlayerPrefs.GetString(PrefKey);
+                var device = GetLanguageFromCode(GetLanguageCode(Application.systemLanguage.ToString()));
+                return device.Length > 0 ? device : all[0].Languages[0].Name;
             }
             set
             {
                 var found = Languages().FirstOrDefault(l => Same(l.Name, value));
-                if (found != null) currentLanguage = found.Name;
+                if (found != null) PlayerPrefs.SetString(PrefKey, found.Name);
             }
         }
 
