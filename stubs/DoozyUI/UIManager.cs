@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace DoozyUI
 {
-    public static class UIManager
+    public static partial class UIManager
     {
         public static GameObject ShowNotification(string notificationName)
         {
