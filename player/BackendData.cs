@@ -1,4 +1,4 @@
-// Hands the backend stand-in the game's server data from backend/: each file answers the LogEvent of its name.
+// Hands the backend stand-in the game's server data from backend/: each file answers the LogEvent of its name; the script messages in backend/messages/ (named by their extCode) are pushed when the player's bundle is sent after login.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -27,6 +27,10 @@ namespace Player
             if (key == "retrieve_player_bundle")
             {
                 ((Dictionary<string, object>)data["bundle"])["_id"] = Backend.PlayerId;
+                foreach (var file in Directory.GetFiles(Path.Combine(Folder, "messages"), "*.json"))
+                {
+                    Backend.SendScriptMessage(Path.GetFileNameWithoutExtension(file), new GSData((Dictionary<string, object>)GSJson.From(File.ReadAllText(file))));
+                }
             }
             return new GSData(data);
         }

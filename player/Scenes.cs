@@ -157,6 +157,27 @@ namespace Player
             new GameObject("Modules", typeof(CurrencyWalletModule), typeof(PrestigeWalletModule), typeof(MountModule), typeof(ConsumableModule));
         }
 
+        /// <summary>The bulletin board's module; it keeps the posts the backend pushes (also right after login, in SplashLogin).</summary>
+        public static void Bulletin()
+        {
+            new GameObject("Bulletin", typeof(Prirofen.Gamesparks.Modules.Bulletin.BulletinModule));
+        }
+
+        /// <summary>The league module (board updates from the backend's challenge messages) and the bulletin board.</summary>
+        public static void League()
+        {
+            new GameObject("League", typeof(Prirofen.Gamesparks.Modules.League.LeagueModule));
+            Bulletin();
+        }
+
+        /// <summary>The achievements module and a button that opens the platform's achievements list.</summary>
+        public static void Social(Transform canvas)
+        {
+            new GameObject("Achievements", typeof(GA.Modules.Achievement.AchievmentModule));
+            var show = Button("Achievements", Ui("Social", canvas).transform, null).gameObject.AddComponent<ShowAchievements>();
+            Engine.Wire(show.GetComponent<Button>().onClick, show, "ShowNativeAchievements");
+        }
+
         public static LoginProcess SplashUi()
         {
             var canvas = Ui("Canvas", null, typeof(Canvas));
@@ -185,6 +206,7 @@ namespace Player
             GameManagerObject(prodInfo);
             new GameObject("GameSparksMonitorSceneTimer", typeof(GameSparksMonitorSceneTimer));
             Modules();
+            Bulletin();
             SplashUi();
         }
 
@@ -193,6 +215,8 @@ namespace Player
             new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
             Modules();
             var canvas = Ui("Canvas", null, typeof(Canvas));
+            League();
+            Social(canvas.transform);
             var profile = Ui("Profile", canvas.transform);
             var version = Label("Version", profile.transform, "").gameObject.AddComponent<ServerModeSettingsScreen>();
             version.text = version.GetComponent<Text>();

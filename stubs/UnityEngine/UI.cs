@@ -277,6 +277,7 @@ namespace UnityEngine.UI
         public TextAnchor alignment { get; set; }
         public bool supportRichText { get; set; } = true;
         public bool resizeTextForBestFit { get; set; }
+        public int resizeTextMaxSize { get; set; } = 40;
         public float preferredWidth { get { return text.Length * fontSize * 0.5f; } }
         public float preferredHeight { get { return fontSize; } }
     }

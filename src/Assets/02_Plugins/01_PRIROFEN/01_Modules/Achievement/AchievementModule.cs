@@ -46,7 +46,7 @@ namespace GA.Modules.Achievement
 
 		void DoRewared(RemoteAchievement achievment){
 
-			Social.ReportProgress (achievment.platformIds ["and"], 100f, (bool success) => {
+			UnityEngine.Social.ReportProgress (achievment.platformIds ["and"], 100f, (bool success) => {
 				Debug.LogFormat("Reward Achievment[{0}] key[{1}] was a [{2}]", achievment.name, achievment.platformIds["and"], success);
 			});
 
