@@ -57,6 +57,20 @@ namespace Tests
         }
 
         [Fact]
+        public void LeavingTheBoardRotatesTheViewedListIntoTheOldOneOnTheBackend()
+        {
+            ToMainMenu();
+            var viewed = new List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData> { new Prirofen.Gamesparks.Modules.League.LeagueModule.LBData("u1", "Ann", 120, 1) };
+            Prirofen.Gamesparks.Modules.League.LeagueModule.RotateLeagueStatsbyType("prestige25", viewed);
+            Engine.Run(0.5f);
+
+            Assert.Same(viewed, PlayerCloud.GetOldLeagueListByType("prestige25"));
+            var request = Backend.Requests.Single(r => r.GetString("eventKey") == "LeagueBoards_updatePlayerLeagues");
+            Assert.Equal("league-prestige25-1", request.GetString("leagueId"));
+            Assert.Contains("\"userName\":\"Ann\"", request.GetString("jsonOldLeague"));
+        }
+
+        [Fact]
         public void TheBulletinPostPushedAfterLoginFillsTheBoardAndItsTextShowsInTheLanguage()
         {
             ToMainMenu();
