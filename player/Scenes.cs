@@ -17,7 +17,7 @@ using UnityStandIn;
 
 namespace Player
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public const string First = "SplashLogin";
 
@@ -33,8 +33,7 @@ namespace Player
                 build.buildDate = "2026-12-10";
                 return build;
             });
-            Engine.RegisterResource("PopupDisconnectTryAgain", () => Engine.Prefab(() => Popup("PopupDisconnectTryAgain", "Disconnected")));
-            Engine.RegisterResource("PopupUpdateClient", () => Engine.Prefab(() => Popup("PopupUpdateClient", "Update")));
+            RegisterPopups();
         }
 
         /// <summary>Sets an inspector field, public or [SerializeField], as the scene file would.</summary>
@@ -142,7 +141,7 @@ namespace Player
         /// <summary>The objects the game keeps for its whole run: GameManager with its inspector data and the services beside it.</summary>
         public static GameManager GameManagerObject(ProductionInfo prodInfo)
         {
-            var go = new GameObject("GameManager", typeof(GameManager), typeof(GSGANet), typeof(NotificationHelper), typeof(ApiKeyLibrary), typeof(GameSparksMonitor), typeof(DoozyHelper));
+            var go = new GameObject("GameManager", typeof(GameManager), typeof(GSGANet), typeof(NotificationHelper), typeof(ApiKeyLibrary), typeof(GameSparksMonitor), typeof(DoozyHelper), typeof(GA.Social.PushNotificationManager));
             var manager = go.GetComponent<GameManager>();
             manager.prodInfo = prodInfo;
             manager.languageSettings.defaultLanguage = LangEnums.English;
@@ -184,6 +183,7 @@ namespace Player
             var prodInfo = ProdInfo();
             GameManagerObject(prodInfo);
             new GameObject("GameSparksMonitorSceneTimer", typeof(GameSparksMonitorSceneTimer));
+            Blocker();
             Modules();
             SplashUi();
         }
@@ -192,7 +192,9 @@ namespace Player
         {
             new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
             Modules();
+            Blocker();
             var canvas = Ui("Canvas", null, typeof(Canvas));
+            MainMenuUi(canvas.transform);
             var profile = Ui("Profile", canvas.transform);
             var version = Label("Version", profile.transform, "").gameObject.AddComponent<ServerModeSettingsScreen>();
             version.text = version.GetComponent<Text>();

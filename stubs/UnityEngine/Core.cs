@@ -178,7 +178,7 @@ namespace UnityEngine
         public static string loadedLevelName { get { return Engine.ActiveScene; } }
         public static int loadedLevel { get { return Engine.SceneIndex(Engine.ActiveScene); } }
 
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
+        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); UnityStandIn.Device.OpenedUrls.Add(url); }
 
         public static void Quit()
         {

@@ -100,6 +100,7 @@ namespace UnityEngine
                 clone.name = sourceGo.name + "(Clone)";
                 if (parent != null) clone.transform.SetParent(parent, false);
                 place?.Invoke(clone);
+                Engine.Refresh(clone);
                 if (original is Component) return map[original];
             }
             return clone;

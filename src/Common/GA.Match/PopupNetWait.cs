@@ -15,6 +15,7 @@ namespace GA.UI.Popups
         protected override void Start()
         {
             base.Start();
+            popupObserver = GetComponent<PopupObserver>();
             if (MonoSingleton<GSGANet>.Get.globalSettings.netWaitLifeTime > 0)
             {
                 StartCoroutine(RunLifeTime());

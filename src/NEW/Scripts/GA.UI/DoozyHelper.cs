@@ -1,4 +1,5 @@
 using DoozyUI;
+using UnityEngine;
 
 namespace GA.UI
 {
@@ -6,7 +7,22 @@ namespace GA.UI
     {
         public void ShowModalWindow(string name, object data = null)
         {
-            UIManager.ShowNotification(name);
+            GameObject notification = UIManager.ShowNotification(name, -1, false);
+            if (notification == null)
+            {
+                return;
+            }
+
+            PopupObserver observer = notification.GetComponentInChildren<PopupObserver>();
+            if (observer != null)
+            {
+                observer.SetOpenData(data);
+            }
+        }
+
+        public void ShowNotification(string name, int lifeTime)
+        {
+            UIManager.ShowNotification(name, lifeTime, false);
         }
     }
 }

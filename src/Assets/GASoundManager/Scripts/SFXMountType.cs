@@ -1,0 +1,11 @@
+namespace GA
+{
+    public enum SFXMountType
+    {
+        Attack,
+        Move,
+        Impact,
+        SkillStarted,
+        Lifesteal
+    }
+}

@@ -1,0 +1,2 @@
+namespace GA.Network { }
+namespace GA.Modules.TileGame { }
