@@ -26,9 +26,18 @@ namespace Player
             var data = (Dictionary<string, object>)GSJson.From(json);
             if (key == "retrieve_player_bundle")
             {
-                ((Dictionary<string, object>)data["bundle"])["_id"] = Backend.PlayerId;
+                var bundle = (Dictionary<string, object>)data["bundle"];
+                bundle["_id"] = Backend.PlayerId;
+                PushWallets(bundle);
             }
             return new GSData(data);
+        }
+
+        /// <summary>The server pushes the player's wallets to the game's wallet modules with the bundle.</summary>
+        static void PushWallets(Dictionary<string, object> bundle)
+        {
+            Backend.SendScriptMessage("data_update_currencywallet", new GSData((Dictionary<string, object>)bundle["wallet"]));
+            Backend.SendScriptMessage("data_update_prestigewallet", new GSData((Dictionary<string, object>)bundle["prestigeWallet"]));
         }
     }
 }

@@ -148,7 +148,24 @@ namespace Player
             manager.languageSettings.defaultLanguage = LangEnums.English;
             go.GetComponent<GSGANet>().globalSettings = manager.globalSettings;
             go.GetComponent<ApiKeyLibrary>().keyLists.Add(new ApiKeyLibrary.ApiKeyList { buildType = prodInfo.builtTypeCode, apiKeys = new System.Collections.Generic.List<ApiKeyLibrary.ApiKeyItem>() });
+            AnalyticsObjects(manager);
             return manager;
+        }
+
+        /// <summary>The analytics hub on the GameManager object: the event trigger, the manager with its systems, the Unity Analytics senders.</summary>
+        public static void AnalyticsObjects(GameManager manager)
+        {
+            var analytics = new GameObject("Analytics", typeof(AnalyicEventTrigger), typeof(UnityAnalyticsManager), typeof(UnityAnalyticsJsonParser));
+            analytics.transform.SetParent(manager.transform);
+            var systems = new GameObject("AnalyticSystems", typeof(GA.Analytic.AnalyticManager), typeof(AnalyticSystemGameSparks), typeof(AnalyticSystemCoolaData), typeof(AnalyticSystemFlurry), typeof(AnalyticSystemUnity));
+            systems.transform.SetParent(manager.transform);
+            manager.analyticManager = systems.GetComponent<GA.Analytic.AnalyticManager>();
+            foreach (var system in systems.GetComponents<GA.Analytic.AnalatyicSystem>())
+            {
+                system.analyticActive = true;
+                manager.analyticManager.analyticSystems.Add(system);
+            }
+            systems.GetComponent<AnalyticSystemCoolaData>().serviceEndPoint = "https://api.cooladata.com";
         }
 
         /// <summary>The data modules: each scene holds its own, listening for the backend's data updates.</summary>

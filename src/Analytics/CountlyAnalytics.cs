@@ -558,18 +558,18 @@ public class AnalyicEventTrigger : MonoBase
         analyticSub.player_stats = JsonUtility.ToJson(analytic.player_stats).Replace("\"", string.Empty).Replace("{", string.Empty).Replace("}", string.Empty);
         fight.player_stats = JsonUtility.ToJson(analytic.player_stats).Replace("\"", string.Empty).Replace("{", string.Empty).Replace("}", string.Empty);
         //mount stats
-        analyticSub.mount_stats = string.Concat(analytic.mount_stats);
+        analyticSub.mount_stats = string.Concat<AnalyticObjects.MatchEndMountResults>(analytic.mount_stats);
         if (analyticSub.mount_stats.LastIndexOf(",") >= 0)
         {
             analyticSub.mount_stats = analyticSub.mount_stats.Remove(analyticSub.mount_stats.LastIndexOf(","));
         }
-        analyticSub.mount_instance_use = string.Concat(analytic.mount_instance_use);
+        analyticSub.mount_instance_use = string.Concat<AnalyticObjects.MountInstanceUse>(analytic.mount_instance_use);
         if (analyticSub.mount_instance_use.LastIndexOf(",")>= 0)
         {
             analyticSub.mount_instance_use = analyticSub.mount_instance_use.Remove(analyticSub.mount_instance_use.LastIndexOf(","));
         }
         //kill stats
-        analyticSub.total_kill_list = string.Concat(analytic.total_kill_list);
+        analyticSub.total_kill_list = string.Concat<AnalyticObjects.KillInfo>(analytic.total_kill_list);
         if (analytic.total_kill_list.Length > 0)
         {
             analyticSub.total_kill_list = analyticSub.total_kill_list.Remove(analyticSub.total_kill_list.LastIndexOf(","));

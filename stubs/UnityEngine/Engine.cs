@@ -369,6 +369,8 @@ namespace UnityStandIn
 
             RunCoroutines(false);
             foreach (var mb in behaviours) if (mb.isOn && mb.started) Messages.Send(mb, "LateUpdate", null);
+            GuiLog.Labels.Clear();
+            foreach (var mb in behaviours) if (mb.isOn && mb.started) Messages.Send(mb, "OnGUI", null);
             RunCoroutines(true);
 
             ProcessDestroys();

@@ -272,10 +272,10 @@ public class UnityAnalyticsJsonParser : MonoSingleton<UnityAnalyticsJsonParser>
         ua_obj1.max_deaths_mount = maxitemPair;
         var matchType = GA.PhotonMatchmaking.Instance.currentBattleType;
         switch (matchType) {
-        case GA.BattleTypes.BATTLE:
+        case GA.BattleType.kRank:
             ua_obj1.match_type = "battle";
             break;
-        case GA.BattleTypes.CONQUEST:
+        case GA.BattleType.kUnRank:
             ua_obj1.match_type = "casual";
             break;
         }

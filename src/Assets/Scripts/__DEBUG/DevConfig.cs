@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GA
+{
+	public class DevConfig
+	{
+		public static DevConfig Instance = new DevConfig();
+
+		public bool UseConsoleLog = true;
+	}
+}

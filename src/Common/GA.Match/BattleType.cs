@@ -1,0 +1,8 @@
+namespace GA
+{
+    public enum BattleType
+    {
+        kRank,
+        kUnRank,
+    }
+}
