@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using GameSparks.Core;
 using GameSparksStandIn;
 
@@ -19,6 +20,8 @@ namespace Player
                 var json = File.ReadAllText(file);
                 Backend.Handle("LogEventRequest", key, request => Answer(key, json));
             }
+            var videos = File.ReadAllText(Path.Combine(Folder, "everyplay", "search.json"));
+            UnityStandIn.EveryplayApi.Answer = url => SearchVideos(videos, url);
         }
 
         static GSData Answer(string key, string json)
@@ -31,6 +34,17 @@ namespace Player
                 PushWallets(bundle);
             }
             return new GSData(data);
+        }
+
+        /// <summary>The Everyplay search: the videos whose metadata match the URL's filter (JSON of "metadata.key": value).</summary>
+        public static string SearchVideos(string videos, string url)
+        {
+            var all = Newtonsoft.Json.Linq.JArray.Parse(videos);
+            var at = url.IndexOf("&filter=", StringComparison.Ordinal);
+            if (at < 0) return all.ToString();
+            var filter = Newtonsoft.Json.Linq.JObject.Parse(url.Substring(at + 8).Split('&')[0]);
+            var found = all.Where(v => filter.Properties().All(f => Equals(v.SelectToken(f.Name)?.ToString(), f.Value.ToString())));
+            return new Newtonsoft.Json.Linq.JArray(found).ToString();
         }
 
         /// <summary>The server pushes the player's wallets to the game's wallet modules with the bundle.</summary>

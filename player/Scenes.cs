@@ -149,13 +149,14 @@ namespace Player
             go.GetComponent<GSGANet>().globalSettings = manager.globalSettings;
             go.GetComponent<ApiKeyLibrary>().keyLists.Add(new ApiKeyLibrary.ApiKeyList { buildType = prodInfo.builtTypeCode, apiKeys = new System.Collections.Generic.List<ApiKeyLibrary.ApiKeyItem>() });
             AnalyticsObjects(manager);
+            VideoObjects(manager);
             return manager;
         }
 
-        /// <summary>The analytics hub on the GameManager object: the event trigger, the manager with its systems, the Unity Analytics senders.</summary>
+        /// <summary>The analytics on the GameManager object: the manager with its systems, the Unity Analytics senders.</summary>
         public static void AnalyticsObjects(GameManager manager)
         {
-            var analytics = new GameObject("Analytics", typeof(AnalyicEventTrigger), typeof(UnityAnalyticsManager), typeof(UnityAnalyticsJsonParser));
+            var analytics = new GameObject("Analytics", typeof(UnityAnalyticsManager), typeof(UnityAnalyticsJsonParser));
             analytics.transform.SetParent(manager.transform);
             var systems = new GameObject("AnalyticSystems", typeof(GA.Analytic.AnalyticManager), typeof(AnalyticSystemGameSparks), typeof(AnalyticSystemCoolaData), typeof(AnalyticSystemFlurry), typeof(AnalyticSystemUnity));
             systems.transform.SetParent(manager.transform);
@@ -166,6 +167,71 @@ namespace Player
                 manager.analyticManager.analyticSystems.Add(system);
             }
             systems.GetComponent<AnalyticSystemCoolaData>().serviceEndPoint = "https://api.cooladata.com";
+        }
+
+        /// <summary>The analytics hub of a scene: it listens in Start, after the level load has cleaned the listeners.</summary>
+        public static void AnalyticsHub()
+        {
+            new GameObject("AnalyticsHub", typeof(AnalyicEventTrigger));
+        }
+
+        /// <summary>The Everyplay recording and search on the GameManager object; its searches reach the Everyplay web API stand-in.</summary>
+        public static void VideoObjects(GameManager manager)
+        {
+            var video = new GameObject("Everyplay", typeof(GA.Systems.Video.EveryplayManager), typeof(EveryplayThumbnailPool));
+            video.transform.SetParent(manager.transform);
+            var everyplay = video.GetComponent<GA.Systems.Video.EveryplayManager>();
+            everyplay.everyplaySettings = ScriptableObject.CreateInstance<EveryplaySettings>();
+            everyplay.everyplaySettings.gameId = "1001";
+            everyplay.urlTemplate = EveryplayApi.Address + "search?type=video&sort=created_at:desc&game_id={0}&limit={1}&offset={2}";
+        }
+
+        /// <summary>The replay screen (a Doozy element, opened by the Replays button): own and community videos, the player, the highlight panel, share.</summary>
+        public static VideoReplayUI VideoReplayScreen(Transform canvas)
+        {
+            var screen = Ui("VideoReplay", canvas, typeof(DoozyUI.UIElement), typeof(GA.Analytic.ScreenTracker), typeof(VideoReplayUI));
+            screen.SetActive(false);
+            Button("Replays", canvas, () => screen.GetComponent<DoozyUI.UIElement>().Show(false));
+            var tracker = screen.GetComponent<GA.Analytic.ScreenTracker>();
+            tracker.screenID = "video_replay";
+            tracker.onSceneStart = true;
+            tracker.onElementShow = true;
+            var ui = screen.GetComponent<VideoReplayUI>();
+            ui.videoPlayer = Ui("VideoPlayer", screen.transform, typeof(MediaPlayerCtrl)).GetComponent<MediaPlayerCtrl>();
+            ui.LoadingAnimation = Ui("Loading", screen.transform);
+            ui.fadeableUI = Ui("Fadeable", screen.transform, typeof(CanvasGroup));
+            ui.PlayerTitleText = Label("Title", ui.fadeableUI.transform, "{0}'s replays").gameObject;
+            ui.selectionTab = Ui("Tab", ui.fadeableUI.transform);
+            ui.tabUpArrow = Button("TabUp", ui.selectionTab.transform, ui.clickTab).gameObject;
+            ui.tabDownArrow = Button("TabDown", ui.selectionTab.transform, ui.clickTab).gameObject;
+            ui.ContentSizeFitter = Ui("Grids", ui.selectionTab.transform, typeof(ContentSizeFitter));
+            ui.userVidGrid = Ui("MyVideos", ui.ContentSizeFitter.transform);
+            ui.communityVidGrid = Ui("Community", ui.ContentSizeFitter.transform);
+            ui.vidPrefab = VideoEntryTemplate(ui);
+            ui.ShareVidPrefab = Button("Share", ui.fadeableUI.transform, null).gameObject;
+            ui.pauseImage = Button("Pause", ui.fadeableUI.transform, ui.pauseAndPlayControl).gameObject;
+            ui.playImage = Button("Play", ui.fadeableUI.transform, ui.pauseAndPlayControl).gameObject;
+            ui.HighlightSection = Ui("Highlight", ui.fadeableUI.transform);
+            ui.HighlightPlayername = Label("Name", ui.HighlightSection.transform, "").gameObject;
+            ui.HighlightDivIcon = Ui("Division", ui.HighlightSection.transform, typeof(Image), typeof(IconImage));
+            ui.HighlightTags = Label("Tags", ui.HighlightSection.transform, "").gameObject;
+            ui.clickBlocker = Ui("ClickBlocker", screen.transform);
+            return ui;
+        }
+
+        static GameObject VideoEntryTemplate(VideoReplayUI ui)
+        {
+            var entry = Ui("VideoEntry", ui.transform, typeof(Image), typeof(Button), typeof(VideoEntry)).GetComponent<VideoEntry>();
+            entry.videoReplayUI = ui;
+            entry.UserName = Label("UserName", entry.transform, "");
+            entry.Prestige = Label("Prestige", entry.transform, "");
+            entry.Tags = Label("Tags", entry.transform, "");
+            entry.PrestigeImage = Ui("Division", entry.transform, typeof(Image), typeof(IconImage)).GetComponent<Image>();
+            entry.Thumbnail = Ui("Thumbnail", entry.transform, typeof(Image)).GetComponent<Image>();
+            entry.LoadingAnimation = ui.LoadingAnimation;
+            Engine.Wire(entry.GetComponent<Button>().onClick, entry, "onClick");
+            entry.gameObject.SetActive(false);
+            return entry.gameObject;
         }
 
         /// <summary>The data modules: each scene holds its own, listening for the backend's data updates.</summary>
@@ -200,6 +266,7 @@ namespace Player
             new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
             var prodInfo = ProdInfo();
             GameManagerObject(prodInfo);
+            AnalyticsHub();
             new GameObject("GameSparksMonitorSceneTimer", typeof(GameSparksMonitorSceneTimer));
             Modules();
             SplashUi();
@@ -228,6 +295,8 @@ namespace Player
                 item.Set(code, I2.Loc.LocalizationManager.GetLanguageFromCode(code));
                 Engine.Wire(item.GetComponent<Button>().onClick, item, "OnClick");
             }
+            VideoReplayScreen(canvas.transform);
+            AnalyticsHub();
         }
     }
 }

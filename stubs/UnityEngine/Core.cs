@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 using UnityStandIn;
 
@@ -113,8 +114,18 @@ namespace UnityEngine
                 var p = base.CreateProperty(member, memberSerialization);
                 p.Readable = true;
                 p.Writable = true;
+                if (p.PropertyType == typeof(string)) p.ValueProvider = new NullStringAsEmpty(p.ValueProvider);
                 return p;
             }
+        }
+
+        /// <summary>Unity writes a null string field as "".</summary>
+        sealed class NullStringAsEmpty : IValueProvider
+        {
+            readonly IValueProvider inner;
+            public NullStringAsEmpty(IValueProvider inner) { this.inner = inner; }
+            public object GetValue(object target) { return inner.GetValue(target) ?? ""; }
+            public void SetValue(object target, object value) { inner.SetValue(target, value); }
         }
 
         static readonly JsonSerializerSettings settings = new JsonSerializerSettings
@@ -138,8 +149,25 @@ namespace UnityEngine
         public static object FromJson(string json, Type type)
         {
             if (string.IsNullOrEmpty(json)) return type.IsValueType ? Activator.CreateInstance(type) : null;
-            var obj = JsonConvert.DeserializeObject(json, type, settings);
+            var obj = Read(JToken.Parse(json), type);
             if (obj != null) SerializedFields.FillDefaults(obj, 0);
+            return obj;
+        }
+
+        /// <summary>As Unity does, a field whose JSON does not fit its type keeps its default; the other fields are read.</summary>
+        static object Read(JToken token, Type type)
+        {
+            if (!(token is JObject jo) || type.IsPrimitive || type == typeof(string) || typeof(System.Collections.IEnumerable).IsAssignableFrom(type))
+            {
+                return token.ToObject(type, JsonSerializer.Create(settings));
+            }
+            var obj = Activator.CreateInstance(type, true);
+            foreach (var field in SerializedFields.Fields(type, true).Where(f => !typeof(Object).IsAssignableFrom(f.FieldType)))
+            {
+                if (!jo.TryGetValue(field.Name, out var value)) continue;
+                try { field.SetValue(obj, Read(value, field.FieldType)); }
+                catch (Exception) { }
+            }
             return obj;
         }
 

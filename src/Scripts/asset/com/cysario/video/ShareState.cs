@@ -1,0 +1,8 @@
+namespace GA.Systems.Video
+{
+    public enum ShareState
+    {
+        NotShared,
+        Shared,
+    }
+}

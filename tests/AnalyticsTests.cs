@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GA;
+using GA.Systems.Video;
+using GameSparksStandIn;
+using Player;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandIn;
+using Xunit;
+
+namespace Tests
+{
+    public class AnalyticsTests : GameTest
+    {
+        readonly StringWriter log = new StringWriter();
+
+        /// <summary>Logs in with the player's data and goes on to MainMenu, printing the game's log into <see cref="log"/>.</summary>
+        void ToMainMenu()
+        {
+            BackendData.Hand();
+            var console = Console.Out;
+            Console.SetOut(log);
+            try
+            {
+                Engine.LoadScene("SplashLogin");
+                Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 20f));
+                Engine.Run(0.5f);
+            }
+            finally { Console.SetOut(console); }
+        }
+
+        string Run(Action act)
+        {
+            var console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try { act(); Engine.Step(); }
+            finally { Console.SetOut(console); }
+            return output.ToString();
+        }
+
+        static IEnumerable<GameSparks.Core.GSData> Analytics(string key)
+        {
+            return Backend.Requests.Where(r => r.GetString("@class") == ".AnalyticsRequest" && r.GetString("key") == key);
+        }
+
+        [Fact]
+        public void LoginAndInstallReachEveryActiveSystemWithTheDevModeTestValue()
+        {
+            ToMainMenu();
+            var text = log.ToString();
+            Assert.Contains("[CoolaData] setup user " + Backend.PlayerId, text);
+            var first = Analytics("screen_first").Single().GetGSData("data");
+            Assert.Equal("Bear", first.GetString("mount_id"));
+            Assert.Equal("500", first.GetString("gold_balance"));
+            Assert.Single(Analytics("install"));
+            Assert.Contains("[CoolaData] install {\"player_id\":\"" + Backend.PlayerId + "\",\"revision\":\"1.0\",\"bundleId\":\"com.ga.game\",\"test\":2.0}", text);
+            Assert.Contains("[Flurry] screen_first {test=2,", text);
+        }
+
+        [Fact]
+        public void NotificationsBecomeAnalyticsEventsWithTheirData()
+        {
+            ToMainMenu();
+            var output = Run(() =>
+            {
+                Notification.Post("UPGRADE", "Bear", 120, 4, 2);
+                Notification.Post("TUTORIAL_STEP", "Tutorial_MountPicked", 1.5f);
+                Notification.Post("CHEST_OPEN", "ChestSilver", "locked", 0, 3600L);
+                Notification.Post("CHEST_CLAIM", "ChestWood", new[]
+                {
+                    new PopupChestUnlock.ChestRewardItem { category = "MountXP", itemId = "Boar", amount = 5 },
+                    new PopupChestUnlock.ChestRewardItem { category = "Currency", itemId = "Gold", amount = 30 },
+                }, "shop");
+                Notification.Post("STORE_PURCHASE_ITEM", new StoreItemModel { id = "gold_pack", currency_type = "Gems", value = 1000 }, "Used");
+                Notification.Post("MATCH_SEARCH_CANCEL");
+            });
+
+            var upgrade = Analytics("upgrade").Single().GetGSData("data");
+            Assert.Equal("Bear", upgrade.GetString("item_id"));
+            Assert.Equal("120", upgrade.GetString("gold_spent"));
+            Assert.Equal("2", upgrade.GetString("item_level"));
+            Assert.Contains("[UnityAnalytics] upgrade {mount_id=Bear,mount_level=2,", output);
+            Assert.Contains("[UnityAnalytics] currency_flow {", output);
+            Assert.Equal("Tutorial_MountPicked", Analytics("tutorial").Single().GetGSData("data").GetString("step_id"));
+            Assert.Equal("1.5", Analytics("tutorial").Single().GetGSData("data").GetString("time_elapsed"));
+            Assert.Equal("3600", Analytics("chest_speed").Single().GetGSData("data").GetString("time_left"));
+            var claim = Analytics("chest_claim").Single().GetGSData("data");
+            Assert.Equal("{[{\"id\":\"Boar\",\"amount\":5,\"new\":True}]}", claim.GetString("mountid_acquired"));
+            Assert.Equal("30", claim.GetString("gold_acquired"));
+            Assert.Contains("source=Gems to Gold", output);
+            Assert.Single(Analytics("store_purchase_game"));
+            Assert.Single(Analytics("match_search_canceled"));
+            Assert.Contains("[CoolaData] chest_claim {", output);
+        }
+
+        [Fact]
+        public void AnInactiveSystemSendsNothing()
+        {
+            ToMainMenu();
+            var systems = MonoSingleton<GameManager>.Get.analyticManager.analyticSystems;
+            foreach (var system in systems) system.analyticActive = system is AnalyticSystemGameSparks;
+            var output = Run(() => Notification.Post("WINDOW_OPEN", "store"));
+            Assert.Single(Analytics("screen_change"));
+            Assert.DoesNotContain("[CoolaData]", output);
+            Assert.DoesNotContain("[Flurry]", output);
+        }
+
+        [Fact]
+        public void MatchEndSendsTheMatchEventsAndTheUnityMatchEndEventsComputedFromTheJson()
+        {
+            ToMainMenu();
+            PhotonMatchmaking.Instance.currentBattleType = BattleType.kUnRank;
+            var output = Run(() => Notification.Post("MATCH_END", MatchJson));
+            Assert.Equal("4053b213-d74d-4fed-8605-e7d1a4f9d37c", Analytics("match_end_ping").Single().GetGSData("data").GetString("match_id"));
+            Assert.Single(Analytics("match_end_basic"));
+            Assert.Single(Analytics("match_end_fight"));
+            Assert.Single(Analytics("match_end_misc"));
+            var matchEnd1 = output.Split('\n').Single(l => l.Contains("[UnityAnalytics] match_end1 "));
+            Assert.Contains("kills=4", matchEnd1);
+            Assert.Contains("deaths=4", matchEnd1);
+            Assert.Contains("match_type=casual", matchEnd1);
+            foreach (var e in new[] { "match_end2", "match_end3", "match_end4", "match_end6" }) Assert.Contains("[UnityAnalytics] " + e + " ", output);
+        }
+
+        [Fact]
+        public void OpeningTheReplayScreenTracksItAndListsAndPlaysTheVideos()
+        {
+            ToMainMenu();
+            var urls = new List<string>();
+            var videos = File.ReadAllText(Path.Combine(BackendData.Folder, "everyplay", "search.json"));
+            EveryplayApi.Answer = url => { urls.Add(url); return BackendData.SearchVideos(videos, url); };
+            var watched = new List<VideoModel>();
+            Notification.AddListener("VIDEO_WATCH", info => watched.Add(info.Get<VideoModel>(0)));
+
+            var output = Run(() => { Engine.Tap("Canvas/Replays"); Engine.Run(0.5f); });
+
+            Assert.Equal("video_replay", GA.Analytic.ScreenTracker.currentScreen);
+            Assert.Equal("video_replay", Analytics("screen_change").Last().GetGSData("data").GetString("screen_id"));
+            Assert.All(urls, u => Assert.StartsWith(EveryplayApi.Address + "search?type=video&sort=created_at:desc&game_id=1001&limit=", u));
+            Assert.Contains(urls, u => u.Contains("&filter={\"metadata.displayname\":\"\"}"));
+            var ui = UnityEngine.Object.FindObjectOfType<VideoReplayUI>();
+            Assert.Empty(ui.userEntries);
+            Assert.Equal(new[] { "Rider", "Boarlord" }, ui.communityEntries.Select(e => e.GetComponent<VideoEntry>().UserName.text));
+            Assert.Equal("http://everyplay.standin/videos/501.mp4", ui.videoPlayer.m_strFileName);
+            Assert.Equal("#KO Streak 2 #310 points #Bear", ui.HighlightTags.GetComponent<Text>().text);
+            Assert.Equal(501, watched.Single().id);
+            Assert.Contains("\"videoId\":501.0,\"prestige\":40.0,\"score\":310.0,\"displayName\":\"Rider\"", output);
+            Assert.True(ui.ShareVidPrefab.activeSelf);
+
+            Engine.Tap(ui.communityEntries[1]);
+            Assert.Equal("http://everyplay.standin/videos/502.mp4", ui.videoPlayer.m_strFileName);
+            Assert.Equal("Boarlord", ui.HighlightPlayername.GetComponent<Text>().text);
+            Assert.Equal(502, watched.Last().id);
+
+            MonoSingleton<EveryplayManager>.Get.shareState = ShareState.Shared;
+            Engine.Step();
+            Assert.False(ui.ShareVidPrefab.activeSelf);
+        }
+
+        [Fact]
+        public void WithoutTheSearchServiceTheReplayScreenListsNothing()
+        {
+            ToMainMenu();
+            EveryplayApi.Answer = null;
+            Engine.Tap("Canvas/Replays");
+            Engine.Run(0.5f);
+            var ui = UnityEngine.Object.FindObjectOfType<VideoReplayUI>();
+            Assert.Empty(ui.communityEntries);
+        }
+
+        const string MatchJson = "{\"prestige_acquired\":0,\"mount_instance_use\":[{\"mount_index_id\":8,\"end_time\":77606,\"equipped_potion\":0,\"cheer_points_earned\":129.67894,\"damage_done\":2261.75,\"total_time\":-77678,\"kill_list\":[{\"mount_level\":7,\"opp_mount_index_id\":7}],\"equipped_potion_use_count\":0,\"killed_by\":{\"mount_level\":7,\"opp_mount_index_id\":9},\"damage_taken\":615.1214,\"buffs_captured\":\"2,2\",\"spawn_time\":-72},{\"mount_index_id\":6,\"end_time\":25430,\"equipped_potion\":0,\"cheer_points_earned\":145.821884,\"damage_done\":2060.0,\"total_time\":45394,\"kill_list\":[{\"mount_level\":7,\"opp_mount_index_id\":9},{\"mount_level\":7,\"opp_mount_index_id\":7}],\"equipped_potion_use_count\":0,\"killed_by\":{\"mount_level\":5,\"opp_mount_index_id\":4},\"damage_taken\":1073.16638,\"buffs_captured\":\",2,2,1\",\"spawn_time\":70824},{\"mount_index_id\":9,\"end_time\":6726,\"equipped_potion\":2,\"cheer_points_earned\":43.0856323,\"damage_done\":432.47998,\"total_time\":3172,\"kill_list\":[{\"mount_level\":5,\"opp_mount_index_id\":4}],\"equipped_potion_use_count\":1,\"killed_by\":{\"mount_level\":5,\"opp_mount_index_id\":4},\"damage_taken\":706.6117,\"buffs_captured\":\"\",\"spawn_time\":9898}],\"number_of_final_blows\":4,\"timestamp\":\"2017-03-16 11:04:58\",\"gem_balance\":845,\"tie\":1,\"player_level\":0,\"arena_id\":\"free_for_all\",\"gold_acquired\":12,\"prestige\":140,\"position_acquired\":2,\"mount_level\":\"1,0,0,0,0,0,0,0,0\",\"buffs_captured\":5,\"number_of_mounts\":9,\"mount_id\":\"9,7,2,5,3,1,4,6,8\",\"total_players\":2,\"max_prestige\":140,\"total_cheer_points\":305,\"gold_balance\":1095,\"mount_stats\":[{\"kills\":1,\"mount_id\":9,\"buffs_captured\":0},{\"kills\":2,\"mount_id\":6,\"buffs_captured\":3},{\"kills\":1,\"mount_id\":8,\"buffs_captured\":2}],\"total_kill_list\":[{\"mount_level\":7,\"opp_mount_index_id\":7},{\"mount_level\":7,\"opp_mount_index_id\":9},{\"mount_level\":5,\"opp_mount_index_id\":4}],\"player_stats\":{\"kills\":4,\"buffs_captured\":5,\"death\":4},\"match_id\":\"4053b213-d74d-4fed-8605-e7d1a4f9d37c\",\"player_id\":\"p1\",\"revision\":\"version0.5\"}";
+    }
+}
