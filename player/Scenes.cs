@@ -175,6 +175,15 @@ namespace Player
             new GameObject("AnalyticsHub", typeof(AnalyicEventTrigger));
         }
 
+        /// <summary>The debug tools of a scene: the FPS display, the general debugger (H: no console log, F: the FPS camera), the touch disabler (D) with the objects it removes.</summary>
+        public static void DebugTools()
+        {
+            var fpsCamera = new GameObject("FPSCamera", typeof(Camera)).GetComponent<Camera>();
+            fpsCamera.enabled = false;
+            var tools = new GameObject("DebugTools", typeof(FPSDisplay), typeof(GeneralDebugger), typeof(TouchDisable));
+            Set(tools.GetComponent<TouchDisable>(), "objs", new UnityEngine.Object[] { new GameObject("DebugOverlay") });
+        }
+
         /// <summary>The Everyplay recording and search on the GameManager object; its searches reach the Everyplay web API stand-in.</summary>
         public static void VideoObjects(GameManager manager)
         {
@@ -297,6 +306,7 @@ namespace Player
             }
             VideoReplayScreen(canvas.transform);
             AnalyticsHub();
+            DebugTools();
         }
     }
 }
