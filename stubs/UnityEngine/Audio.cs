@@ -26,15 +26,4 @@ namespace UnityEngine
     }
 
     public class AudioListener : Behaviour { }
-
-    public static class GUI
-    {
-        /// <summary>No GUI is drawn here: the button is never pressed.</summary>
-        public static bool Button(Rect position, string text) { return false; }
-    }
-
-    public class WWW
-    {
-        public static string EscapeURL(string s) { return System.Net.WebUtility.UrlEncode(s); }
-    }
 }
