@@ -217,8 +217,13 @@ namespace UnityEngine
         public static bool GetButton(string name) { return false; }
         public static bool GetButtonDown(string name) { return false; }
         public static bool GetButtonUp(string name) { return false; }
-        public static float GetAxis(string name) { return 0f; }
-        public static float GetAxisRaw(string name) { return 0f; }
+        public static float GetAxis(string name) { return GetAxisRaw(name); }
+        public static float GetAxisRaw(string name)
+        {
+            if (name == "Horizontal") return (GetKey(KeyCode.D) || GetKey(KeyCode.RightArrow) ? 1f : 0f) - (GetKey(KeyCode.A) || GetKey(KeyCode.LeftArrow) ? 1f : 0f);
+            if (name == "Vertical") return (GetKey(KeyCode.W) || GetKey(KeyCode.UpArrow) ? 1f : 0f) - (GetKey(KeyCode.S) || GetKey(KeyCode.DownArrow) ? 1f : 0f);
+            return 0f;
+        }
         public static Vector3 mousePosition { get; set; }
         public static bool anyKey { get { return Engine.keysHeld.Count > 0; } }
         public static bool anyKeyDown { get { return Engine.keysDown.Count > 0; } }

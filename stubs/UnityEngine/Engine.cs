@@ -357,6 +357,7 @@ namespace UnityStandIn
                 }
             }
             foreach (var mb in behaviours) if (mb.isOn && mb.started) Messages.Send(mb, "FixedUpdate", null);
+            Physics.TriggerPass();
             foreach (var mb in behaviours) if (mb.isOn && mb.started) Messages.Send(mb, "Update", null);
 
             foreach (var i in invokes.Where(x => x.time <= Time.time).ToList())

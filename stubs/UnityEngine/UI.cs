@@ -62,6 +62,10 @@ namespace UnityEngine
         public Material(Material source) { if (source != null) { color = source.color; name = source.name; } }
         public void SetColor(string property, Color value) { color = value; }
         public Color GetColor(string property) { return color; }
+        public Vector2 mainTextureOffset { get; set; }
+        readonly System.Collections.Generic.Dictionary<string, float> floats = new System.Collections.Generic.Dictionary<string, float>();
+        public void SetFloat(string property, float value) { floats[property] = value; }
+        public float GetFloat(string property) { return floats.TryGetValue(property, out var v) ? v : 0f; }
     }
 
     public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
@@ -88,6 +92,7 @@ namespace UnityEngine
     {
         public static Camera main { get { return FindObjectsOfType<Camera>() is var all && all.Length > 0 ? Array.Find(all, c => c.CompareTag("MainCamera")) ?? all[0] : null; } }
         public float fieldOfView { get; set; } = 60f;
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
         public float orthographicSize { get; set; } = 5f;
         public bool orthographic { get; set; }
         public Color backgroundColor { get; set; }

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 
-namespace CALVONOR
+namespace GA
 {
     public class ArenaNotification : MonoBehaviour
     {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-namespace CALVONOR
+namespace GA
 {
     public class NotificationEvnetArgs : System.EventArgs
     {

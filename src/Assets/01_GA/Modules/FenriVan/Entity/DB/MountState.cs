@@ -1,0 +1,9 @@
+namespace GA.Db
+{
+    public enum MountState
+    {
+        Idle,
+        Move,
+        Die
+    }
+}

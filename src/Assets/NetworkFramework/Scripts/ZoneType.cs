@@ -1,0 +1,11 @@
+namespace GA
+{
+    public enum ZoneType
+    {
+        Thunder,
+        Bomb,
+        Impact,
+        Sting,
+        Web
+    }
+}

@@ -1,0 +1,8 @@
+namespace GA
+{
+    public class ArenaNotificationData
+    {
+        public string Msg;
+        public string SoundTag;
+    }
+}

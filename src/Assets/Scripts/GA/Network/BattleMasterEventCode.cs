@@ -1,0 +1,7 @@
+namespace GA.Network
+{
+    public enum BattleMasterEventCode : byte
+    {
+        SkillZone = 1
+    }
+}

@@ -1,0 +1,7 @@
+namespace GA.Network
+{
+    public interface IMountNetworkHandler
+    {
+        int PeerID { get; }
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace GA
+{
+    public class NetworkMountSkillManager : MonoBehaviour
+    {
+        public void OnBearChargeImpact()
+        {
+        }
+    }
+}

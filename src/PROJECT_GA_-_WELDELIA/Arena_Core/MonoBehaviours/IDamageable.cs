@@ -1,0 +1,7 @@
+namespace GA.Core
+{
+    public interface IDamageable
+    {
+        void Damage();
+    }
+}

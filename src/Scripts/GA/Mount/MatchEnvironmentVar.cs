@@ -1,0 +1,7 @@
+namespace GA
+{
+    public static class MatchEnvironmentVar
+    {
+        public static long ClientTime;
+    }
+}
