@@ -26,6 +26,8 @@ namespace Player
             Engine.RegisterScene("SplashLogin", SplashLogin);
             Engine.RegisterScene("MainMenu", MainMenu);
             Engine.RegisterScene("PrirofenCore", PrirofenCore);
+            Engine.RegisterScene("Tutorial", Tutorial);
+            RegisterArenaResources();
             RegisterCoreResources();
             Engine.RegisterResource(BuildData.RESOURCE_PATH, () =>
             {
@@ -212,5 +214,230 @@ namespace Player
                 Engine.Wire(item.GetComponent<Button>().onClick, item, "OnClick");
             }
         }
+
+        #region Tutorial
+        /// <summary>The offline arena: the player's mount, a bot mount, the camera, the joystick, the skill button, a crystal and walls.</summary>
+        public static void Tutorial()
+        {
+            var camera = new GameObject("Main Camera", typeof(Camera));
+            camera.tag = "MainCamera";
+            camera.transform.position = new Vector3(0, 20, -22);
+            camera.transform.rotation = Quaternion.Euler(45, 0, 0);
+            var mountCamera = camera.AddComponent<MountCamera>();
+            Set(mountCamera, "followDistance", 25f);
+            Set(mountCamera, "followSpeed", 4f);
+            mountCamera.shakeEventData = ShakeData();
+
+            new GameObject("TutorialManager", typeof(TutorialManager));
+            new GameObject("ParticleGenerator", typeof(ParticleGenerator));
+            new GameObject("ArenaNotification", typeof(ArenaNotification));
+            new GameObject("InstantiateManager", typeof(InstantiateManager)).GetComponent<InstantiateManager>().destructibleObjUIPrefab = DestructibleBar();
+            new GameObject("PlayerColor", typeof(PlayerColor));
+            new GameObject("UIFanPoints", typeof(UIFanPoints)).GetComponent<UIFanPoints>().tutorialBotNames = new[] { "You", "Ursus" };
+
+            var canvas = Ui("Canvas", null, typeof(Canvas));
+            var shoutout = Ui("Shoutout", canvas.transform, typeof(ShoutoutManager)).GetComponent<ShoutoutManager>();
+            shoutout.shoutoutText = Label("Text", shoutout.transform, "");
+            Ui("Joystick", canvas.transform, typeof(Image), typeof(CnControls.SimpleJoystick));
+
+            Wall("WallNorth", new Vector3(0, 0, 40), new Vector3(80, 4, 2));
+            Wall("WallSouth", new Vector3(0, 0, -40), new Vector3(80, 4, 2));
+            Wall("WallEast", new Vector3(40, 0, 0), new Vector3(2, 4, 80));
+            Wall("WallWest", new Vector3(-40, 0, 0), new Vector3(2, 4, 80));
+
+            Mount("Tut_Player_Boar0", GA.Db.MountType.Boar, typeof(MountBoarAttack), true, 0, new Vector3(0, 0, -10));
+            Mount("Tut_Bot_Bear", GA.Db.MountType.Bear, typeof(MountBearAttack), false, 1, new Vector3(0, 0, 10));
+            Crystal("Crystal", new Vector3(20, 0, 0));
+        }
+
+        public static GameObject Wall(string name, Vector3 position, Vector3 size)
+        {
+            var wall = new GameObject(name, typeof(BoxCollider));
+            wall.layer = LayerValues.Wall;
+            wall.transform.position = position;
+            wall.GetComponent<BoxCollider>().size = size;
+            return wall;
+        }
+
+        /// <summary>The numbers of each arena mount, as the MountSettings inspector holds them: stats, attack, movement, the active skill first, then the passive ones.</summary>
+        public static void MountNumbers(GA.Db.MountType type, out GA.Db.StatsSettings stats, out GA.Db.AttackSettings attack, out GA.Db.MovementSettings move, out GA.Db.Skill[] skills)
+        {
+            stats = new GA.Db.StatsSettings { maxHp = 600, maxArmor = 100, maxRage = 100 };
+            attack = new GA.Db.AttackSettings { attackAngle = 120, attackRange = 3, attackRate = 1, attackDamage = 50 };
+            move = new GA.Db.MovementSettings { moveSpeed = 6, rotationSpeed = 10, bodyWidth = 1 };
+            var active = new GA.Db.Skill { cooldown = 8, effect_duration = 4, cooldown_charging_rate = 1 };
+            var passive = new GA.Db.Skill { skillType = GA.Db.SkillType.Default, cooldown_charging_rate = 1 };
+            switch (type)
+            {
+                case GA.Db.MountType.Boar: active.skillType = GA.Db.SkillType.GainLifeSteal; passive.skillType = GA.Db.SkillType.GainDamage; passive.damage = 1.5f; passive.atkspeed_plus = 1.2f; break;
+                case GA.Db.MountType.Bear: stats.maxHp = 800; attack.attackDamage = 60; attack.attackRate = 0.8f; move.moveSpeed = 5; active.skillType = GA.Db.SkillType.Charge; active.damage = 150; active.effect_duration = 0; passive.skillType = GA.Db.SkillType.Cripple; passive.speed_plus = 30; passive.effect_duration = 2; break;
+                case GA.Db.MountType.Dragon: attack.attackRange = 6; active.skillType = GA.Db.SkillType.Firewall; break;
+                case GA.Db.MountType.Wolf: move.moveSpeed = 7; active.skillType = GA.Db.SkillType.Pounce; active.offset_distance = 6; passive.skillType = GA.Db.SkillType.Backstab; passive.damage = 2; break;
+                case GA.Db.MountType.Horse: move.moveSpeed = 8; active.skillType = GA.Db.SkillType.BoltForm; active.offset_distance = 8; break;
+                case GA.Db.MountType.Spider: attack.attackRange = 5; active.skillType = GA.Db.SkillType.WebBallDropping; break;
+                case GA.Db.MountType.Scorpion: active.skillType = GA.Db.SkillType.Burrow; passive.skillType = GA.Db.SkillType.Sting; passive.damage = 100; break;
+                case GA.Db.MountType.Phoenix: active.skillType = GA.Db.SkillType.DiveForward; active.offset_distance = 8; break;
+                case GA.Db.MountType.Unicorn: attack.attackRange = 6; active.skillType = GA.Db.SkillType.RainbowBeam; break;
+            }
+            skills = passive.skillType == GA.Db.SkillType.Default ? new[] { active } : new[] { active, passive };
+        }
+
+        /// <summary>An arena mount as its prefab holds it: the root with its components, the fire point, the attack trigger, the model and its effects.</summary>
+        public static GameObject Mount(string name, GA.Db.MountType type, Type attack, bool isPlayer, int battlerId, Vector3 position)
+        {
+            var root = new GameObject(name);
+            root.tag = "MountRoot";
+            root.layer = LayerValues.Mount;
+            root.transform.position = position;
+            root.AddComponent<SphereCollider>().radius = 1f;
+
+            var model = new GameObject("Model", typeof(Animator), typeof(MeshRenderer));
+            model.tag = "MountModel";
+            model.transform.SetParent(root.transform, false);
+            var fire = new GameObject("FirePoint");
+            fire.transform.SetParent(root.transform, false);
+            fire.transform.localPosition = new Vector3(0, 1, 0);
+            var relay = new GameObject("TriggerRelay", typeof(SphereCollider), typeof(TriggerRelay));
+            relay.layer = 2;
+            relay.transform.SetParent(root.transform, false);
+            relay.GetComponent<SphereCollider>().isTrigger = true;
+            var fx = new GameObject("Particles", typeof(ParticleManager));
+            fx.transform.SetParent(root.transform, false);
+            foreach (var n in new[] { "MountDie", "MountAttack", "MountSkill", "MountStunned", "MountSlowdown", "MountPoisoned" })
+                new GameObject(n, typeof(ParticleSystem)).transform.SetParent(fx.transform, false);
+
+            MountNumbers(type, out var stats, out var attackSettings, out var move, out var skillList);
+            var settings = root.AddComponent<MountSettings>();
+            Set(settings, "mountType", type);
+            Set(settings, "statsSettings", stats);
+            Set(settings, "attackSettings", attackSettings);
+            Set(settings, "movementSettings", move);
+            Set(settings, "skillSettings", new GA.Db.SkillSettings { skillList = skillList });
+            Set(settings, "itemSettings", new GA.Db.ItemSettings { itemList = new GA.Db.Item[0] });
+            Set(settings, "itemSkillSettings", new GA.Db.SkillSettings { skillList = new GA.Db.Skill[0] });
+
+            var mountStats = root.AddComponent<MountStats>();
+            Set(mountStats, "mountSettings", settings);
+            mountStats.localMount = isPlayer;
+            root.AddComponent<MountAnimManager>();
+            var flash = root.AddComponent<FlashEffectHandler>();
+            flash.targetRenderers = new Renderer[] { model.GetComponent<MeshRenderer>() };
+            flash.flashEffectData = FlashData();
+
+            var manager = root.AddComponent<MountManager>();
+            Set(manager, "mountStats", mountStats);
+            Set(manager, "particleManager", fx.GetComponent<ParticleManager>());
+            Set(manager, "flashEffect", flash);
+            Set(manager, "destroyOnDeath", false);
+            manager.isOfflineMount = true;
+            manager.isPlayer = isPlayer;
+            manager.isRespawnable = !isPlayer;
+            manager.battlerId = battlerId;
+
+            var skills = root.GetComponent<MountSkillManager>();
+            if (isPlayer) Set(skills, "skillBtns", SkillButtons());
+            var mountAttack = (MountAttack)root.AddComponent(attack);
+            mountAttack.Tutorial_Animator = model.GetComponent<Animator>();
+            if (isPlayer) root.AddComponent<MountMovement>();
+            else root.AddComponent<MountMovementBot>().botType = MountMovementBot.BotType.Smart;
+            return root;
+        }
+
+        /// <summary>The player's skill buttons (root_skills): one button per skill, named by its index.</summary>
+        static GameObject SkillButtons()
+        {
+            return Engine.Prefab(() =>
+            {
+                var root = Ui("root_skills", null, typeof(Canvas));
+                var button = Ui("0", root.transform, typeof(Image), typeof(SkillBtnLogic));
+                var block = Ui("BearChargeBlock", button.transform, typeof(Image));
+                block.SetActive(false);
+                Set(button.GetComponent<SkillBtnLogic>(), "bearChargeBlock", block);
+                Set(button.GetComponent<SkillBtnLogic>(), "iconArray", new Sprite[0]);
+                return root;
+            });
+        }
+
+        public static GameObject Crystal(string name, Vector3 position)
+        {
+            var crystal = new GameObject(name, typeof(SphereCollider), typeof(Animator));
+            crystal.layer = LayerValues.Destructible;
+            crystal.transform.position = position;
+            var destructible = crystal.AddComponent<DestructibleObject>();
+            destructible.crystalAnimator = crystal.GetComponent<Animator>();
+            destructible.crystalSpawnAnimation = "Spawn";
+            return crystal;
+        }
+
+        /// <summary>The crystal's HP bar (DestructibleObjBar) with its container, bars and text.</summary>
+        static GameObject DestructibleBar()
+        {
+            return Engine.Prefab(() =>
+            {
+                var bar = Ui("DestructibleObjBar", null, typeof(DestructibleObjBar));
+                var container = Ui("Container", bar.transform);
+                var component = bar.GetComponent<DestructibleObjBar>();
+                Set(component, "container", container);
+                Set(component, "hpBarBack", Ui("Back", container.transform, typeof(Image)).GetComponent<Image>());
+                Set(component, "hpBarFront", Ui("Front", container.transform, typeof(Image)).GetComponent<Image>());
+                Set(component, "hpText", Label("HP", container.transform, ""));
+                return bar;
+            });
+        }
+
+        static ShakeEventData ShakeData()
+        {
+            var data = ScriptableObject.CreateInstance<ShakeEventData>();
+            data.shakeEventsList = new System.Collections.Generic.List<ShakeEventData.Item>();
+            foreach (var n in new[] { "AttackLight", "DeathInitial", "DeathDisappear", "BearChargeRun", "BearChargeImpact" })
+                data.shakeEventsList.Add(new ShakeEventData.Item { eventName = n, strength = n == "AttackLight" ? 0.2f : 0.8f, duration = 0.5f });
+            return data;
+        }
+
+        static FlashEffectData FlashData()
+        {
+            var data = ScriptableObject.CreateInstance<FlashEffectData>();
+            data.flashEventsList = new System.Collections.Generic.List<FlashEffectData.Item>
+            {
+                new FlashEffectData.Item { eventName = "HitStandard", color = Color.white, duration = 0.2f },
+                new FlashEffectData.Item { eventName = "HitHeavy", color = Color.red, duration = 0.4f },
+            };
+            return data;
+        }
+
+        /// <summary>The prefabs ParticleGenerator and ArenaNotification load: blank placeholders with their components.</summary>
+        public static void RegisterArenaResources()
+        {
+            foreach (GA.Db.ParticleType type in Enum.GetValues(typeof(GA.Db.ParticleType)))
+            {
+                var n = type.ToString();
+                Engine.RegisterResource("ParticlePrefab/" + n, () => Engine.Prefab(() => new GameObject(n, typeof(ParticleSystem))));
+            }
+            Engine.RegisterResource("ArenaNotification/ArenaNotificationPopup", () => Engine.Prefab(() =>
+            {
+                var popup = Ui("ArenaNotificationPopup", null, typeof(ArenaNotificationPopup));
+                popup.GetComponent<ArenaNotificationPopup>().MsgText = Label("Msg", popup.transform, "");
+                return popup;
+            }));
+            Engine.RegisterResource("ArenaNotification/WorldSpaceNotification", () => Engine.Prefab(() =>
+            {
+                var note = Ui("WorldSpaceNotification", null, typeof(WorldSpaceNotification));
+                var anim = Ui("Anim", note.transform, typeof(Animator));
+                var ws = note.GetComponent<WorldSpaceNotification>();
+                ws.animator = anim.GetComponent<Animator>();
+                ws.messageLabel = Label("Msg", anim.transform, "");
+                return note;
+            }));
+            Engine.RegisterResource("ArenaNotification/DamageNumberNotification", () => Engine.Prefab(() =>
+            {
+                var note = Ui("DamageNumberNotification", null, typeof(DamageNumberNotification));
+                var digits = Ui("Canvas", note.transform, typeof(Canvas));
+                var dn = note.GetComponent<DamageNumberNotification>();
+                dn.canvasTransform = digits.transform;
+                dn.messageLabel = Label("Msg", digits.transform, "");
+                return note;
+            }));
+        }
+        #endregion
     }
 }

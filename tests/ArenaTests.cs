@@ -1,0 +1,158 @@
+using System.Linq;
+using GA;
+using GA.Db;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandIn;
+using Xunit;
+
+namespace Tests
+{
+    public class ArenaTests : GameTest
+    {
+        const string PlayerName = "Tut_Player_Boar0";
+        const string BotName = "Tut_Bot_Bear";
+
+        static GameObject Find(string name) { return GameObject.Find(name); }
+        static MountStats Stats(string name) { return Find(name).GetComponent<MountStats>(); }
+
+        static GameObject Arena(bool withBot = true)
+        {
+            Engine.LoadScene("Tutorial");
+            if (!withBot) Find(BotName).SetActive(false);
+            return Find(PlayerName);
+        }
+
+        /// <summary>Puts the bot in front of the player, standing still.</summary>
+        static GameObject BotInFront(float distance = 2.5f)
+        {
+            var bot = Find(BotName);
+            bot.GetComponent<MountMovementBot>().enabled = false;
+            bot.transform.position = Find(PlayerName).transform.position + new Vector3(0, 0, distance);
+            bot.transform.rotation = Quaternion.LookRotation(Vector3.back);
+            return bot;
+        }
+
+        [Fact]
+        public void KeysMoveThePlayersMountAtItsSpeedTowardItsHeadingAndTheCameraFollows()
+        {
+            var player = Arena(withBot: false);
+            var camera = Camera.main.transform;
+            Engine.Run(0.5f);
+            var cameraStart = camera.position;
+
+            Engine.PressKey(KeyCode.D, Time.time, Time.time + 2f);
+            Engine.Run(2f);
+
+            var moved = player.transform.position - new Vector3(0, 0, -10);
+            Assert.InRange(moved.x, 6f, 12f);
+            Assert.InRange(Vector3.Angle(player.transform.forward, Vector3.right), 0f, 5f);
+            Assert.True(camera.position.x - cameraStart.x > 4f);
+            Assert.Equal(MountState.Move, player.GetComponent<MountManager>().mountState);
+            Assert.Equal("Move", player.GetComponentInChildren<Animator>().CurrentState);
+        }
+
+        [Fact]
+        public void TheMountStopsAtAWall()
+        {
+            var player = Arena(withBot: false);
+            player.transform.position = new Vector3(0, 0, 34);
+            Engine.PressKey(KeyCode.W, Time.time, Time.time + 3f);
+            Engine.Run(3f);
+
+            Assert.InRange(player.transform.position.z, 35f, 39f);
+        }
+
+        [Fact]
+        public void AnEnemyInRangeIsAttackedForTheMountsDamageWithANumberAndAHitEffect()
+        {
+            Arena();
+            BotInFront().GetComponent<MountAttack>().enabled = false;
+            Engine.Run(2f);
+
+            var botHp = Stats(BotName).Hp;
+            Assert.True(botHp < 800f);
+            Assert.Equal(0f, (800f - botHp) % 50f);
+            var numbers = Object.FindObjectsOfType<DamageNumberNotification>().Where(n => n.IsActive).Select(n => n.messageLabel.text).ToList();
+            Assert.Contains("50", numbers);
+            Assert.Contains(ParticleGenerator.Instance.Pools.First(p => p.poolName == "Hit_Boar").psList, ps => ps.isPlaying);
+        }
+
+        [Fact]
+        public void TheBearsHitCripplesItsTarget()
+        {
+            var player = Arena();
+            BotInFront();
+            var speed = player.GetComponent<MountStats>().Move.moveSpeed;
+            Assert.True(Engine.RunUntil(() => player.GetComponent<MountStats>().Hp < 600f, 4f));
+            Engine.Step();
+
+            Assert.True(player.GetComponent<MountStats>().Move.moveSpeed < speed);
+        }
+
+        [Fact]
+        public void TheBotChasesAndAttacksTheNearestEnemy()
+        {
+            var player = Arena();
+            var bot = Find(BotName);
+            var start = Vector3.Distance(bot.transform.position, player.transform.position);
+
+            Engine.Run(1.5f);
+            Assert.True(Vector3.Distance(bot.transform.position, player.transform.position) < start - 5f);
+            Assert.True(Engine.RunUntil(() => Stats(PlayerName).Hp < 600f, 5f));
+        }
+
+        [Fact]
+        public void DamageGoesThroughRageThenArmorThenHp()
+        {
+            Arena(withBot: false);
+            var stats = Stats(PlayerName);
+            stats.AddRage(30);
+            stats.AddArmor(50);
+
+            stats.ApplyDamage(100);
+
+            Assert.Equal(0f, stats.Rage);
+            Assert.Equal(0f, stats.Armor);
+            Assert.Equal(580f, stats.Hp);
+        }
+
+        [Fact]
+        public void AtZeroHpTheMountDiesShakesTheCameraAndDisappears()
+        {
+            var player = Arena();
+            BotInFront().GetComponent<MountAttack>().enabled = false;
+            var stats = player.GetComponent<MountStats>();
+            stats.ApplyDamage(stats.Hp);
+            Engine.Step();
+
+            Assert.Equal(MountState.Die, player.GetComponent<MountManager>().mountState);
+            Assert.Equal("Die", player.GetComponentInChildren<Animator>().CurrentState);
+            Assert.Contains("SFX_Boar_Death", DarkTonic.MasterAudio.MasterAudio.Played);
+            Engine.Run(2f);
+            Assert.False(player.activeSelf);
+            Assert.Contains("TutorialPlayerKilled", PlayMakerFSM.Broadcasts);
+        }
+
+        [Fact]
+        public void TheSkillButtonStartsTheSkillThenShowsItsCooldownUntilItIsReady()
+        {
+            var player = Arena(withBot: false);
+            Engine.Run(0.5f);
+            var button = player.GetComponentInChildren<SkillBtnLogic>();
+            var skill = player.GetComponent<MountStats>().GetSkill(SkillType.GainLifeSteal);
+
+            Engine.Tap(button.gameObject);
+            Engine.Step();
+            Assert.True(skill.activate);
+
+            Engine.Run(4.5f);
+            Assert.True(skill.cooling);
+            var fill = button.GetComponent<Image>().fillAmount;
+            Assert.InRange(fill, 0.01f, 0.5f);
+            Engine.Run(8f);
+            Assert.False(skill.cooling);
+            Assert.False(skill.activate);
+        }
+    }
+}
