@@ -13,6 +13,12 @@ namespace Tests
         const string PlayerName = "Tut_Player_Boar0";
         const string BotName = "Tut_Bot_Bear";
 
+        public ArenaTests()
+        {
+            DarkTonic.MasterAudio.MasterAudio.Played.Clear();
+            PlayMakerFSM.Broadcasts.Clear();
+        }
+
         static GameObject Find(string name) { return GameObject.Find(name); }
         static MountStats Stats(string name) { return Find(name).GetComponent<MountStats>(); }
 
@@ -153,6 +159,43 @@ namespace Tests
             Engine.Run(8f);
             Assert.False(skill.cooling);
             Assert.False(skill.activate);
+        }
+    
+        [Fact]
+        public void ABuffChangesTheStatsForItsTimeAndReverts()
+        {
+            var player = Arena(withBot: false);
+            Engine.Step();
+            var stats = player.GetComponent<MountStats>();
+            var speed = stats.Move.moveSpeed;
+
+            player.GetComponent<MountBuffManager>().AddBuff(MountBuff.Type.Speed, 3f, 1f);
+            Engine.Step();
+            Assert.Equal(speed + 3f, stats.Move.moveSpeed);
+
+            Engine.Run(1.5f);
+            Assert.Equal(speed, stats.Move.moveSpeed);
+            Assert.Null(player.GetComponent<MountBuff>());
+            Assert.Contains(Object.FindObjectsOfType<WorldSpaceNotification>(), n => n.CurrentMessage == "SPEED UP" || n.messageLabel.text == "SPEED UP");
+        }
+
+        [Fact]
+        public void AttackingTheCrystalLowersItsHpBarAndAtZeroItBreaks()
+        {
+            var player = Arena(withBot: false);
+            var crystal = Find("Crystal").GetComponent<DestructibleObject>();
+            crystal.transform.position = player.transform.position + new Vector3(0, 0, 2.5f);
+            Engine.Run(2f);
+
+            Assert.True(crystal.HP < crystal.MAXHP);
+            var bar = Object.FindObjectOfType<DestructibleObjBar>();
+            Assert.Equal((int)crystal.HP + "/" + crystal.MAXHP, bar.transform.Find("Container/HP").GetComponent<Text>().text);
+            Assert.True(bar.transform.Find("Container/Front").GetComponent<Image>().fillAmount < 1f);
+
+            crystal.TakeDamage(crystal.HP);
+            Engine.Step();
+            Assert.Contains("SFX_Crystal_Break", DarkTonic.MasterAudio.MasterAudio.Played);
+            Assert.False(bar.transform.Find("Container").gameObject.activeSelf);
         }
     }
 }
