@@ -197,5 +197,23 @@ namespace Tests
             Assert.Contains("SFX_Crystal_Break", DarkTonic.MasterAudio.MasterAudio.Played);
             Assert.False(bar.transform.Find("Container").gameObject.activeSelf);
         }
+    
+        [Fact]
+        public void PooledParticlesReturnToTheirPoolAfterTheirDuration()
+        {
+            Arena(withBot: false);
+            Engine.Step();
+            var pool = ParticleGenerator.Instance.Pools.First(p => p.poolName == "Mount_Killed");
+
+            var played = Enumerable.Range(0, 5).Select(i => ParticleGenerator.Instance.Play(ParticleType.Mount_Killed, Vector3.zero, 0.5f)).ToList();
+            Assert.Equal(5, pool.psList.Count);
+            Assert.All(played, ps => Assert.True(ps.isPlaying));
+
+            Engine.Run(0.6f);
+            Assert.All(played, ps => Assert.False(ps.IsAlive(true)));
+            var again = ParticleGenerator.Instance.Play(ParticleType.Mount_Killed, Vector3.one, 0.5f);
+            Assert.Contains(again, played);
+            Assert.Equal(5, pool.psList.Count);
+        }
     }
 }
