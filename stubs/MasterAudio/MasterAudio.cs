@@ -38,7 +38,13 @@ namespace DarkTonic.MasterAudio
 
         public static PlaySoundResult PlaySound3DAtVector3(string sType, Vector3 sourcePosition) { return PlaySound(sType); }
 
+        public static PlaySoundResult PlaySound3DAtVector3(string sType, Vector3 sourcePosition, float volumePercentage) { return PlaySound(sType); }
+
         public static bool PlaySound3DAtVector3AndForget(string sType, Vector3 sourcePosition) { return PlaySoundAndForget(sType); }
+
+        public static PlaySoundResult PlaySound3DAtTransform(string sType, Transform sourceTrans) { return PlaySound(sType); }
+
+        public static bool PlaySound3DFollowTransformAndForget(string sType, Transform sourceTrans) { return PlaySoundAndForget(sType); }
 
         public static IEnumerator PlaySoundAndWaitUntilFinished(string sType)
         {

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
-        public float length { get; set; }
+        public float length { get; set; } = 1f;
     }
 
     public class AudioSource : Behaviour
@@ -13,10 +13,15 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public float minDistance { get; set; } = 1f;
         public float volume { get; set; } = 1f;
+        public float pitch { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool mute { get; set; }
 
         public void Play() { isPlaying = clip != null; }
-
         public void Stop() { isPlaying = false; }
+        public void Pause() { isPlaying = false; }
+        public void PlayOneShot(AudioClip c) { }
+        public void PlayOneShot(AudioClip c, float volumeScale) { }
 
         /// <summary>Plays a clip once at a point; the stand-in notes it in UnityStandIn.Device.ClipsPlayed.</summary>
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
