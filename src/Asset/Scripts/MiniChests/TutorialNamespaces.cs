@@ -1,0 +1,1 @@
+namespace Prirofen.Gamesparks.Modules.Tutorial { }

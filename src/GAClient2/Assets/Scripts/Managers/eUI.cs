@@ -1,0 +1,11 @@
+namespace GA
+{
+    public enum eUI
+    {
+        kMountMenu,
+        kFanPoints,
+        kBattleTimer,
+        kPodium,
+        kReward
+    }
+}

@@ -1,0 +1,7 @@
+namespace GA {
+    public struct RewardData {
+        public string chestName;
+        public int earnedGold;
+        public bool isChestFull;
+    }
+}
