@@ -281,7 +281,7 @@ public class BattleChest : MonoBase
 				PayToOpenGreenObj.SetActive(false);
 			}
 			PayToOpenPrice.SetActive(true);
-			priceText.GetComponent<Text>().text = System.Math.Ceiling(MetaCloud.getChestDefaultTimerHoursByTier(chest.chestTier)*4).ToString();
+			priceText.GetComponent<Text>().text = System.Math.Ceiling(MetaCloud.getChestDefaultTimerHoursByTier(chest.chestTier)*4d).ToString();
 		}
 		else if (PayToOpenGreenObj != null)
 		{
