@@ -18,6 +18,7 @@ using UnityEngine.Purchasing;
 using Fyber;
 using GameSparksRT;
 using Com.QuaraNix;
+using Db = GA.Db;
 
 public class MountSlot : MonoBase {
 

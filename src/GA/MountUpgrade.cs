@@ -15,6 +15,7 @@ using UnityEngine.Purchasing;
 using Fyber;
 using GameSparksRT;
 using Com.QuaraNix;
+using DoozyUI;
 
 public class MountUpgrade : MonoBase {
 

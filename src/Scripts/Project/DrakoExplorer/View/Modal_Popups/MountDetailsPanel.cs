@@ -5,6 +5,7 @@ using GA.Modules.Mount;
 using GA;
 
 using Prirofen.Gamesparks.Modules.Inventory;
+using Db = GA.Db;
 
 public class MountDetailsPanel : MonoBehaviour
 {

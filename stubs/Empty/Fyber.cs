@@ -1,0 +1,2 @@
+// Outside namespace that the game only names in a using line (plain stand-in): empty.
+namespace Fyber { internal static class Anchor { } }
