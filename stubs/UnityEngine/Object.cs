@@ -145,7 +145,7 @@ namespace UnityEngine
 
         static GameObject CopyObjects(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            var go = new GameObject(source.name);
+            var go = source.transform is RectTransform ? new GameObject(source.name, typeof(RectTransform)) : new GameObject(source.name);
             go.tag = source.tag;
             go.layer = source.layer;
             go.activeSelfValue = source.activeSelf;

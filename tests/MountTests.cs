@@ -1,0 +1,124 @@
+using System.Collections.Generic;
+using System.Linq;
+using GameSparks.Core;
+using GameSparksStandIn;
+using Player;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandIn;
+using Xunit;
+
+namespace Tests
+{
+    public class MountTests : GameTest
+    {
+        readonly List<string> posted = new List<string>();
+
+        void OpenCollection()
+        {
+            BackendData.Hand();
+            Engine.LoadScene("SplashLogin");
+            Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 20f);
+            Engine.Run(1f);
+            Engine.Tap("Canvas/Collection/BeastsTab");
+            Engine.Run(1f);
+            foreach (var key in new[] { "UPGRADE", "UPDATE_ITEM", "CURRENCY_CHANGE", "GAMESPARKS_ERROR" })
+                Notification.AddListener(key, info => posted.Add(key));
+        }
+
+        static string Text(string path) { return GameObject.Find(path).GetComponent<Text>().text; }
+
+        static GameObject Slot(int i) { return GameObject.Find("Canvas/Collection/MountSlots/Grid").transform.GetChild(i).gameObject; }
+
+        [Fact]
+        public void GridShowsOwnedMountsWithLevelsAndLocksTheOthers()
+        {
+            OpenCollection();
+            Assert.Equal(9, GameObject.Find("Canvas/Collection/MountSlots/Grid").transform.childCount);
+            Assert.Equal("2", Slot(0).transform.Find("Level").GetComponent<Text>().text);
+            var phoenix = Enumerable.Range(0, 9).Select(Slot).Single(s => s.GetComponent<MountSlot>().mountType == "Phoenix");
+            Assert.True(phoenix.transform.Find("Unlock").gameObject.activeSelf);
+            Assert.Equal("Unlock at division 6", phoenix.transform.Find("Unlock/Text").GetComponent<Text>().text);
+            Engine.Tap(Slot(1));
+            Engine.Step();
+            Assert.Equal("BOAR", Text("Canvas/Collection/MountDetails/Name"));
+        }
+
+        [Fact]
+        public void DetailsShowXpGoldAndUnownedUnlockDivision()
+        {
+            OpenCollection();
+            Assert.Equal("BEAR", Text("Canvas/Collection/MountDetails/Name"));
+            Assert.Equal("TANK", Text("Canvas/Collection/MountDetails/Role"));
+            Assert.Equal("Common", Text("Canvas/Collection/MountDetails/Rarity"));
+            Assert.Equal("4/4", Text("Canvas/Collection/MountDetails/XPBar/Progress"));
+            Assert.Equal("20", Text("Canvas/Collection/MountDetails/Upgrade/Gold"));
+            Assert.Equal("100", Text("Canvas/Collection/MountDetails/Stats/Hp/Value"));
+            GameObject.Find("Canvas/Collection/MountDetails").GetComponent<MountDetailsPanel>().SetUnownedMount("Phoenix");
+            Assert.Equal("Unlock at division 6", Text("Canvas/Collection/MountDetails/Locked/UnlockText"));
+            Assert.Equal("??", Text("Canvas/Collection/MountDetails/Stats/Hp/Value"));
+        }
+
+        [Fact]
+        public void UpgradeSendsLevelUpAndShowsGrowth()
+        {
+            OpenCollection();
+            var sent = new List<string>();
+            Backend.Handle("LogEventRequest", "mountLevelUp_test", request =>
+            {
+                sent.Add(request.GetString("mount"));
+                return new GSData((Dictionary<string, object>)GSJson.From(System.IO.File.ReadAllText(System.IO.Path.Combine(BackendData.Folder, "mountLevelUp_test.json"))));
+            });
+            Engine.Tap("Canvas/Collection/MountDetails/Upgrade/UpgradeButton");
+            Engine.Run(1f);
+            Assert.Equal(new[] { "Bear" }, sent);
+            Assert.Contains("UPGRADE", posted);
+            Assert.Contains("UPDATE_ITEM", posted);
+            Assert.Contains("CURRENCY_CHANGE", posted);
+            var rows = Object.FindObjectsOfType<MountStatsData>().Where(r => r.gameObject.activeInHierarchy).ToList();
+            Assert.Contains(rows, r => r.statRating.text == "100" && r.statXPAdd.text == "+10");
+            Assert.Equal(".Lvl 3", Text("Canvas/Collection/MountDetails/Level"));
+        }
+
+        [Fact]
+        public void UpgradeShortOfXpOpensPopupAndSendsNothing()
+        {
+            OpenCollection();
+            Engine.Tap(Slot(1));
+            Engine.Step();
+            var before = Backend.Requests.Count;
+            Engine.Tap("Canvas/Collection/MountDetails/Upgrade/UpgradeDisabled");
+            Engine.Run(0.5f);
+            Assert.NotNull(GameObject.Find("PopupNotEnoughMounts"));
+            Assert.DoesNotContain(Backend.Requests.Skip(before), r => r.GetString("eventKey") == "mountLevelUp_test");
+        }
+
+        [Fact]
+        public void UpgradeBackendErrorPostsGameSparksError()
+        {
+            OpenCollection();
+            Backend.Handle("LogEventRequest", "mountLevelUp_test", request => Backend.Error("mountLevelUp_test", "script failed"));
+            Engine.Tap("Canvas/Collection/MountDetails/Upgrade/UpgradeButton");
+            Engine.Run(1f);
+            Assert.Contains("GAMESPARKS_ERROR", posted);
+            Assert.DoesNotContain("UPGRADE", posted);
+        }
+
+        [Fact]
+        public void LoadoutShowsPotionsAndEquipsOne()
+        {
+            OpenCollection();
+            Engine.Tap("Canvas/Collection/Potions");
+            Engine.Step();
+            var grid = GameObject.Find("Canvas/Collection/MountDetails/Loadout/Grid").transform;
+            Assert.Equal(3, grid.childCount);
+            Assert.True(grid.GetChild(0).Find("Available").gameObject.activeSelf);
+            Assert.True(grid.GetChild(1).Find("OutOfStock").gameObject.activeSelf);
+            Assert.True(grid.GetChild(2).Find("Locked").gameObject.activeSelf);
+            Engine.Tap(grid.GetChild(0).gameObject);
+            Engine.Run(0.5f);
+            Assert.Equal("Speed Potion", Text("Canvas/Collection/MountDetails/PotionDetails/Name"));
+            Assert.Contains(Backend.Requests, r => r.GetString("eventKey") == "battle_consumable_equip");
+        }
+    }
+}
