@@ -315,6 +315,7 @@ namespace Player
             Social(canvas.transform);
             MainMenuUi(canvas.transform);
             Chests(canvas.transform);
+            MountCollection(canvas.transform);
             var profile = Ui("Profile", canvas.transform);
             var version = Label("Version", profile.transform, "").gameObject.AddComponent<ServerModeSettingsScreen>();
             version.text = version.GetComponent<Text>();

@@ -54,7 +54,7 @@ namespace Tests
             var text = log.ToString();
             Assert.Contains("[CoolaData] setup user " + Backend.PlayerId, text);
             var first = Analytics("screen_first").Single().GetGSData("data");
-            Assert.Equal("Bear", first.GetString("mount_id"));
+            Assert.Equal("Bear,Boar,Wolf", first.GetString("mount_id"));
             Assert.Equal("500", first.GetString("gold_balance"));
             Assert.Single(Analytics("install"));
             Assert.Contains("[CoolaData] install {\"player_id\":\"" + Backend.PlayerId + "\",\"revision\":\"1.0\",\"bundleId\":\"com.ga.game\",\"test\":2.0}", text);
@@ -72,7 +72,7 @@ namespace Tests
                 Notification.Post("CHEST_OPEN", "ChestSilver", "locked", 0, 3600L);
                 Notification.Post("CHEST_CLAIM", "ChestWood", new[]
                 {
-                    new PopupChestUnlock.ChestRewardItem { category = "MountXP", itemId = "Boar", amount = 5 },
+                    new PopupChestUnlock.ChestRewardItem { category = "MountXP", itemId = "Dragon", amount = 5 },
                     new PopupChestUnlock.ChestRewardItem { category = "Currency", itemId = "Gold", amount = 30 },
                 }, "shop");
                 Notification.Post("STORE_PURCHASE_ITEM", new StoreItemModel { id = "gold_pack", currency_type = "Gems", value = 1000 }, "Used");
@@ -89,7 +89,7 @@ namespace Tests
             Assert.Equal("1.5", Analytics("tutorial").Single().GetGSData("data").GetString("time_elapsed"));
             Assert.Equal("3600", Analytics("chest_speed").Single().GetGSData("data").GetString("time_left"));
             var claim = Analytics("chest_claim").Single().GetGSData("data");
-            Assert.Equal("{[{\"id\":\"Boar\",\"amount\":5,\"new\":True}]}", claim.GetString("mountid_acquired"));
+            Assert.Equal("{[{\"id\":\"Dragon\",\"amount\":5,\"new\":True}]}", claim.GetString("mountid_acquired"));
             Assert.Equal("30", claim.GetString("gold_acquired"));
             Assert.Contains("source=Gems to Gold", output);
             Assert.Single(Analytics("store_purchase_game"));

@@ -2,3 +2,11 @@
 namespace DarkArtsStudios.ScreenshotCreator.Runtime { internal static class Anchor { } }
 namespace GreatArcStudios { internal static class Anchor { } }
 namespace GA.Utils { internal static class Anchor { } }
+namespace BadWordFilter { internal static class Anchor { } }
+namespace BestHTTP.Examples { internal static class Anchor { } }
+namespace Com.QuaraNix { internal static class Anchor { } }
+namespace DarkArtsStudios.Utilities { internal static class Anchor { } }
+namespace ES1 { internal static class Anchor { } }
+namespace Fyber { internal static class Anchor { } }
+namespace TKUtils { internal static class Anchor { } }
+namespace UnityEngine.Purchasing { internal static class Anchor { } }

@@ -8,6 +8,9 @@ public class TutorialManager : MonoBehaviour
 	public static TutorialManager Instance;
 
 	public float battleTimeLeft;
+	public float tutorialTimeElapsed;
+
+	public PotionDetailsPanel itemDetailsPanel;
 	public int battleNumber = 1;
 
 	Dictionary<int, float> scores = new Dictionary<int, float>();
@@ -15,6 +18,11 @@ public class TutorialManager : MonoBehaviour
 	void Awake()
 	{
 		Instance = this;
+	}
+
+	public PotionDetailsPanel GetPotionDetailsPanel()
+	{
+		return itemDetailsPanel;
 	}
 
 	public static TutorialManager FindInScene()
