@@ -219,6 +219,7 @@ namespace Player
             League();
             Social(canvas.transform);
             MainMenuUi(canvas.transform);
+            Menu(canvas.transform);
             var profile = Ui("Profile", canvas.transform);
             var version = Label("Version", profile.transform, "").gameObject.AddComponent<ServerModeSettingsScreen>();
             version.text = version.GetComponent<Text>();

@@ -9,5 +9,6 @@ namespace Prirofen.Social.Platform
         public string userName;
         public bool online;
         public Sprite portrait;
+        public GA.PlayerDataObject gameData;
     }
 }

@@ -1,0 +1,7 @@
+public static class FeatureLockModule
+{
+    public static void RequestUpdate()
+    {
+        Notification.Post(NotificationEvents.FEATURE_LOCK_UPDATE);
+    }
+}
