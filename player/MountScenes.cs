@@ -58,7 +58,7 @@ namespace Player
             foreach (var m in MountNames) icons.iconResourceList.Add(Icon(m, m));
             foreach (var p in new[] { "speed_potion", "damage_potion", "teleport_potion", "common", "rare" }) icons.iconResourceList.Add(Icon(p, p));
             for (var d = 1; d <= 10; d++) icons.iconResourceList.Add(Icon("division_" + d, "division_" + d));
-            new GameObject("IconResources", typeof(IconResourceContainer)).GetComponent<IconResourceContainer>().resources = new[] { icons };
+            AddIcons(icons);
 
             var collection = Ui("Collection", canvas);
             var details = Ui("MountDetails", collection.transform, typeof(MountDetailsPanel)).GetComponent<MountDetailsPanel>();

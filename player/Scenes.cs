@@ -1,5 +1,6 @@
 // The game's scenes and Resources prefabs, built with the game's own components in place of the engine's scene files.
 using System;
+using System.Linq;
 using System.Reflection;
 using GA;
 using GA.Modules.Currency;
@@ -49,6 +50,14 @@ namespace Player
                 return;
             }
             throw new MissingFieldException(target.GetType().Name, field);
+        }
+
+        /// <summary>Adds an icon set to the scene's IconResourceContainer, made on first use.</summary>
+        public static void AddIcons(IconResource icons)
+        {
+            var go = GameObject.Find("Icons") ?? new GameObject("Icons", typeof(IconResourceContainer));
+            var container = go.GetComponent<IconResourceContainer>();
+            container.resources = container.resources.Concat(new[] { icons }).ToArray();
         }
 
         static GameObject Popup(string name, string title)
@@ -316,6 +325,7 @@ namespace Player
             MainMenuUi(canvas.transform);
             Chests(canvas.transform);
             MountCollection(canvas.transform);
+            Menu(canvas.transform);
             var profile = Ui("Profile", canvas.transform);
             var version = Label("Version", profile.transform, "").gameObject.AddComponent<ServerModeSettingsScreen>();
             version.text = version.GetComponent<Text>();

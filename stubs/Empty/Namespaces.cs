@@ -10,3 +10,4 @@ namespace ES1 { internal static class Anchor { } }
 namespace Fyber { internal static class Anchor { } }
 namespace TKUtils { internal static class Anchor { } }
 namespace UnityEngine.Purchasing { internal static class Anchor { } }
+namespace RendaLor.WEP { internal static class Anchor { } }

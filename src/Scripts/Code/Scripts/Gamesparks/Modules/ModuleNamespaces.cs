@@ -4,3 +4,4 @@ namespace Prirofen.Gamesparks.Modules.Api.Attributes { }
 namespace Prirofen.Gamesparks.Modules.Auth { }
 namespace Prirofen.Gamesparks.Modules.Market { }
 namespace GA.Notifications { }
+namespace GA.Social.UI { }
