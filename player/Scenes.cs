@@ -370,6 +370,7 @@ namespace Player
             Mount("Tut_Player_Boar0", GA.Db.MountType.Boar, typeof(MountBoarAttack), true, 0, new Vector3(0, 0, -10));
             Mount("Tut_Bot_Bear", GA.Db.MountType.Bear, typeof(MountBearAttack), false, 1, new Vector3(0, 0, 10));
             Crystal("Crystal", new Vector3(20, 0, 0));
+            Arena();
         }
 
         public static GameObject Wall(string name, Vector3 position, Vector3 size)
@@ -394,8 +395,8 @@ namespace Player
                 case GA.Db.MountType.Boar: active.skillType = GA.Db.SkillType.GainLifeSteal; passive.skillType = GA.Db.SkillType.GainDamage; passive.damage = 1.5f; passive.atkspeed_plus = 1.2f; break;
                 case GA.Db.MountType.Bear: stats.maxHp = 800; attack.attackDamage = 60; attack.attackRate = 0.8f; move.moveSpeed = 5; active.skillType = GA.Db.SkillType.Charge; active.damage = 150; active.effect_duration = 0; passive.skillType = GA.Db.SkillType.Cripple; passive.speed_plus = 30; passive.effect_duration = 2; break;
                 case GA.Db.MountType.Dragon: attack.attackRange = 6; active.skillType = GA.Db.SkillType.Firewall; break;
-                case GA.Db.MountType.Wolf: move.moveSpeed = 7; active.skillType = GA.Db.SkillType.Pounce; active.offset_distance = 6; passive.skillType = GA.Db.SkillType.Backstab; passive.damage = 2; break;
-                case GA.Db.MountType.Horse: move.moveSpeed = 8; active.skillType = GA.Db.SkillType.BoltForm; active.offset_distance = 8; break;
+                case GA.Db.MountType.Wolf: move.moveSpeed = 7; active.skillType = GA.Db.SkillType.Pounce; active.offset_distance = 6; passive.skillType = GA.Db.SkillType.Backstab; passive.damage = 50; break;
+                case GA.Db.MountType.Horse: move.moveSpeed = 8; active.skillType = GA.Db.SkillType.BoltForm; active.offset_distance = 8; active.damage = 20; break;
                 case GA.Db.MountType.Spider: attack.attackRange = 5; active.skillType = GA.Db.SkillType.WebBallDropping; break;
                 case GA.Db.MountType.Scorpion: active.skillType = GA.Db.SkillType.Burrow; passive.skillType = GA.Db.SkillType.Sting; passive.damage = 100; break;
                 case GA.Db.MountType.Phoenix: active.skillType = GA.Db.SkillType.DiveForward; active.offset_distance = 8; break;

@@ -364,7 +364,7 @@ namespace UnityStandIn
             {
                 if (i.repeat > 0f) i.time += i.repeat;
                 else invokes.Remove(i);
-                if (i.target.destroyed || !i.target.gameObject.activeInHierarchy) continue;
+                if (i.target.destroyed) continue;
                 Messages.Send(i.target, i.method, null);
             }
 
