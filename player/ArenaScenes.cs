@@ -14,13 +14,22 @@ namespace Player
         {
             RegisterZones();
 
+            var mounts = new GameObject("Mounts").transform;
+            var deferred = Engine.DeferAwake();
             foreach (var (type, attack) in new[] { (GA.Db.MountType.Horse, typeof(MountHorseAttack)), (GA.Db.MountType.Dragon, typeof(MountShotGunAttack)), (GA.Db.MountType.Wolf, typeof(MountWolfAttack)), (GA.Db.MountType.Bear, typeof(MountBearAttack)) })
-                Mount("Tut_Player_" + type, type, attack, true, 0, new Vector3(0, 0, -10)).SetActive(false);
-            RemoteMount("Net_Spider", GA.Db.MountType.Spider, typeof(MountSpiderAttack), 2, new Vector3(-20, 0, 20));
+            {
+                var mount = Mount("Tut_Player_" + type, type, attack, true, 0, new Vector3(0, 0, -10));
+                mount.transform.SetParent(mounts, true);
+                mount.SetActive(false);
+            }
+            RemoteMount("Net_Spider", GA.Db.MountType.Spider, typeof(MountSpiderAttack), 2, new Vector3(-20, 0, 20)).transform.SetParent(mounts, true);
             var scorpion = RemoteMount("Net_Scorpion", GA.Db.MountType.Scorpion, typeof(MountScorpionAttack), 3, new Vector3(20, 0, 20));
             var sting = new GameObject("Sting", typeof(ParticleSystem));
             sting.transform.SetParent(scorpion.transform, false);
             Set(scorpion.GetComponent<MountScorpionAttack>(), "stingParticle", sting.GetComponent<ParticleSystem>());
+            scorpion.transform.Find("TriggerRelay").GetComponent<SphereCollider>().radius = 3f;
+            scorpion.transform.SetParent(mounts, true);
+            deferred.Dispose();
 
             var fireGenerator = new GameObject("FireGenerator", typeof(FireGenerator));
             fireGenerator.transform.position = new Vector3(-30, 0, -30);

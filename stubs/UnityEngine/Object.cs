@@ -228,7 +228,7 @@ namespace UnityEngine
                 foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     if (f.IsInitOnly || f.IsDefined(typeof(NonSerializedAttribute), false)) continue;
-                    if (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) yield return f;
+                    if (f.IsPublic || f.IsDefined(typeof(SerializeField), false) || typeof(Collider).IsAssignableFrom(t)) yield return f;
                 }
                 if (!walkBase) yield break;
             }
