@@ -282,7 +282,7 @@ namespace Player
             var login = splash.GetComponent<LoginProcess>();
             login.nextScene = "MainMenu";
             login.tutorialScene = "Tutorial";
-            login.enableTutorial = false;
+            login.enableTutorial = true;
             login.completeDelay = 1f;
             login.loading = splash.GetComponent<SplashLoading>();
             login.loading.loadingbar = bar.GetComponent<LoadingBar>();
@@ -370,6 +370,7 @@ namespace Player
             Mount("Tut_Player_Boar0", GA.Db.MountType.Boar, typeof(MountBoarAttack), true, 0, new Vector3(0, 0, -10));
             Mount("Tut_Bot_Bear", GA.Db.MountType.Bear, typeof(MountBearAttack), false, 1, new Vector3(0, 0, 10));
             Crystal("Crystal", new Vector3(20, 0, 0));
+            TutorialUi(canvas.transform);
         }
 
         public static GameObject Wall(string name, Vector3 position, Vector3 size)

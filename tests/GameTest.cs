@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Each test starts from a fresh engine with the player's scenes and resources registered.</summary>
+    /// <summary>Each test starts from a fresh engine with the player's scenes and resources registered, as a player who has a display name (so the splash leads to MainMenu, not the tutorial).</summary>
     public abstract class GameTest
     {
         protected GameTest()
@@ -14,6 +14,7 @@ namespace Tests
             Engine.Reset();
             Notification.Clean();
             Scenes.Register();
+            UnityEngine.PlayerPrefs.SetString(GSAccount.PREFKEY_DISPLAYNAME, "Rider");
         }
     }
 }

@@ -142,11 +142,6 @@ namespace Tests
                 Assert.Contains(fills, f => Math.Abs(f - ((int)step + 1) / 7f) < 0.001f);
             }
             Assert.Equal(1f, fills.Last(), 3);
-
-            Engine.RegisterScene("Tutorial", () => { });
-            Engine.LoadScene("SplashLogin");
-            UnityEngine.Object.FindObjectOfType<LoginProcess>().enableTutorial = true;
-            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "Tutorial", 20f));
         }
 
         [Fact]

@@ -2,3 +2,4 @@
 namespace DarkArtsStudios.ScreenshotCreator.Runtime { internal static class Anchor { } }
 namespace GreatArcStudios { internal static class Anchor { } }
 namespace GA.Utils { internal static class Anchor { } }
+namespace Prirofen.Nfc { internal static class Anchor { } }

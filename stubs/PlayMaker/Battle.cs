@@ -1,4 +1,4 @@
-// PlayMaker (working replacement): PlayMakerFSM.BroadcastEvent, the events broadcast kept in order.
+// PlayMaker (working replacement): PlayMakerFSM.BroadcastEvent, delivered to every FSM present; the events broadcast kept in order.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -11,5 +11,6 @@ public partial class PlayMakerFSM : MonoBehaviour
     {
         Broadcasts.Add(fsmEventName);
         Debug.Log("[PlayMaker] " + fsmEventName);
+        foreach (var fsm in FindObjectsOfType<PlayMakerFSM>()) fsm.SendEvent(fsmEventName);
     }
 }

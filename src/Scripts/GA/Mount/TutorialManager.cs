@@ -9,12 +9,32 @@ public class TutorialManager : MonoBehaviour
 
 	public float battleTimeLeft;
 	public int battleNumber = 1;
+	public float tutorialTimeElapsed;
+	public TutorialOverlay tutorialOverlay;
 
 	Dictionary<int, float> scores = new Dictionary<int, float>();
 
 	void Awake()
 	{
 		Instance = this;
+	}
+
+	void Update()
+	{
+		tutorialTimeElapsed += Time.deltaTime;
+	}
+
+	public void FocusAtRectTransform(RectTransform obj, bool show)
+	{
+		if (show)
+			tutorialOverlay.SetFocusTarget(obj);
+		else
+			tutorialOverlay.Hide();
+	}
+
+	public bool AnalyticsRepeated(string id)
+	{
+		return false;
 	}
 
 	public static TutorialManager FindInScene()

@@ -1,0 +1,4 @@
+public enum PickupType {
+	HealthPack,
+	Speedup
+}
