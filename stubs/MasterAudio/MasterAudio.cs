@@ -21,6 +21,7 @@ namespace DarkTonic.MasterAudio
                 MutedBuses.Clear();
                 PlaylistName = null;
                 PlaylistVolume = 1f;
+                PlaylistStopped = false;
             };
         }
 
@@ -65,6 +66,12 @@ namespace DarkTonic.MasterAudio
         public static void FadePlaylistToVolume(float targetVolume, float fadeTime) { PlaylistVolume = targetVolume; }
 
         public static void ChangePlaylistByName(string playlistName, bool playFirstClip = true) { PlaylistName = playlistName; }
+
+        public static bool PlaylistStopped;
+
+        public static void StopPlaylist() { PlaylistStopped = true; }
+
+        public static void RestartPlaylist() { PlaylistStopped = false; }
     }
 
     public class PlaySoundResult

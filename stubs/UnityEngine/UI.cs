@@ -75,6 +75,7 @@ namespace UnityEngine
     {
         public RenderMode renderMode { get; set; }
         public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; }
         public bool overrideSorting { get; set; }
         public float scaleFactor { get; set; } = 1f;
         public Camera worldCamera { get; set; }

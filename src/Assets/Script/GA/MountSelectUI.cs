@@ -215,7 +215,7 @@ namespace GA
             {
                 if (SceneManager.GetActiveScene().name == "Tutorial")
                 {
-                    TutorialManager tm = GA.TutorialManager.FindInScene();
+                    TutorialManager tm = TutorialManager.FindInScene();
                     if (tm != null)
                     {
                         PlayMakerFSM.BroadcastEvent("MountChosen");

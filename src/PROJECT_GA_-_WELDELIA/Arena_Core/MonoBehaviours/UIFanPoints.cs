@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace GA
 {
@@ -7,6 +8,7 @@ namespace GA
         public static UIFanPoints Instance;
 
         public string[] tutorialBotNames = new string[0];
+        public Text[] tutorialPointTexts = new Text[0];
 
         void Awake()
         {
@@ -18,6 +20,12 @@ namespace GA
             if (battlerId >= 0 && battlerId < tutorialBotNames.Length)
                 return tutorialBotNames[battlerId];
             return "Bot " + battlerId;
+        }
+
+        public void Tutorial_UpdatePoints(int battlerId, float points)
+        {
+            if (battlerId >= 0 && battlerId < tutorialPointTexts.Length)
+                tutorialPointTexts[battlerId].text = Mathf.FloorToInt(points).ToString();
         }
     }
 }

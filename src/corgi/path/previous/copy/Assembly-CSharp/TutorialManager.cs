@@ -4,6 +4,7 @@ using System.Collections;
 using Crosstales.BWF;
 using System.Collections.Generic;
 using GA;
+using Db = GA.Db;
 using System.Linq;
 using GameSparks.Api.Responses;
 using DoozyUI;

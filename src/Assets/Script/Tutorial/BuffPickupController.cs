@@ -1,0 +1,9 @@
+using UnityEngine;
+
+namespace GA
+{
+	public class BuffPickupController : MonoBehaviour
+	{
+		public int buffType;
+	}
+}
