@@ -13,6 +13,7 @@ namespace Player
         /// <summary>The tutorial's UI on the arena's canvas and the FSM that stands in for the tutorial's FSM asset, with its opening states.</summary>
         public static void TutorialUi(Transform canvas)
         {
+            AnalyticsHub();
             TutorialPickups();
             var hud = Ui("Hud", canvas);
             var title = Label("Title", hud.transform, "");
