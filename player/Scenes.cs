@@ -383,6 +383,7 @@ namespace Player
             Mount("Tut_Bot_Bear", GA.Db.MountType.Bear, typeof(MountBearAttack), false, 1, new Vector3(0, 0, 10));
             Crystal("Crystal", new Vector3(20, 0, 0));
             Arena();
+            TutorialUi(canvas.transform);
         }
 
         public static GameObject Wall(string name, Vector3 position, Vector3 size)

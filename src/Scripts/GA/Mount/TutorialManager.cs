@@ -9,9 +9,10 @@ public class TutorialManager : MonoBehaviour
 
 	public float battleTimeLeft;
 	public float tutorialTimeElapsed;
+	public int battleNumber = 1;
+	public TutorialOverlay tutorialOverlay;
 
 	public PotionDetailsPanel itemDetailsPanel;
-	public int battleNumber = 1;
 
 	Dictionary<int, float> scores = new Dictionary<int, float>();
 
@@ -23,6 +24,24 @@ public class TutorialManager : MonoBehaviour
 	public PotionDetailsPanel GetPotionDetailsPanel()
 	{
 		return itemDetailsPanel;
+	}
+
+	void Update()
+	{
+		tutorialTimeElapsed += Time.deltaTime;
+	}
+
+	public void FocusAtRectTransform(RectTransform obj, bool show)
+	{
+		if (show)
+			tutorialOverlay.SetFocusTarget(obj);
+		else
+			tutorialOverlay.Hide();
+	}
+
+	public bool AnalyticsRepeated(string id)
+	{
+		return false;
 	}
 
 	public static TutorialManager FindInScene()

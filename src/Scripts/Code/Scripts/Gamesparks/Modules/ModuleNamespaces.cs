@@ -5,3 +5,4 @@ namespace Prirofen.Gamesparks.Modules.Auth { }
 namespace Prirofen.Gamesparks.Modules.Market { }
 namespace GA.Notifications { }
 namespace GA.Social.UI { }
+namespace Prirofen.Nfc { }
