@@ -38,7 +38,7 @@ namespace DoozyUI
             onInAnimationsFinish.Invoke();
         }
 
-        public void Hide(bool instantAction)
+        public void Hide(bool instantAction = false)
         {
             visible = false;
             onOutAnimationsStart.Invoke();

@@ -9,5 +9,4 @@ namespace DarkArtsStudios.Utilities { internal static class Anchor { } }
 namespace ES1 { internal static class Anchor { } }
 namespace Fyber { internal static class Anchor { } }
 namespace TKUtils { internal static class Anchor { } }
-namespace UnityEngine.Purchasing { internal static class Anchor { } }
 namespace RendaLor.WEP { internal static class Anchor { } }

@@ -619,7 +619,7 @@ namespace GA
 		}
 		 // MOUNT MANAGMENT DONE
 
-		public static void UpdateChestTier(System.Action callback)
+		public static void UpdateChestTier(System.Action callback = null)
 		{
 			int last_division = PlayerCloud.GetPrestigeCurrentRank("free_for_all");
 			if (chestTierInfo == null)

@@ -1,0 +1,10 @@
+namespace GA
+{
+	public enum StoreCategoryType
+	{
+		kGold,
+		kGem,
+		kChest,
+		kPotion,
+	}
+}

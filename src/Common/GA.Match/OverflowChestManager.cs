@@ -1,0 +1,7 @@
+namespace GA
+{
+    public static class OverflowChestManager
+    {
+        public static string ItemId;
+    }
+}

@@ -1,0 +1,3 @@
+namespace GA {
+    public delegate void PurchaseCallback(string status);
+}
