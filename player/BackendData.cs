@@ -20,6 +20,7 @@ namespace Player
                 var json = File.ReadAllText(file);
                 Backend.Handle("LogEventRequest", key, request => Answer(key, json));
             }
+            StoreBackend.Hand();
             var videos = File.ReadAllText(Path.Combine(Folder, "everyplay", "search.json"));
             UnityStandIn.EveryplayApi.Answer = url => SearchVideos(videos, url);
         }
@@ -32,6 +33,7 @@ namespace Player
                 var bundle = (Dictionary<string, object>)data["bundle"];
                 bundle["_id"] = Backend.PlayerId;
                 PushWallets(bundle);
+                StoreBackend.PushWithBundle(bundle);
                 foreach (var file in Directory.GetFiles(Path.Combine(Folder, "messages"), "*.json"))
                 {
                     Backend.SendScriptMessage(Path.GetFileNameWithoutExtension(file), new GSData((Dictionary<string, object>)GSJson.From(File.ReadAllText(file))));

@@ -41,15 +41,6 @@ namespace Player
 
             var loading = Ui("MatchLoading", canvas, typeof(MatchMakingLoadingBar)).GetComponent<MatchMakingLoadingBar>();
             loading.LoadingSliderFill = Ui("Slider", loading.transform, typeof(Slider)).GetComponent<Slider>();
-
-            menu.GetComponent<MainMenu>().StartCoroutine(StoreStart());
-        }
-
-        /// <summary>What the store screen does on Start (StoreMenu): it asks for the chest tiers that the arena card reads.</summary>
-        static IEnumerator StoreStart()
-        {
-            yield return null;
-            MetaCloud.UpdateChestTier(null);
         }
 
         static void Icons()

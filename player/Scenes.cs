@@ -160,6 +160,7 @@ namespace Player
             go.GetComponent<ApiKeyLibrary>().keyLists.Add(new ApiKeyLibrary.ApiKeyList { buildType = prodInfo.builtTypeCode, apiKeys = new System.Collections.Generic.List<ApiKeyLibrary.ApiKeyItem>() });
             AnalyticsObjects(manager);
             VideoObjects(manager);
+            StoreServices(manager);
             return manager;
         }
 
@@ -326,6 +327,7 @@ namespace Player
             Chests(canvas.transform);
             MountCollection(canvas.transform);
             Menu(canvas.transform);
+            Store(canvas.transform);
             var profile = Ui("Profile", canvas.transform);
             var version = Label("Version", profile.transform, "").gameObject.AddComponent<ServerModeSettingsScreen>();
             version.text = version.GetComponent<Text>();

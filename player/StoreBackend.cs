@@ -1,0 +1,86 @@
+// The server's store: the listing (backend/store/basic.json) pushed as data_update_store with the player's bundle and on store_retrieve_listing; gem purchases against the player's wallet; the Google Play receipt check adds the bundle's gems.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using GameSparks.Core;
+using GameSparksStandIn;
+
+namespace Player
+{
+    public static class StoreBackend
+    {
+        static Dictionary<string, object> wallet = new Dictionary<string, object> { { "gems", 0L }, { "gold", 0L } };
+
+        static string Listing { get { return File.ReadAllText(Path.Combine(BackendData.Folder, "store", "basic.json")); } }
+
+        public static void Hand()
+        {
+            Backend.Handle("LogEventRequest", "store_retrieve_listing", request =>
+            {
+                PushListing();
+                return new GSData(new Dictionary<string, object> { { "status", "SUCCESS" } });
+            });
+            Backend.Handle("LogEventRequest", "store_purchase_item", Purchase);
+            Backend.Handle("GooglePlayBuyGoodsRequest", null, GooglePurchase);
+        }
+
+        /// <summary>With the bundle: the store listing, and the wallet the purchases count from.</summary>
+        public static void PushWithBundle(Dictionary<string, object> bundle)
+        {
+            wallet = new Dictionary<string, object>((Dictionary<string, object>)bundle["wallet"]);
+            PushListing();
+        }
+
+        static void PushListing()
+        {
+            Backend.SendScriptMessage("data_update_store", new GSData((Dictionary<string, object>)GSJson.From(Listing)));
+        }
+
+        static Dictionary<string, object> Item(string id)
+        {
+            var items = (List<object>)((Dictionary<string, object>)GSJson.From(Listing))["items"];
+            return items.Cast<Dictionary<string, object>>().FirstOrDefault(i => (string)i["id"] == id);
+        }
+
+        static long Balance(string key) { return Convert.ToInt64(wallet[key]); }
+
+        /// <summary>A purchase with gems: gold packs add gold, potions and chests are taken for the gems.</summary>
+        static GSData Purchase(GSData request)
+        {
+            var item = Item(request.GetString("item_id"));
+            if (item == null) return Answer("ITEM_NOT_AVAILABLE", 0, 0);
+            long cost = Convert.ToInt64(item["cost"]);
+            if ((string)item["currency_type"] == "Gems")
+            {
+                if (Balance("gems") < cost) return Answer("NOT_ENOUGH_GEMS", Balance("gems"), 0);
+                wallet["gems"] = Balance("gems") - cost;
+            }
+            long value = Convert.ToInt64(item["value"]);
+            if ((string)item["category"] == "gold") wallet["gold"] = Balance("gold") + value;
+            Backend.SendScriptMessage("data_update_currencywallet", new GSData(new Dictionary<string, object>(wallet)));
+            return Answer("SUCCESS", Balance("gems"), value);
+        }
+
+        static GSData Answer(string status, long balance, long value)
+        {
+            return new GSData(new Dictionary<string, object>
+            {
+                { "status", status },
+                { "result", new Dictionary<string, object> { { "currency_balance", balance }, { "purchased_value", value } } },
+                { "rewards", new List<object>() }
+            });
+        }
+
+        /// <summary>The Google Play receipt check: the signed purchase names the product, whose gems go to the wallet.</summary>
+        static GSData GooglePurchase(GSData request)
+        {
+            var signed = (Dictionary<string, object>)GSJson.From(request.GetString("signedData"));
+            var item = Item((string)signed["productId"]);
+            if (item == null || string.IsNullOrEmpty(request.GetString("signature"))) return new GSData(new Dictionary<string, object> { { "status", "FAILED_PURCHASE" }, { "gem_balance", Balance("gems") } });
+            wallet["gems"] = Balance("gems") + Convert.ToInt64(item["value"]);
+            Backend.SendScriptMessage("data_update_currencywallet", new GSData(new Dictionary<string, object>(wallet)));
+            return new GSData(new Dictionary<string, object> { { "status", "SUCCESS" }, { "gem_balance", Balance("gems") }, { "meta_version", "1.0.0" }, { "client_version", "1.0.0" } });
+        }
+    }
+}
