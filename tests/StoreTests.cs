@@ -1,0 +1,173 @@
+using System.Collections.Generic;
+using System.Linq;
+using GA;
+using GA.UI;
+using GameSparks.Core;
+using GameSparksStandIn;
+using Player;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandIn;
+using Xunit;
+
+namespace Tests
+{
+    public class StoreTests : GameTest
+    {
+        readonly List<string> posted = new List<string>();
+        readonly List<CurrencyItem> changes = new List<CurrencyItem>();
+
+        void ToMainMenu()
+        {
+            BackendData.Hand();
+            Engine.LoadScene("SplashLogin");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 20f));
+            Engine.Run(0.5f);
+            foreach (var name in new[] { "STORE_PURCHASE_ITEM", "STORE_PURCHASE_GEMS" }) Notification.AddListener(name, info => posted.Add(name));
+            Notification.AddListener("CURRENCY_CHANGE", info => changes.Add(info.Get<CurrencyItem>(0)));
+        }
+
+        static Transform Shelf(string category) { return GameObject.Find("Canvas/Store/Scroll/Content/" + category).transform; }
+
+        static PurchaseItem Tile(string category, int index) { return Shelf(category).GetChild(index).GetComponent<PurchaseItem>(); }
+
+        static List<GSData> Sent(string requestClass, string eventKey = null)
+        {
+            return Backend.Requests.Where(r => r.GetString("@class") == "." + requestClass && (eventKey == null || r.GetString("eventKey") == eventKey)).ToList();
+        }
+
+        static bool Shown(string path) { return GameObject.Find(path) != null; }
+
+        [Fact]
+        public void StoreScreenFillsAShelfPerCategoryAndScrollsToOne()
+        {
+            ToMainMenu();
+            Assert.Equal(new[] { 3, 2, 2, 2 }, Player.Scenes.StoreCategories.Select(c => Shelf(c).childCount).ToArray());
+            var gold = Tile("gold", 0);
+            Assert.Equal("A PILE OF GOLD", gold.textLabel.text);
+            Assert.Equal("10", gold.textCostInGame.text);
+            Assert.Equal("100", gold.textBuyAmount.text);
+            Assert.Equal("gold_pack_01", gold.purchaseItemIcon.GetComponent<Image>().sprite.name);
+            Assert.Equal("$0.99", Tile("gems", 0).textCostMoney.text);
+            Assert.Equal(Color.white, gold.textCostInGame.color);
+            Assert.Equal(new Color(0.5f, 0.5f, 0.5f), Tile("gold", 2).textCostInGame.color);
+
+            Engine.Tap("Canvas/Store/Categories/potion");
+            Assert.Equal(3 * 680f, GameObject.Find("Canvas/Store/Scroll/Content").GetComponent<RectTransform>().anchoredPosition.y);
+        }
+
+        [Fact]
+        public void BuyingGoldWithGemsChangesBothBalances()
+        {
+            ToMainMenu();
+            Engine.Tap(Tile("gold", 0).gameObject);
+            Engine.Run(0.5f);
+            var request = Assert.Single(Sent("LogEventRequest", "store_purchase_item"));
+            Assert.Equal("gold_pack_01", request.GetString("item_id"));
+            Assert.Contains("STORE_PURCHASE_ITEM", posted);
+            Assert.Contains(changes, c => c.type == CurrencyType.Gems && c.value == 40);
+            Assert.Equal(40, PlayerCloud.GetCurrency(CurrencyType.Gems));
+            Assert.Equal(600, PlayerCloud.GetCurrency(CurrencyType.Gold));
+        }
+
+        [Fact]
+        public void TooFewGemsOpenNotEnoughGemsAndSendsNothing()
+        {
+            ToMainMenu();
+            Engine.Tap(Tile("gold", 2).gameObject);
+            Engine.Run(0.5f);
+            Assert.True(Shown("Canvas/NotEnoughGems"));
+            Assert.Empty(Sent("LogEventRequest", "store_purchase_item"));
+        }
+
+        [Fact]
+        public void BuyingGemsFailsUnpaid()
+        {
+            ToMainMenu();
+            Engine.Tap(Tile("gems", 0).gameObject);
+            Engine.Run(0.5f);
+            Assert.True(Shown("Canvas/PopupError"));
+            Assert.Empty(Sent("GooglePlayBuyGoodsRequest"));
+            Assert.Empty(Billing.Confirmed);
+            Assert.Equal(50, PlayerCloud.GetCurrency(CurrencyType.Gems));
+        }
+
+        [Fact]
+        public void APaidGemPurchaseIsVerifiedByGameSparksThenConsumed()
+        {
+            ToMainMenu();
+            Billing.PayNextPurchase();
+            Engine.Tap(Tile("gems", 0).gameObject);
+            Engine.Run(0.5f);
+            var receipt = Assert.Single(Sent("GooglePlayBuyGoodsRequest"));
+            Assert.Contains("ga_cashbundle_01", receipt.GetString("signedData"));
+            Assert.Equal(new[] { "ga_cashbundle_01" }, Billing.Confirmed);
+            Assert.Contains("STORE_PURCHASE_GEMS", posted);
+            Assert.Contains(changes, c => c.type == CurrencyType.Gems && c.value == 130);
+            Assert.False(Shown("Canvas/PopupError"));
+        }
+
+        [Fact]
+        public void ChestSlotsFullOpensTheOverflowChestWithGems()
+        {
+            ToMainMenu();
+            OverflowChestManager.ItemId = "ChestSilver";
+            DoozyHelper.Get.ShowModalWindow("PopupChestSlotsFull", "ChestSilver");
+            Engine.Run(0.2f);
+            Assert.Equal("20", GameObject.Find("PopupChestSlotsFull/PopupChestSlotsFull/OpenWithGems/Price").GetComponent<Text>().text);
+            Engine.Tap("PopupChestSlotsFull/PopupChestSlotsFull/OpenWithGems");
+            Engine.Run(0.5f);
+            var request = Assert.Single(Sent("LogEventRequest", "store_purchase_item"));
+            Assert.Equal("overflow_chest_silver", request.GetString("item_id"));
+            Assert.Equal("overflow_chest", request.GetString("store_type"));
+            Assert.Equal(string.Empty, OverflowChestManager.ItemId);
+            Assert.False(Shown("PopupChestSlotsFull/PopupChestSlotsFull"));
+            Assert.Contains(changes, c => c.type == CurrencyType.Gems && c.value == 30);
+        }
+
+        [Fact]
+        public void ChestSlotsFullWithTooFewGemsOffersTheGemBundleWhichFailsUnpaid()
+        {
+            ToMainMenu();
+            DoozyHelper.Get.ShowModalWindow("PopupChestSlotsFull", "ChestGold");
+            Engine.Run(0.2f);
+            Engine.Tap("PopupChestSlotsFull/PopupChestSlotsFull/OpenWithGems");
+            Engine.Run(0.2f);
+            Assert.Equal("$0.99", GameObject.Find("PopupChestSlotsFullBuyGems/PopupChestSlotsFullBuyGems/Price").GetComponent<Text>().text);
+            Engine.Tap("PopupChestSlotsFullBuyGems/PopupChestSlotsFullBuyGems/BuyGems");
+            Engine.Run(0.5f);
+            Assert.Empty(Sent("LogEventRequest", "store_purchase_item"));
+            Assert.Empty(Sent("GooglePlayBuyGoodsRequest"));
+            Assert.True(Shown("PopupChestSlotsFullBuyGems/PopupChestSlotsFullBuyGems"));
+            Assert.True(Shown("Canvas/PopupError"));
+        }
+
+        [Fact]
+        public void NoRewardedVideoEverPlays()
+        {
+            ToMainMenu();
+            var states = new List<string>();
+            GameManager.Get.adsNetwork.WatchVideoRewardAd((state, tag) => states.Add(state));
+            Engine.Tap("Canvas/Store/FreeGems");
+            Engine.Run(6f);
+            Assert.Equal(new[] { "timer_fail" }, states);
+            Assert.Empty(Sent("LogEventRequest", "watch_video_gem_reward_ad"));
+
+            DoozyHelper.Get.ShowModalWindow("PopupNoAdsAvailable", "main_screen_and_chest_pop_up/chest_open_speedup_no_ad");
+            Engine.Run(0.2f);
+            Assert.Equal("No video is available right now. Please try again later.", GameObject.Find("PopupNoAdsAvailable/PopupNoAdsAvailable/Text").GetComponent<Text>().text);
+        }
+
+        [Fact]
+        public void TheSpecialDealStaysHiddenWithoutAnOfferAndTheUnavailablePopupCloses()
+        {
+            ToMainMenu();
+            Assert.False(Shown("Canvas/Store/SpecialDeal/Banner"));
+            DoozyHelper.Get.ShowModalWindow("PopupContentUnavailable", TapjoyUnity.TJPlacement.CreatePlacement("SpecialDeal"));
+            Engine.Run(0.2f);
+            Engine.Tap("PopupContentUnavailable/PopupContentUnavailable/ShowOffers");
+            Engine.Run(0.2f);
+            Assert.False(Shown("PopupContentUnavailable/PopupContentUnavailable"));
+        }
+    }
+}
