@@ -112,13 +112,13 @@ namespace Tests
             Backend.Offline = true;
             StartSplash();
             Engine.Run(7f);
-            Assert.NotNull(GameObject.Find("PopupDisconnectTryAgain"));
+            Assert.NotNull(GameObject.Find("PopupDisconnectTryAgain(Clone)"));
             Assert.Empty(Backend.Requests);
 
             Backend.Offline = false;
             Engine.Run(0.5f);
             Notification.Post("GAMESPARKS_VERSION_CLIENT", "9.0");
-            Assert.True(Engine.RunUntil(() => GameObject.Find("PopupUpdateClient") != null, 20f));
+            Assert.True(Engine.RunUntil(() => GameObject.Find("PopupUpdateClient(Clone)") != null, 20f));
             Assert.True(Engine.RunUntil(() => MonoSingleton<GameManager>.Get.tryAgainCallback != null, 10f));
             Assert.Equal("SplashLogin", Engine.ActiveScene);
 

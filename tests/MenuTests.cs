@@ -107,7 +107,7 @@ namespace Tests
             Engine.Tap("Canvas/Arena");
             Engine.Run(0.2f);
             Assert.Contains("Arena Information", windows);
-            const string card = "PopupArenaMenu/PopupArenaMenu/Arenas/Arena2/";
+            const string card = "PopupArenaMenu(Clone)/PopupArenaMenu/Arenas/Arena2/";
             Assert.Equal("Forest Arena", Text(card + "Title"));
             Assert.Equal(new[] { "Boar", "Wolf" }, new[] { Sprite(card + "Drop0"), Sprite(card + "Drop1") });
             Assert.Null(GameObject.Find(card + "Drop2"));
@@ -144,11 +144,11 @@ namespace Tests
             SocialManager.GetFriends().Add(friend("Bo", 600));
             Engine.Tap("Canvas/Arena");
             Engine.Run(0.2f);
-            var friends = GameObject.Find("PopupArenaMenu/PopupArenaMenu/Arenas/Arena1/Friends").transform;
+            var friends = GameObject.Find("PopupArenaMenu(Clone)/PopupArenaMenu/Arenas/Arena1/Friends").transform;
             Assert.Equal("Ann", friends.GetChild(0).GetComponent<Image>().sprite.name);
             Assert.Equal(1, friends.childCount);
-            Assert.Null(GameObject.Find("PopupArenaMenu/PopupArenaMenu/Arenas/Arena1/NoFriends"));
-            Assert.Null(GameObject.Find("PopupArenaMenu/PopupArenaMenu/Arenas/Arena3/Friends"));
+            Assert.Null(GameObject.Find("PopupArenaMenu(Clone)/PopupArenaMenu/Arenas/Arena1/NoFriends"));
+            Assert.Null(GameObject.Find("PopupArenaMenu(Clone)/PopupArenaMenu/Arenas/Arena3/Friends"));
             SocialManager.GetFriends().Clear();
         }
 

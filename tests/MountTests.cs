@@ -89,7 +89,7 @@ namespace Tests
             var before = Backend.Requests.Count;
             Engine.Tap("Canvas/Collection/MountDetails/Upgrade/UpgradeDisabled");
             Engine.Run(0.5f);
-            Assert.NotNull(GameObject.Find("PopupNotEnoughMounts"));
+            Assert.NotNull(GameObject.Find("PopupNotEnoughMounts(Clone)"));
             Assert.DoesNotContain(Backend.Requests.Skip(before), r => r.GetString("eventKey") == "mountLevelUp_test");
         }
 

@@ -114,14 +114,14 @@ namespace Tests
             OverflowChestManager.ItemId = "ChestSilver";
             DoozyHelper.Get.ShowModalWindow("PopupChestSlotsFull", "ChestSilver");
             Engine.Run(0.2f);
-            Assert.Equal("20", GameObject.Find("PopupChestSlotsFull/PopupChestSlotsFull/OpenWithGems/Price").GetComponent<Text>().text);
-            Engine.Tap("PopupChestSlotsFull/PopupChestSlotsFull/OpenWithGems");
+            Assert.Equal("20", GameObject.Find("PopupChestSlotsFull(Clone)/PopupChestSlotsFull/OpenWithGems/Price").GetComponent<Text>().text);
+            Engine.Tap("PopupChestSlotsFull(Clone)/PopupChestSlotsFull/OpenWithGems");
             Engine.Run(0.5f);
             var request = Assert.Single(Sent("LogEventRequest", "store_purchase_item"));
             Assert.Equal("overflow_chest_silver", request.GetString("item_id"));
             Assert.Equal("overflow_chest", request.GetString("store_type"));
             Assert.Equal(string.Empty, OverflowChestManager.ItemId);
-            Assert.False(Shown("PopupChestSlotsFull/PopupChestSlotsFull"));
+            Assert.False(Shown("PopupChestSlotsFull(Clone)/PopupChestSlotsFull"));
             Assert.Contains(changes, c => c.type == CurrencyType.Gems && c.value == 30);
         }
 
@@ -131,14 +131,14 @@ namespace Tests
             ToMainMenu();
             DoozyHelper.Get.ShowModalWindow("PopupChestSlotsFull", "ChestGold");
             Engine.Run(0.2f);
-            Engine.Tap("PopupChestSlotsFull/PopupChestSlotsFull/OpenWithGems");
+            Engine.Tap("PopupChestSlotsFull(Clone)/PopupChestSlotsFull/OpenWithGems");
             Engine.Run(0.2f);
-            Assert.Equal("$0.99", GameObject.Find("PopupChestSlotsFullBuyGems/PopupChestSlotsFullBuyGems/Price").GetComponent<Text>().text);
-            Engine.Tap("PopupChestSlotsFullBuyGems/PopupChestSlotsFullBuyGems/BuyGems");
+            Assert.Equal("$0.99", GameObject.Find("PopupChestSlotsFullBuyGems(Clone)/PopupChestSlotsFullBuyGems/Price").GetComponent<Text>().text);
+            Engine.Tap("PopupChestSlotsFullBuyGems(Clone)/PopupChestSlotsFullBuyGems/BuyGems");
             Engine.Run(0.5f);
             Assert.Empty(Sent("LogEventRequest", "store_purchase_item"));
             Assert.Empty(Sent("GooglePlayBuyGoodsRequest"));
-            Assert.True(Shown("PopupChestSlotsFullBuyGems/PopupChestSlotsFullBuyGems"));
+            Assert.True(Shown("PopupChestSlotsFullBuyGems(Clone)/PopupChestSlotsFullBuyGems"));
             Assert.True(Shown("Canvas/PopupError"));
         }
 
@@ -155,7 +155,7 @@ namespace Tests
 
             DoozyHelper.Get.ShowModalWindow("PopupNoAdsAvailable", "main_screen_and_chest_pop_up/chest_open_speedup_no_ad");
             Engine.Run(0.2f);
-            Assert.Equal("No video is available right now. Please try again later.", GameObject.Find("PopupNoAdsAvailable/PopupNoAdsAvailable/Text").GetComponent<Text>().text);
+            Assert.Equal("No video is available right now. Please try again later.", GameObject.Find("PopupNoAdsAvailable(Clone)/PopupNoAdsAvailable/Text").GetComponent<Text>().text);
         }
 
         [Fact]
@@ -165,9 +165,9 @@ namespace Tests
             Assert.False(Shown("Canvas/Store/SpecialDeal/Banner"));
             DoozyHelper.Get.ShowModalWindow("PopupContentUnavailable", TapjoyUnity.TJPlacement.CreatePlacement("SpecialDeal"));
             Engine.Run(0.2f);
-            Engine.Tap("PopupContentUnavailable/PopupContentUnavailable/ShowOffers");
+            Engine.Tap("PopupContentUnavailable(Clone)/PopupContentUnavailable/ShowOffers");
             Engine.Run(0.2f);
-            Assert.False(Shown("PopupContentUnavailable/PopupContentUnavailable"));
+            Assert.False(Shown("PopupContentUnavailable(Clone)/PopupContentUnavailable"));
         }
     }
 }

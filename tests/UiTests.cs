@@ -32,20 +32,20 @@ namespace Tests
             ToMainMenu();
             DoozyHelper.Get.ShowModalWindow("PopupTooltip", new PopupTooltip.TooltipBundle("Bear", "active"));
             Engine.Run(0.2f);
-            Assert.Equal("Ground Slam", Text("PopupTooltip/PopupTooltip/Title"));
-            Assert.Equal("Slams the ground and stuns nearby mounts.", Text("PopupTooltip/PopupTooltip/Body"));
-            Assert.Equal("Active Ability", Text("PopupTooltip/PopupTooltip/Category"));
+            Assert.Equal("Ground Slam", Text("PopupTooltip(Clone)/PopupTooltip/Title"));
+            Assert.Equal("Slams the ground and stuns nearby mounts.", Text("PopupTooltip(Clone)/PopupTooltip/Body"));
+            Assert.Equal("Active Ability", Text("PopupTooltip(Clone)/PopupTooltip/Category"));
 
             var okays = 0;
             DoozyHelper.Get.ShowModalWindow("PopupConfirmation", new ConfirmationPopup.ConfirmationBundle(() => okays++, "Sure?", "Yes", "No"));
             Engine.Run(0.2f);
             Assert.Equal(new[] { "PopupTooltip", "PopupConfirmation" }, Open.Select(p => p.name));
             Assert.True(Open[1].GetComponent<Canvas>().sortingOrder > Open[0].GetComponent<Canvas>().sortingOrder);
-            Assert.Equal("Sure?", Text("PopupConfirmation/PopupConfirmation/Message"));
+            Assert.Equal("Sure?", Text("PopupConfirmation(Clone)/PopupConfirmation/Message"));
 
             Engine.PressKey(KeyCode.Escape);
             Engine.Run(0.2f);
-            Assert.Null(GameObject.Find("PopupConfirmation"));
+            Assert.Null(GameObject.Find("PopupConfirmation(Clone)"));
             Assert.Equal(0, okays);
             Engine.PressKey(KeyCode.Escape);
             Engine.Run(0.2f);
@@ -54,7 +54,7 @@ namespace Tests
             Engine.Run(0.2f);
             Assert.Equal("PopupQuitConfirmation_Android", Assert.Single(Open).name);
 
-            Engine.Tap("PopupQuitConfirmation_Android/PopupQuitConfirmation_Android/Quit");
+            Engine.Tap("PopupQuitConfirmation_Android(Clone)/PopupQuitConfirmation_Android/Quit");
             Assert.Contains("currentActivity.moveTaskToBack", Device.JavaCalls);
         }
 
@@ -64,10 +64,10 @@ namespace Tests
             ToMainMenu();
             Notification.Post("NET_WAIT", true);
             Engine.Run(0.2f);
-            Assert.NotNull(GameObject.Find("PopupWait"));
+            Assert.NotNull(GameObject.Find("PopupWait(Clone)"));
             Notification.Post("NET_WAIT", false);
             Engine.Run(0.2f);
-            Assert.Null(GameObject.Find("PopupWait"));
+            Assert.Null(GameObject.Find("PopupWait(Clone)"));
 
             DoozyHelper.Get.ShowModalWindow("PopupTooltip", new PopupTooltip.TooltipBundle("Bear", "active"));
             DoozyHelper.Get.ShowModalWindow("PopupGeneralSettings");
@@ -85,13 +85,13 @@ namespace Tests
             Notification.Post("NET_WAIT", true);
             Engine.Run(settings.netWaitLifeTime + 0.2f);
             Assert.Equal(1, GSGANet.DataRetreivalErrors);
-            Assert.Null(GameObject.Find("PopupWait"));
+            Assert.Null(GameObject.Find("PopupWait(Clone)"));
 
             GSGANet.DataRetreivalErrors = settings.maxDataErrorCount - 1;
             Notification.Post("NET_WAIT", true);
             Engine.Run(settings.netWaitLifeTime + 0.2f);
-            Assert.NotNull(GameObject.Find("PopupRestartClient"));
-            Engine.Tap("PopupRestartClient/PopupRestartClient/Restart");
+            Assert.NotNull(GameObject.Find("PopupRestartClient(Clone)"));
+            Engine.Tap("PopupRestartClient(Clone)/PopupRestartClient/Restart");
             Engine.Step();
             Assert.Equal("SplashLogin", Engine.ActiveScene);
         }
@@ -104,16 +104,16 @@ namespace Tests
             MonoSingleton<GameManager>.Get.tryAgainCallback = () => tries++;
             DoozyHelper.Get.ShowModalWindow("PopupDisconnectTryAgain");
             Engine.Run(0.2f);
-            Engine.Tap("PopupDisconnectTryAgain/PopupDisconnectTryAgain/TryAgain");
+            Engine.Tap("PopupDisconnectTryAgain(Clone)/PopupDisconnectTryAgain/TryAgain");
             Engine.Run(0.2f);
             Assert.Equal(1, tries);
-            Assert.Null(GameObject.Find("PopupDisconnectTryAgain"));
+            Assert.Null(GameObject.Find("PopupDisconnectTryAgain(Clone)"));
 
             var okays = 0;
             DoozyHelper.Get.ShowModalWindow("PopupConfirmation", new ConfirmationPopup.ConfirmationBundle(() => okays++, "Sure?"));
             Engine.Run(0.2f);
-            Assert.Equal("Okay", Text("PopupConfirmation/PopupConfirmation/Okay/Text"));
-            Engine.Tap("PopupConfirmation/PopupConfirmation/Okay");
+            Assert.Equal("Okay", Text("PopupConfirmation(Clone)/PopupConfirmation/Okay/Text"));
+            Engine.Tap("PopupConfirmation(Clone)/PopupConfirmation/Okay");
             Engine.Run(0.2f);
             Assert.Equal(1, okays);
             Assert.Empty(Open);
@@ -128,24 +128,24 @@ namespace Tests
             Engine.Tap("Canvas/Settings");
             Engine.Run(0.2f);
             Assert.Equal(new object[] { "Settings Screen" }, posted);
-            Assert.Equal("Music On ", Text("PopupGeneralSettings/PopupGeneralSettings/Music/Label"));
+            Assert.Equal("Music On ", Text("PopupGeneralSettings(Clone)/PopupGeneralSettings/Music/Label"));
 
-            Engine.Tap("PopupGeneralSettings/PopupGeneralSettings/Music");
+            Engine.Tap("PopupGeneralSettings(Clone)/PopupGeneralSettings/Music");
             Assert.Equal("off", PlayerPrefs.GetString(Player.Scenes.MusicPrefKey));
             Assert.True(PersistentAudioSettings.MusicMuted);
             Assert.False(DoozyUI.UIManager.isMusicOn);
-            Assert.Equal("Music Off ", Text("PopupGeneralSettings/PopupGeneralSettings/Music/Label"));
-            Assert.Equal("icon_music_off", GameObject.Find("PopupGeneralSettings/PopupGeneralSettings/Music/Icon").GetComponent<Image>().sprite.name);
+            Assert.Equal("Music Off ", Text("PopupGeneralSettings(Clone)/PopupGeneralSettings/Music/Label"));
+            Assert.Equal("icon_music_off", GameObject.Find("PopupGeneralSettings(Clone)/PopupGeneralSettings/Music/Icon").GetComponent<Image>().sprite.name);
 
-            Engine.Tap("PopupGeneralSettings/PopupGeneralSettings/Sound");
+            Engine.Tap("PopupGeneralSettings(Clone)/PopupGeneralSettings/Sound");
             Assert.Equal("off", PlayerPrefs.GetString(Player.Scenes.SoundPrefKey));
             Assert.True(PersistentAudioSettings.MixerMuted);
             Assert.False(DoozyUI.UIManager.isSoundOn);
 
-            Engine.Tap("PopupGeneralSettings/PopupGeneralSettings/Notifications");
+            Engine.Tap("PopupGeneralSettings(Clone)/PopupGeneralSettings/Notifications");
             Assert.True(GA.Social.LocalNotificationManager.IsEnabled);
             Assert.True(OneSignal.Subscribed);
-            Engine.Tap("PopupGeneralSettings/PopupGeneralSettings/Notifications");
+            Engine.Tap("PopupGeneralSettings(Clone)/PopupGeneralSettings/Notifications");
             Engine.Run(0.2f);
             Assert.False(GA.Social.LocalNotificationManager.IsEnabled);
             Assert.Contains(Backend.Requests, r => r.GetString("eventKey") == "unregister_pushnotification" && r.GetString("reg_id") == SystemInfo.deviceUniqueIdentifier);
@@ -158,9 +158,9 @@ namespace Tests
             DoozyHelper.Get.ShowModalWindow("PopupGeneralSettings");
             DoozyHelper.Get.ShowModalWindow("PopupUpdateClient");
             Engine.Run(0.2f);
-            Engine.Tap("PopupGeneralSettings/PopupGeneralSettings/Facebook");
-            Engine.Tap("PopupGeneralSettings/PopupGeneralSettings/Support");
-            Engine.Tap("PopupUpdateClient/PopupUpdateClient/Update");
+            Engine.Tap("PopupGeneralSettings(Clone)/PopupGeneralSettings/Facebook");
+            Engine.Tap("PopupGeneralSettings(Clone)/PopupGeneralSettings/Support");
+            Engine.Tap("PopupUpdateClient(Clone)/PopupUpdateClient/Update");
             Engine.Run(0.3f);
             Assert.Equal("market://details?id=com.ga.game", Device.OpenedUrls[0]);
             Assert.Equal("https://www.facebook.com/grimoirearena", Device.OpenedUrls[1]);

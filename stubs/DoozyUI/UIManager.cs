@@ -62,7 +62,6 @@ namespace DoozyUI
             }
             Debug.Log("[DoozyUI] ShowNotification " + notificationName);
             var notification = Object.Instantiate(prefab);
-            notification.name = notificationName;
             var component = notification.GetComponent<UINotification>();
             if (component != null) component.lifetime = lifetime;
             return notification;
