@@ -50,6 +50,7 @@ namespace GameSparks.Api.Messages
     {
         public static Action<MatchFoundMessage> Listener;
         public MatchFoundMessage(GSData data) : base(data) { }
+        public string MatchId { get { return response.GetString("matchId"); } }
         public override void NotifyListeners() { Listener?.Invoke(this); }
     }
 

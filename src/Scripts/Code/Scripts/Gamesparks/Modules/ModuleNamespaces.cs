@@ -5,3 +5,8 @@ namespace Prirofen.Gamesparks.Modules.Auth { }
 namespace Prirofen.Gamesparks.Modules.Market { }
 namespace GA.Notifications { }
 namespace GA.Social.UI { }
+namespace GA.Modules.Matchmaking { }
+namespace GA.Modules.Horde { }
+namespace GA.Social.Photon { }
+namespace Challenge { }
+namespace GA.Scene { }

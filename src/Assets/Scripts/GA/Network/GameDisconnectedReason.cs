@@ -1,0 +1,9 @@
+namespace GA.Network
+{
+    public enum GameDisconnectedReason
+    {
+        kNone,
+        kToMoveFreeForAllFromTraining,
+        kLeaveMatch
+    }
+}

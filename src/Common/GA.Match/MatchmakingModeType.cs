@@ -1,0 +1,7 @@
+namespace GA
+{
+    public enum MatchmakingModeType
+    {
+        kFreeForAll
+    }
+}

@@ -1,0 +1,9 @@
+namespace GA
+{
+    public enum MatchmakingStepType
+    {
+        kNone,
+        kJoining,
+        kJoined
+    }
+}

@@ -1,0 +1,8 @@
+namespace GA
+{
+    public enum PhotonCustomEvent : byte
+    {
+        kLeaved = 254,
+        kJoined = 255
+    }
+}

@@ -1,0 +1,7 @@
+namespace CALVONOR
+{
+    public enum MatchState
+    {
+        kNone
+    }
+}
