@@ -22,6 +22,7 @@ namespace Player
             }
             var videos = File.ReadAllText(Path.Combine(Folder, "everyplay", "search.json"));
             UnityStandIn.EveryplayApi.Answer = url => SearchVideos(videos, url);
+            BattleServer.Hand();
         }
 
         static GSData Answer(string key, string json)

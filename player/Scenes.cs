@@ -28,6 +28,8 @@ namespace Player
             Engine.RegisterScene("MainMenu", MainMenu);
             Engine.RegisterScene("PrirofenCore", PrirofenCore);
             Engine.RegisterScene("Tutorial", Tutorial);
+            Engine.RegisterScene("MatchLoadingScene", MatchLoadingScene);
+            Engine.RegisterScene("BattleScene", BattleScene);
             RegisterArenaResources();
             RegisterCoreResources();
             Engine.RegisterResource(BuildData.RESOURCE_PATH, () =>
@@ -345,6 +347,7 @@ namespace Player
                 Engine.Wire(item.GetComponent<Button>().onClick, item, "OnClick");
             }
             VideoReplayScreen(canvas.transform);
+            NetworkMainMenu(canvas.transform);
             AnalyticsHub();
             DebugTools();
         }

@@ -115,6 +115,7 @@ namespace PhotonStandIn
 
         public static void Reset()
         {
+            foreach (var client in connected.ToList()) client.Disconnected();
             handlers.Clear();
             events.Clear();
             seats.Clear();

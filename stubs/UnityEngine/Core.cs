@@ -87,7 +87,7 @@ namespace UnityEngine
     public static class Resources
     {
         public static Object Load(string path) { return Engine.LoadResource(path); }
-        public static T Load<T>(string path) where T : Object { return Load(path) as T; }
+        public static T Load<T>(string path) where T : Object { var o = Load(path); return o as T ?? (typeof(Component).IsAssignableFrom(typeof(T)) && o is GameObject go ? go.GetComponent(typeof(T)) as T : null); }
         public static Object Load(string path, Type type) { var o = Load(path); return o != null && type.IsInstanceOfType(o) ? o : null; }
 
         public static T[] LoadAll<T>(string path) where T : Object

@@ -1,0 +1,67 @@
+// The player's matchmaking and room server data: GameSparks matchmaking finds a match of four riders, and the Photon room's plugin scripts a short battle (countdown, length, result).
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using GA.Network;
+using GameSparks.Core;
+using GameSparksStandIn;
+using PhotonStandIn;
+
+namespace Player
+{
+    public static class BattleServer
+    {
+        public const string MatchId = "match-1";
+        public static readonly string[] Riders = { "Ash", "Birch", "Cedar" };
+        public const int CountDown = 3;
+        public const int Length = 20;
+
+        public static void Hand()
+        {
+            Backend.Answer("MatchmakingRequest", null, request =>
+            {
+                if (request.GetString("action") == "cancel") return new GSData();
+                Server.AddPlayer(Riders[0]);
+                Server.After(1f, () => Backend.SendMessage("MatchFoundMessage", new GSData(new Dictionary<string, object> { { "matchId", MatchId } })));
+                for (var i = 1; i < Riders.Length; i++)
+                {
+                    var rider = Riders[i];
+                    Server.After(1f + 1.5f * i, () => Server.AddPlayer(rider));
+                }
+                return new GSData();
+            });
+
+            Server.Handle(CustomEventCode.kReadyToStartBattle, e =>
+            {
+                Server.Raise(CustomEventCode.kNotiCountDown, Content(CountDown));
+                Server.Raise(CustomEventCode.NotiStartBattle, Content(0L, Length), CountDown);
+                Server.Raise(CustomEventCode.NotiEndBattle, Content(), CountDown + Length);
+                Server.Raise(CustomEventCode.NotiBattleResult, Result(), CountDown + Length + 0.5f);
+            });
+
+            Server.Handle((byte)NetworkEvents.NEntityCreate, e => Server.Raise(e.Code, e.Content, 0f, e.Sender));
+        }
+
+        static Hashtable Content(params object[] values)
+        {
+            var table = new Hashtable();
+            for (var i = 0; i < values.Length; i++) table[(byte)(i + 1)] = values[i];
+            return table;
+        }
+
+        /// <summary>The result: no chest, 50 gold, then for each player (by actor) fan points and prestige change, best first.</summary>
+        static Hashtable Result()
+        {
+            var values = new List<object> { (byte)0, "", 50 };
+            var players = new List<Seat>(Server.Players);
+            values.Add((byte)players.Count);
+            for (var i = 0; i < players.Count; i++)
+            {
+                values.Add(players[i].Actor);
+                values.Add(100 - 20 * i);
+                values.Add(players.Count - 2 * i);
+            }
+            values.Add("");
+            return Content(values.ToArray());
+        }
+    }
+}
