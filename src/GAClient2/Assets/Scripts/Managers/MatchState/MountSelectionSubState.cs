@@ -1,0 +1,8 @@
+namespace GA
+{
+    public enum MountSelectionSubState
+    {
+        FirstSelection,
+        RespawnSelection
+    }
+}
