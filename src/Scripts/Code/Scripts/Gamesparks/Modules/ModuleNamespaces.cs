@@ -6,3 +6,8 @@ namespace Prirofen.Gamesparks.Modules.Market { }
 namespace GA.Notifications { }
 namespace GA.Social.UI { }
 namespace Prirofen.Nfc { }
+namespace GA.Modules.Matchmaking { }
+namespace GA.Modules.Horde { }
+namespace GA.Social.Photon { }
+namespace Challenge { }
+namespace GA.Scene { }
