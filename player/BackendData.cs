@@ -21,6 +21,7 @@ namespace Player
                 Backend.Handle("LogEventRequest", key, request => Answer(key, json));
             }
             StoreBackend.Hand();
+            LeagueBackend.Hand();
             var videos = File.ReadAllText(Path.Combine(Folder, "everyplay", "search.json"));
             UnityStandIn.EveryplayApi.Answer = url => SearchVideos(videos, url);
         }
@@ -36,7 +37,7 @@ namespace Player
                 StoreBackend.PushWithBundle(bundle);
                 foreach (var file in Directory.GetFiles(Path.Combine(Folder, "messages"), "*.json"))
                 {
-                    Backend.SendScriptMessage(Path.GetFileNameWithoutExtension(file), new GSData((Dictionary<string, object>)GSJson.From(File.ReadAllText(file))));
+                    Backend.SendScriptMessage(Path.GetFileNameWithoutExtension(file), new GSData((Dictionary<string, object>)GSJson.From(LeagueBackend.WithPlayer(File.ReadAllText(file)))));
                 }
             }
             return new GSData(data);

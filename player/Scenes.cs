@@ -328,6 +328,7 @@ namespace Player
             MountCollection(canvas.transform);
             Menu(canvas.transform);
             Store(canvas.transform);
+            LeagueScreens(canvas.transform);
             var profile = Ui("Profile", canvas.transform);
             var version = Label("Version", profile.transform, "").gameObject.AddComponent<ServerModeSettingsScreen>();
             version.text = version.GetComponent<Text>();

@@ -74,8 +74,7 @@ namespace Tests
         public void TheBulletinPostPushedAfterLoginFillsTheBoardAndItsTextShowsInTheLanguage()
         {
             ToMainMenu();
-            var post = Assert.Single(BulletinModule.Posts);
-            Assert.Equal("welcome-1", post.postId);
+            var post = BulletinModule.Posts.Single(p => p.postId == "welcome-1");
             Assert.Equal("confirm", post.actions[0].action);
 
             var text = Player.Scenes.Ui("Title", null, typeof(Text), typeof(BulletinText)).GetComponent<BulletinText>();

@@ -76,13 +76,13 @@ public class Leaderboard : MonoBase
     }
     private void ClearCallback(EventInfo info)
     {
-        LeagueModule.leagueChallengeUpdate = null;
+        Prirofen.Gamesparks.Modules.League.LeagueModule.leagueChallengeUpdate = null;
     }
 
     private void ChallengeStart(ChallengeStartedMessage message)
     {
         List<LBData> emptyList = new List<LBData>();
-        LeagueModule.SetCurrentLeagueStats(emptyList, leagueType);
+        Prirofen.Gamesparks.Modules.League.LeagueModule.SetCurrentLeagueStats(emptyList, leagueType);
         leagueChecker();
     }
 
@@ -124,13 +124,13 @@ public class Leaderboard : MonoBase
                     }
                     if (leagueState == "WAITING" || leagueState == "ISSUED")
                     {
-                        LeagueModule.SetLeagueIdbyType(leagueId, leagueType);
+                        Prirofen.Gamesparks.Modules.League.LeagueModule.SetLeagueIdbyType(leagueId, leagueType);
                         List<LBData> emptyList = new List<LBData>();
                         PlayerCloud.SetCurrentLeagueListbyId(leagueId, emptyList);
                     }
                     else if (leagueState == "RUNNING")
                     {
-                        LeagueModule.SetLeagueIdbyType(leagueId, leagueType);
+                        Prirofen.Gamesparks.Modules.League.LeagueModule.SetLeagueIdbyType(leagueId, leagueType);
                     }
                     else
                     {
@@ -155,12 +155,12 @@ public class Leaderboard : MonoBase
         ChallengeDrawnMessage.Listener = null;
         ChallengeWonMessage.Listener = null;
         ChallengeLostMessage.Listener = null;
-        LeagueModule.RotateLeagueStatsbyType(leagueType, lastViewedLeagueList);
+        Prirofen.Gamesparks.Modules.League.LeagueModule.RotateLeagueStatsbyType(leagueType, lastViewedLeagueList);
     }
 
     void OnApplicationQuit()
     {
-        LeagueModule.RotateLeagueStatsbyType(leagueType, lastViewedLeagueList);
+        Prirofen.Gamesparks.Modules.League.LeagueModule.RotateLeagueStatsbyType(leagueType, lastViewedLeagueList);
     }
 
     void ChallengeCallback()
@@ -171,15 +171,15 @@ public class Leaderboard : MonoBase
     protected override void OnEnable()
     {
         getLeaderboard();
-        if (LeagueModule.leagueChallengeUpdate == null)
+        if (Prirofen.Gamesparks.Modules.League.LeagueModule.leagueChallengeUpdate == null)
         {
-            LeagueModule.leagueChallengeUpdate += ChallengeCallback;
+            Prirofen.Gamesparks.Modules.League.LeagueModule.leagueChallengeUpdate += ChallengeCallback;
         }
     }
 
     protected override void OnDisable()
     {
-        LeagueModule.leagueChallengeUpdate -= ChallengeCallback;
+        Prirofen.Gamesparks.Modules.League.LeagueModule.leagueChallengeUpdate -= ChallengeCallback;
     }
 
     //region League Leaderboard Handling
@@ -258,7 +258,7 @@ public class Leaderboard : MonoBase
                     }
 
                     //set the data up for later use in caching
-                    LeagueModule.SetCurrentLeagueStats(lbDataHolder, leagueType);
+                    Prirofen.Gamesparks.Modules.League.LeagueModule.SetCurrentLeagueStats(lbDataHolder, leagueType);
 
                     LeagueType leagueData = MetaCloud.getLeagueModuleByType(leagueType);
                     DivisionRewards leagueRewards = MetaCloud.getLeagueRewardsByDiv(PlayerCloud.GetLeagueDivisionNameByType(leagueType));
@@ -298,7 +298,7 @@ public class Leaderboard : MonoBase
         //set prefab going again to clone
         leaderboardEntryPrefab.SetActive(true);
 
-        string leagueId = LeagueModule.GetLeagueIdbyType(leagueType);
+        string leagueId = Prirofen.Gamesparks.Modules.League.LeagueModule.GetLeagueIdbyType(leagueType);
 
         List<LBData> currentLocalLeagueList = PlayerCloud.GetCurrentLeagueListById(leagueId);
 

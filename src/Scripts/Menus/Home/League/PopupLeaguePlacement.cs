@@ -22,7 +22,7 @@ namespace GA.UI.League
         [System.Serializable]
         private class LeagueContentModel
         {
-            public List<LeagueModule.LBData> boardResult { get; set; }
+            public List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData> boardResult { get; set; }
         }
 
         public PopupObserver popupObserver;
@@ -68,7 +68,7 @@ namespace GA.UI.League
                 userRewardBulletinBox.Init(post);
             }
 
-            List<LeagueModule.LBData> entrantsList = new List<LeagueModule.LBData>();
+            List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData> entrantsList = new List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData>();
             entrantsList = JsonMapper.ToObject<LeagueContentModel>(post.content).boardResult;
 
             ChangeState(States.Begin, true);
@@ -220,7 +220,7 @@ namespace GA.UI.League
             timer = 0f;
         }
 
-        private void SpawnPlacementEntries(List<LeagueModule.LBData> entrantsList)
+        private void SpawnPlacementEntries(List<Prirofen.Gamesparks.Modules.League.LeagueModule.LBData> entrantsList)
         {
             placementEntryPrefab.SetActive(true);
 
