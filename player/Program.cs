@@ -49,7 +49,8 @@ namespace Player
 
             Scenes.Register();
             BackendData.Hand();
-            Engine.LoadScene(scene ?? Scenes.First);
+            if (scene == null || scene == Scenes.First) Engine.LoadScene(Scenes.First);
+            else Scenes.Arrive(scene);
             var end = seconds < 0f ? UpperBound : seconds;
             taps.Sort((a, b) => a.Key.CompareTo(b.Key));
             while (Time.time < end - Engine.FrameTime / 2 && !Engine.QuitRequested)

@@ -41,6 +41,14 @@ namespace Player
             RegisterPopups();
         }
 
+        /// <summary>Loads a scene as the game reaches it: after the first scene has left its GameManager object behind.</summary>
+        public static void Arrive(string scene)
+        {
+            GameManagerObject(ProdInfo());
+            Engine.Step();
+            Engine.LoadScene(scene);
+        }
+
         /// <summary>Sets an inspector field, public or [SerializeField], as the scene file would.</summary>
         public static void Set(object target, string field, object value)
         {
@@ -368,7 +376,9 @@ namespace Player
             Set(mountCamera, "followSpeed", 4f);
             mountCamera.shakeEventData = ShakeData();
 
-            new GameObject("TutorialManager", typeof(TutorialManager));
+            var tutorial = new GameObject("TutorialManager", typeof(TutorialManager)).GetComponent<TutorialManager>();
+            tutorial.buffPickupsManager = new GameObject("BuffPickupsManager", typeof(BuffPickupsManager)).GetComponent<BuffPickupsManager>();
+            new GameObject("BattleSceneManager", typeof(BattleSceneManager)).GetComponent<BattleSceneManager>().enabled = false;
             new GameObject("ParticleGenerator", typeof(ParticleGenerator));
             new GameObject("ArenaNotification", typeof(ArenaNotification));
             new GameObject("InstantiateManager", typeof(InstantiateManager)).GetComponent<InstantiateManager>().destructibleObjUIPrefab = DestructibleBar();
@@ -378,6 +388,7 @@ namespace Player
             var canvas = Ui("Canvas", null, typeof(Canvas));
             var shoutout = Ui("Shoutout", canvas.transform, typeof(ShoutoutManager)).GetComponent<ShoutoutManager>();
             shoutout.shoutoutText = Label("Text", shoutout.transform, "");
+            tutorial.shoutout = shoutout;
             Ui("Joystick", canvas.transform, typeof(Image), typeof(CnControls.SimpleJoystick));
 
             Wall("WallNorth", new Vector3(0, 0, 40), new Vector3(80, 4, 2));
@@ -387,7 +398,7 @@ namespace Player
 
             Mount("Tut_Player_Boar0", GA.Db.MountType.Boar, typeof(MountBoarAttack), true, 0, new Vector3(0, 0, -10));
             Mount("Tut_Bot_Bear", GA.Db.MountType.Bear, typeof(MountBearAttack), false, 1, new Vector3(0, 0, 10));
-            Crystal("Crystal", new Vector3(20, 0, 0));
+            tutorial.crystalStats = Crystal("Crystal", new Vector3(20, 0, 0)).GetComponent<DestructibleObject>();
             Arena();
             TutorialUi(canvas.transform);
         }
@@ -550,6 +561,7 @@ namespace Player
         /// <summary>The prefabs ParticleGenerator and ArenaNotification load: blank placeholders with their components.</summary>
         public static void RegisterArenaResources()
         {
+            Engine.RegisterResource(PickupFactory.PREFAB_PATH, () => Engine.Prefab(() => new GameObject("BuffPickup", typeof(BuffPickupController))));
             foreach (GA.Db.ParticleType type in Enum.GetValues(typeof(GA.Db.ParticleType)))
             {
                 var n = type.ToString();

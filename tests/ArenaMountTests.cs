@@ -23,7 +23,7 @@ namespace Tests
         /// <summary>Loads the arena and puts the mount of that name in play in the player's place, in place of the boar.</summary>
         static GameObject Play(string name)
         {
-            Engine.LoadScene("Tutorial");
+            Player.Scenes.Arrive("Tutorial");
             Engine.Step();
             var boar = Find("Tut_Player_Boar0");
             if (name == "Tut_Player_Boar0") return boar;
@@ -50,7 +50,7 @@ namespace Tests
         [Fact]
         public void ABotThatDiesRespawnsAfterAFewSecondsWhileItsObjectIsInactive()
         {
-            Engine.LoadScene("Tutorial");
+            Player.Scenes.Arrive("Tutorial");
             var bot = Find(BotName);
             var stats = bot.GetComponent<MountStats>();
             stats.ApplyDamage(stats.Hp);
@@ -178,7 +178,7 @@ namespace Tests
         [Fact]
         public void AFireGeneratorsZoneBurnsTheMountInItUntilTheZoneAndItsDotEnd()
         {
-            Engine.LoadScene("Tutorial");
+            Player.Scenes.Arrive("Tutorial");
             var generator = Find("FireGenerator");
             var bot = Find(BotName);
             bot.GetComponent<MountMovementBot>().enabled = false;
@@ -255,7 +255,7 @@ namespace Tests
         [Fact]
         public void TheJoystickSettingSwitchesTheStickFromFloatingToFixedInItsScreenPlace()
         {
-            Engine.LoadScene("Tutorial");
+            Player.Scenes.Arrive("Tutorial");
             Engine.Step();
             var stick = CnControls.SimpleJoystick.Instance;
             Assert.True(stick.SnapsToFinger);
@@ -268,7 +268,7 @@ namespace Tests
             Assert.Equal("left", PlayerPrefs.GetString("hand"));
             Assert.Equal("Controls: Left", Find("Canvas/Settings/ToggleHand/Text").GetComponent<Text>().text);
 
-            Engine.LoadScene("Tutorial");
+            Player.Scenes.Arrive("Tutorial");
             Engine.Step();
             stick = CnControls.SimpleJoystick.Instance;
             var inches = stick.GetComponent<JoystickAdjuster>().GetAdjustedDeviceInched();

@@ -24,7 +24,7 @@ namespace Tests
 
         static GameObject Arena(bool withBot = true)
         {
-            Engine.LoadScene("Tutorial");
+            Player.Scenes.Arrive("Tutorial");
             if (!withBot) Find(BotName).SetActive(false);
             return Find(PlayerName);
         }

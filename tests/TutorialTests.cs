@@ -28,7 +28,7 @@ namespace Tests
         /// <summary>The Tutorial scene with the bot standing aside, its TUTORIAL_STEP analytics recorded.</summary>
         void Tutorial()
         {
-            Engine.LoadScene("Tutorial");
+            Player.Scenes.Arrive("Tutorial");
             Find("Tut_Bot_Bear").SetActive(false);
             Notification.AddListener("TUTORIAL_STEP", info => steps.Add(info.Get<string>(0)));
         }

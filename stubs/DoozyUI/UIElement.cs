@@ -38,6 +38,11 @@ namespace DoozyUI
             onInAnimationsFinish.Invoke();
         }
 
+        public void Hide(bool instantAction, bool shouldDisable)
+        {
+            Hide(instantAction);
+        }
+
         public void Hide(bool instantAction = false)
         {
             visible = false;

@@ -10,3 +10,6 @@ namespace ES1 { internal static class Anchor { } }
 namespace Fyber { internal static class Anchor { } }
 namespace TKUtils { internal static class Anchor { } }
 namespace RendaLor.WEP { internal static class Anchor { } }
+namespace ArabicSupport { internal static class Anchor { } }
+namespace PlayFab { internal static class Anchor { } }
+namespace PlayFab.ClientModels { internal static class Anchor { } }

@@ -1,5 +1,7 @@
 using UnityEngine;
 
+using GA;
+
 namespace CALVONOR
 {
     public class ShoutoutUnitTest : MonoBehaviour

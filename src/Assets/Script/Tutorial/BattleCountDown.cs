@@ -8,6 +8,11 @@ namespace GA
 	{
 		public Text countText;
 
+		public void Open(int seconds)
+		{
+			Open_Tutorial(seconds);
+		}
+
 		public void Open_Tutorial(int seconds)
 		{
 			gameObject.SetActive(true);

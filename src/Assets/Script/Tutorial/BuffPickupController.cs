@@ -5,5 +5,6 @@ namespace GA
 	public class BuffPickupController : MonoBehaviour
 	{
 		public int buffType;
+		public float hp;
 	}
 }

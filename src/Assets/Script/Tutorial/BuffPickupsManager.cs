@@ -14,5 +14,29 @@ namespace GA
 				pickup.gameObject.SetActive(true);
 			}
 		}
+
+		public void SpawnBuffPickup(int instanceId)
+		{
+			if (instanceId >= 0 && instanceId < pickups.Length)
+				pickups[instanceId].gameObject.SetActive(true);
+		}
+
+		public void DeSpawnBuffPickup(int instanceId)
+		{
+			if (instanceId >= 0 && instanceId < pickups.Length)
+				pickups[instanceId].gameObject.SetActive(false);
+		}
+
+		public void SetBuffChange(int instanceId, int buffType)
+		{
+			if (instanceId >= 0 && instanceId < pickups.Length)
+				pickups[instanceId].buffType = buffType;
+		}
+
+		public void SetHpBuffPickup(int instanceId, float hp)
+		{
+			if (instanceId >= 0 && instanceId < pickups.Length)
+				pickups[instanceId].hp = hp;
+		}
 	}
 }

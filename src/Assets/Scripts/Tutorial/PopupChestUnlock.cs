@@ -217,7 +217,7 @@ namespace GA
 
             popup.element.Hide(false);
 
-            DoozyHelper.Get.ShowModalWindow("NotificationDisconnectTryAgain", null);
+            GA.UI.DoozyHelper.Get.ShowModalWindow("NotificationDisconnectTryAgain", null);
             Notification.Post("NET_WAIT", false);
         }
 

@@ -80,7 +80,7 @@ namespace GA {
 			m_networkRecieveTick.AddSample ();
 		}
 
-		public void trackEvent(CustomEventCode e){
+		public void trackEvent(byte e){
 			m_individualtEvents.addEvent (e);
 		}
 
@@ -326,7 +326,7 @@ namespace GA {
 			events = new List<EventMarker> ();
 		}
 
-		public void addEvent(CustomEventCode eventCode) {
+		public void addEvent(byte eventCode) {
 			events.Add (new EventMarker (Time.time - startTime, eventCode.ToString ()));
 		}
 
@@ -362,7 +362,7 @@ namespace GA {
 			resolution = r;
 		}
 
-		public void addEvent(CustomEventCode eventCode) {
+		public void addEvent(byte eventCode) {
 			string s = eventCode.ToString ();
 			if(!events.ContainsKey(s))
 				events.Add(s, new TimedAttribute(resolution));

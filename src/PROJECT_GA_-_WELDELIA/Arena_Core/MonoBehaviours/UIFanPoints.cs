@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -6,6 +7,8 @@ namespace GA
     public class UIFanPoints : MonoBehaviour
     {
         public static UIFanPoints Instance;
+
+        public Dictionary<int, UIFanPointPanel> panels = new Dictionary<int, UIFanPointPanel>();
 
         public string[] tutorialBotNames = new string[0];
         public Text[] tutorialPointTexts = new Text[0];

@@ -13,6 +13,7 @@ namespace Prirofen.Social.Platform
         {
             public string rewardId;
             public bool redeemed;
+            public List<GA.PopupChestUnlock.ChestRewardItem> rewardList = new List<GA.PopupChestUnlock.ChestRewardItem>();
         }
 
         public class InviteDocument

@@ -14,6 +14,10 @@ namespace GA.Network
         public List<int> mountList = new List<int>();
         public int currMountIndex;
         public bool HasReward;
+        public Color killerColor;
+
+        public GameObject mount;
+        public NetworkMountManager networkMountManager;
 
         public GAPlayer(string nickName, int actorID, bool isLocal, Hashtable actorProperties)
             : base(nickName, actorID, isLocal, actorProperties)
@@ -23,18 +27,108 @@ namespace GA.Network
         public void SpwanMount(bool isLocal, int peerId, int mountId, Vector3 pos, Vector3 dir, int level)
         {
             currMountIndex = mountId;
+
+            Object prefab = Resources.Load("Mounts/" + ((Db.MountType)mountId).ToString());
+            if (prefab == null)
+                return;
+
+            mount = Object.Instantiate(prefab, pos, Quaternion.LookRotation(dir == Vector3.zero ? Vector3.forward : dir)) as GameObject;
+            mount.GetComponent<MountInitializer>().MountInitialize(isLocal, peerId, level);
+            networkMountManager = mount.GetComponent<NetworkMountManager>();
+            networkMountManager.PeerID = peerId;
+
+            GameObject controller = GameObject.Find("PhotonMatchController");
+            if (controller != null)
+                controller.GetComponent<MountsContainer>().mountObjectList[peerId] = mount;
         }
 
         public void EnablePlayer()
         {
+            if (mount != null)
+                mount.SetActive(true);
+        }
+
+        public void DisablePlayer()
+        {
+            if (mount != null)
+                mount.SetActive(false);
+        }
+
+        public void SetMovement(MountTransformState state)
+        {
+            mount.transform.position = state.position;
+            if (state.direction != Vector3.zero)
+                mount.transform.rotation = Quaternion.LookRotation(state.direction);
+        }
+
+        public void SetHp(float hp)
+        {
+            if (mount != null)
+                mount.GetComponent<MountStats>().SetHp(hp);
         }
 
         public void ApplyPickupBuff(int buffId)
         {
         }
 
-        public void Attacker_OnSkillStarted(int skillCode)
+        public void SetItemAmount(int itemIndex, int amount)
         {
+            if (mount != null)
+                mount.GetComponent<MountStats>().SetItemAmount(itemIndex, amount);
+        }
+
+        public void Attacker_OnPreSkillStarted(int skillId)
+        {
+            mount.GetComponent<NetworkMountSkillManager>().OnSkillPreStarted(skillId);
+        }
+
+        public void Attacker_OnSkillStarted(int skillId)
+        {
+            if (mount != null)
+                mount.GetComponent<NetworkMountSkillManager>().OnSkillStarted(skillId);
+        }
+
+        public void Attacker_OnSkillStopped(int skillId)
+        {
+            if (mount != null)
+                mount.GetComponent<NetworkMountSkillManager>().OnSkillStopped(skillId);
+        }
+
+        public void Attacker_OnItemSkillStarted(int skillId)
+        {
+            mount.GetComponent<NetworkMountItemSkillManager>().OnItemSkillStarted(skillId);
+        }
+
+        public void Attacker_OnResItemSkillStopped(int skillId)
+        {
+            mount.GetComponent<NetworkMountItemSkillManager>().OnResItemSkillStopped(skillId);
+        }
+
+        public void Attacker_OnItemSkillStopped(int skillId)
+        {
+            mount.GetComponent<NetworkMountItemSkillManager>().OnItemSkillStopped(skillId);
+        }
+
+        public void Victim_OnDamage(byte mountState)
+        {
+            if (networkMountManager != null)
+                networkMountManager.OnDamage();
+        }
+
+        public void Victim_OnSkillEffect(int attackerPeerId, int skillId, float hp)
+        {
+            networkMountManager.OnSkillEffect(attackerPeerId, skillId, hp);
+        }
+
+        public void OnRetreatMount()
+        {
+            networkMountManager.Retreat();
+        }
+
+        public void OnDeadMount()
+        {
+            mount = null;
+            networkMountManager = null;
         }
     }
 }

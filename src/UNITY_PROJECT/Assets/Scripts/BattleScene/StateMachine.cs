@@ -12,6 +12,7 @@ using GA.Db;
 
 // For packets
 using GA.Network;
+using CALVONOR;
 
 namespace GA
 {
@@ -696,7 +697,7 @@ public class InBattleState : IMatchState
 		string watchFlag2 = "OnStartBattle , ClientTime : " + MatchEnvironmentVar.UpdatedTime;
 
 		timerUI.StartTimer((playTime*1000));
-        timerUI.OnMatchTimeOut = new MatchTimeOutDelegate(this.OnMatchTimeOut);
+        timerUI.OnMatchTimeOut = new BattleTimerUI.MatchTimeOutDelegate(this.OnMatchTimeOut);
 		BattleSceneUIManager.Instance.OpenUI(eUI.kBattleTimer);
 
 		Trace.Instance.Log(traceType.kInformation, "Battle", watchFlag);

@@ -24,6 +24,11 @@ namespace GA
             return Mathf.Max(0f, duration - (Time.time - startTime) * 1000f);
         }
 
+        public float GetLeftTimeAsSec()
+        {
+            return GetLeftTimeAsMillSec() * 0.001f;
+        }
+
         public string GetLeftTimeAsMin()
         {
             int seconds = Mathf.CeilToInt(GetLeftTimeAsMillSec() * 0.001f);

@@ -1,3 +1,5 @@
+using GA.Network;
+
 namespace GA
 {
     public class PlayerResult
@@ -9,5 +11,17 @@ namespace GA
         public int prestige;
         public int prestigeChange;
         public bool isPlayer;
+
+        public static PlayerResult Create(GAPlayer player)
+        {
+            PlayerResult result = new PlayerResult();
+            result.peerId = player.ID;
+            result.battleId = player.BattleId;
+            result.playerName = player.NickName;
+            result.score = player.fanpoint;
+            result.prestige = player.Prestige;
+            result.isPlayer = player.IsLocal;
+            return result;
+        }
     }
 }

@@ -24,6 +24,7 @@ namespace GA
 			Pickup_Speed,
 			Web_Speed,
 			Cripple,
+			SkillCooldown,
 
 		}
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using GA.Db;
 using GA.Network;
 using UnityEngine;
+using CALVONOR;
 
 namespace GA
 {

@@ -1,6 +1,7 @@
 using GA.Network;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using CALVONOR;
 
 namespace GA
 {

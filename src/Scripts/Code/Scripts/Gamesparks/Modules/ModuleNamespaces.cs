@@ -11,3 +11,5 @@ namespace GA.Modules.Horde { }
 namespace GA.Social.Photon { }
 namespace Challenge { }
 namespace GA.Scene { }
+namespace GA.DataStructures { }
+namespace GA.Model { }

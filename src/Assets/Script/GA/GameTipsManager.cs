@@ -1,0 +1,17 @@
+namespace GA
+{
+    public class GameTipsManager
+    {
+        public static GameTipsManager Instance = new GameTipsManager();
+
+        public string GetGameTip()
+        {
+            return string.Empty;
+        }
+
+        public string GetMountTipRotate(int mountId)
+        {
+            return string.Empty;
+        }
+    }
+}

@@ -1,0 +1,4 @@
+namespace GA
+{
+    public delegate void OnPressedButton(int mountId);
+}

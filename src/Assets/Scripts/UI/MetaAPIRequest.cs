@@ -1,0 +1,9 @@
+namespace GA.Rest
+{
+    public class MetaAPIRequest
+    {
+        public enum RequestTypes
+        {
+        }
+    }
+}

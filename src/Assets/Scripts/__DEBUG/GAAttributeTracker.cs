@@ -1,0 +1,6 @@
+namespace GA
+{
+    public class GAAttributeTracker
+    {
+    }
+}

@@ -1,8 +1,0 @@
-using UnityEngine;
-
-namespace GA
-{
-    public class NetworkMountItemSkillManager : MonoBehaviour
-    {
-    }
-}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace GA
+{
+    public class FanPoints : MonoBehaviour
+    {
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace GA
+{
+    public class EventSortedFanpoint : EventArgs
+    {
+        public IOrderedEnumerable<KeyValuePair<int, FanPointData>> eventData;
+    }
+}

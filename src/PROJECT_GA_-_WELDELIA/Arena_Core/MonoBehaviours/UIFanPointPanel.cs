@@ -1,0 +1,11 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace GA
+{
+    public class UIFanPointPanel : MonoBehaviour
+    {
+        public Text fanpoint;
+        public Text playerNameText;
+    }
+}

@@ -1,0 +1,9 @@
+namespace GA
+{
+    public enum DropWeaponType
+    {
+        None,
+        Web,
+        Fire
+    }
+}

@@ -1,0 +1,10 @@
+namespace GA
+{
+    public struct ResultLogData
+    {
+        public int peerId;
+        public int fanPoints;
+        public int curPrestige;
+        public int resultPrestige;
+    }
+}

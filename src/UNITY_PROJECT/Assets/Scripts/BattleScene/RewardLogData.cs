@@ -1,0 +1,8 @@
+namespace GA
+{
+    public struct RewardLogData
+    {
+        public bool hasReward;
+        public RewardData rewardData;
+    }
+}
