@@ -30,6 +30,7 @@ namespace Player
             Engine.RegisterScene("Tutorial", Tutorial);
             Engine.RegisterScene("MatchLoadingScene", MatchLoadingScene);
             Engine.RegisterScene("BattleScene", BattleScene);
+            Engine.RegisterScene("NewDivision", NewDivision);
             RegisterArenaResources();
             RegisterCoreResources();
             Engine.RegisterResource(BuildData.RESOURCE_PATH, () =>
@@ -333,6 +334,7 @@ namespace Player
             var canvas = Ui("Canvas", null, typeof(Canvas));
             League();
             Social(canvas.transform);
+            SocialPanel(canvas.transform);
             MainMenuUi(canvas.transform);
             Chests(canvas.transform);
             MountCollection(canvas.transform);

@@ -137,7 +137,7 @@ namespace Tests
             {
                 displayName = name,
                 portrait = new Sprite { name = name },
-                gameData = new PlayerDataObject { prestigeWallet = new Dictionary<string, PrestigeItem> { { "free_for_all", new PrestigeItem { prestige = prestige } } } },
+                gameData = new GA.Social.SocialPanel.SocialCustomData { prestigeWallet = new Dictionary<string, PrestigeItem> { { "free_for_all", new PrestigeItem { prestige = prestige } } } },
             };
             SocialManager.GetFriends().Clear();
             SocialManager.GetFriends().Add(friend("Ann", 120));

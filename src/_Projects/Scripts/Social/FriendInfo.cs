@@ -9,6 +9,6 @@ namespace Prirofen.Social.Platform
         public string userName;
         public bool online;
         public Sprite portrait;
-        public GA.PlayerDataObject gameData;
+        public GA.Social.SocialPanel.SocialCustomData gameData;
     }
 }

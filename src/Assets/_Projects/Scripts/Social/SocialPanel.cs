@@ -193,6 +193,7 @@ namespace GA.Social
 			}
 
 			friendBox.SetOnline(friendInfo.online);
+			ActiveFriendCountUpdate();
 			StatusIconUpdate();
 		}
 
