@@ -1,5 +1,7 @@
 // The tutorial's objects in the Tutorial scene: the splash, the dialogue window, the speech bubbles, the battle note, the highlight overlay, the fake match loading and the tutorial's FSM.
+using System.Linq;
 using DoozyUI;
+using GA;
 using HutongGames.PlayMaker;
 using HutongGames.PlayMaker.Actions;
 using UnityEngine;
@@ -32,14 +34,33 @@ namespace Player
             var splash = TutorialSplash(canvas);
             var loading = MatchLoading(canvas);
 
+            var tutorial = GameObject.Find("TutorialManager").GetComponent<TutorialManager>();
+            var names = TutorialGameUi(canvas, hud.transform, tutorial);
+            var black = Ui("Tut_Black", canvas, typeof(Image)).AddComponent<UIElement>();
+            black.elementName = "Tut_Black";
+            black.disableWhenHidden = true;
+
             var fsm = new GameObject("Tutorial FSM", typeof(PlayMakerFSM)).GetComponent<PlayMakerFSM>();
+            tutorial.tutorialFSM1 = new GameObject("Tutorial FSM 1");
+            tutorial.tutorialFSM2 = new GameObject("Tutorial FSM 2");
+            tutorial.tutorialFSM3 = fsm.gameObject;
             Engine.Wire(splash.GetComponent<TutorialFakeLoadingBar>().continueButton.GetComponent<Button>().onClick, fsm, "SendEvent", "Continue");
             var typing = splash.GetComponentInChildren<TypingEffect>();
             var trainerHappy = Placeholder("Trainer_Happy");
 
             var f = fsm.Fsm;
             f.Name = "Tutorial";
+            var load = f.AddState("Load Checkpoint", new CallMethod { behaviour = tutorial, methodName = "LoadCheckpoint" });
+            load.Transitions["NoSave"] = "Splash";
+            for (var n = 1; n <= 7; n++)
+            {
+                load.Transitions["Save" + n] = "Save " + n;
+                f.AddState("Save " + n,
+                    new CallMethod { behaviour = splash.GetComponent<UIElement>(), methodName = "Hide", parameters = new object[] { false } },
+                    new CallMethod { behaviour = black, methodName = "Hide", parameters = new object[] { false } });
+            }
             f.AddState("Splash",
+                new CallMethod { behaviour = black, methodName = "Hide", parameters = new object[] { false } },
                 new CallMethod { behaviour = typing, methodName = "BeginAnimation" },
                 new RecordAnalytics { analyticsKey = "01_TutorialStarted" }
             ).Transitions["Continue"] = "Intro";
@@ -65,8 +86,116 @@ namespace Player
                 new DisplayDialogueBubble { bubbleText = "move_tip" },
                 new DisplayBattleBottomNote { messageText = "skill_note" },
                 new ActivateUnityUIButton { uiButton = itemButton, activate = true },
+                new CallMethod { behaviour = tutorial, methodName = "StartBattleTimer" },
                 new RecordAnalytics { analyticsKey = "03_FirstBattle" }
+            ).Transitions["BattleOver"] = "Name Entry";
+            f.AddState("Name Entry",
+                new ChangeDialogueText { showDialogue = false },
+                new CallMethod { behaviour = names, methodName = "Show", parameters = new object[] { false } }
+            ).Transitions["GoodName"] = "Name Entered";
+            f.GetState("Name Entry").Transitions["BadName"] = "Name Entry";
+            f.AddState("Name Entered",
+                new CallMethod { behaviour = names, methodName = "Hide", parameters = new object[] { false } },
+                new CallMethod { behaviour = dialogue.GetComponent<UIElement>(), methodName = "Show", parameters = new object[] { false } },
+                new CallMethod { behaviour = tutorial, methodName = "SetNameEnteredDialogue" }
             );
+        }
+
+        /// <summary>The battle's HUD and the TutorialManager's inspector fields for it: the timer, the countdown, the score panel and fan points, the coins and gems, the mount slots that cool down, the name entry (Doozy element "NameEntry", returned), the prestige.</summary>
+        static UIElement TutorialGameUi(Transform canvas, Transform hud, TutorialManager tutorial)
+        {
+            Blocker();
+            tutorial.battleTimeText = Label("BattleTime", hud, "");
+            tutorial.battleCountdown = Ui("Countdown", canvas, typeof(BattleCountDown)).GetComponent<BattleCountDown>();
+            tutorial.battleCountdown.countText = Label("Text", tutorial.battleCountdown.transform, "");
+            tutorial.battleCountdown.gameObject.SetActive(false);
+
+            var scores = Ui("Scores", hud);
+            tutorial.scoreDisplays = new[] { "Player", "Enemy1" }.Select((name, id) =>
+            {
+                var display = Ui(name, scores.transform, typeof(ScoreDisplay)).GetComponent<ScoreDisplay>();
+                Set(display, "playerNameScoreText", Label("Text", display.transform, ""));
+                Set(display, "currMountImage", Ui("Mount", display.transform, typeof(Image)).GetComponent<Image>());
+                Set(display, "activePlayerMarker", Ui("Marker", display.transform, typeof(Image)).GetComponent<Image>());
+                Set(display, "battlerId", id);
+                return display;
+            }).ToArray();
+            var fanPoints = Ui("FanPoints", hud);
+            GameObject.Find("UIFanPoints").GetComponent<UIFanPoints>().tutorialPointTexts = new[] { Label("0", fanPoints.transform, "0"), Label("1", fanPoints.transform, "0") };
+
+            var currency = hud.gameObject.AddComponent<CurrencyMonitor>();
+            tutorial.coinsText = Label("Coins", hud, "0");
+            tutorial.gemsText = Label("Gems", hud, "0");
+            currency.currencylist.Add(new CurrencyMonitor.CurrencyTypeItem { type = CurrencyType.Gold, text = tutorial.coinsText });
+            currency.currencylist.Add(new CurrencyMonitor.CurrencyTypeItem { type = CurrencyType.Gems, text = tutorial.gemsText });
+            tutorial.fakePrestigeText = Label("Prestige", hud, "0");
+
+            tutorial.playerFirstMount = GameObject.Find("Tut_Player_Boar0").GetComponent<MountManager>();
+            tutorial.playerMountRound2 = LaterMount("Tut_Player_Dragon", GA.Db.MountType.Dragon, typeof(MountAOEAttack));
+            tutorial.playerMountRound3_A = LaterMount("Tut_Player_Boar1", GA.Db.MountType.Boar, typeof(MountBoarAttack));
+            tutorial.playerMountRound3_B = LaterMount("Tut_Player_Bear", GA.Db.MountType.Bear, typeof(MountBearAttack));
+            var slots = Ui("MountSlots", canvas);
+            tutorial.mountCooldownTrainer = CooldownSlot("Trainer", slots.transform);
+            tutorial.mountCooldownSlot0 = CooldownSlot("Slot0", slots.transform);
+            tutorial.mountCooldownSlot1 = CooldownSlot("Slot1", slots.transform);
+            tutorial.mountCooldownSlot2 = CooldownSlot("Slot2", slots.transform);
+            tutorial.inputModule = new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem));
+
+            var names = Ui("NameEntry", canvas);
+            tutorial.nameEntry = Ui("Input", names.transform, typeof(Image), typeof(InputField)).GetComponent<InputField>();
+            tutorial.nameEntry.textComponent = Label("Text", tutorial.nameEntry.transform, "");
+            tutorial.nameEntryBG = tutorial.nameEntry.GetComponent<Image>();
+            Engine.Wire(tutorial.nameEntry.onValueChanged, tutorial, "CheckNameInputtedSoFar");
+            tutorial.invalidNameText = Label("Invalid", names.transform, "This name is not allowed.");
+            tutorial.invalidNameText.gameObject.SetActive(false);
+            var confirm = Button("Confirm", names.transform, null);
+            Label("Text", confirm.transform, "OK");
+            Engine.Wire(confirm.onClick, tutorial, "CheckValidName");
+            tutorial.confirmNameButton = confirm.gameObject;
+            var element = names.AddComponent<UIElement>();
+            element.elementName = "NameEntry";
+            element.disableWhenHidden = true;
+            element.startHidden = true;
+            ChestRevealPopup();
+            return element;
+        }
+
+        /// <summary>A player mount of a later battle: waits in the scene, switched off.</summary>
+        static MountManager LaterMount(string name, GA.Db.MountType type, System.Type attack)
+        {
+            var mount = Mount(name, type, attack, true, 0, Vector3.zero);
+            mount.SetActive(false);
+            return mount.GetComponent<MountManager>();
+        }
+
+        static MountSelectSlot CooldownSlot(string name, Transform parent)
+        {
+            var slot = Ui(name, parent, typeof(MountSelectSlot)).GetComponent<MountSelectSlot>();
+            slot.isTutorialSlot = true;
+            slot.mountImage = Ui("Mount", slot.transform, typeof(Image)).GetComponent<Image>();
+            slot.mountLevelText = Label("Level", slot.transform, "1");
+            slot.mountButton = Button("Button", slot.transform, null);
+            slot.mountCooldownImage = Ui("Cooldown", slot.transform, typeof(Image)).GetComponent<Image>();
+            slot.mountCooldownImage.gameObject.SetActive(false);
+            return slot;
+        }
+
+        /// <summary>The chest reveal the reward steps open (PopupChestUnlock), as little as its opening binds.</summary>
+        static void ChestRevealPopup()
+        {
+            RegisterPopup("PopupChestUnlock", (body, observer) =>
+            {
+                var reveal = body.GetComponent<PopupChestUnlock>();
+                reveal.popup = observer;
+                reveal.root = observer.element;
+                reveal.chestAnimator = Ui("Chest", body.transform, typeof(Animator)).GetComponent<Animator>();
+                reveal.chestImage = Ui("ChestImage", body.transform, typeof(Image), typeof(IconImage)).GetComponent<IconImage>();
+                reveal.chestImageGlow = Ui("ChestGlow", body.transform, typeof(Image), typeof(IconImage)).GetComponent<IconImage>();
+                reveal.chestOpenImage = Ui("ChestOpen", body.transform, typeof(Image), typeof(IconImage)).GetComponent<IconImage>();
+                reveal.chestOpenImageGlow = Ui("ChestOpenGlow", body.transform, typeof(Image), typeof(IconImage)).GetComponent<IconImage>();
+                reveal.textRewardItemCount = Label("Count", body.transform, "");
+                reveal.textRewardItemCountTotal = Label("Total", body.transform, "");
+            }, typeof(PopupChestUnlock));
         }
 
         /// <summary>The arena's health pack and speed-up pickups.</summary>

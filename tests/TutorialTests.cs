@@ -175,5 +175,125 @@ namespace Tests
             Assert.True(Find("HealthPack").GetComponent<MeshRenderer>().enabled);
             Assert.True(Find("HealthPack").GetComponent<SphereCollider>().enabled);
         }
-    }
+    
+        static TutorialManager Manager { get { return TutorialManager.Instance; } }
+
+        [Fact]
+        public void TheBattleTimerCountsDownTwoMinutesOpensTheCountdownAndEndsTheBattle()
+        {
+            Tutorial();
+            Engine.Step();
+            Manager.StartBattleTimer();
+            Engine.Step();
+            Assert.Equal("1:59", TextOf("Canvas/Hud/BattleTime"));
+            Engine.Run(60f);
+            Assert.Equal("0:59", TextOf("Canvas/Hud/BattleTime"));
+            Assert.True(Engine.RunUntil(() => UnderCanvas("Countdown").activeSelf, 60f));
+            Assert.Equal("0:06", TextOf("Canvas/Hud/BattleTime"));
+            Assert.Equal("5", TextOf("Canvas/Countdown/Text"));
+            Assert.DoesNotContain("BattleOver", PlayMakerFSM.Broadcasts);
+            Assert.True(Engine.RunUntil(() => PlayMakerFSM.Broadcasts.Contains("BattleOver"), 7f));
+            Assert.Equal("0:00", TextOf("Canvas/Hud/BattleTime"));
+        }
+
+        [Fact]
+        public void ScoresRaiseThePanelAndFanPointsAndTheTopScorerGetsTheCrown()
+        {
+            Tutorial();
+            Engine.Step();
+            Manager.AddTutorialScore(1, 30f);
+            Assert.Equal("Enemy 1: 30", TextOf("Canvas/Hud/Scores/Enemy1/Text"));
+            Assert.Equal("30", TextOf("Canvas/Hud/FanPoints/1"));
+            Assert.Equal(1, BattleSceneManager.Instance.kingID);
+
+            Manager.AddTutorialScore(0, 50f);
+            Manager.AddTutorialScore(1, -60f);
+            Assert.Equal("Player: 50", TextOf("Canvas/Hud/Scores/Player/Text"));
+            Assert.Equal("Enemy 1: 0", TextOf("Canvas/Hud/Scores/Enemy1/Text"));
+            Assert.Equal("0", TextOf("Canvas/Hud/FanPoints/1"));
+            Assert.Equal(0, BattleSceneManager.Instance.kingID);
+        }
+
+        [Fact]
+        public void ThePlayersDeathCoolsItsSlotDownAndOpensTheMountPanelASecondLater()
+        {
+            Tutorial();
+            Engine.Step();
+            Find("Tut_Player_Boar0").GetComponent<MountStats>().ApplyDamage(10000f);
+            Assert.True(Engine.RunUntil(() => PlayMakerFSM.Broadcasts.Contains("TutorialPlayerKilled"), 10f));
+            var slot = Find("Canvas/MountSlots/Trainer").GetComponent<MountSelectSlot>();
+            Assert.True(Find("Canvas/MountSlots/Trainer/Cooldown").activeSelf);
+            Assert.False(slot.mountButton.interactable);
+            Assert.DoesNotContain("OpenMountPanel", PlayMakerFSM.Broadcasts);
+            Engine.Run(1.1f);
+            Assert.Contains("OpenMountPanel", PlayMakerFSM.Broadcasts);
+            Assert.True(Engine.RunUntil(() => slot.mountButton.interactable, 17f));
+        }
+
+        [Fact]
+        public void ABadNameTurnsTheFieldRedAndAGoodOneIsSavedAsTheDisplayName()
+        {
+            Tutorial();
+            Engine.Step();
+            Fsm.Fsm.SetState("Name Entry");
+            var input = Find("Canvas/NameEntry/Input").GetComponent<InputField>();
+            input.text = "shithead";
+            Assert.Equal(Color.red, input.GetComponent<Image>().color);
+            Assert.True(Find("Canvas/NameEntry/Invalid").activeSelf);
+            Assert.False(UnderCanvas("NameEntry/Confirm").activeSelf);
+            Manager.CheckValidName();
+            Assert.Contains("BadName", PlayMakerFSM.Broadcasts);
+            Assert.Equal("Name Entry", Fsm.ActiveStateName);
+
+            input.text = "Rider";
+            Assert.Equal(Color.white, input.GetComponent<Image>().color);
+            Engine.Tap("Canvas/NameEntry/Confirm");
+            Assert.Contains("GoodName", PlayMakerFSM.Broadcasts);
+            Assert.Equal("Name Entered", Fsm.ActiveStateName);
+            Assert.Equal("Rider", GSAccount.GetDisplayName());
+            Assert.False(UnderCanvas("NameEntry").activeSelf);
+            Engine.Tap("Canvas/Dialogue/Box");
+            Assert.Equal("Rider, you are ready for the online challenges!", TextOf("Canvas/Dialogue/Box/Text"));
+        }
+
+        [Fact]
+        public void TheFakeEconomyPostsCurrencyChangesAndTheRewardsOpenTheChestRevealAndTagTheMounts()
+        {
+            Tutorial();
+            var changes = new List<CurrencyItem>();
+            Notification.AddListener("CURRENCY_CHANGE", info => changes.Add(info.Get<CurrencyItem>(0)));
+            Engine.Run(1.5f);
+            Manager.SetCoins(20);
+            Manager.SetGems(5);
+            Engine.Run(2f);
+            Assert.Equal("20", TextOf("Canvas/Hud/Coins"));
+            Manager.AddCoins(10);
+            Assert.Equal(CurrencyType.Gold, changes.Last().type);
+            Assert.Equal(30, changes.Last().value);
+            Assert.Equal(5, changes.Single(c => c.type == CurrencyType.Gems && c.value != 0).value);
+
+            Manager.Tutorial_InitializeRewards1();
+            Engine.Run(0.2f);
+            Assert.Equal("1", TextOf("PopupChestUnlock(Clone)/PopupChestUnlock/Total"));
+            Assert.True(NewTagger.HasTag("tags_mounts", "Horse"));
+            Assert.False(NewTagger.HasTag("tags_mounts", "Boar"));
+        }
+
+        [Fact]
+        public void ASavedCheckpointResumesAtItsSaveStateWithItsBalances()
+        {
+            PlayerPrefs.SetInt("pref_tutorial_checkpoint", 5);
+            var changes = new List<CurrencyItem>();
+            Tutorial();
+            Notification.AddListener("CURRENCY_CHANGE", info => changes.Add(info.Get<CurrencyItem>(0)));
+            Engine.Step();
+            Assert.Equal("Save 5", Fsm.ActiveStateName);
+            Assert.False(Manager.tutorialFSM1.activeSelf || Manager.tutorialFSM2.activeSelf);
+            Assert.Null(Find("Canvas/Tut_Black"));
+            Assert.Null(Find("Canvas/TutorialSplash"));
+            Engine.Run(1.2f);
+            Assert.Equal(new[] { 20, 200 }, changes.Select(c => c.value));
+            Assert.Equal("67", TextOf("Canvas/Hud/Prestige"));
+        }
+}
 }
