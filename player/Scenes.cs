@@ -401,6 +401,7 @@ namespace Player
             tutorial.crystalStats = Crystal("Crystal", new Vector3(20, 0, 0)).GetComponent<DestructibleObject>();
             Arena();
             TutorialUi(canvas.transform);
+            MountPicker();
         }
 
         public static GameObject Wall(string name, Vector3 position, Vector3 size)

@@ -108,7 +108,7 @@ namespace GA
         }
         public void ForceSkillRefresh()
         {
-            instance.GetComponentInChildren<SkillBtnLogic>().ForceRefresh_Tutorial();
+            instance.GetComponentInChildren<SkillBtnLogic>(true).ForceRefresh_Tutorial();
         }
         public void OnBearChargeImpact()
         {
