@@ -39,6 +39,7 @@ namespace Player
             });
 
             Server.Handle((byte)NetworkEvents.NEntityCreate, e => Server.Raise(e.Code, e.Content, 0f, e.Sender));
+            NetplayServer.Hand();
         }
 
         static Hashtable Content(params object[] values)

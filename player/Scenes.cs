@@ -31,6 +31,7 @@ namespace Player
             Engine.RegisterScene("MatchLoadingScene", MatchLoadingScene);
             Engine.RegisterScene("BattleScene", BattleScene);
             RegisterArenaResources();
+            RegisterNetplay();
             RegisterCoreResources();
             Engine.RegisterResource(BuildData.RESOURCE_PATH, () =>
             {
@@ -435,8 +436,8 @@ namespace Player
             skills = passive.skillType == GA.Db.SkillType.Default ? new[] { active } : new[] { active, passive };
         }
 
-        /// <summary>An arena mount as its prefab holds it: the root with its components, the fire point, the attack trigger, the model and its effects.</summary>
-        public static GameObject Mount(string name, GA.Db.MountType type, Type attack, bool isPlayer, int battlerId, Vector3 position)
+        /// <summary>A mount's body as its prefabs share it: the root with its settings, stats, animation and flash, the fire point, the attack trigger, the model and its effects.</summary>
+        public static GameObject MountBody(string name, GA.Db.MountType type, bool isPlayer, Vector3 position)
         {
             var root = new GameObject(name);
             root.tag = "MountRoot";
@@ -476,6 +477,17 @@ namespace Player
             var flash = root.AddComponent<FlashEffectHandler>();
             flash.targetRenderers = new Renderer[] { model.GetComponent<MeshRenderer>() };
             flash.flashEffectData = FlashData();
+            return root;
+        }
+
+        /// <summary>An arena mount as its prefab holds it: the root with its components, the fire point, the attack trigger, the model and its effects.</summary>
+        public static GameObject Mount(string name, GA.Db.MountType type, Type attack, bool isPlayer, int battlerId, Vector3 position)
+        {
+            var root = MountBody(name, type, isPlayer, position);
+            var mountStats = root.GetComponent<MountStats>();
+            var flash = root.GetComponent<FlashEffectHandler>();
+            var fx = root.transform.Find("Particles");
+            var model = root.transform.Find("Model");
 
             var manager = root.AddComponent<MountManager>();
             Set(manager, "mountStats", mountStats);

@@ -33,9 +33,11 @@ namespace GA.Network
                 return;
 
             mount = Object.Instantiate(prefab, pos, Quaternion.LookRotation(dir == Vector3.zero ? Vector3.forward : dir)) as GameObject;
-            mount.GetComponent<MountInitializer>().MountInitialize(isLocal, peerId, level);
             networkMountManager = mount.GetComponent<NetworkMountManager>();
             networkMountManager.PeerID = peerId;
+            networkMountManager.IsLocalPlayer = isLocal;
+            networkMountManager.SetCurMountLevel(level);
+            mount.GetComponent<MountInitializer>().MountInitialize(isLocal, peerId, level);
 
             GameObject controller = GameObject.Find("PhotonMatchController");
             if (controller != null)
@@ -112,7 +114,7 @@ namespace GA.Network
         public void Victim_OnDamage(byte mountState)
         {
             if (networkMountManager != null)
-                networkMountManager.OnDamage();
+                networkMountManager.OnDamage(mountState);
         }
 
         public void Victim_OnSkillEffect(int attackerPeerId, int skillId, float hp)

@@ -5,7 +5,7 @@ using UnityEngine;
 
 namespace GA
 {
-    public class NetworkMountManager : MonoBehaviour
+    public class NetworkMountManager : MonoBehaviour, IMountNetworkHandler
     {
         public delegate void BuffPickupEvent(int buffID, float duration);
 
@@ -31,6 +31,8 @@ namespace GA
         private int currnetMountLevel = -1;
 
         public int PeerID;
+
+        int IMountNetworkHandler.PeerID { get { return PeerID; } }
 
         public bool IsLocalPlayer
         {
