@@ -1,4 +1,4 @@
-// The server's store: the listing (backend/store/basic.json) pushed as data_update_store with the player's bundle and on store_retrieve_listing; gem purchases against the player's wallet; the Google Play receipt check adds the bundle's gems.
+// The server's store: the listing (backend/store/basic.json) pushed as data_update_store with the player's bundle and on store_retrieve_listing; gem purchases against the player's wallet, potions and chests answered with their rewards; the Google Play receipt check adds the bundle's gems.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -59,16 +59,32 @@ namespace Player
             long value = Convert.ToInt64(item["value"]);
             if ((string)item["category"] == "gold") wallet["gold"] = Balance("gold") + value;
             Backend.SendScriptMessage("data_update_currencywallet", new GSData(new Dictionary<string, object>(wallet)));
-            return Answer("SUCCESS", Balance("gems"), value);
+            return Answer("SUCCESS", Balance("gems"), value, Rewards(item));
         }
 
-        static GSData Answer(string status, long balance, long value)
+        /// <summary>What a bought potion or chest holds: the potion itself; a chest's gold and mount XP.</summary>
+        static List<object> Rewards(Dictionary<string, object> item)
+        {
+            switch ((string)item["category"])
+            {
+                case "potion": return new List<object> { Reward("ConsumableBattleItem", (string)item["image"], Convert.ToInt64(item["value"])) };
+                case "chest": return new List<object> { Reward("Currency", "Gold", 50), Reward("MountXP", "Bear", 5) };
+                default: return new List<object>();
+            }
+        }
+
+        static Dictionary<string, object> Reward(string category, string itemId, long amount)
+        {
+            return new Dictionary<string, object> { { "category", category }, { "itemId", itemId }, { "amount", amount } };
+        }
+
+        static GSData Answer(string status, long balance, long value, List<object> rewards = null)
         {
             return new GSData(new Dictionary<string, object>
             {
                 { "status", status },
                 { "result", new Dictionary<string, object> { { "currency_balance", balance }, { "purchased_value", value } } },
-                { "rewards", new List<object>() }
+                { "rewards", rewards ?? new List<object>() }
             });
         }
 

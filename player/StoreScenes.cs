@@ -60,7 +60,7 @@ namespace Player
             for (int i = 0; i < StoreCategories.Length; i++)
             {
                 var category = StoreCategories[i];
-                Type handler = category == "gold" ? typeof(PurchaseHandlerGold) : category == "gems" ? typeof(PurchaseHandlerGems) : typeof(PurchaseHandlerChest);
+                Type handler = category == "gold" ? typeof(PurchaseHandlerGold) : category == "gems" ? typeof(PurchaseHandlerGems) : typeof(PurchaseHandlerPotion);
                 var shelf = Ui(category, content, typeof(StoreManager), handler);
                 shelf.GetComponent<RectTransform>().anchoredPosition = new Vector2(0, -680 * i);
                 var store = shelf.GetComponent<StoreManager>();
@@ -136,7 +136,7 @@ namespace Player
             AddIcons(icons);
         }
 
-        /// <summary>The store's popups: not enough gems and the error (scene elements); no ads, chest slots full (with gems or buying gems), content unavailable (modal prefabs).</summary>
+        /// <summary>The store's popups: not enough gems (for gold and for potions) and the error (scene elements); try again, no ads, chest slots full (with gems or buying gems), content unavailable (modal prefabs).</summary>
         static void StorePopups(Transform canvas)
         {
             var notEnough = Ui("NotEnoughGems", canvas, typeof(UIElement), typeof(NotEnoughGems));
@@ -154,6 +154,19 @@ namespace Player
             error.GetComponent<UIElement>().disableWhenHidden = true;
             Label("Title", error.transform, "Purchase failed");
             Button("Close", error.transform, () => UIManager.HideUiElement("PopupError"));
+
+            var potionGems = Ui("PopupNotEnoughGems", canvas, typeof(UIElement));
+            potionGems.GetComponent<UIElement>().elementName = "PopupNotEnoughGems";
+            potionGems.GetComponent<UIElement>().startHidden = true;
+            potionGems.GetComponent<UIElement>().disableWhenHidden = true;
+            Label("Title", potionGems.transform, "Not enough gems");
+            Button("Close", potionGems.transform, () => UIManager.HideUiElement("PopupNotEnoughGems"));
+
+            RegisterPopup("NotificationDisconnectTryAgain", (body, observer) =>
+            {
+                Label("Title", body.transform, "Something went wrong. Please try again.");
+                Wired("Close", body.transform, observer, "BackClose");
+            });
 
             RegisterPopup("PopupNoAdsAvailable", (body, observer) =>
             {

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using GA;
 using GA.UI;
 using GameSparks.Core;
@@ -78,6 +79,67 @@ namespace Tests
             Engine.Run(0.5f);
             Assert.True(Shown("Canvas/NotEnoughGems"));
             Assert.Empty(Sent("LogEventRequest", "store_purchase_item"));
+        }
+
+        /// <summary>A bare chest reveal (the [Chests] prefab stands elsewhere): the notification with its observer, whose open data is the bundle asked for.</summary>
+        static void BareReveal()
+        {
+            Engine.RegisterResource("PopupChestUnlock", () => Engine.Prefab(() =>
+            {
+                var root = new GameObject("PopupChestUnlock", typeof(DoozyUI.UINotification));
+                var body = new GameObject("PopupChestUnlock", typeof(Canvas), typeof(DoozyUI.UIElement), typeof(PopupObserver));
+                body.transform.SetParent(root.transform, false);
+                return root;
+            }));
+        }
+
+        static PopupChestUnlock.UnlockBundle Revealed()
+        {
+            var observer = GameObject.Find("PopupChestUnlock(Clone)/PopupChestUnlock").GetComponent<PopupObserver>();
+            return (PopupChestUnlock.UnlockBundle)typeof(PopupObserver).GetField("openData", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(observer);
+        }
+
+        [Fact]
+        public void BuyingAPotionRevealsItsRewardsAndClosesThePleaseWait()
+        {
+            ToMainMenu();
+            BareReveal();
+            object[] claim = null;
+            Notification.AddListener("CHEST_CLAIM", info => claim = new[] { info.Get<object>(0), info.Get<object>(1), info.Get<object>(2) });
+            Engine.Tap(Tile("potion", 0).gameObject);
+            Assert.True(Shown("PopupWait(Clone)"));
+            Engine.Run(0.5f);
+            Assert.Equal("potion_heal", Assert.Single(Sent("LogEventRequest", "store_purchase_item")).GetString("item_id"));
+            var bundle = Revealed();
+            Assert.Equal("potion_heal", bundle.chestName);
+            var reward = Assert.Single(bundle.rewardList);
+            Assert.Equal(("ConsumableBattleItem", "potion_heal", 1), (reward.category, reward.itemId, reward.amount));
+            Assert.Equal("potion_heal", claim[0]);
+            var claimed = Assert.Single((PopupChestUnlock.ChestRewardItem[])claim[1]);
+            Assert.Equal(("ConsumableBattleItem", "potion_heal", 1), (claimed.category, claimed.itemId, claimed.amount));
+            Assert.Equal("shop", claim[2]);
+            Assert.Contains("STORE_PURCHASE_ITEM", posted);
+            Assert.Contains(changes, c => c.type == CurrencyType.Gems && c.value == 45);
+            Assert.False(Shown("PopupWait(Clone)"));
+        }
+
+        [Fact]
+        public void AnAdsTicketPotionSkipsTheGemCheckThatStopsATooDearChest()
+        {
+            ToMainMenu();
+            BareReveal();
+            Engine.Tap(Tile("chest", 1).gameObject);
+            Engine.Run(0.5f);
+            Assert.True(Shown("Canvas/PopupNotEnoughGems"));
+            Assert.Empty(Sent("LogEventRequest", "store_purchase_item"));
+
+            Assert.Equal(0, PlayerCloud.GetCurrency(CurrencyType.AdsTicket));
+            Engine.Tap(Tile("potion", 1).gameObject);
+            Engine.Run(0.5f);
+            Assert.Equal("potion_ad", Assert.Single(Sent("LogEventRequest", "store_purchase_item")).GetString("item_id"));
+            Assert.Contains(changes, c => c.type == CurrencyType.AdsTicket && c.value == 0);
+            Assert.Equal("potion_speed", Revealed().chestName);
+            Assert.Equal(50, PlayerCloud.GetCurrency(CurrencyType.Gems));
         }
 
         [Fact]
