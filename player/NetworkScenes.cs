@@ -81,6 +81,7 @@ namespace Player
             new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
             new GameObject("NetworkPing", typeof(NetworkPing));
             new GameObject("NetworkEntityManager", typeof(NetworkEntityManager));
+            MatchRecording();
             var canvas = Ui("Canvas", null, typeof(Canvas)).transform;
 
             var ping = Ui("Ping", canvas, typeof(PingDisplayUI)).GetComponent<PingDisplayUI>();

@@ -1,4 +1,4 @@
-// Everyplay SDK (device-like, plain stand-in): recording is unsupported and nothing is recorded or shown; MakeRequest reaches only the web API stand-in UnityStandIn.EveryplayApi.
+// Everyplay SDK (device-like, plain stand-in): recording is unsupported (unless UnityStandIn.EveryplayDevice says so: then it only holds the recording flag) and nothing is recorded or shown; MakeRequest reaches only the web API stand-in UnityStandIn.EveryplayApi.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -20,12 +20,25 @@ public static class Everyplay
     public static bool IsRecording { get; private set; }
     public static readonly Dictionary<string, object> Metadata = new Dictionary<string, object>();
 
-    public static void Initialize() { }
-    public static bool IsSupported() { return false; }
-    public static bool IsRecordingSupported() { return false; }
+    public static void Initialize() { if (UnityStandIn.EveryplayDevice.Supported && ReadyForRecording != null) ReadyForRecording(true); }
+    public static bool IsSupported() { return UnityStandIn.EveryplayDevice.Supported; }
+    public static bool IsRecordingSupported() { return UnityStandIn.EveryplayDevice.Supported; }
 
-    public static void StartRecording() { Debug.Log("[Everyplay] recording is not supported"); }
-    public static void StopRecording() { IsRecording = false; }
+    public static void StartRecording()
+    {
+        if (!UnityStandIn.EveryplayDevice.Supported) { Debug.Log("[Everyplay] recording is not supported"); return; }
+        IsRecording = true;
+        if (RecordingStarted != null) RecordingStarted();
+    }
+
+    public static void StopRecording()
+    {
+        if (!IsRecording) return;
+        IsRecording = false;
+        if (RecordingStopped != null) RecordingStopped();
+    }
+
+    internal static void Reset() { IsRecording = false; Metadata.Clear(); ReadyForRecording = null; RecordingStarted = null; RecordingStopped = null; UploadDidComplete = null; UploadDidProgress = null; }
 
     public static void Show() { }
     public static void ShowSharingModal() { }

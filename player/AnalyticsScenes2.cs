@@ -1,0 +1,26 @@
+// The match's video recording and the debug tools that show random shoutouts.
+using CALVONOR;
+using CALVONOR.Systems.Video;
+using GA;
+using UnityEngine;
+
+namespace Player
+{
+    public static partial class Scenes
+    {
+        /// <summary>The match recorder: it records from the configured match event to the match's end and tags the video (a kill streak of 3 or more from the shoutouts).</summary>
+        public static void MatchRecording()
+        {
+            var listener = new GameObject("MatchRecording", typeof(GAEveryplayEventListener)).GetComponent<GAEveryplayEventListener>();
+            listener.manager = MonoSingleton<GA.Systems.Video.EveryplayManager>.Get;
+            listener.hashTagRegisterList.Add(new GAEveryplayEventListener.TagEventInfo { id = (int)GAEveryplayEventListener.TagEventType.Shoutout, eventType = GAEveryplayEventListener.TagEventType.Shoutout, text = "Killstreak ", valueCheck = 3 });
+        }
+
+        /// <summary>The shoutout tester: a shoutout line and the tester that fills it with a random shoutout every half second.</summary>
+        public static void ShoutoutDebug(Transform canvas)
+        {
+            var shoutout = Ui("ShoutoutDebug", canvas, typeof(ShoutoutManager), typeof(ShoutoutUnitTest)).GetComponent<ShoutoutManager>();
+            shoutout.shoutoutText = Label("Text", shoutout.transform, "");
+        }
+    }
+}
