@@ -130,16 +130,10 @@ namespace Player
             currency.currencylist.Add(new CurrencyMonitor.CurrencyTypeItem { type = CurrencyType.Gems, text = tutorial.gemsText });
             tutorial.fakePrestigeText = Label("Prestige", hud, "0");
 
-            tutorial.playerFirstMount = GameObject.Find("Tut_Player_Boar0").GetComponent<MountManager>();
-            tutorial.playerMountRound2 = LaterMount("Tut_Player_Dragon", GA.Db.MountType.Dragon, typeof(MountAOEAttack));
-            tutorial.playerMountRound3_A = LaterMount("Tut_Player_Boar1", GA.Db.MountType.Boar, typeof(MountBoarAttack));
-            tutorial.playerMountRound3_B = LaterMount("Tut_Player_Bear", GA.Db.MountType.Bear, typeof(MountBearAttack));
             var slots = Ui("MountSlots", canvas);
-            tutorial.mountCooldownTrainer = CooldownSlot("Trainer", slots.transform);
             tutorial.mountCooldownSlot0 = CooldownSlot("Slot0", slots.transform);
             tutorial.mountCooldownSlot1 = CooldownSlot("Slot1", slots.transform);
             tutorial.mountCooldownSlot2 = CooldownSlot("Slot2", slots.transform);
-            tutorial.inputModule = new GameObject("EventSystem", typeof(UnityEngine.EventSystems.EventSystem));
 
             var names = Ui("NameEntry", canvas);
             tutorial.nameEntry = Ui("Input", names.transform, typeof(Image), typeof(InputField)).GetComponent<InputField>();
@@ -161,12 +155,6 @@ namespace Player
         }
 
         /// <summary>A player mount of a later battle: waits in the scene, switched off.</summary>
-        static MountManager LaterMount(string name, GA.Db.MountType type, System.Type attack)
-        {
-            var mount = Mount(name, type, attack, true, 0, Vector3.zero);
-            mount.SetActive(false);
-            return mount.GetComponent<MountManager>();
-        }
 
         static MountSelectSlot CooldownSlot(string name, Transform parent)
         {

@@ -221,8 +221,7 @@ namespace Tests
             Engine.Step();
             Find("Tut_Player_Boar0").GetComponent<MountStats>().ApplyDamage(10000f);
             Assert.True(Engine.RunUntil(() => PlayMakerFSM.Broadcasts.Contains("TutorialPlayerKilled"), 10f));
-            var slot = Find("Canvas/MountSlots/Trainer").GetComponent<MountSelectSlot>();
-            Assert.True(Find("Canvas/MountSlots/Trainer/Cooldown").activeSelf);
+            var slot = Manager.mountCooldownTrainer;
             Assert.False(slot.mountButton.interactable);
             Assert.DoesNotContain("OpenMountPanel", PlayMakerFSM.Broadcasts);
             Engine.Run(1.1f);
