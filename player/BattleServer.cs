@@ -58,7 +58,7 @@ namespace Player
             {
                 values.Add(players[i].Actor);
                 values.Add(100 - 20 * i);
-                values.Add(players.Count - 2 * i);
+                values.Add(120 - 40 * i);
             }
             values.Add("");
             return Content(values.ToArray());

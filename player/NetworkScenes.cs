@@ -75,9 +75,10 @@ namespace Player
             loading.StartLoading("BattleScene");
         }
 
-        /// <summary>The online arena's network objects: ping display, players' join screen, disconnect notice, finding-match screen and the network entities.</summary>
+        /// <summary>The online arena's network objects: ping display, players' join screen, disconnect notice, finding-match screen, the network entities and the battle's frame.</summary>
         public static void BattleScene()
         {
+            var slots = MountSlots();
             new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
             new GameObject("NetworkPing", typeof(NetworkPing));
             new GameObject("NetworkEntityManager", typeof(NetworkEntityManager));
@@ -103,6 +104,7 @@ namespace Player
             finding.CancelButton = Button("Cancel", finding.transform, null);
 
             Engine.RegisterResource("bots/bot1", () => Engine.Prefab(() => new GameObject("bot1", typeof(NetworkEntity), typeof(CharacterController), typeof(BotTest))));
+            BattleFrame(canvas, slots);
         }
     }
 }

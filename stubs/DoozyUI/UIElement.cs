@@ -1,4 +1,4 @@
-// DoozyUI (working replacement): a UIElement registers by name; Show and Hide switch its object (or, unless disableWhenHidden, its content) and raise the in/out animation events at once.
+// DoozyUI (working replacement): a UIElement registers by name; Show and Hide switch its object (or, unless disableWhenHidden, its content) and raise the in/out animation events at once; hiding a hidden element does nothing.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Events;
@@ -45,6 +45,7 @@ namespace DoozyUI
 
         public void Hide(bool instantAction = false)
         {
+            if (!visible) return;
             visible = false;
             onOutAnimationsStart.Invoke();
             if (disableWhenHidden)
