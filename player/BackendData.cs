@@ -22,6 +22,7 @@ namespace Player
             }
             StoreBackend.Hand();
             LeagueBackend.Hand();
+            ChestBackend.Hand();
             var videos = File.ReadAllText(Path.Combine(Folder, "everyplay", "search.json"));
             UnityStandIn.EveryplayApi.Answer = url => SearchVideos(videos, url);
             BattleServer.Hand();
@@ -35,6 +36,7 @@ namespace Player
                 var bundle = (Dictionary<string, object>)data["bundle"];
                 bundle["_id"] = Backend.PlayerId;
                 PushWallets(bundle);
+                ChestBackend.WithBundle(bundle);
                 StoreBackend.PushWithBundle(bundle);
                 foreach (var file in Directory.GetFiles(Path.Combine(Folder, "messages"), "*.json"))
                 {

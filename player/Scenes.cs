@@ -322,6 +322,7 @@ namespace Player
             Blocker();
             Modules();
             Bulletin();
+            ChestModuleObject();
             SplashUi();
         }
 

@@ -138,5 +138,200 @@ namespace Tests
             Engine.Tap("Canvas/RewardPopUp/OK");
             Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 2f));
         }
-    }
+    
+        const string Mini = "PopupMiniChestTimerUnlock(Clone)/PopupMiniChestTimerUnlock";
+        const string Reveal = "PopupChestUnlock(Clone)/PopupChestUnlock";
+
+        static List<string> Posted(params string[] names)
+        {
+            var posted = new List<string>();
+            foreach (var name in names) Notification.AddListener(name, info => posted.Add(name));
+            return posted;
+        }
+
+        static Dictionary<string, object> BattleChestData(int index)
+        {
+            return (Dictionary<string, object>)PlayerCloud.GetBattleChestArray()[index];
+        }
+
+        static GSData Sent(string eventKey)
+        {
+            return Backend.Requests.LastOrDefault(r => r.GetString("eventKey") == eventKey);
+        }
+
+        static void Menu()
+        {
+            LogIn();
+            Engine.Run(1.2f);
+        }
+
+        static void Open(string path)
+        {
+            Engine.Tap(path);
+            Engine.Run(1.2f);
+        }
+
+        static string Text(string path)
+        {
+            return GameObject.Find(path).GetComponent<Text>().text;
+        }
+
+        [Fact]
+        public void TheBattleChestSlotsShowTierTimerAndGemPriceAndATapOpensTheChestPopup()
+        {
+            Menu();
+            Assert.Equal("chest_silver", GameObject.Find("Canvas/BattleChests/Slot0/Chest").GetComponent<Image>().sprite.name);
+            Assert.Equal("12", Text("Canvas/BattleChests/Slot0/Price/Gems"));
+            Assert.StartsWith("1:59:5", Text("Canvas/BattleChests/Slot1/Timer"));
+            Assert.Equal("8", Text("Canvas/BattleChests/Slot1/Price/Gems"));
+            Assert.True(GameObject.Find("Canvas/BattleChests/Slot3/Outline").activeSelf);
+
+            BattleChestData(1)["openDateTime"] = NowMs(44);
+            Notification.Post("CHEST_UPDATED", 1);
+            Engine.Step();
+            Assert.Equal("3", Text("Canvas/BattleChests/Slot1/Price/Gems"));
+
+            Open("Canvas/BattleChests/Slot1");
+            Assert.Equal("chest_gold", GameObject.Find(Mini + "/Chest").GetComponent<Image>().sprite.name);
+            Assert.Null(GameObject.Find(Mini + "/Unlock"));
+        }
+
+        [Fact]
+        public void UnlockingABattleChestStartsItsTimerAndAsksForNotifications()
+        {
+            Menu();
+            PlayerCloud.removeChest(1);
+            Notification.Post("CHEST_CLAIM", "ChestGold", new PopupChestUnlock.ChestRewardItem[0], "locked");
+            var posted = Posted("CHEST_OPEN", "CHEST_START_TIMER");
+            Open("Canvas/BattleChests/Slot0");
+            Engine.Tap(Mini + "/Unlock/UnlockChest");
+            Assert.True(Engine.RunUntil(() => posted.Count == 2, 2f));
+            Engine.Run(1.2f);
+
+            Assert.Equal(0, Sent("unlockChest").GetInt("index"));
+            Assert.Equal("ChestSilver", Sent("unlockChest").GetString("chestTier"));
+            Assert.Equal(new[] { "CHEST_OPEN", "CHEST_START_TIMER" }, posted);
+            Assert.StartsWith("2:59:5", Text("Canvas/BattleChests/Slot0/Timer"));
+            Assert.NotNull(GameObject.Find("PopupEnableNotifications(Clone)"));
+        }
+
+        [Fact]
+        public void PayingGemsOpensTheChestAndShowsTheRevealButNotWithTooFewGems()
+        {
+            Menu();
+            var posted = Posted("CHEST_CLAIM");
+            GA.Modules.Currency.CurrencyWalletModule.SetCurrency(CurrencyType.Gems, 7);
+            Open("Canvas/BattleChests/Slot1");
+            Engine.Tap(Mini + "/Price/PayGems");
+            Engine.Run(0.5f);
+            Assert.Null(Sent("payToOpenChest"));
+
+            GA.Modules.Currency.CurrencyWalletModule.SetCurrency(CurrencyType.Gems, 50);
+            Engine.Tap(Mini + "/Price/PayGems");
+            Assert.True(Engine.RunUntil(() => GameObject.Find(Reveal) != null, 2f));
+            Assert.Equal("ChestGold", Sent("payToOpenChest").GetString("chestTier"));
+            Assert.Equal(38, PlayerCloud.GetWalletDict()["gems"]);
+            Assert.Equal("empty", BattleChestData(1)["chestTier"]);
+            Assert.Equal(new[] { "CHEST_CLAIM" }, posted);
+        }
+
+        [Fact]
+        public void AReadyChestOpensWithOpenChestAndTheReveal()
+        {
+            Menu();
+            BattleChestData(1)["openDateTime"] = NowMs(-1);
+            Notification.Post("CHEST_UPDATED", 1);
+            Engine.Step();
+            Open("Canvas/BattleChests/Slot1");
+            Engine.Tap(Mini + "/Open/OpenChest");
+            Assert.True(Engine.RunUntil(() => GameObject.Find(Reveal) != null, 2f));
+            Assert.Equal("battleChest", Sent("open_chest").GetString("chestType"));
+            Assert.Equal(1, Sent("open_chest").GetInt("index"));
+        }
+
+        [Fact]
+        public void SpeedingUpWithAVideoShowsNoAdsAndLeavesTheTimer()
+        {
+            Menu();
+            var opens = BattleChestData(1)["openDateTime"];
+            Open("Canvas/BattleChests/Slot1");
+            Engine.Tap(Mini + "/Advance");
+            Assert.True(Engine.RunUntil(() => GameObject.Find("PopupNoAdsAvailable(Clone)") != null, 8f));
+            Assert.Null(Sent("shortenChestTimer"));
+            Assert.Equal(opens, BattleChestData(1)["openDateTime"]);
+        }
+
+        [Fact]
+        public void TheFreeChestShowsItsCountOpensAsFanMailAndCountsDownWhenEmpty()
+        {
+            Menu();
+            Assert.Equal("1/4", Text("Canvas/FreeChest/Chest/Count"));
+            Engine.Tap("Canvas/FreeChest");
+            Engine.Run(0.2f);
+            Engine.Tap("PopupFreeChest(Clone)/PopupFreeChest/Open");
+            Assert.True(Engine.RunUntil(() => GameObject.Find(Reveal) != null, 2f));
+            Assert.Equal("fanMail", Sent("open_chest").GetString("chestType"));
+            Assert.Equal(0, Sent("open_chest").GetInt("index"));
+            Assert.True(GameObject.Find("Canvas/FreeChest/ChestGrey").activeSelf);
+
+            Backend.SendScriptMessage("UPDATE_FREE_CHESTS", Data("{\"lastFreeChestTimeUTC\":" + NowMs(0) + ",\"chestGroup\":\"fanMail\",\"chests\":[]}"));
+            Engine.Run(1.2f);
+            Assert.StartsWith("0:01:1", Text("Canvas/FreeChest/Timer"));
+        }
+
+        [Fact]
+        public void TheOlderFanMailChestOpensAsFanMail()
+        {
+            Menu();
+            Assert.Equal("1/4", Text("Canvas/FanMailChest/Count"));
+            Engine.Tap("Canvas/FanMailChest");
+            Engine.Run(0.2f);
+            Engine.Tap("PopupFanMailChestUnlock(Clone)/PopupFanMailChestUnlock/Unlock/OpenChest");
+            Assert.True(Engine.RunUntil(() => GameObject.Find(Reveal) != null, 2f));
+            Assert.Equal("fanMail", Sent("open_chest").GetString("chestType"));
+            Assert.Equal("empty", ((Dictionary<string, object>)PlayerCloud.GetFanMailChestArray()[0])["chestTier"]);
+        }
+
+        [Fact]
+        public void TheRevealStepsThroughTheRewardsCardByCard()
+        {
+            Menu();
+            var posted = Posted("CHEST_OPEN_STEP", "NET_WAIT");
+            var rewards = new List<PopupChestUnlock.ChestRewardItem>
+            {
+                new PopupChestUnlock.ChestRewardItem { itemId = "Bear", amount = 6, dropCount = 6, category = "MountXP" },
+                new PopupChestUnlock.ChestRewardItem { itemId = "Gold", amount = 120, dropCount = 1, category = "Currency" },
+                new PopupChestUnlock.ChestRewardItem { itemId = "Gems", amount = 4, dropCount = 1, category = "Currency" },
+                new PopupChestUnlock.ChestRewardItem { itemId = "speed_potion", amount = 1, dropCount = 1, category = "ConsumableBattleItem" },
+            };
+            GA.UI.DoozyHelper.Get.ShowModalWindow("PopupChestUnlock", new PopupChestUnlock.UnlockBundle("ChestSilver", rewards));
+            Engine.Run(0.2f);
+            Assert.Equal("ChestSilver", GameObject.Find(Reveal + "/ChestClosed").GetComponent<Image>().sprite.name);
+            Assert.Equal("9", Text(Reveal + "/Remaining/Total"));
+
+            Engine.Tap(Reveal + "/Next");
+            Assert.Equal("BEAR", Text(Reveal + "/Card/Type"));
+            Assert.Equal("x6", Text(Reveal + "/Card/Count"));
+            Assert.True(GameObject.Find(Reveal + "/Card/XPBar").activeSelf);
+            Assert.Equal("3", Text(Reveal + "/Remaining/Count"));
+            Engine.Tap(Reveal + "/Next");
+            Assert.Single(posted);
+            Engine.Run(2.6f);
+
+            Engine.Tap(Reveal + "/Next");
+            Assert.Equal("GOLD", Text(Reveal + "/Card/Type"));
+            Assert.Equal("x120", Text(Reveal + "/Card/Count"));
+            Assert.Null(GameObject.Find(Reveal + "/Card/XPBar"));
+            Engine.Tap(Reveal + "/Next");
+            Assert.Equal("GEMS", Text(Reveal + "/Card/Type"));
+            Engine.Tap(Reveal + "/Next");
+            Assert.Equal("SPEED POTION", Text(Reveal + "/Card/Type"));
+            Assert.True(GameObject.Find(Reveal + "/Card/Potion").activeSelf);
+            Assert.Equal(4, posted.Count(p => p == "CHEST_OPEN_STEP"));
+
+            Engine.Tap(Reveal + "/Next");
+            Assert.Contains("NET_WAIT", posted);
+            Assert.Null(GameObject.Find(Reveal));
+        }
+}
 }
