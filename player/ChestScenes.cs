@@ -224,5 +224,87 @@ namespace Player
                 return token.gameObject;
             }).GetComponent<Token>();
         }
-    }
+    
+        /// <summary>The battle's reward screen ("RewardPopUp", shown by RewardScene): the prestige bar across divisions, the arenas, gold, the chest and its slots-full overlay, continue.</summary>
+        public static CombinedRewardPopup RewardScreen(Transform canvas)
+        {
+            var icons = ScriptableObject.CreateInstance<IconResource>();
+            icons.packageID = "rewards";
+            icons.iconResourceList = new List<IconResource.Item>();
+            var ids = new List<string> { "chest_silver", "chest_gold" };
+            for (var i = 0; i <= 5; i++) ids.Add("division_" + i);
+            for (var i = 1; i <= 3; i++) ids.Add("arena_" + i);
+            foreach (var id in ids) icons.iconResourceList.Add(new IconResource.Item { type = id, name = id, image = Art(id), alternateSprite = Art(id) });
+            AddIcons(icons);
+
+            var go = Ui("RewardPopUp", canvas, typeof(UIElement), typeof(CombinedRewardPopup));
+            var element = go.GetComponent<UIElement>();
+            element.elementName = "RewardPopUp";
+            element.startHidden = true;
+            var popup = go.GetComponent<CombinedRewardPopup>();
+            var t = go.transform;
+            popup.UiElement = element;
+            Image Pic(string name, Transform parent) { return Ui(name, parent, typeof(Image)).GetComponent<Image>(); }
+            UIElement Glow(string name, Transform parent) { return Ui(name, parent, typeof(Image), typeof(UIElement)).GetComponent<UIElement>(); }
+
+            var bar = Ui("Prestige", t);
+            Slider Bar(string name)
+            {
+                var slider = Ui(name, bar.transform, typeof(Slider)).GetComponent<Slider>();
+                ((RectTransform)slider.transform).sizeDelta = new Vector2(600f, 40f);
+                return slider;
+            }
+            popup.firstSlider = Bar("FirstSlider");
+            popup.mainSlider = Bar("MainSlider");
+            popup.lastSlider = Bar("LastSlider");
+            popup.anchorPrevious = (RectTransform)Ui("AnchorPrevious", bar.transform).transform;
+            popup.anchorPrevious.anchoredPosition = new Vector2(-100f, 0f);
+            popup.anchorNext = (RectTransform)Ui("AnchorNext", bar.transform).transform;
+            popup.anchorNext.anchoredPosition = new Vector2(100f, 0f);
+            popup.lastDivLogo = Pic("LastDivision", bar.transform);
+            popup.nextDivLogo = Pic("NextDivision", bar.transform);
+            popup.nextDivGlowAnimatedElement = Glow("NextDivisionGlow", bar.transform);
+            popup.nextDivGlow = popup.nextDivGlowAnimatedElement.GetComponent<Image>();
+            popup.nextPointGlowAnimatedElement = Glow("NextPointGlow", bar.transform);
+            popup.nextPointGlow = popup.nextPointGlowAnimatedElement.GetComponent<Image>();
+            popup.divisionUpParticles = Ui("DivisionUp", bar.transform, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
+            popup.fans = Label("Fans", bar.transform, "");
+            popup.fanChangeAddContainer = Ui("FansUp", bar.transform);
+            popup.fanChangeAdd = Label("Text", popup.fanChangeAddContainer.transform, "");
+            popup.fanChangeSubtractContainer = Ui("FansDown", bar.transform);
+            popup.fanChangeSubtract = Label("Text", popup.fanChangeSubtractContainer.transform, "");
+
+            var arenas = Ui("Arenas", t);
+            popup.lastArena = Pic("LastArena", arenas.transform);
+            popup.nextArena = Pic("NextArena", arenas.transform);
+            popup.nextArenaGlowAnimatedElement = Glow("NextArenaGlow", arenas.transform);
+            popup.nextArenaGlow = popup.nextArenaGlowAnimatedElement.GetComponent<Image>();
+            popup.nextArenaDistantContainer = Ui("DistantArena", arenas.transform);
+            popup.nextArenaDistantImage = Pic("Image", popup.nextArenaDistantContainer.transform);
+
+            var rewards = Ui("Rewards", t);
+            popup.gold = Label("Gold", rewards.transform, "");
+            popup.rewardChest = Ui("Chest", rewards.transform);
+            popup.chest = Pic("Image", popup.rewardChest.transform);
+            popup.fullChestOverlay = Glow("SlotsFull", popup.rewardChest.transform);
+            Label("Text", popup.fullChestOverlay.transform, "Chest slots full");
+            popup.animatedUiComponents = new[] { Glow("Title", t) };
+            Wired("Continue", t, popup, "OnContinueButton");
+            return popup;
+        }
+
+        /// <summary>The older rewards panel of the tutorial battles: the chest won and the coins.</summary>
+        public static rewardsPopUp RewardsPanel(Transform canvas)
+        {
+            var go = Ui("RewardsPanel", canvas, typeof(rewardsPopUp));
+            var panel = go.GetComponent<rewardsPopUp>();
+            panel.rewardsPanel = go;
+            panel.coinsReceivedText = Label("Coins", go.transform, "");
+            panel.bronzeChestImage = Ui("Bronze", go.transform, typeof(Image)).GetComponent<Image>();
+            panel.silverChestImage = Ui("Silver", go.transform, typeof(Image)).GetComponent<Image>();
+            panel.goldChestImage = Ui("Gold", go.transform, typeof(Image)).GetComponent<Image>();
+            panel.platinumChestImage = Ui("Platinum", go.transform, typeof(Image)).GetComponent<Image>();
+            return panel;
+        }
+}
 }

@@ -333,5 +333,51 @@ namespace Tests
             Assert.Contains("NET_WAIT", posted);
             Assert.Null(GameObject.Find(Reveal));
         }
+
+        [Fact]
+        public void TheBattleRewardScreenAnimatesThePrestigeBarShowsGoldAndTheChestAndContinuesToTheMainMenu()
+        {
+            LogIn();
+            Backend.SendScriptMessage("data_update_prestigewallet", Data("{\"free_for_all\":{\"prestige\":150,\"difference\":20,\"highestValue\":150}}"));
+            Engine.Run(0.2f);
+            Engine.RegisterScene("BattleScene", () =>
+            {
+                var canvas = Player.Scenes.Ui("Canvas", null, typeof(Canvas)).transform;
+                Player.Scenes.RewardScreen(canvas);
+                Player.Scenes.RewardsPanel(canvas);
+            });
+            Engine.LoadScene("BattleScene");
+            Engine.Step();
+            var network = GA.Network.PhotonNetwork.Instance;
+            network.ConnectToServer();
+            Assert.True(Engine.RunUntil(() => network.State == ExitGames.Client.Photon.LoadBalancing.ClientState.ConnectedToMaster, 2f));
+            network.JoinRoom("battle");
+            Assert.True(Engine.RunUntil(() => network.LocalPlayer != null, 2f));
+            network.LocalPlayer.HasReward = true;
+
+            new RewardScene().Init();
+            var popup = UnityEngine.Object.FindObjectOfType<CombinedRewardPopup>();
+            popup.SetData(new RewardData { chestName = "ChestGold", earnedGold = 35, isChestFull = true });
+            Assert.True(popup.UiElement.isVisible);
+            Assert.Equal("35", Text("Canvas/RewardPopUp/Rewards/Gold"));
+            Assert.Equal("chest_gold", popup.chest.sprite.name);
+            Assert.True(popup.fullChestOverlay.isVisible);
+            Assert.Equal("130", popup.fans.text);
+            Assert.Equal("division_1", popup.lastDivLogo.sprite.name);
+            Assert.Equal("division_2", popup.nextDivLogo.sprite.name);
+            var start = popup.mainSlider.value;
+
+            Engine.Run(3.5f);
+            Assert.Equal("150", popup.fans.text);
+            Assert.True(popup.mainSlider.value > start);
+
+            var panel = UnityEngine.Object.FindObjectOfType<rewardsPopUp>();
+            panel.Tutorial_SecondBattleClear();
+            Assert.True(panel.silverChestImage.gameObject.activeSelf);
+            Assert.Equal("10", panel.coinsReceivedText.text);
+
+            Engine.Tap("Canvas/RewardPopUp/Continue");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 2f));
+        }
 }
 }
