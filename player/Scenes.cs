@@ -324,6 +324,7 @@ namespace Player
             Blocker();
             Modules();
             Bulletin();
+            ChestModuleObject();
             SplashUi();
         }
 
