@@ -16,11 +16,10 @@ namespace Player
             listener.hashTagRegisterList.Add(new GAEveryplayEventListener.TagEventInfo { id = (int)GAEveryplayEventListener.TagEventType.Shoutout, eventType = GAEveryplayEventListener.TagEventType.Shoutout, text = "Killstreak ", valueCheck = 3 });
         }
 
-        /// <summary>The shoutout tester: a shoutout line and the tester that fills it with a random shoutout every half second.</summary>
+        /// <summary>The shoutout tester: fills the scene's shoutout line with a random shoutout every half second.</summary>
         public static void ShoutoutDebug(Transform canvas)
         {
-            var shoutout = Ui("ShoutoutDebug", canvas, typeof(ShoutoutManager), typeof(ShoutoutUnitTest)).GetComponent<ShoutoutManager>();
-            shoutout.shoutoutText = Label("Text", shoutout.transform, "");
+            Ui("ShoutoutDebug", canvas, typeof(ShoutoutUnitTest));
         }
     }
 }

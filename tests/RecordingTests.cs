@@ -46,7 +46,7 @@ namespace Tests
         {
             ToBattleScene();
             Player.Scenes.ShoutoutDebug(GameObject.Find("Canvas").transform);
-            var text = GameObject.Find("Canvas/ShoutoutDebug/Text").GetComponent<Text>();
+            var text = Object.FindObjectOfType<ShoutoutManager>().shoutoutText;
             var shown = new System.Collections.Generic.HashSet<string>();
             Engine.Run(0.1f);
             for (int i = 0; i < 4; i++)
