@@ -16,6 +16,7 @@ namespace Player
             Icons();
             Blocker();
             new GameObject("BuffPickupsManager", typeof(BuffPickupsManager));
+            NetplayArena();
             new GameObject("PlayerColor", typeof(PlayerColor));
             new GameObject("FanPointsLogic", typeof(FanPointsLogic));
             new GameObject("ArenaNotification", typeof(ArenaNotification));

@@ -15,7 +15,7 @@ namespace Player
             typeof(MountScorpionAttack), typeof(MountSpiderAttack), typeof(MountUnicornAttack), typeof(MountWolfAttack),
         };
 
-        /// <summary>The network mount prefabs, the skill and item button roots, the zones, and the "Netplay" scene.</summary>
+        /// <summary>The network mount prefabs, the skill and item button roots and the zones.</summary>
         public static void RegisterNetplay()
         {
             foreach (MountType type in Enum.GetValues(typeof(MountType)))
@@ -27,7 +27,6 @@ namespace Player
             Engine.RegisterResource("UIPrefab/root_NetworkSkillUI", () => Engine.Prefab(() => Ui("root_NetworkSkillUI", null, typeof(Canvas))));
             Engine.RegisterResource("UIPrefab/root_NetworkItemUI", () => Engine.Prefab(() => Ui("root_NetworkItemUI", null, typeof(Canvas))));
             RegisterZones();
-            Engine.RegisterScene("Netplay", Netplay);
         }
 
         /// <summary>A mount as its network prefab holds it: the shared body, the network managers and the mount's attack, switched on by MountInitializer.</summary>
@@ -52,13 +51,20 @@ namespace Player
             return root;
         }
 
-        /// <summary>The arena's play objects in BattleScene: the mounts' container, particles, notifications, stats bars, player colours, fan points and the spawn points.</summary>
+        /// <summary>The arena's play objects in BattleScene: the mounts' container, particles and stats bars.</summary>
         public static void NetplayArena()
         {
             new GameObject("PhotonMatchController", typeof(MountsContainer));
             new GameObject("ParticleGenerator", typeof(ParticleGenerator));
-            new GameObject("ArenaNotification", typeof(ArenaNotification));
             new GameObject("InstantiateManager", typeof(InstantiateManager));
+        }
+
+        /// <summary>A battle arena for the tests of the battle's play: its play objects, the camera, the canvas with its shoutout and joystick, and the battle UI manager.</summary>
+        public static void Netplay()
+        {
+            new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+            NetplayArena();
+            new GameObject("ArenaNotification", typeof(ArenaNotification));
             new GameObject("PlayerColor", typeof(PlayerColor));
             new GameObject("FanPointsLogic", typeof(FanPointsLogic));
             var spawner = new GameObject("MountSpawner", typeof(MountSpawner)).GetComponent<MountSpawner>();
@@ -71,13 +77,6 @@ namespace Player
                 point.SetParent(spawner.transform, true);
                 spawner.spawnPoints[i] = point;
             }
-        }
-
-        /// <summary>The arena with its play objects, the camera, the canvas with its shoutout and joystick, and the battle UI manager.</summary>
-        public static void Netplay()
-        {
-            new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
-            NetplayArena();
             var canvas = Ui("Canvas", null, typeof(Canvas));
             var shoutout = Ui("Shoutout", canvas.transform, typeof(ShoutoutManager)).GetComponent<ShoutoutManager>();
             shoutout.shoutoutText = Label("Text", shoutout.transform, "");

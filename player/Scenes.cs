@@ -30,7 +30,6 @@ namespace Player
             Engine.RegisterScene("Tutorial", Tutorial);
             Engine.RegisterScene("MatchLoadingScene", MatchLoadingScene);
             Engine.RegisterScene("BattleScene", BattleScene);
-            Engine.RegisterScene("NewDivision", NewDivision);
             RegisterArenaResources();
             RegisterNetplay();
             RegisterCoreResources();

@@ -25,6 +25,7 @@ namespace Tests
             other = Server.AddPlayer("Ash");
             PhotonNetwork.Instance.ConnectToServer();
             Assert.True(Engine.RunUntil(() => PhotonNetwork.Instance.State == ClientState.Joined, 5f));
+            Engine.RegisterScene("Netplay", Player.Scenes.Netplay);
             Engine.LoadScene("Netplay");
             Engine.Run(0.1f);
             Remote.BattleId = 1;

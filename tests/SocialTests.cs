@@ -88,6 +88,7 @@ namespace Tests
         static NewDivisionPopup ToNewDivision(int prestige, int difference, int highest)
         {
             ToMainMenu();
+            Engine.RegisterScene("NewDivision", Player.Scenes.NewDivision);
             Engine.LoadScene("NewDivision");
             Engine.Step();
             var wallet = new Dictionary<string, object> { { "free_for_all", new Dictionary<string, object> { { "prestige", prestige }, { "difference", difference }, { "highestValue", highest } } } };
