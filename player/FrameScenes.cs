@@ -15,7 +15,6 @@ namespace Player
         {
             Icons();
             Blocker();
-            new GameObject("BuffPickupsManager", typeof(BuffPickupsManager));
             NetplayArena();
             new GameObject("PlayerColor", typeof(PlayerColor));
             new GameObject("FanPointsLogic", typeof(FanPointsLogic));

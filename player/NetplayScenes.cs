@@ -27,6 +27,7 @@ namespace Player
             Engine.RegisterResource("UIPrefab/root_NetworkSkillUI", () => Engine.Prefab(() => Ui("root_NetworkSkillUI", null, typeof(Canvas))));
             Engine.RegisterResource("UIPrefab/root_NetworkItemUI", () => Engine.Prefab(() => Ui("root_NetworkItemUI", null, typeof(Canvas))));
             RegisterZones();
+            RegisterNetplayWorld();
         }
 
         /// <summary>A mount as its network prefab holds it: the shared body, the network managers and the mount's attack, switched on by MountInitializer.</summary>
@@ -57,6 +58,7 @@ namespace Player
             new GameObject("PhotonMatchController", typeof(MountsContainer));
             new GameObject("ParticleGenerator", typeof(ParticleGenerator));
             new GameObject("InstantiateManager", typeof(InstantiateManager));
+            NetplayWorld();
         }
 
         /// <summary>A battle arena for the tests of the battle's play: its play objects, the camera, the canvas with its shoutout and joystick, and the battle UI manager.</summary>

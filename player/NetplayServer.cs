@@ -78,6 +78,8 @@ namespace Player
                 ItemAmount--;
                 Server.Raise(CustomEventCode.ResUseItem, Content(ItemAmount >= 0 ? (byte)0 : (byte)1, itemIndex, 1, Mathf.Max(0, ItemAmount)));
             });
+
+            NetplayServer2.Hand();
         }
 
         /// <summary>Another player's mount enters the arena: the room is told where and at what level.</summary>

@@ -11,7 +11,7 @@ namespace GA
 			foreach (BuffPickupController pickup in pickups)
 			{
 				pickup.buffType = buffType;
-				pickup.gameObject.SetActive(true);
+				pickup.gameObject.SetActive(buffType != 0);
 			}
 		}
 
@@ -30,7 +30,10 @@ namespace GA
 		public void SetBuffChange(int instanceId, int buffType)
 		{
 			if (instanceId >= 0 && instanceId < pickups.Length)
+			{
 				pickups[instanceId].buffType = buffType;
+				pickups[instanceId].gameObject.SetActive(buffType != 0);
+			}
 		}
 
 		public void SetHpBuffPickup(int instanceId, float hp)

@@ -42,6 +42,14 @@ namespace GA.Network
             GameObject controller = GameObject.Find("PhotonMatchController");
             if (controller != null)
                 controller.GetComponent<MountsContainer>().mountObjectList[peerId] = mount;
+
+            if (RadarManager.Instance != null)
+            {
+                if (isLocal)
+                    RadarManager.Instance.SetOwner(mount);
+                else
+                    RadarManager.Instance.SetupTarget(mount);
+            }
         }
 
         public void EnablePlayer()
@@ -71,6 +79,12 @@ namespace GA.Network
 
         public void ApplyPickupBuff(int buffId)
         {
+            BuffData data = BuffTable.GetBuffData(buffId);
+            if (mount == null || data == null)
+                return;
+
+            MountBuff.Type type = (MountBuff.Type)System.Enum.Parse(typeof(MountBuff.Type), data.type);
+            mount.GetComponent<MountBuffManager>().AddBuff_RefreshAble(type, float.Parse(data.custom_value_1), float.Parse(data.custom_value_2));
         }
 
         public void SetItemAmount(int itemIndex, int amount)

@@ -33,6 +33,9 @@ namespace GA
                 FanPointData data;
                 if (fanPoints.TryGetValue(peerId, out data))
                     data.fanpoint = fanpoint;
+                GAPlayer player = PhotonNetwork.Instance.LocalRoom.GetPlayer(peerId) as GAPlayer;
+                if (player != null)
+                    player.fanpoint = fanpoint;
             }
             Sort();
         }

@@ -581,7 +581,7 @@ public class InBattleState : IMatchState
 			break;
 		}
 
-        arenaNotification.ShowWorldSpaceNotification(context, p.mount.transform, false);
+        arenaNotification.ShowWorldSpaceNotification(string.Format(context, playerName), p.mount.transform, false);
     }
 
 	public void OnPickedBuff(int instId)

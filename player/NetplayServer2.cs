@@ -1,0 +1,77 @@
+// The room plugin's arena world: buff crystals (spawn, change, pickup, apply), fan points and shoutouts, retreats, and the room's state for a rejoining player.
+using System.Collections.Generic;
+using ExitGames.Client.Photon;
+using GA.Network;
+using PhotonStandIn;
+
+namespace Player
+{
+    public static class NetplayServer2
+    {
+        public static void Hand()
+        {
+            Server.Handle(CustomEventCode.ReqRetreatMount, e =>
+            {
+                NetplayServer.Riders.Remove(e.Sender);
+                Server.Raise(CustomEventCode.ResRetreatMount, Content((byte)0), 0f, e.Sender);
+            });
+        }
+
+        /// <summary>A crystal appears, and everyone is told.</summary>
+        public static void BuffSpawn(int instance)
+        {
+            Server.Raise(CustomEventCode.NotiBuffRespawnAlert, Content(instance));
+            Server.Raise(CustomEventCode.NotiBuffSpawn, Content(instance));
+        }
+
+        /// <summary>A rider picks a crystal up: it goes, and its buff is applied to the rider with a shout.</summary>
+        public static void PickUp(int actor, int instance, int buff)
+        {
+            Server.Raise(CustomEventCode.NotiPickUpBuff, Content(actor, instance));
+            Server.Raise(CustomEventCode.NotiApplyBuff, Content(actor, buff, (byte)1));
+        }
+
+        /// <summary>The fan points of the given riders (actor, points).</summary>
+        public static void FanPoints(params int[] actorPoints)
+        {
+            var values = new List<object> { (byte)(actorPoints.Length / 2) };
+            foreach (var value in actorPoints) values.Add(value);
+            Server.Raise(CustomEventCode.NotiFanPointSync, Content(values.ToArray()));
+        }
+
+        public static void ShoutOut(byte index, int points, string attacker, byte inRow)
+        {
+            Server.Raise(CustomEventCode.NotiShoutOut, Content(index, points, attacker, inRow));
+        }
+
+        /// <summary>Another rider's mount leaves the arena (the rider asking is answered by ResRetreatMount).</summary>
+        public static void Retreat(int actor, int mountId)
+        {
+            NetplayServer.Riders.Remove(actor);
+            Server.Raise(CustomEventCode.NotiRetreatMount, Content(actor, mountId));
+        }
+
+        /// <summary>The room's state as ReJoinManager reads it: game state, the crystals up, no drop weapons, the riders' mounts (hp as int) with no skills, packet counts.</summary>
+        public static Hashtable RoomState(int[] crystals)
+        {
+            var values = new List<object> { (byte)1, (byte)crystals.Length };
+            foreach (var crystal in crystals) { values.Add(crystal); values.Add(0f); }
+            values.Add((byte)0);
+            values.Add((byte)NetplayServer.Riders.Count);
+            foreach (var rider in NetplayServer.Riders.Values)
+            {
+                values.AddRange(new object[] { rider.Actor, rider.MountId, rider.Position.x, rider.Position.z, rider.Direction.x, rider.Direction.z, (int)rider.Hp, (byte)0 });
+            }
+            values.Add(0);
+            values.Add(0);
+            return Content(values.ToArray());
+        }
+
+        static Hashtable Content(params object[] values)
+        {
+            var table = new Hashtable();
+            for (var i = 0; i < values.Length; i++) table[(byte)(i + 1)] = values[i];
+            return table;
+        }
+    }
+}
