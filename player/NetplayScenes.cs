@@ -24,7 +24,7 @@ namespace Player
                 var t = type;
                 Engine.RegisterResource("Mounts/" + t, () => Engine.Prefab(() => NetworkMount(t)));
             }
-            Engine.RegisterResource("UIPrefab/root_NetworkSkillUI", () => Engine.Prefab(() => Ui("root_NetworkSkillUI", null, typeof(Canvas))));
+            Engine.RegisterResource("UIPrefab/root_NetworkSkillUI", () => Engine.Prefab(NetworkSkillUI));
             Engine.RegisterResource("UIPrefab/root_NetworkItemUI", () => Engine.Prefab(() => Ui("root_NetworkItemUI", null, typeof(Canvas))));
             RegisterZones();
         }

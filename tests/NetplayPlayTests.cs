@@ -68,5 +68,30 @@ namespace Tests
             Engine.Run(0.1f);
             Assert.True(poisoned.isPlaying);
         }
+            [Fact]
+        public void TheSkillButtonSendsTheSkillAndTheRoomsNoticesStartAndStopSkillsOnTheirMounts()
+        {
+            BothSpawned(MountType.Wolf, new Vector3(0, 0, 10));
+            Engine.Run(0.2f);
+            var button = Object.FindObjectOfType<NetworkSkillBtnLogic>();
+            Engine.Tap(button.gameObject);
+            Engine.Run(0.1f);
+
+            var request = Server.Events.Last(e => e.Code == CustomEventCode.RequestUseSkill);
+            Assert.Equal((int)SkillType.Charge, request.Content[(byte)2]);
+            var charge = Local.mount.GetComponent<MountStats>().GetSkill(SkillType.Charge);
+            Assert.True(charge.activate);
+
+            Server.Raise(CustomEventCode.NotiActiveSkillStop, Content(Local.ID, (int)SkillType.Charge));
+            Engine.Run(0.1f);
+            Assert.NotNull(Object.FindObjectsOfType<ZoneObject>().FirstOrDefault(z => z.gameObject.activeInHierarchy));
+
+            Server.Raise(CustomEventCode.NotiActiveSkillStart, Content(other.Actor, (int)SkillType.Pounce));
+            Engine.Run(0.1f);
+            Assert.Equal(LayerValues.Invisible, Remote.mount.layer);
+            Engine.Run(4.5f);
+            Assert.Equal(LayerValues.Mount, Remote.mount.layer);
+            Assert.True(Remote.mount.GetComponent<MountStats>().GetSkill(SkillType.Pounce).cooling);
+        }
     }
 }
