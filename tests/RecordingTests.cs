@@ -25,6 +25,18 @@ namespace Tests
             Engine.Run(0.1f);
         }
 
+        /// <summary>The game's own way into a match: Play in the main menu, matchmaking, the match loading screen, the battle.</summary>
+        void ToMatch()
+        {
+            BackendData.Hand();
+            Engine.LoadScene("SplashLogin");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 20f));
+            Engine.Run(0.5f);
+            Engine.Tap("Canvas/Battle/Play");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "BattleScene", 20f));
+            Engine.Run(0.1f);
+        }
+
         static void PlayAMatch()
         {
             Notification.Post("CONNECT_LOGINSUCCESS");
@@ -35,10 +47,50 @@ namespace Tests
         [Fact]
         public void WithRecordingUnsupportedNothingIsRecorded()
         {
-            ToBattleScene();
+            ToMatch();
             PlayAMatch();
             Assert.False(Everyplay.IsRecording);
             Assert.False(GA.Systems.Video.EveryplayManager.RecordingEnabled);
+        }
+
+        [Fact]
+        public void MatchRecordingStartsAfterTheDelayAndStopsAtTheEndWithTheMatchMetadata()
+        {
+            EveryplayDevice.Supported = true;
+            ToMatch();
+            Notification.Post("CONNECT_LOGINSUCCESS");
+            Notification.Post("MATCH_BEGIN");
+            Engine.Run(2.9f);
+            Assert.False(Everyplay.IsRecording);
+            Engine.Run(0.2f);
+            Assert.True(Everyplay.IsRecording);
+
+            GSAccount.SetDisplayName("Rider");
+            Notification.Post("MATCH_SHOUTOUT", new ShoutoutData { index = 1, countInRow = 3, attackerName = "Ash" });
+            Notification.Post("MATCH_END", "{\"total_cheer_points\":120,\"prestige\":80,\"prestige_acquired\":20,\"mount_instance_use\":["
+                + "{\"mount_index_id\":2,\"kill_list\":[{},{}],\"killed_by\":{}},{\"mount_index_id\":4,\"kill_list\":[],\"killed_by\":{}}]}");
+            Assert.False(Everyplay.IsRecording);
+            Assert.Equal(120, Everyplay.Metadata["score"]);
+            Assert.Equal("Rider", Everyplay.Metadata["displayname"]);
+            Assert.Equal(PlayerCloud.GetPrestigeCurrentRank("free_for_all"), Everyplay.Metadata["division"]);
+            Assert.Equal(2, Everyplay.Metadata["kostreak"]);
+            Assert.Equal("#Killstreak 3#KO Streak 2#120 points#Boar#Horse", Everyplay.Metadata["tags"]);
+        }
+
+        [Fact]
+        public void TheProfilerSamplesEachSecondWhileRecordingAndSendsItsOutputAtTheEnd()
+        {
+            ToMatch();
+            var profiler = GACustomProfiler.getGAProfiler();
+            profiler.startRecording();
+            Engine.Run(3.1f);
+            profiler.endRecording();
+            Engine.Step();
+            var request = Backend.Requests.Last(r => r.GetString("eventKey") == "SaveProfilerOutput");
+            var output = request.GetGSDataList("ProfilerOutput");
+            Assert.Equal(3, output.Count);
+            Assert.All(output, o => Assert.Equal(32, o.GetInt("physicsFrameRateNumSamples")));
+            Assert.Equal(PhotonNetwork.Instance.LocalRoom.Name, request.GetString("BattleId"));
         }
 
         [Fact]
