@@ -109,5 +109,23 @@ namespace Tests
             Assert.True(shown.Count > 1);
             Assert.All(shown, s => Assert.Matches(@"^usr[1-4] \+([3-9]|10)$", s));
         }
+
+        [Fact]
+        public void TheAnimationDebuggerPlaysThePressedButtonsStateOnTheMount()
+        {
+            Player.Scenes.Arrive("Tutorial");
+            Engine.Step();
+            var mount = GameObject.Find("Tut_Player_Boar0");
+            mount.AddComponent<NetworkMountManager>();
+            var debugger = mount.AddComponent<AnimDebugger>();
+            debugger.delay = 0.5f;
+            Engine.Step();
+            Assert.True(mount.GetComponent<NetworkMountManager>().IsLocalPlayer);
+            GuiLog.Press("Skill");
+            Engine.Run(0.4f);
+            Assert.NotEqual("Skill", debugger.animator.CurrentState);
+            Engine.Run(0.2f);
+            Assert.Equal("Skill", debugger.animator.CurrentState);
+        }
     }
 }
