@@ -59,6 +59,25 @@ namespace Tests
         }
 
         [Fact]
+        public void AnAttackShakesTheCameraAndTheHitFlashesTheTarget()
+        {
+            Arena();
+            var bot = BotInFront();
+            bot.GetComponent<MountAttack>().enabled = false;
+            var material = bot.GetComponent<FlashEffectHandler>().targetRenderers[0].material;
+            var camera = Camera.main.transform;
+            Engine.Step();
+            Assert.Equal(0f, material.color.a);
+
+            Assert.True(Engine.RunUntil(() => camera.position.x != 0f, 3f));
+            Assert.InRange(camera.position.x, -0.2f, 0.2f);
+            Assert.True(Engine.RunUntil(() => material.color.a > 0f, 1f));
+            Assert.Equal(new Color(1f, 1f, 1f, material.color.a), material.color);
+            Engine.Run(0.25f);
+            Assert.Equal(0f, material.color.a);
+        }
+
+        [Fact]
         public void TheMountStopsAtAWall()
         {
             var player = Arena(withBot: false);
