@@ -189,6 +189,55 @@ namespace Tests
         }
 
         [Fact]
+        public void ConnectionPopupsReconnectReturnToMainMenuAndEnableNotifications()
+        {
+            ToMainMenu();
+            Backend.Offline = true;
+            Assert.True(Engine.RunUntil(() => GameObject.Find("PopupDisconnectTryAgain(Clone)") != null, 10f));
+            Engine.Run(0.2f);
+            Assert.False(GameSparks.Core.GS.Available);
+            Backend.Offline = false;
+            Engine.Tap("PopupDisconnectTryAgain(Clone)/PopupDisconnectTryAgain/TryAgain");
+            Engine.Step();
+            Assert.True(GameSparks.Core.GS.Available);
+            Engine.Run(0.2f);
+            Assert.Null(GameObject.Find("PopupDisconnectTryAgain(Clone)"));
+
+            DoozyHelper.Get.ShowModalWindow("PopupEnableNotifications");
+            Engine.Run(0.2f);
+            Engine.Tap("PopupEnableNotifications(Clone)/PopupEnableNotifications/Enable");
+            Assert.True(GA.Social.LocalNotificationManager.IsEnabled);
+            Assert.True(OneSignal.Subscribed);
+            DoozyHelper.Get.ShowModalWindow("PopupEnableNotifications");
+            Engine.Run(0.2f);
+            Engine.Tap("PopupEnableNotifications(Clone)/PopupEnableNotifications/Close");
+            Engine.Run(0.2f);
+            Assert.False(GA.Social.LocalNotificationManager.IsEnabled);
+            Assert.Null(GameObject.Find("PopupEnableNotifications(Clone)"));
+
+            var canvas = GameObject.Find("Canvas");
+            DoozyUI.UIManager.ShowUiElement("Popup/DisconnectClose");
+            Engine.Tap("Canvas/DisconnectClose/Close");
+            Engine.Step();
+            Assert.Equal("MainMenu", Engine.ActiveScene);
+            Assert.True(canvas == null);
+            Assert.False(GameObject.Find("Canvas/DisconnectClose").GetComponent<DoozyUI.UIElement>().isVisible);
+        }
+
+        [Fact]
+        public void IconImageShowsTheIconOfItsIdItsAlternateOrTheSpriteAtItsPath()
+        {
+            ToMainMenu();
+            var division = GameObject.Find("Canvas/Hud/Division").GetComponent<IconImage>();
+            Assert.Equal(division.resourceId, division.GetComponent<Image>().sprite.name);
+            division.Init("arena_1", true);
+            Assert.Equal("arena_1_platform", division.GetComponent<Image>().sprite.name);
+            Engine.RegisterResource("Icons/league_gold", () => new Sprite { name = "league_gold" });
+            division.Init("league_gold", "Icons/");
+            Assert.Equal("league_gold", division.GetComponent<Image>().sprite.name);
+        }
+
+        [Fact]
         public void SmallViewsSwapSpritesFadeColoursAndDisableTheirGrid()
         {
             var swap = new GameObject("Swap", typeof(Image), typeof(SpriteSwap)).GetComponent<SpriteSwap>();

@@ -31,8 +31,11 @@ namespace GameSparks.Core
 
         public static GS Instance { get; } = new GS();
 
-        /// <summary>Whether the backend can be reached: false while the backend stand-in is offline.</summary>
-        public static bool Available { get { return !Backend.Offline; } }
+        static bool connected = true;
+        static float nextAttempt;
+
+        /// <summary>Whether the connection is up: it drops when the backend stand-in goes offline and comes back on a reconnect attempt (every 5 s, or the frame after Reconnect) once the backend is online.</summary>
+        public static bool Available { get { return connected; } }
         public static bool Authenticated { get; private set; }
 
         /// <summary>Drops the session and the requests that are not durable.</summary>
@@ -43,11 +46,13 @@ namespace GameSparks.Core
             Backend.EndSession();
         }
 
-        /// <summary>Nothing to do: the connection comes back when the backend stand-in is online again.</summary>
-        public static void Reconnect() { }
+        /// <summary>Attempts to reconnect on the next frame.</summary>
+        public static void Reconnect() { nextAttempt = 0f; }
 
         static void Clear()
         {
+            connected = true;
+            nextAttempt = 0f;
             Authenticated = false;
             outgoing.Clear();
             incoming.Clear();
@@ -65,10 +70,16 @@ namespace GameSparks.Core
 
         static void Tick()
         {
+            if (Backend.Offline) connected = false;
+            if (!connected && Time.time >= nextAttempt)
+            {
+                connected = !Backend.Offline;
+                nextAttempt = Time.time + 5f;
+            }
             foreach (var p in outgoing.Where(p => p.frame < Time.frameCount).ToList())
             {
                 GSObject response;
-                if (!Backend.Offline) response = Parse(Backend.Receive(p.json));
+                if (connected) response = Parse(Backend.Receive(p.json));
                 else if (Time.time >= p.deadline) response = Parse("{\"error\":{\"error\":\"timeout\"}}");
                 else continue;
                 outgoing.Remove(p);
