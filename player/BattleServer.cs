@@ -15,8 +15,13 @@ namespace Player
         public const int CountDown = 3;
         public const int Length = 20;
 
+        /// <summary>The player's free-for-all prestige on the server; the battle result adds the player's change and pushes the prestige wallet.</summary>
+        public static int Prestige;
+        static int highest;
+
         public static void Hand()
         {
+            Prestige = highest = 0;
             Backend.Answer("MatchmakingRequest", null, request =>
             {
                 if (request.GetString("action") == "cancel") return new GSData();
@@ -36,6 +41,7 @@ namespace Player
                 Server.Raise(CustomEventCode.NotiStartBattle, Content(0L, Length), CountDown);
                 Server.Raise(CustomEventCode.NotiEndBattle, Content(), CountDown + Length);
                 Server.Raise(CustomEventCode.NotiBattleResult, Result(), CountDown + Length + 0.5f);
+                Server.After(CountDown + Length + 0.5f, () => PushPrestige(e.Sender));
             });
 
             Server.Handle((byte)NetworkEvents.NEntityCreate, e => Server.Raise(e.Code, e.Content, 0f, e.Sender));
@@ -47,6 +53,16 @@ namespace Player
             var table = new Hashtable();
             for (var i = 0; i < values.Length; i++) table[(byte)(i + 1)] = values[i];
             return table;
+        }
+
+        /// <summary>The backend adds the player's prestige change of the result and pushes the prestige wallet to the game.</summary>
+        static void PushPrestige(int actor)
+        {
+            var change = 120 - 40 * new List<Seat>(Server.Players).FindIndex(p => p.Actor == actor);
+            Prestige += change;
+            highest = System.Math.Max(highest, Prestige);
+            var item = new Dictionary<string, object> { { "prestige", Prestige }, { "difference", change }, { "highestValue", highest } };
+            Backend.SendScriptMessage("data_update_prestigewallet", new GSData(new Dictionary<string, object> { { "free_for_all", item } }));
         }
 
         /// <summary>The result: no chest, 50 gold, then for each player (by actor) fan points and prestige change, best first.</summary>

@@ -15,6 +15,7 @@ namespace Player
         {
             Icons();
             Blocker();
+            Modules();
             new GameObject("BuffPickupsManager", typeof(BuffPickupsManager));
             NetplayArena();
             new GameObject("PlayerColor", typeof(PlayerColor));

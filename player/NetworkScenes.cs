@@ -97,6 +97,7 @@ namespace Player
             Element("PlayersJoin", canvas, typeof(PlayersJoinScreen));
 
             var disconnect = Element("Popup/DisconnectClose", canvas, typeof(DisconnectNotification));
+            disconnect.name = "DisconnectClose";
             Label("Message", disconnect.transform, "Disconnected");
             Engine.Wire(disconnect.GetComponent<UIElement>().onOutAnimationsFinish, disconnect.GetComponent<DisconnectNotification>(), "OnClose");
 

@@ -85,5 +85,24 @@ namespace Tests
             Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 2f));
             Assert.Equal(ClientState.Disconnected, PhotonNetwork.Instance.State);
         }
+
+        [Fact]
+        public void APrestigeChangeIntoTheNextDivisionShowsTheNewDivisionAfterTheReward()
+        {
+            ToBattle();
+            BattleServer.Prestige = 60;
+            Assert.True(Engine.RunUntil(() => Manager.GetCurrentSceneName == "PodiumScene", 30f));
+            Engine.Run(2.1f);
+            Engine.Tap("Canvas/PodiumScreen/Continue");
+            Assert.Equal("60", Text("Canvas/RewardPopUp/Fans"));
+
+            Engine.Tap("Canvas/RewardPopUp/Continue");
+            Assert.Equal("NewDivisionScene", Manager.GetCurrentSceneName);
+            Assert.True(GameObject.Find("Canvas/NewDivision").GetComponent<UIElement>().isVisible);
+            Assert.Equal("DIVISION UP", Text("Canvas/NewDivision/Division"));
+            Assert.Equal("division_1", GameObject.Find("Canvas/NewDivision/DivisionNew").GetComponent<Image>().sprite.name);
+            Engine.Tap("Canvas/NewDivision/Ok");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 2f));
+        }
     }
 }

@@ -150,5 +150,18 @@ namespace Tests
             Assert.Equal(PhotonNetwork.Instance.LocalPlayer.ID, bot.GetComponent<NetworkEntity>().OwnerId);
             Assert.Single(NetworkEntityManager.Get.Entities);
         }
+
+        [Fact]
+        public void DisconnectNotificationShowsWhenTheRoomDropsDuringMatchLoading()
+        {
+            ToMainMenu();
+            Engine.Tap("Canvas/Battle/Play");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MatchLoadingScene", 20f));
+            Server.Drop();
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "BattleScene", 5f));
+            Assert.Equal(ClientState.Disconnected, PhotonNetwork.Instance.State);
+            Engine.Step();
+            Assert.True(GameObject.Find("Canvas/DisconnectClose").GetComponent<UIElement>().isVisible);
+        }
     }
 }
