@@ -15,6 +15,7 @@ namespace Player
         {
             Icons();
             Blocker();
+            Modules();
             NetplayArena();
             new GameObject("PlayerColor", typeof(PlayerColor));
             new GameObject("FanPointsLogic", typeof(FanPointsLogic));
