@@ -6,6 +6,7 @@ using DoozyUI;
 using GA;
 using GA.UI;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityStandIn;
 
@@ -45,11 +46,30 @@ namespace Player
             return go.GetComponent<Image>();
         }
 
+        static EquipState PotionSlot(Transform parent)
+        {
+            var slot = Button("PotionSlot", parent, null).gameObject.AddComponent<EquipState>();
+            Engine.Wire(slot.GetComponent<Button>().onClick, slot, "onClick");
+            slot.ItemAvailable = Ui("Available", slot.transform);
+            slot.IA_ItemImage = Pic("Icon", slot.ItemAvailable.transform);
+            slot.IA_Border = Pic("Border", slot.ItemAvailable.transform);
+            slot.IA_EquippedText = Ui("Equipped", slot.ItemAvailable.transform);
+            Label("Text", slot.IA_EquippedText.transform, "");
+            slot.IA_QuantityNumber = Label("Count", slot.ItemAvailable.transform, "");
+            slot.SelectedItem = Ui("Selected", slot.ItemAvailable.transform);
+            slot.ItemOutOfStock = Ui("OutOfStock", slot.transform);
+            slot.OOS_ItemImage = Pic("Icon", slot.ItemOutOfStock.transform);
+            slot.OOS_Border = Ui("Border", slot.ItemOutOfStock.transform);
+            slot.ItemLocked = Ui("Locked", slot.transform);
+            return slot;
+        }
+
         /// <summary>The mount collection: icons, the slot grid (the Beasts tab fills it), the details panel and the potion loadout (the Potions tab opens it).</summary>
         public static void MountCollection(Transform canvas)
         {
             var rarities = Rarities();
             RegisterMountPopups(rarities);
+            var stats = MountStats();
 
             var icons = ScriptableObject.CreateInstance<IconResource>();
             icons.packageID = "UI";
@@ -111,6 +131,13 @@ namespace Player
             details.modelContainer = Ui("Model", t, typeof(Image)).transform;
             details.spinModelController = details.modelContainer.gameObject.AddComponent<SpinModelOnSwipe>();
             details.spinModelController.modelTransform = (RectTransform)details.modelContainer;
+            var swipe = details.modelContainer.gameObject.AddComponent<EventTrigger>();
+            foreach (var (id, method) in new[] { (EventTriggerType.PointerDown, "OnTouch"), (EventTriggerType.PointerUp, "OnRelease") })
+            {
+                var entry = new EventTrigger.Entry { eventID = id };
+                Engine.Wire(entry.callback, details.spinModelController, method);
+                swipe.triggers.Add(entry);
+            }
             details.modelResource = ScriptableObject.CreateInstance<ModelResource>();
             details.mountImages = MountNames.Skip(1).Select(m => new MountDetailsPanel.NameImagePair { name = m, image = Art(m), primaryAbility = Art(m + "_active"), secondaryAbility = Art(m + "_passive") }).ToArray();
             foreach (var m in MountNames.Skip(1))
@@ -124,15 +151,15 @@ namespace Player
                         var model = Ui(name + "Model", null, typeof(MountModelDisplay));
                         var body = new GameObject(name + "Body", typeof(Renderer));
                         body.transform.SetParent(model.transform, false);
-                        model.GetComponent<MountModelDisplay>().renderers = new[] { body.GetComponent<Renderer>() };
+                        var display = model.GetComponent<MountModelDisplay>();
+                        display.renderers = new[] { body.GetComponent<Renderer>() };
+                        display.baseColor = Color.white;
+                        display.altColor = new Color(0.2f, 0.2f, 0.2f, 1f);
                         return model;
                     })
                 });
             }
-            details.mountRes = ScriptableObject.CreateInstance<MountInfoResource>();
-            foreach (var stat in new[] { "hp", "damage", "attack_speed", "move_speed" })
-                details.mountRes.mountInfoList.Add(new MountInfoResource.Item { name = stat, type = "mount", translateKey = "collections_stats/stats_" + stat, upgrades = true, image = Art("stat_" + stat) });
-            details.mountRes.mountInfoList.Add(new MountInfoResource.Item { name = "cool_down", type = "active", translateKey = "collections_stats/stats_cooldown", description = "time", upgrades = false, image = Art("stat_cool_down") });
+            details.mountRes = stats;
             details.raritySpritesRes = rarities;
             details.lockedMountHideObjects = new[] { upgrade, bar.gameObject };
             details.lockedMountOverlay = Ui("Locked", t);
@@ -151,20 +178,7 @@ namespace Player
             equips.potionPanel = potionPanel;
             equips.iconRes = icons;
             equips.EquipSlotGrid = Ui("Grid", loadout.transform, typeof(GridLayoutGroup)).GetComponent<GridLayoutGroup>();
-            var slot = Button("PotionSlot", loadout.transform, null).gameObject.AddComponent<EquipState>();
-            Engine.Wire(slot.GetComponent<Button>().onClick, slot, "onClick");
-            slot.ItemAvailable = Ui("Available", slot.transform);
-            slot.IA_ItemImage = Pic("Icon", slot.ItemAvailable.transform);
-            slot.IA_Border = Pic("Border", slot.ItemAvailable.transform);
-            slot.IA_EquippedText = Ui("Equipped", slot.ItemAvailable.transform);
-            Label("Text", slot.IA_EquippedText.transform, "");
-            slot.IA_QuantityNumber = Label("Count", slot.ItemAvailable.transform, "");
-            slot.SelectedItem = Ui("Selected", slot.ItemAvailable.transform);
-            slot.ItemOutOfStock = Ui("OutOfStock", slot.transform);
-            slot.OOS_ItemImage = Pic("Icon", slot.ItemOutOfStock.transform);
-            slot.OOS_Border = Ui("Border", slot.ItemOutOfStock.transform);
-            slot.ItemLocked = Ui("Locked", slot.transform);
-            equips.EquipSlotTemplatePrefab = slot.gameObject;
+            equips.EquipSlotTemplatePrefab = PotionSlot(loadout.transform).gameObject;
             details.slotManager = equips;
             Engine.Wire(Button("Potions", collection.transform, null).onClick, loadout, "SetActive", "true");
 
@@ -190,6 +204,9 @@ namespace Player
             mountSlot.equipIconImage = Pic("Potion", mountSlot.equipBox.transform);
             mountSlot.raritySpritesRes = rarities;
             manager.MountSlotTemplatePrefab = mountSlot.gameObject;
+
+            MountWidgets(collection.transform, details);
+            RegisterMountPopUp(rarities, icons, stats);
         }
 
         /// <summary>The screens shown by name while upgrading: the upgrade result and the two "not enough" popups.</summary>
@@ -226,6 +243,112 @@ namespace Player
                 Label("Title", body.transform, "Not enough gold");
                 Wired("Close", body.transform, observer, "BackClose");
             });
+        }
+
+        /// <summary>The stats a mount shows: its own (upgraded with it) and its active skill's cooldown.</summary>
+        static MountInfoResource MountStats()
+        {
+            var res = ScriptableObject.CreateInstance<MountInfoResource>();
+            foreach (var stat in new[] { "hp", "damage", "attack_speed", "move_speed" })
+                res.mountInfoList.Add(new MountInfoResource.Item { name = stat, type = "mount", translateKey = "collections_stats/stats_" + stat, upgrades = true, image = Art("stat_" + stat) });
+            res.mountInfoList.Add(new MountInfoResource.Item { name = "cool_down", type = "active", translateKey = "collections_stats/stats_cooldown", description = "time", upgrades = false, image = Art("stat_cool_down") });
+            return res;
+        }
+
+        static MountStatsData StatRow(Transform parent)
+        {
+            var row = Ui("StatRow", parent, typeof(MountStatsData)).GetComponent<MountStatsData>();
+            row.statIcon = Pic("Icon", row.transform);
+            row.statName = Label("Name", row.transform, "");
+            row.statRating = Label("Rating", row.transform, "");
+            row.statXPAdd = Label("Growth", row.transform, "");
+            return row;
+        }
+
+        /// <summary>The collection's smaller widgets: the collection progress bar, the compatibility ring of the details panel, and the featured mount's card with its rarity border.</summary>
+        static void MountWidgets(Transform collection, MountDetailsPanel details)
+        {
+            var progress = Ui("Progress", collection, typeof(Slider), typeof(AnimateSliderBar));
+            progress.GetComponent<Slider>().value = 0f;
+
+            var compatibility = Ui("Compatibility", details.transform, typeof(CompatibilitySlider)).GetComponent<CompatibilitySlider>();
+            compatibility.projectedFillImage = Pic("Projected", compatibility.transform);
+            compatibility.projectedFillImage.sprite = Art("ring_projected");
+            compatibility.currentFillImage = Pic("Current", compatibility.transform);
+            compatibility.currentFillImage.sprite = Art("ring_current");
+            compatibility.normalColour = Color.white;
+            compatibility.projectColourMore = Color.green;
+            compatibility.projectColourLess = Color.red;
+
+            var card = Ui("Featured", collection, typeof(RarityBorder)).GetComponent<RarityBorder>();
+            card.mountType = "Bear";
+            card.RarityFrame = Pic("Frame", card.transform);
+            card.LevelBox = Pic("LevelBox", card.transform);
+            card.MountLevel = Label("Level", card.transform, "");
+            foreach (var (rarity, folder) in new[] { ("Bronze", "RarityBorders"), ("Purple", "RarityBorders"), ("Gold", "RarityBorders"), ("Bronze", "Level_Box"), ("Purple", "Level_Box"), ("Gold", "Level_Box") })
+            {
+                var path = "UI/Collections/" + folder + "/" + rarity + "Rarity";
+                Engine.RegisterResource(path, () => Art(folder + "_" + rarity));
+            }
+        }
+
+        /// <summary>The old collection popup, shown by name with a MountStatBundle: the mount's card, its stat rows, abilities, upgrade cost and potion loadout.</summary>
+        static void RegisterMountPopUp(RaritySpritesResource rarities, IconResource icons, MountInfoResource stats)
+        {
+            foreach (var (rarity, art) in new[] { ("GrayScale", "gray"), ("Bronze", "bronze"), ("Purple", "purple"), ("Gold", "gold") })
+                Engine.RegisterResource("UI/Collections/RarityBorders/mounts_rarityBG_" + rarity + " 1", () => Art("rarityBG_" + art));
+            RegisterPopup("MountPopUp", (body, observer) =>
+            {
+                var popup = body.GetComponent<MountPopUp>();
+                popup.popup = observer;
+                popup.raritySpritesRes = rarities;
+                popup.StatsButton = Button("Card", body.transform, null);
+                popup.mountIconImage = Ui("Icon", popup.StatsButton.transform, typeof(Image), typeof(IconImage)).GetComponent<IconImage>();
+                popup.RarityFrame = Pic("Rarity", popup.StatsButton.transform);
+                popup.LevelBox = Pic("LevelBox", popup.StatsButton.transform);
+                popup.MountLevel = Label("Level", popup.StatsButton.transform, "");
+                popup.LvlUpArrow = Ui("LevelUpArrow", popup.StatsButton.transform, typeof(UIElement)).GetComponent<UIElement>();
+                popup.UnlockContainer = Ui("Unlock", popup.StatsButton.transform);
+                popup.UnlockDivisionIcon = Ui("Division", popup.UnlockContainer.transform, typeof(Image), typeof(IconImage)).GetComponent<IconImage>();
+                popup.newObj = Ui("New", popup.StatsButton.transform);
+                popup.equipBox = Ui("Equip", popup.StatsButton.transform);
+                popup.equipIconImage = Pic("Potion", popup.equipBox.transform);
+                popup.rarityText = Label("RarityText", body.transform, "");
+                popup.rarityColour = Pic("RarityColour", body.transform);
+
+                var screen = Ui("Stats", body.transform, typeof(MountStatsScreen)).GetComponent<MountStatsScreen>();
+                screen.MountPopUp = popup;
+                screen.mountRes = stats;
+                screen.mountName = Label("Name", screen.transform, "");
+                screen.mountDescription = Label("Description", screen.transform, "");
+                screen.RarityWord = Label("RarityWord", screen.transform, "");
+                screen.activeTitle = Label("ActiveTitle", screen.transform, "");
+                screen.activeDescription = Label("Active", screen.transform, "");
+                screen.passiveTitle = Label("PassiveTitle", screen.transform, "");
+                screen.passiveDescription = Label("Passive", screen.transform, "");
+                screen.upgradeMount = Wired("Upgrade", screen.transform, screen, "onClickUpgradeMount");
+                screen.UpgradeText = Label("Label", screen.upgradeMount.transform, "");
+                screen.UpgradeAmount = Label("Gold", screen.upgradeMount.transform, "");
+                screen.UpgradeGreyOut = Ui("GreyOut", screen.upgradeMount.transform);
+                screen.StatsGrid = Ui("Grid", screen.transform, typeof(GridLayoutGroup)).GetComponent<GridLayoutGroup>();
+                screen.StatsBoxPrefab = StatRow(screen.transform).gameObject;
+                popup.PopUpMountStats = screen;
+
+                var loadout = Ui("Loadout", body.transform, typeof(EquipSlotManager)).GetComponent<EquipSlotManager>();
+                loadout.PopupObserver = observer;
+                loadout.iconRes = icons;
+                loadout.detailsPanel = Ui("Details", loadout.transform, typeof(MountDetailsPanel)).GetComponent<MountDetailsPanel>();
+                loadout.detailsPanel.gameObject.SetActive(false);
+                loadout.potionPanel = Ui("PotionDetails", loadout.transform, typeof(PotionDetailsPanel)).GetComponent<PotionDetailsPanel>();
+                loadout.potionPanel.potionName = Label("Name", loadout.potionPanel.transform, "");
+                loadout.potionPanel.potionBody = Label("Body", loadout.potionPanel.transform, "");
+                loadout.potionPanel.num = Label("Count", loadout.potionPanel.transform, "");
+                loadout.EquipSlotGrid = Ui("Grid", loadout.transform, typeof(GridLayoutGroup)).GetComponent<GridLayoutGroup>();
+                loadout.EquipSlotTemplatePrefab = PotionSlot(loadout.transform).gameObject;
+                popup.EquipSlotManager = loadout;
+
+                Wired("Close", body.transform, observer, "BackClose");
+            }, typeof(MountPopUp));
         }
     }
 }

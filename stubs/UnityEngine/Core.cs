@@ -255,9 +255,9 @@ namespace UnityEngine
         public static Vector3 mousePosition { get; set; }
         public static bool anyKey { get { return Engine.keysHeld.Count > 0; } }
         public static bool anyKeyDown { get { return Engine.keysDown.Count > 0; } }
-        public static int touchCount { get { return 0; } }
+        public static int touchCount { get { return Engine.TouchCount; } }
         public static Touch[] touches { get { return new Touch[0]; } }
-        public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
+        public static Touch GetTouch(int index) { if (index >= touchCount) throw new ArgumentException("Index out of bounds."); return Engine.CurrentTouch; }
         public static bool multiTouchEnabled { get; set; }
     }
 

@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 namespace UnityStandIn
 {
-    public static class Engine
+    public static partial class Engine
     {
         public const float FrameTime = 1f / 32f;
 
@@ -60,6 +60,7 @@ namespace UnityStandIn
             keysHeld.Clear();
             keysDown.Clear();
             keysUp.Clear();
+            heldTouch = null;
             deferDepth = 0;
             pendingScene = null;
             pendingLoadOperation = null;
@@ -345,6 +346,7 @@ namespace UnityStandIn
             if (pendingScene != null && (pendingLoadOperation == null || pendingLoadOperation.allowSceneActivation)) LoadPendingScene();
             else if (pendingLoadOperation != null) pendingLoadOperation.progress = 0.9f;
             UpdateKeys();
+            UpdateTouch();
             Frame?.Invoke();
 
             var behaviours = Behaviours();
