@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using GA.UI;
 using GameSparks.Core;
 using GameSparksStandIn;
 using Player;
@@ -119,6 +120,77 @@ namespace Tests
             Engine.Run(0.5f);
             Assert.Equal("Speed Potion", Text("Canvas/Collection/MountDetails/PotionDetails/Name"));
             Assert.Contains(Backend.Requests, r => r.GetString("eventKey") == "battle_consumable_equip");
+        }
+
+        [Fact]
+        public void OldPopupShowsStatRowsRarityAndPotions()
+        {
+            OpenCollection();
+            MonoSingleton<DoozyHelper>.Get.ShowModalWindow("MountPopUp", new MountPopUp.MountStatBundle(null, "Bear", false));
+            Engine.Run(0.5f);
+            const string popup = "MountPopUp(Clone)/MountPopUp";
+            Assert.Equal("Common", Text(popup + "/RarityText"));
+            Assert.Equal("rarityBG_bronze", GameObject.Find(popup + "/RarityColour").GetComponent<Image>().sprite.name);
+            Assert.Equal("2", Text(popup + "/Card/Level"));
+            Assert.Equal("Bear", Text(popup + "/Stats/Name"));
+            Assert.Equal("20", Text(popup + "/Stats/Upgrade/Gold"));
+            var rows = GameObject.Find(popup + "/Stats/Grid").GetComponentsInChildren<MountStatsData>().Select(r => r.statRating.text);
+            Assert.Equal(new[] { "100", "10", "1", "5", "10 sec" }, rows);
+            Assert.Equal(3, GameObject.Find(popup + "/Loadout/Grid").transform.childCount);
+        }
+
+        [Fact]
+        public void XpSliderRarityBorderAndBarsShowTheirValues()
+        {
+            OpenCollection();
+            var bar = GameObject.Find("Canvas/Collection/MountDetails/XPBar").GetComponent<MountXPSlider>();
+            bar.Init("Boar");
+            Assert.Equal("1 / 2", bar.textProgress.text);
+            Assert.False(bar.levelUpArrowAnimator.gameObject.activeSelf);
+            bar.AnimateGain(1, false);
+            Engine.Run(1.5f);
+            Assert.Equal("2 / 2", bar.textProgress.text);
+            Assert.True(bar.levelUpArrowAnimator.gameObject.activeSelf);
+            GA.PlayerCloud.SetMountLevel("Bear", GA.MetaCloud.GetMountModuleInfo().maxLevel);
+            bar.Init("Bear");
+            Assert.False(bar.textProgress.gameObject.activeSelf);
+            Assert.Equal("MAX", bar.textMax.text);
+
+            Assert.Equal("1", Text("Canvas/Collection/Featured/Level"));
+            Assert.Equal("RarityBorders_Bronze", GameObject.Find("Canvas/Collection/Featured/Frame").GetComponent<Image>().sprite.name);
+            Assert.InRange(GameObject.Find("Canvas/Collection/Progress").GetComponent<Slider>().value, 0.5f, 1f);
+
+            var ring = GameObject.Find("Canvas/Collection/MountDetails/Compatibility").GetComponent<CompatibilitySlider>();
+            ring.SetSlider(0.5f);
+            ring.projectedFill = 0.8f;
+            Engine.Run(2f);
+            Assert.Equal(0.8f, ring.projectedFillImage.fillAmount, 2);
+            Assert.Equal(0, ring.projectedFillImage.transform.GetSiblingIndex());
+            ring.projectedFill = 0.2f;
+            Engine.Run(2f);
+            Assert.Equal(1, ring.projectedFillImage.transform.GetSiblingIndex());
+            Assert.Equal(ring.projectColourLess, ring.currentFillImage.color);
+        }
+
+        [Fact]
+        public void SwipeTurnsTheModelAndUnownedMountsAreDarkened()
+        {
+            OpenCollection();
+            var model = GameObject.Find("Canvas/Collection/MountDetails/Model");
+            Engine.Swipe(model, new Vector2(300f, 0f), new Vector2(100f, 0f), 0.5f);
+            Engine.Run(0.5f);
+            var held = model.transform.localEulerAngles.y;
+            Assert.InRange(held, 90f, 100f);
+            Engine.Run(0.5f);
+            Assert.True(model.transform.localEulerAngles.y > held + 1f);
+            Engine.Tap(Slot(1));
+            Engine.Step();
+            Assert.Equal(0f, model.transform.localEulerAngles.y, 1);
+            Assert.Equal(Color.white, model.transform.Find("BoarModel(Clone)/BoarBody").GetComponent<Renderer>().material.color);
+            GameObject.Find("Canvas/Collection/MountDetails").GetComponent<MountDetailsPanel>().SetUnownedMount("Phoenix");
+            var phoenix = model.transform.Find("PhoenixModel(Clone)");
+            Assert.True(phoenix.gameObject.activeSelf);
+            Assert.Equal(phoenix.GetComponent<MountModelDisplay>().altColor, phoenix.Find("PhoenixBody").GetComponent<Renderer>().material.color);
         }
     }
 }
