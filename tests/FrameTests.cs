@@ -87,6 +87,26 @@ namespace Tests
         }
 
         [Fact]
+        public void ASecondBattleHasFourPlayersAgainThroughThePodium()
+        {
+            ToBattle();
+            Assert.True(Engine.RunUntil(() => Manager.GetCurrentSceneName == "PodiumScene", 30f));
+            Engine.Run(2.1f);
+            Engine.Tap("Canvas/PodiumScreen/Continue");
+            Engine.Tap("Canvas/RewardPopUp/Continue");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 2f));
+
+            Engine.Run(0.5f);
+            Engine.Tap("Canvas/Battle/Play");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "BattleScene", 20f));
+            Assert.True(Engine.RunUntil(() => Manager.GetCurrentSceneName == "PodiumScene", 30f));
+            Assert.Equal(new[] { 0, 1, 2, 3 }, Manager.BattleIds.Select(p => p.Value).ToArray());
+            Engine.Run(2.1f);
+            Engine.Tap("Canvas/PodiumScreen/Continue");
+            Assert.Equal("RewardScene", Manager.GetCurrentSceneName);
+        }
+
+        [Fact]
         public void APrestigeChangeIntoTheNextDivisionShowsTheNewDivisionAfterTheReward()
         {
             ToBattle();

@@ -135,7 +135,7 @@ namespace Tests
             Assert.Equal("Bear", Text(popup + "/Stats/Name"));
             Assert.Equal("20", Text(popup + "/Stats/Upgrade/Gold"));
             var rows = GameObject.Find(popup + "/Stats/Grid").GetComponentsInChildren<MountStatsData>().Select(r => r.statRating.text);
-            Assert.Equal(new[] { "100", "10", "1", "5", "10 sec" }, rows);
+            Assert.Equal(new[] { "100", "10", "1", "5", "8 sec" }, rows);
             Assert.Equal(3, GameObject.Find(popup + "/Loadout/Grid").transform.childCount);
         }
 

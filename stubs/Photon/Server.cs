@@ -1,4 +1,4 @@
-// Photon realtime server with the game's room plugin (plain stand-in): in process, no network; one room whose players are the connected client and the seats the player program or a test adds; events the client raises go to the handlers registered per event code, which answer with events to the room's players; with none, nothing answers. Everything arrives on a later frame.
+// Photon realtime server with the game's room plugin (plain stand-in): in process, no network; one room whose players are the connected client and the seats the player program or a test adds (the room ends, its seats with it, when its last client leaves); events the client raises go to the handlers registered per event code, which answer with events to the room's players; with none, nothing answers. Everything arrives on a later frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -180,6 +180,7 @@ namespace PhotonStandIn
             if (!inRoom.TryGetValue(client, out actor)) return;
             inRoom.Remove(client);
             foreach (var other in inRoom.Keys.ToList()) other.OtherLeft(actor);
+            if (inRoom.Count == 0) seats.Clear();
         }
 
         internal static void Receive(LoadBalancingClient client, byte eventCode, Hashtable content)
