@@ -25,7 +25,7 @@ namespace Player
                 Engine.RegisterResource("Mounts/" + t, () => Engine.Prefab(() => NetworkMount(t)));
             }
             Engine.RegisterResource("UIPrefab/root_NetworkSkillUI", () => Engine.Prefab(NetworkSkillUI));
-            Engine.RegisterResource("UIPrefab/root_NetworkItemUI", () => Engine.Prefab(() => Ui("root_NetworkItemUI", null, typeof(Canvas))));
+            Engine.RegisterResource("UIPrefab/root_NetworkItemUI", () => Engine.Prefab(NetworkItemUI));
             RegisterZones();
             RegisterNetplayWorld();
         }

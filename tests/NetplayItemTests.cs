@@ -1,0 +1,72 @@
+using System.Linq;
+using ExitGames.Client.Photon.LoadBalancing;
+using GA;
+using GA.Db;
+using GA.Network;
+using Player;
+using PhotonStandIn;
+using Prirofen.Gamesparks.Modules.Inventory;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>The battle's items, zones and drop weapons between the local bear and another rider's mount.</summary>
+    public class NetplayItemTests : GameTest
+    {
+        Seat other;
+
+        /// <summary>A logged-in player whose bear carries the speed potion, in a room with another rider, in the test arena.</summary>
+        void BothSpawned(MountType otherType, Vector3 otherAt)
+        {
+            BackendData.Hand();
+            Engine.LoadScene("SplashLogin");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 20f));
+            ConsumableModule.EquipBattleConsumable((int)MountType.Bear, 1);
+            other = Server.AddPlayer("Ash");
+            PhotonNetwork.Instance.ConnectToServer();
+            Assert.True(Engine.RunUntil(() => PhotonNetwork.Instance.State == ClientState.Joined, 5f));
+            Engine.RegisterScene("Netplay", Player.Scenes.Netplay);
+            Engine.LoadScene("Netplay");
+            Engine.Run(0.1f);
+            Remote.BattleId = 1;
+            var picker = new MountSelectionState();
+            picker.RegisterNetworkEvent();
+            new InBattleState().RegisterNetworkEvent();
+            picker.FinishedSelection((int)MountType.Bear);
+            NetplayServer.Spawn(other.Actor, otherType, otherAt, 3);
+            Engine.Run(0.2f);
+        }
+
+        static GAPlayer Local { get { return PhotonNetwork.Instance.LocalPlayer; } }
+        GAPlayer Remote { get { return (GAPlayer)PhotonNetwork.Instance.LocalRoom.GetPlayer(other.Actor); } }
+
+        static ExitGames.Client.Photon.Hashtable Content(params object[] values)
+        {
+            var table = new ExitGames.Client.Photon.Hashtable();
+            for (var i = 0; i < values.Length; i++) table[(byte)(i + 1)] = values[i];
+            return table;
+        }
+
+        [Fact]
+        public void TheItemButtonUsesTheEquippedPotionAndTheAnswerStartsItsSkillAndSetsTheAmount()
+        {
+            BothSpawned(MountType.Wolf, new Vector3(20, 0, 20));
+            Engine.Run(0.6f);
+            var button = Object.FindObjectOfType<NetworkItemBtnLogic>();
+            Assert.Equal("3", button.GetComponentInChildren<UnityEngine.UI.Text>().text);
+            Engine.Tap(button.gameObject);
+            Engine.Run(0.2f);
+
+            var request = Server.Events.Last(e => e.Code == CustomEventCode.RequestUseItem);
+            Assert.Equal(1, request.Content[(byte)1]);
+            var start = Server.Events.Last(e => e.Code == CustomEventCode.ReqActiveSkillStart);
+            Assert.Equal((int)SkillType.MoveSpeedUp, start.Content[(byte)2]);
+            var stats = Local.mount.GetComponent<MountStats>();
+            Assert.True(stats.GetSkill(SkillType.MoveSpeedUp).activate);
+            Assert.Equal(2, stats.ItemSettings.itemList[0].itemAmount);
+            Assert.Equal("2", button.GetComponentInChildren<UnityEngine.UI.Text>().text);
+        }
+    }
+}
