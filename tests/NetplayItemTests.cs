@@ -68,5 +68,35 @@ namespace Tests
             Assert.Equal(2, stats.ItemSettings.itemList[0].itemAmount);
             Assert.Equal("2", button.GetComponentInChildren<UnityEngine.UI.Text>().text);
         }
+
+        [Fact]
+        public void TheChargeImpactZoneSendsItsDamageForTheEnemyInside()
+        {
+            BothSpawned(MountType.Wolf, new Vector3(-20, 0, -19));
+            Server.Raise(CustomEventCode.NotiActiveSkillStop, Content(Local.ID, (int)SkillType.Charge));
+            Assert.True(Engine.RunUntil(() => Server.Events.Any(e => e.Code == CustomEventCode.BattleMasterEventCode), 1f));
+
+            var zone = Server.Events.First(e => e.Code == CustomEventCode.BattleMasterEventCode);
+            Assert.Equal((byte)BattleMasterEventCode.SkillZone, zone.Content[(byte)2]);
+            Assert.Equal(other.Actor, zone.Content[(byte)4]);
+            Assert.Equal(Local.mount.GetComponent<MountStats>().GetSkill(SkillType.Charge).damage, zone.Content[(byte)5]);
+        }
+
+        [Fact]
+        public void ADroppedWebLiesForItsTableDurationAndADroppedFireBurnsAPath()
+        {
+            BothSpawned(MountType.Spider, new Vector3(20, 0, 20));
+            Server.Raise(CustomEventCode.NotiActiveDropWeapon, Content((int)DropWeaponType.Web, 5f, 5f, other.Actor));
+            Engine.Run(0.1f);
+            var web = Object.FindObjectsOfType<ZoneObject>().Single(z => z.name.StartsWith("Zone_Web"));
+            Assert.Equal(5f, web.transform.position.x);
+            Assert.Equal(6f, web.transform.localScale.x);
+            Engine.Run(4.5f);
+            Assert.True(web == null);
+
+            Server.Raise(CustomEventCode.NotiActiveDropWeapon, Content((int)DropWeaponType.Fire, -5f, 5f, other.Actor));
+            Engine.Run(0.1f);
+            Assert.Contains(Object.FindObjectsOfType<ParticleSystem>(), p => p.name.StartsWith("FirePath") && p.isPlaying);
+        }
     }
 }
