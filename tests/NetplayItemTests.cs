@@ -98,5 +98,57 @@ namespace Tests
             Engine.Run(0.1f);
             Assert.Contains(Object.FindObjectsOfType<ParticleSystem>(), p => p.name.StartsWith("FirePath") && p.isPlaying);
         }
+            [Fact]
+        public void ARemoteScorpionBurrowsOutOfSightWithoutAttacksAndComesUpWhenItsBurrowEnds()
+        {
+            BothSpawned(MountType.Scorpion, new Vector3(20, 0, 20));
+            Server.Raise(CustomEventCode.NotiActiveSkillStart, Content(other.Actor, (int)SkillType.Burrow));
+            Engine.Run(0.5f);
+            Assert.Equal(LayerValues.Invisible, Remote.mount.layer);
+            Assert.False(Remote.mount.GetComponent<MountAttack>().enabled);
+
+            Engine.Run(4.5f);
+            Assert.Equal(LayerValues.Mount, Remote.mount.layer);
+            Assert.DoesNotContain(Server.Events, e => e.Code == CustomEventCode.NETWORK_RPC);
+        }
+
+        [Fact]
+        public void ARemoteBoltFormAndDiveLeaveTheirZonesAndAFirewallStopsTheRidersAttacksTillItCools()
+        {
+            BothSpawned(MountType.Horse, new Vector3(20, 0, 20));
+            Server.Raise(CustomEventCode.NotiActiveSkillStart, Content(other.Actor, (int)SkillType.BoltForm));
+            Engine.Run(0.1f);
+            Assert.Contains(Object.FindObjectsOfType<ZoneObject>(), z => z.name.StartsWith("Zone_Thunder") && z.transform.position == Remote.mount.transform.position);
+
+            var phoenix = Server.AddPlayer("Blaze");
+            NetplayServer.Spawn(phoenix.Actor, MountType.Phoenix, new Vector3(-20, 0, 20));
+            var dragon = Server.AddPlayer("Cinder");
+            NetplayServer.Spawn(dragon.Actor, MountType.Dragon, new Vector3(20, 0, -20));
+            Engine.Run(0.2f);
+            Server.Raise(CustomEventCode.NotiActiveSkillStart, Content(phoenix.Actor, (int)SkillType.DiveForward));
+            Server.Raise(CustomEventCode.NotiActiveSkillStart, Content(dragon.Actor, (int)SkillType.Firewall));
+            Engine.Run(0.1f);
+            Assert.Contains(Object.FindObjectsOfType<ZoneObject>(), z => z.name.StartsWith("Zone_Explosion"));
+            var dragonMount = ((GAPlayer)PhotonNetwork.Instance.LocalRoom.GetPlayer(dragon.Actor)).mount;
+            Assert.False(dragonMount.GetComponent<MountAttack>().enabled);
+            Engine.Run(4.5f);
+            Assert.True(dragonMount.GetComponent<MountAttack>().enabled);
+        }
+
+        [Fact]
+        public void ASkillEffectOnTheLocalMountStunsItOnABurrowStrikeAndFlashesItOnABeam()
+        {
+            BothSpawned(MountType.Unicorn, new Vector3(20, 0, 20));
+            Engine.Run(1f);
+            Server.Raise(CustomEventCode.NotiSkillEffect, Content(other.Actor, (int)SkillType.BurrowStrike, (byte)1, Local.ID, 40f));
+            Engine.Run(0.1f);
+            Assert.False(Local.mount.GetComponent<MountAttack>().enabled);
+            Engine.Run(3f);
+            Assert.True(Local.mount.GetComponent<MountAttack>().enabled);
+
+            Server.Raise(CustomEventCode.NotiSkillEffect, Content(other.Actor, (int)SkillType.RainbowBeam, (byte)1, Local.ID, 30f));
+            Engine.Run(0.1f);
+            Assert.Contains(Object.FindObjectsOfType<ParticleSystem>(), p => p.name.StartsWith("Hit_RainbowBeam") && p.isPlaying);
+        }
     }
 }
