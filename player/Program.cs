@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using UnityStandIn;
 
 namespace Player
@@ -49,8 +50,13 @@ namespace Player
 
             Scenes.Register();
             BackendData.Hand();
-            if (scene == null || scene == Scenes.First) Engine.LoadScene(Scenes.First);
-            else Scenes.Arrive(scene);
+            Engine.LoadScene(Scenes.First);
+            if (scene != null && scene != Scenes.First)
+            {
+                var login = Object.FindObjectOfType<LoginProcess>();
+                Engine.RunUntil(() => login.done, UpperBound);
+                Engine.LoadScene(scene);
+            }
             var end = seconds < 0f ? UpperBound : seconds;
             taps.Sort((a, b) => a.Key.CompareTo(b.Key));
             while (Time.time < end - Engine.FrameTime / 2 && !Engine.QuitRequested)
