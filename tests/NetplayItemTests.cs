@@ -13,45 +13,13 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The battle's items, zones and drop weapons between the local bear and another rider's mount.</summary>
-    public class NetplayItemTests : GameTest
+    public class NetplayItemTests : NetplayTest
     {
-        Seat other;
-
-        /// <summary>A logged-in player whose bear carries the speed potion, in a room with another rider, in the test arena.</summary>
-        void BothSpawned(MountType otherType, Vector3 otherAt)
-        {
-            BackendData.Hand();
-            Engine.LoadScene("SplashLogin");
-            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 20f));
-            ConsumableModule.EquipBattleConsumable((int)MountType.Bear, 1);
-            other = Server.AddPlayer("Ash");
-            PhotonNetwork.Instance.ConnectToServer();
-            Assert.True(Engine.RunUntil(() => PhotonNetwork.Instance.State == ClientState.Joined, 5f));
-            Engine.RegisterScene("Netplay", Player.Scenes.Netplay);
-            Engine.LoadScene("Netplay");
-            Engine.Run(0.1f);
-            Remote.BattleId = 1;
-            var picker = new MountSelectionState();
-            picker.RegisterNetworkEvent();
-            new InBattleState().RegisterNetworkEvent();
-            picker.FinishedSelection((int)MountType.Bear);
-            NetplayServer.Spawn(other.Actor, otherType, otherAt, 3);
-            Engine.Run(0.2f);
-        }
-
-        static GAPlayer Local { get { return PhotonNetwork.Instance.LocalPlayer; } }
-        GAPlayer Remote { get { return (GAPlayer)PhotonNetwork.Instance.LocalRoom.GetPlayer(other.Actor); } }
-
-        static ExitGames.Client.Photon.Hashtable Content(params object[] values)
-        {
-            var table = new ExitGames.Client.Photon.Hashtable();
-            for (var i = 0; i < values.Length; i++) table[(byte)(i + 1)] = values[i];
-            return table;
-        }
-
         [Fact]
         public void TheItemButtonUsesTheEquippedPotionAndTheAnswerStartsItsSkillAndSetsTheAmount()
         {
+            ToArena();
+            ConsumableModule.EquipBattleConsumable((int)MountType.Bear, 1);
             BothSpawned(MountType.Wolf, new Vector3(20, 0, 20));
             Engine.Run(0.6f);
             var button = Object.FindObjectOfType<NetworkItemBtnLogic>();
@@ -72,6 +40,7 @@ namespace Tests
         [Fact]
         public void TheChargeImpactZoneSendsItsDamageForTheEnemyInside()
         {
+            ToArena();
             BothSpawned(MountType.Wolf, new Vector3(-20, 0, -19));
             Server.Raise(CustomEventCode.NotiActiveSkillStop, Content(Local.ID, (int)SkillType.Charge));
             Assert.True(Engine.RunUntil(() => Server.Events.Any(e => e.Code == CustomEventCode.BattleMasterEventCode), 1f));
@@ -85,6 +54,7 @@ namespace Tests
         [Fact]
         public void ADroppedWebLiesForItsTableDurationAndADroppedFireBurnsAPath()
         {
+            ToArena();
             BothSpawned(MountType.Spider, new Vector3(20, 0, 20));
             Server.Raise(CustomEventCode.NotiActiveDropWeapon, Content((int)DropWeaponType.Web, 5f, 5f, other.Actor));
             Engine.Run(0.1f);
@@ -101,6 +71,7 @@ namespace Tests
             [Fact]
         public void ARemoteScorpionBurrowsOutOfSightWithoutAttacksAndComesUpWhenItsBurrowEnds()
         {
+            ToArena();
             BothSpawned(MountType.Scorpion, new Vector3(20, 0, 20));
             Server.Raise(CustomEventCode.NotiActiveSkillStart, Content(other.Actor, (int)SkillType.Burrow));
             Engine.Run(0.5f);
@@ -115,6 +86,7 @@ namespace Tests
         [Fact]
         public void ARemoteBoltFormAndDiveLeaveTheirZonesAndAFirewallStopsTheRidersAttacksTillItCools()
         {
+            ToArena();
             BothSpawned(MountType.Horse, new Vector3(20, 0, 20));
             Server.Raise(CustomEventCode.NotiActiveSkillStart, Content(other.Actor, (int)SkillType.BoltForm));
             Engine.Run(0.1f);
@@ -138,6 +110,7 @@ namespace Tests
         [Fact]
         public void ASkillEffectOnTheLocalMountStunsItOnABurrowStrikeAndFlashesItOnABeam()
         {
+            ToArena();
             BothSpawned(MountType.Unicorn, new Vector3(20, 0, 20));
             Engine.Run(1f);
             Server.Raise(CustomEventCode.NotiSkillEffect, Content(other.Actor, (int)SkillType.BurrowStrike, (byte)1, Local.ID, 40f));

@@ -12,44 +12,12 @@ using Xunit;
 namespace Tests
 {
     /// <summary>The battle's play between the local bear and another rider's mount: attacks, skills, items, zones and drops.</summary>
-    public class NetplayPlayTests : GameTest
+    public class NetplayPlayTests : NetplayTest
     {
-        Seat other;
-
-        /// <summary>A logged-in player in a room with another rider, in the test arena: the local bear at a spawn corner, the other rider's mount (level 3) where asked.</summary>
-        void BothSpawned(MountType otherType, Vector3 otherAt)
-        {
-            BackendData.Hand();
-            Engine.LoadScene("SplashLogin");
-            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 20f));
-            other = Server.AddPlayer("Ash");
-            PhotonNetwork.Instance.ConnectToServer();
-            Assert.True(Engine.RunUntil(() => PhotonNetwork.Instance.State == ClientState.Joined, 5f));
-            Engine.RegisterScene("Netplay", Player.Scenes.Netplay);
-            Engine.LoadScene("Netplay");
-            Engine.Run(0.1f);
-            Remote.BattleId = 1;
-            var picker = new MountSelectionState();
-            picker.RegisterNetworkEvent();
-            new InBattleState().RegisterNetworkEvent();
-            picker.FinishedSelection((int)MountType.Bear);
-            NetplayServer.Spawn(other.Actor, otherType, otherAt, 3);
-            Engine.Run(0.2f);
-        }
-
-        static GAPlayer Local { get { return PhotonNetwork.Instance.LocalPlayer; } }
-        GAPlayer Remote { get { return (GAPlayer)PhotonNetwork.Instance.LocalRoom.GetPlayer(other.Actor); } }
-
-        static ExitGames.Client.Photon.Hashtable Content(params object[] values)
-        {
-            var table = new ExitGames.Client.Photon.Hashtable();
-            for (var i = 0; i < values.Length; i++) table[(byte)(i + 1)] = values[i];
-            return table;
-        }
-
         [Fact]
         public void TheLocalBearAutoAttacksTheMountBeforeItAndAPoisonedHitPoisonsTheVictim()
         {
+            ToArena();
             BothSpawned(MountType.Wolf, new Vector3(-20, 0, -19));
             Assert.True(Engine.RunUntil(() => Server.Events.Any(e => e.Code == CustomEventCode.IMountAutoAttack), 5f));
             Engine.Run(0.2f);
@@ -71,6 +39,7 @@ namespace Tests
             [Fact]
         public void TheSkillButtonSendsTheSkillAndTheRoomsNoticesStartAndStopSkillsOnTheirMounts()
         {
+            ToArena();
             BothSpawned(MountType.Wolf, new Vector3(0, 0, 10));
             Engine.Run(0.2f);
             var button = Object.FindObjectOfType<NetworkSkillBtnLogic>();

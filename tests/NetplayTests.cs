@@ -11,41 +11,9 @@ using Xunit;
 
 namespace Tests
 {
-    public class NetplayTests : GameTest
+    public class NetplayTests : NetplayTest
     {
-        MountSelectionState picker;
-        Seat other;
-
-        /// <summary>The battle fixture: a logged-in player in a room with another rider, the arena's play objects, and the mount picker's state listening to the room.</summary>
-        void ToArena()
-        {
-            BackendData.Hand();
-            Engine.LoadScene("SplashLogin");
-            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 20f));
-            other = Server.AddPlayer("Ash");
-            PhotonNetwork.Instance.ConnectToServer();
-            Assert.True(Engine.RunUntil(() => PhotonNetwork.Instance.State == ClientState.Joined, 5f));
-            Engine.RegisterScene("Netplay", Player.Scenes.Netplay);
-            Engine.LoadScene("Netplay");
-            Engine.Run(0.1f);
-            Remote.BattleId = 1;
-            picker = new MountSelectionState();
-            picker.RegisterNetworkEvent();
-            new InBattleState().RegisterNetworkEvent();
-        }
-
-        static GAPlayer Local { get { return PhotonNetwork.Instance.LocalPlayer; } }
-        GAPlayer Remote { get { return (GAPlayer)PhotonNetwork.Instance.LocalRoom.GetPlayer(other.Actor); } }
-
         static RoomEvent Sent(byte code) { return Server.Events.Last(e => e.Code == code); }
-
-        /// <summary>The local player on a bear, and the other rider's wolf spawned beside it.</summary>
-        void BothSpawned()
-        {
-            picker.FinishedSelection((int)MountType.Bear);
-            NetplayServer.Spawn(other.Actor, MountType.Wolf, new Vector3(-20, 0, -19), 3);
-            Engine.Run(0.2f);
-        }
 
         [Fact]
         public void PickingAMountSendsTheSpawnAndTheRoomsAnswersBringTheMountsIn()
@@ -72,7 +40,7 @@ namespace Tests
         public void MovementSyncMovesTheOtherMountAndSetsItsHp()
         {
             ToArena();
-            BothSpawned();
+            BothSpawned(MountType.Wolf, new Vector3(-20, 0, -19));
             NetplayServer.Riders[other.Actor].Hp = 70f;
             NetplayServer.Move(other.Actor, new Vector3(3, 0, 4), Vector3.left);
             Engine.Run(0.2f);
@@ -86,7 +54,7 @@ namespace Tests
         public void ADeadMountIsTakenOutColouredByItsKillerAndTheLocalPlayerPicksAgain()
         {
             ToArena();
-            BothSpawned();
+            BothSpawned(MountType.Wolf, new Vector3(-20, 0, -19));
             var mine = Local.mount;
             Server.Raise(CustomEventCode.NotiMountDie, new ExitGames.Client.Photon.Hashtable { { (byte)1, Local.ID }, { (byte)2, other.Actor } });
             Engine.Run(2f);

@@ -13,34 +13,18 @@ using Xunit;
 
 namespace Tests
 {
-    public class NetplayWorldTests : GameTest
+    public class NetplayWorldTests : NetplayTest
     {
-        Seat other;
-
-        static GAPlayer Local { get { return PhotonNetwork.Instance.LocalPlayer; } }
         static GAPlayer Rider(int actor) { return (GAPlayer)PhotonNetwork.Instance.LocalRoom.GetPlayer(actor); }
         static BattleSceneManager Manager { get { return Object.FindObjectOfType<BattleSceneManager>(); } }
         static BuffPickupController[] Crystals { get { return Object.FindObjectOfType<BuffPickupsManager>().pickups; } }
 
         /// <summary>The test arena with another rider; both mounts spawned, the other far off.</summary>
-        void ToArena()
+        void ToArenaWithTheOtherFarOff()
         {
-            BackendData.Hand();
-            Engine.LoadScene("SplashLogin");
-            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 20f));
-            other = Server.AddPlayer("Ash");
-            PhotonNetwork.Instance.ConnectToServer();
-            Assert.True(Engine.RunUntil(() => PhotonNetwork.Instance.State == ClientState.Joined, 5f));
-            Engine.RegisterScene("Netplay", Player.Scenes.Netplay);
-            Engine.LoadScene("Netplay");
-            Engine.Run(0.1f);
-            Rider(other.Actor).BattleId = 2;
-            var picker = new MountSelectionState();
-            picker.RegisterNetworkEvent();
-            new InBattleState().RegisterNetworkEvent();
-            picker.FinishedSelection((int)MountType.Bear);
-            NetplayServer.Spawn(other.Actor, MountType.Wolf, new Vector3(20, 0, 20));
-            Engine.Run(0.2f);
+            ToArena();
+            Remote.BattleId = 2;
+            BothSpawned(MountType.Wolf, new Vector3(20, 0, 20));
         }
 
         /// <summary>The real battle after its countdown, with the local mount spawned from the mount menu.</summary>
@@ -108,7 +92,7 @@ namespace Tests
         [Fact]
         public void RetreatTakesTheMountsOutAndTheLocalPlayerPicksAgain()
         {
-            ToArena();
+            ToArenaWithTheOtherFarOff();
             var mine = Local.mount;
             var theirs = Rider(other.Actor).mount;
             PhotonNetwork.Instance.Send(new GAPacket(CustomEventCode.ReqRetreatMount));
@@ -124,7 +108,7 @@ namespace Tests
         [Fact]
         public void TheRadarPointsAnArrowInTheRidersColourAtAFarMountAndHidesItNear()
         {
-            ToArena();
+            ToArenaWithTheOtherFarOff();
             var arrow = Object.FindObjectOfType<ArrowObject>();
             var remote = Rider(other.Actor).mount;
             Assert.Equal(PlayerColor.FindScene().GetColor(2), arrow.GetComponentInChildren<Image>().color);
