@@ -17,7 +17,6 @@ namespace CnControls
         public static SimpleJoystick Instance;
 
         public bool SnapsToFinger = true;
-        public float MovementRange = 50f;
         public string HorizontalAxisName = "Horizontal";
         public string VerticalAxisName = "Vertical";
 

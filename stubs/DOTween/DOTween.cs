@@ -15,7 +15,6 @@ namespace DG.Tweening
         internal float elapsed;
         internal TweenCallback onComplete;
         internal TweenCallback onUpdate;
-        public bool IsComplete() { return elapsed >= duration; }
     }
 
     public class Tweener : Tween { }

@@ -3,6 +3,5 @@ using UnityEngine;
 
 public class EveryplaySettings : ScriptableObject
 {
-    public string clientId;
     public string gameId;
 }

@@ -154,10 +154,6 @@ namespace GameSparks.Api.Requests
         }
 
         public DeviceAuthenticationRequest SetDeviceId(string deviceId) { return Set("deviceId", deviceId); }
-        public DeviceAuthenticationRequest SetDeviceOS(string deviceOS) { return Set("deviceOS", deviceOS); }
-        public DeviceAuthenticationRequest SetDeviceModel(string deviceModel) { return Set("deviceModel", deviceModel); }
-        public DeviceAuthenticationRequest SetDeviceName(string deviceName) { return Set("deviceName", deviceName); }
-        public DeviceAuthenticationRequest SetDeviceType(string deviceType) { return Set("deviceType", deviceType); }
         public DeviceAuthenticationRequest SetDisplayName(string displayName) { return Set("displayName", displayName); }
 
         protected override GSTypedResponse BuildResponse(GSObject response) { return new AuthenticationResponse(response); }

@@ -56,7 +56,6 @@ namespace GameSparks.Api.Responses
     {
         public AuthenticationResponse(GSData data) : base(data) { }
 
-        public string AuthToken { get { return response.GetString("authToken"); } }
         public string DisplayName { get { return response.GetString("displayName"); } }
         public bool? NewPlayer { get { return response.GetBoolean("newPlayer"); } }
         public string UserId { get { return response.GetString("userId"); } }

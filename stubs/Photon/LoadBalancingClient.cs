@@ -30,7 +30,6 @@ namespace ExitGames.Client.Photon.LoadBalancing
         }
 
         public bool IsConnected { get { return state != ClientState.PeerCreated && state != ClientState.Disconnected; } }
-        public bool IsConnectedAndReady { get { return state == ClientState.ConnectedToMaster || state == ClientState.Joined; } }
 
         public bool ConnectToMaster()
         {
@@ -55,24 +54,12 @@ namespace ExitGames.Client.Photon.LoadBalancing
             return true;
         }
 
-        public bool OpLeaveRoom()
-        {
-            if (CurrentRoom == null) return false;
-            State = ClientState.Leaving;
-            Server.Leave(this);
-            return true;
-        }
-
         public void Disconnect()
         {
             if (!IsConnected) return;
             State = ClientState.Disconnecting;
             Server.Leave(this);
             Server.Disconnect(this);
-        }
-
-        public void Service()
-        {
         }
 
         protected internal virtual Player CreatePlayer(string actorName, int actorNumber, bool isLocal, Hashtable actorProperties)

@@ -88,16 +88,6 @@ namespace PhotonStandIn
             return seat;
         }
 
-        /// <summary>Takes a seated player out of the room; the clients see them leave.</summary>
-        public static void RemovePlayer(int actor)
-        {
-            seats.RemoveAll(s => s.Actor == actor);
-            After(0f, () =>
-            {
-                foreach (var client in inRoom.Keys.ToList()) client.OtherLeft(actor);
-            });
-        }
-
         /// <summary>The connection drops: every client ends disconnected.</summary>
         public static void Drop()
         {

@@ -7,7 +7,6 @@ namespace HutongGames.PlayMaker
         public FsmState State { get; internal set; }
         public bool Finished { get; internal set; }
 
-        public UnityEngine.GameObject Owner { get { return Fsm == null ? null : Fsm.GameObject; } }
 
         public virtual void Reset() { }
         public virtual void OnEnter() { }

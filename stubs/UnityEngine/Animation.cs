@@ -11,7 +11,6 @@ namespace UnityEngine
         public bool IsName(string name) { return stateName == name || (stateName != null && stateName.EndsWith("." + name)); }
     }
 
-    public class RuntimeAnimatorController : Object { }
 
     public class Animator : Behaviour
     {
@@ -21,8 +20,6 @@ namespace UnityEngine
         /// <summary>The name of the state played last (stand-in only).</summary>
         public string CurrentState { get; private set; } = "";
         public float speed { get; set; } = 1f;
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public bool applyRootMotion { get; set; }
 
         public void Play(string stateName) { Play(stateName, -1, 0f); }
         public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
@@ -30,14 +27,8 @@ namespace UnityEngine
         public void CrossFade(string stateName, float transitionDuration) { Play(stateName); }
         public void CrossFade(string stateName, float transitionDuration, int layer) { Play(stateName); }
         public void CrossFade(string stateName, float transitionDuration, int layer, float normalizedTime) { Play(stateName); }
-        public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
-        public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo { stateName = CurrentState, normalizedTime = Time.time - stateStart }; }
     }
 

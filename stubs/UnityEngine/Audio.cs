@@ -13,7 +13,6 @@ namespace UnityEngine
         public bool playOnAwake { get; set; } = true;
         public float minDistance { get; set; } = 1f;
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
         public bool mute { get; set; }
 

@@ -16,10 +16,7 @@ namespace UnityEngine
         public static float deltaTime { get { return Engine.FrameTime * timeScale; } }
         public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
         public static float unscaledTime { get { return time; } }
-        public static float realtimeSinceStartup { get { return time; } }
-        public static float timeSinceLevelLoad { get { return time; } }
         public static float fixedDeltaTime { get; set; } = Engine.FrameTime;
-        public static float fixedTime { get { return time; } }
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
 
@@ -37,11 +34,9 @@ namespace UnityEngine
         }
     }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
 
         static void Write(string level, object message) { Console.WriteLine("[" + level + "] " + message); }
 
@@ -58,9 +53,6 @@ namespace UnityEngine
         public static void LogException(Exception exception, Object context) { LogException(exception); }
         public static void Assert(bool condition) { if (!condition) Write("Assert", "Assertion failed"); }
         public static void Assert(bool condition, object message) { if (!condition) Write("Assert", message); }
-        public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color = default(Color), float duration = 0f) { }
-        public static void Break() { }
     }
 
     public static class PlayerPrefs
@@ -97,7 +89,6 @@ namespace UnityEngine
         }
 
         public static Object[] LoadAll(string path) { return LoadAll<Object>(path); }
-        public static void UnloadUnusedAssets() { }
     }
 
     public static class JsonUtility
@@ -171,10 +162,6 @@ namespace UnityEngine
             return obj;
         }
 
-        public static void FromJsonOverwrite(string json, object objectToOverwrite)
-        {
-            JsonConvert.PopulateObject(json, objectToOverwrite, settings);
-        }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17 }
@@ -187,24 +174,12 @@ namespace UnityEngine
     {
         public static string version { get; set; } = "1.0";
         public static string identifier { get; set; } = "com.ga.game";
-        public static string bundleIdentifier { get { return identifier; } }
-        public static string productName { get; set; } = "GA";
-        public static string companyName { get; set; } = "GA";
-        public static string unityVersion { get { return "5.6.0f3"; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
         public static bool isPlaying { get { return true; } }
         public static bool runInBackground { get; set; }
-        public static int targetFrameRate { get; set; }
         public static string temporaryCachePath { get { return System.IO.Path.GetTempPath(); } }
-        public static string persistentDataPath { get { return System.IO.Path.GetTempPath(); } }
-        public static string dataPath { get { return System.IO.Path.GetTempPath(); } }
-        public static string streamingAssetsPath { get { return System.IO.Path.GetTempPath(); } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
-        public static string loadedLevelName { get { return Engine.ActiveScene; } }
-        public static int loadedLevel { get { return Engine.SceneIndex(Engine.ActiveScene); } }
 
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); UnityStandIn.Device.OpenedUrls.Add(url); }
 
@@ -224,7 +199,6 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
@@ -253,18 +227,14 @@ namespace UnityEngine
             return 0f;
         }
         public static Vector3 mousePosition { get; set; }
-        public static bool anyKey { get { return Engine.keysHeld.Count > 0; } }
-        public static bool anyKeyDown { get { return Engine.keysDown.Count > 0; } }
         public static int touchCount { get { return Engine.TouchCount; } }
         public static Touch[] touches { get { return new Touch[0]; } }
         public static Touch GetTouch(int index) { if (index >= touchCount) throw new ArgumentException("Index out of bounds."); return Engine.CurrentTouch; }
-        public static bool multiTouchEnabled { get; set; }
     }
 
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
@@ -276,16 +246,12 @@ namespace UnityEngine
         public static float dpi { get; set; } = 326f;
         public static int sleepTimeout { get; set; }
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static bool fullScreen { get; set; }
     }
 
     public static class SystemInfo
     {
         public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
         public static string deviceUniqueIdentifier { get; set; } = "standin-device-0001";
-        public static string deviceModel { get { return "StandIn"; } }
-        public static string deviceName { get { return "StandIn"; } }
-        public static int systemMemorySize { get { return 4096; } }
     }
 
     public static class Random
@@ -297,9 +263,6 @@ namespace UnityEngine
         public static float value { get { return (float)rng.NextDouble(); } }
         public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
-        public static Vector3 insideUnitSphere { get { return new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)).normalized * value; } }
-        public static Vector2 insideUnitCircle { get { return new Vector2(Range(-1f, 1f), Range(-1f, 1f)).normalized * value; } }
-        public static Vector3 onUnitSphere { get { return new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)).normalized; } }
         public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
     }
 
@@ -314,15 +277,8 @@ namespace UnityEngine
     public sealed class TextAreaAttribute : PropertyAttribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }
     public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute() { } public MultilineAttribute(int lines) { } }
     public sealed class ContextMenuItemAttribute : PropertyAttribute { public ContextMenuItemAttribute(string name, string function) { } }
-    [AttributeUsage(AttributeTargets.Method)] public sealed class ContextMenu : Attribute { public ContextMenu(string itemName) { } }
+
     [AttributeUsage(AttributeTargets.Class)] public sealed class CreateAssetMenuAttribute : Attribute { public string fileName { get; set; } public string menuName { get; set; } public int order { get; set; } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class DisallowMultipleComponent : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } public AddComponentMenu(string menuName, int order) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class HelpURLAttribute : Attribute { public HelpURLAttribute(string url) { } }
-    [AttributeUsage(AttributeTargets.Class)] public sealed class SelectionBaseAttribute : Attribute { }
-    [AttributeUsage(AttributeTargets.Field)] public sealed class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
-    [AttributeUsage(AttributeTargets.Method)] public sealed class RuntimeInitializeOnLoadMethodAttribute : Attribute { }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class RequireComponent : Attribute
@@ -334,10 +290,6 @@ namespace UnityEngine
     }
 }
 
-namespace UnityEngine.Serialization
-{
-    [AttributeUsage(AttributeTargets.Field)] public sealed class FormerlySerializedAsAttribute : Attribute { public FormerlySerializedAsAttribute(string oldName) { } }
-}
 
 namespace UnityEngine.SceneManagement
 {
@@ -348,16 +300,11 @@ namespace UnityEngine.SceneManagement
         readonly int handle;
         internal Scene(int handle) { this.handle = handle; }
         public string name { get { return handle == -1 ? "DontDestroyOnLoad" : Engine.ActiveScene; } }
-        public int buildIndex { get { return Engine.SceneIndex(name); } }
-        public bool isLoaded { get { return true; } }
-        public bool IsValid() { return true; }
-        public int handleValue { get { return handle; } }
     }
 
     public static class SceneManager
     {
         public static event Action<Scene, LoadSceneMode> sceneLoaded;
-        public static int sceneCountInBuildSettings { get { return Engine.SceneCount; } }
 
         internal static void RaiseLoaded(Scene scene, LoadSceneMode mode) { sceneLoaded?.Invoke(scene, mode); }
 

@@ -13,7 +13,6 @@ namespace UnityEngine
         internal bool awoken, started, isOn;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
 
-        public bool useGUILayout { get; set; }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
@@ -39,7 +38,6 @@ namespace UnityEngine
             return StartCoroutine((IEnumerator)m.Invoke(this, args));
         }
 
-        public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
 
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.Stop(); }
 
@@ -195,7 +193,6 @@ namespace UnityEngine
     {
         public bool isDone { get; internal set; }
         public float progress { get; internal set; }
-        public int priority { get; set; }
         public bool allowSceneActivation { get; set; } = true;
         public event Action<AsyncOperation> completed;
 

@@ -3,10 +3,6 @@ namespace UnityEngine.Networking
 {
     public class NetworkBehaviour : MonoBehaviour
     {
-        public bool isServer { get; set; }
-        public bool isClient { get; set; }
-        public bool isLocalPlayer { get; set; }
-        public bool hasAuthority { get; set; }
 
         public virtual bool OnSerialize(NetworkWriter writer, bool initialState) { return false; }
         public virtual void OnDeserialize(NetworkReader reader, bool initialState) { }

@@ -15,9 +15,7 @@ namespace UnityEngine
         internal bool destroyed;
 
         public virtual string name { get; set; }
-        public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return instanceId; }
 
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
         public override int GetHashCode() { return instanceId; }
@@ -124,8 +122,6 @@ namespace UnityEngine
         }
     }
 
-    [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSave = 52, HideAndDontSave = 61 }
 
     static class Cloner
     {

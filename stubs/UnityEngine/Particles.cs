@@ -29,7 +29,6 @@ namespace UnityEngine
             public bool loop { get { return system.loopValue; } set { system.loopValue = value; } }
             public ParticleSystemMinMaxCurve startLifetime { get { return system.startLifetime; } set { system.startLifetime = value.constant; } }
             public ParticleSystemMinMaxGradient startColor { get { return system.startColor; } set { system.startColor = value.color; } }
-            public float simulationSpeed { get; set; }
         }
 
         internal float durationValue = 1f;
@@ -40,13 +39,10 @@ namespace UnityEngine
         public bool loop { get { return loopValue; } set { loopValue = value; } }
         public float startLifetime { get; set; } = 1f;
         public Color startColor { get; set; } = Color.white;
-        public float startSize { get; set; } = 1f;
-        public float startSpeed { get; set; } = 1f;
         public bool playOnAwake { get; set; } = true;
 
         public bool isPlaying { get { return playStart >= 0f && (loopValue || emitting || Time.time - playStart < durationValue + startLifetime); } }
         public bool isEmitting { get { return emitting && (loopValue || Time.time - playStart < durationValue); } }
-        public bool isStopped { get { return !isPlaying; } }
         public bool IsAlive() { return IsAlive(true); }
         public bool IsAlive(bool withChildren) { return isPlaying; }
 
@@ -59,7 +55,5 @@ namespace UnityEngine
         public void Pause() { }
         public void Clear() { Clear(true); }
         public void Clear(bool withChildren) { }
-        public void Emit(int count) { if (playStart < 0f) playStart = Time.time; }
-        public void Simulate(float t) { }
     }
 }

@@ -62,22 +62,12 @@ namespace UnityEngine
         }
     }
 
-    public class CapsuleCollider : Collider
-    {
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-        public Vector3 center { get; set; }
-        internal override Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
-        internal override float WorldRadius { get { return radius; } }
-    }
-
     public class CharacterController : Collider
     {
         public float radius { get; set; } = 0.5f;
         public float height { get; set; } = 2f;
         public Vector3 center { get; set; }
         public Vector3 velocity { get; private set; }
-        public bool isGrounded { get { return true; } }
         internal override Vector3 WorldCenter { get { return transform.TransformPoint(center); } }
         internal override float WorldRadius { get { return radius; } }
 
@@ -88,7 +78,6 @@ namespace UnityEngine
             return CollisionFlags.None;
         }
 
-        public bool SimpleMove(Vector3 speed) { Move(speed * Time.deltaTime); return true; }
     }
 
     [Flags]
@@ -99,14 +88,9 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity { get; set; }
-        public Vector3 angularVelocity { get; set; }
-        public bool isKinematic { get; set; }
-        public bool useGravity { get; set; } = true;
         public float mass { get; set; } = 1f;
         public Vector3 position { get { return transform.position; } set { transform.position = value; } }
         public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-        public void MovePosition(Vector3 p) { transform.position = p; }
-        public void MoveRotation(Quaternion r) { transform.rotation = r; }
         public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
         public void AddForce(Vector3 force, ForceMode mode) { velocity += mode == ForceMode.Impulse || mode == ForceMode.VelocityChange ? force / (mode == ForceMode.Impulse ? mass : 1f) : force * Time.deltaTime; }
     }
@@ -124,8 +108,6 @@ namespace UnityEngine
     public static class Physics
     {
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 4;
 
         internal static float RaySphere(Vector3 origin, Vector3 dir, Vector3 center, float r)
         {
@@ -198,12 +180,6 @@ namespace UnityEngine
             return SphereCastAll(ray.origin, radius, ray.direction, maxDistance, layerMask);
         }
 
-        public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers, QueryTriggerInteraction q = QueryTriggerInteraction.UseGlobal)
-        {
-            return Colliders(layerMask, q).Where(c => (c.WorldCenter - position).magnitude <= c.WorldRadius + radius).ToArray();
-        }
-
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) { }
 
         static readonly HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 

@@ -11,30 +11,12 @@ namespace UnityEngine
         public Vector2 anchoredPosition { get; set; }
         public Vector3 anchoredPosition3D { get { return anchoredPosition; } set { anchoredPosition = value; } }
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
-        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
-        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
         public Vector2 offsetMin { get; set; }
         public Vector2 offsetMax { get; set; }
         public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
 
-        public enum Axis { Horizontal, Vertical }
 
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            var s = sizeDelta;
-            s[(int)axis] = size;
-            sizeDelta = s;
-        }
-
-        public void GetWorldCorners(Vector3[] fourCornersArray)
-        {
-            var r = rect;
-            fourCornersArray[0] = TransformPoint(new Vector3(r.xMin, r.yMin));
-            fourCornersArray[1] = TransformPoint(new Vector3(r.xMin, r.yMax));
-            fourCornersArray[2] = TransformPoint(new Vector3(r.xMax, r.yMax));
-            fourCornersArray[3] = TransformPoint(new Vector3(r.xMax, r.yMin));
-        }
     }
 
     public class Texture : Object
@@ -69,17 +51,12 @@ namespace UnityEngine
         public float GetFloat(string property) { return floats.TryGetValue(property, out var v) ? v : 0f; }
     }
 
-    public enum RenderMode { ScreenSpaceOverlay, ScreenSpaceCamera, WorldSpace }
 
     public sealed class Canvas : Behaviour
     {
-        public RenderMode renderMode { get; set; }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; }
         public bool overrideSorting { get; set; }
-        public float scaleFactor { get; set; } = 1f;
-        public Camera worldCamera { get; set; }
-        public static void ForceUpdateCanvases() { }
     }
 
     public sealed class CanvasGroup : Behaviour
@@ -87,25 +64,13 @@ namespace UnityEngine
         public float alpha { get; set; } = 1f;
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
-        public bool ignoreParentGroups { get; set; }
     }
 
     public class Camera : Behaviour
     {
         public static Camera main { get { return FindObjectsOfType<Camera>() is var all && all.Length > 0 ? Array.Find(all, c => c.CompareTag("MainCamera")) ?? all[0] : null; } }
-        public float fieldOfView { get; set; } = 60f;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; }
-        public Color backgroundColor { get; set; }
-        public int cullingMask { get; set; } = -1;
         public float depth { get; set; }
-        public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
-        public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-        public Vector3 WorldToViewportPoint(Vector3 position) { return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z); }
-        public Vector3 ViewportToWorldPoint(Vector3 position) { return new Vector3(position.x * Screen.width, position.y * Screen.height, position.z); }
-        public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z); }
-        public Ray ScreenPointToRay(Vector3 position) { return new Ray(transform.position, transform.forward); }
     }
 
     public struct Ray
@@ -113,7 +78,6 @@ namespace UnityEngine
         public Vector3 origin { get; set; }
         public Vector3 direction { get; set; }
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
 }
 
@@ -136,9 +100,7 @@ namespace UnityEngine.Events
     {
         [SerializeField] List<PersistentCall> m_PersistentCalls = new List<PersistentCall>();
 
-        public void RemoveAllListeners() { Clear(); }
         protected abstract void Clear();
-        public int GetPersistentEventCount() { return m_PersistentCalls.Count; }
 
         internal void AddPersistentCall(Object target, string methodName, string argument)
         {
@@ -196,20 +158,11 @@ namespace UnityEngine.EventSystems
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
     public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-    public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-    public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
-    public interface ISubmitHandler : IEventSystemHandler { void OnSubmit(BaseEventData eventData); }
-    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
-    public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
 
     public class EventSystem : UIBehaviour
     {
         public static EventSystem current { get; set; }
-        public GameObject currentSelectedGameObject { get; private set; }
-        public void SetSelectedGameObject(GameObject selected) { currentSelectedGameObject = selected; }
         public bool IsPointerOverGameObject() { return false; }
         public bool IsPointerOverGameObject(int pointerId) { return false; }
     }
@@ -217,7 +170,6 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public GameObject selectedObject { get; set; }
         public bool used { get; private set; }
         public void Use() { used = true; }
     }
@@ -231,11 +183,9 @@ namespace UnityEngine.EventSystems
         public Vector2 delta { get; set; }
         public Vector2 pressPosition { get; set; }
         public int pointerId { get; set; }
-        public int clickCount { get; set; } = 1;
         public InputButton button { get; set; }
         public GameObject pointerPress { get; set; }
         public GameObject pointerEnter { get; set; }
-        public GameObject pointerDrag { get; set; }
     }
 
     public abstract class UIBehaviour : MonoBehaviour
@@ -256,34 +206,24 @@ namespace UnityEngine.UI
     {
         [SerializeField] Color m_Color = Color.white;
         public virtual Color color { get { return m_Color; } set { m_Color = value; } }
-        public bool raycastTarget { get; set; } = true;
         public Material material { get; set; }
         public RectTransform rectTransform { get { return (RectTransform)transform; } }
         public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
-        public void SetAllDirty() { }
-        public void SetNativeSize() { }
-        public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) { var c = color; c.a = alpha; color = c; }
-        public void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha) { color = targetColor; }
     }
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable { get; set; } = true;
     }
 
 
-    public class Font : Object { }
 
     public class Text : MaskableGraphic
     {
         [SerializeField] string m_Text = "";
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
         public int fontSize { get; set; } = 14;
-        public Font font { get; set; }
         public UnityEngine.FontStyle fontStyle { get; set; }
         public TextAnchor alignment { get; set; }
-        public bool supportRichText { get; set; } = true;
-        public bool resizeTextForBestFit { get; set; }
         public int resizeTextMaxSize { get; set; } = 40;
         public float preferredWidth { get { return text.Length * fontSize * 0.5f; } }
         public float preferredHeight { get { return fontSize; } }
@@ -292,21 +232,12 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
 
         [SerializeField] Sprite m_Sprite;
         public Sprite sprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public Sprite overrideSprite { get { return m_Sprite; } set { m_Sprite = value; } }
         public Type type { get; set; }
-        public FillMethod fillMethod { get; set; }
         public float fillAmount { get; set; } = 1f;
-        public bool preserveAspect { get; set; }
-    }
-
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture { get; set; }
-        public Rect uvRect { get; set; }
     }
 
     public class Selectable : UIBehaviour
@@ -360,8 +291,6 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        public bool allowSwitchOff { get; set; }
-        public void SetAllTogglesOff() { foreach (var t in FindObjectsOfType<Toggle>()) if (t.group == this) t.isOn = false; }
     }
 
     public class Slider : Selectable
@@ -387,27 +316,15 @@ namespace UnityEngine.UI
             }
         }
 
-        public float normalizedValue { get { return Mathf.InverseLerp(minValue, maxValue, value); } set { this.value = Mathf.Lerp(minValue, maxValue, value); } }
-    }
-
-    public class Scrollbar : Selectable
-    {
-        public float value { get; set; }
-        public float size { get; set; }
     }
 
     public class InputField : Selectable
     {
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
 
         [SerializeField] string m_Text = "";
-        public SubmitEvent onEndEdit = new SubmitEvent();
         public OnChangeEvent onValueChanged = new OnChangeEvent();
-        public int characterLimit { get; set; }
         public Text textComponent { get; set; }
-        public Graphic placeholder { get; set; }
-        public bool isFocused { get; set; }
 
         public string text
         {
@@ -419,8 +336,6 @@ namespace UnityEngine.UI
             }
         }
 
-        public void ActivateInputField() { isFocused = true; }
-        public void DeactivateInputField() { isFocused = false; }
     }
 
     public class ScrollRect : UIBehaviour
@@ -428,33 +343,22 @@ namespace UnityEngine.UI
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
 
         public RectTransform content;
-        public RectTransform viewport;
         public bool horizontal = true;
         public bool vertical = true;
         public ScrollRectEvent onValueChanged = new ScrollRectEvent();
         public float horizontalNormalizedPosition { get; set; }
         public float verticalNormalizedPosition { get; set; } = 1f;
-        public Vector2 normalizedPosition { get { return new Vector2(horizontalNormalizedPosition, verticalNormalizedPosition); } set { horizontalNormalizedPosition = value.x; verticalNormalizedPosition = value.y; } }
         public Vector2 velocity { get; set; }
-        public void StopMovement() { velocity = Vector2.zero; }
     }
 
-    public class Mask : UIBehaviour { public bool showMaskGraphic { get; set; } = true; }
-    public class RectMask2D : UIBehaviour { }
 
     public abstract class LayoutGroup : UIBehaviour
     {
-        public RectOffset padding { get; set; } = new RectOffset();
-        public TextAnchor childAlignment { get; set; }
     }
 
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
     {
         public float spacing { get; set; }
-        public bool childForceExpandWidth { get; set; } = true;
-        public bool childForceExpandHeight { get; set; } = true;
-        public bool childControlWidth { get; set; }
-        public bool childControlHeight { get; set; }
     }
 
     public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
@@ -462,30 +366,12 @@ namespace UnityEngine.UI
 
     public class GridLayoutGroup : LayoutGroup
     {
-        public Vector2 cellSize { get; set; } = new Vector2(100f, 100f);
         public Vector2 spacing { get; set; }
     }
 
-    public class LayoutElement : UIBehaviour
-    {
-        public float minWidth { get; set; }
-        public float minHeight { get; set; }
-        public float preferredWidth { get; set; }
-        public float preferredHeight { get; set; }
-        public bool ignoreLayout { get; set; }
-    }
-
     public class ContentSizeFitter : UIBehaviour { }
-    public class CanvasScaler : UIBehaviour { }
-    public class GraphicRaycaster : UIBehaviour { }
     public class Outline : UIBehaviour { public Color effectColor { get; set; } }
-    public class Shadow : UIBehaviour { public Color effectColor { get; set; } }
 
-    public static class LayoutRebuilder
-    {
-        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
-        public static void MarkLayoutForRebuild(RectTransform rect) { }
-    }
 }
 
 namespace UnityEngine
@@ -493,11 +379,4 @@ namespace UnityEngine
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
 
-    [Serializable]
-    public class RectOffset
-    {
-        public int left, right, top, bottom;
-        public int horizontal { get { return left + right; } }
-        public int vertical { get { return top + bottom; } }
-    }
 }
