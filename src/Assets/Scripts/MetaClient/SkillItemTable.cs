@@ -1,33 +1,15 @@
-using System.Collections.Generic;
-using GameSparks.Core;
-using UnityEngine;
-
 namespace GA
 {
-	public class SkillItemTable
+	public class SkillItemTable : MetaTable<SkillItemData>
 	{
-		static Dictionary<int, SkillItemData> table = new Dictionary<int, SkillItemData>();
-
-		public void Import(List<GSData> rows)
+		protected override int Key(SkillItemData data)
 		{
-			table.Clear();
-			if (rows == null)
-			{
-				return;
-			}
-
-			foreach (GSData row in rows)
-			{
-				SkillItemData data = JsonUtility.FromJson<SkillItemData>(row.JSON);
-				table[data.id] = data;
-			}
+			return data.id;
 		}
 
 		public static SkillItemData GetSkillItemData(int id)
 		{
-			SkillItemData data;
-			table.TryGetValue(id, out data);
-			return data;
+			return Find(id);
 		}
 	}
 }
