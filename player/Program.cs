@@ -18,7 +18,8 @@ namespace Player
             float seconds = -1f;
             string scene = null;
             bool screen = false;
-            var taps = new List<KeyValuePair<float, string>>();
+            var controls = new List<Tuple<float, string, Action>>();
+            var prefs = new List<string>();
             for (int i = 0; i < args.Length; i++)
             {
                 switch (args[i])
@@ -33,9 +34,16 @@ namespace Player
                         screen = true;
                         break;
                     case "--tap":
-                        var tap = args[++i];
-                        var at = tap.LastIndexOf('@');
-                        taps.Add(new KeyValuePair<float, string>(float.Parse(tap.Substring(at + 1), CultureInfo.InvariantCulture), tap.Substring(0, at)));
+                        var tap = Timed(args[++i]);
+                        controls.Add(Tuple.Create<float, string, Action>(tap.Key, "[Tap] " + tap.Value, () => Engine.Tap(tap.Value)));
+                        break;
+                    case "--text":
+                        var text = Timed(args[++i]);
+                        var eq = text.Value.IndexOf('=');
+                        controls.Add(Tuple.Create<float, string, Action>(text.Key, "[Text] " + text.Value, () => Engine.Type(text.Value.Substring(0, eq), text.Value.Substring(eq + 1))));
+                        break;
+                    case "--pref":
+                        prefs.Add(args[++i]);
                         break;
                     case "--key":
                         var key = args[++i].Split('@');
@@ -43,13 +51,19 @@ namespace Player
                         Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key[0], true), times[0], times.Length > 1 ? times[1] : times[0]);
                         break;
                     default:
-                        Console.Error.WriteLine("usage: player [--seconds N] [--scene NAME] [--tap PATH@T]... [--key KEY@T[-T2]]... [--screen]");
+                        Console.Error.WriteLine("usage: player [--seconds N] [--scene NAME] [--tap PATH@T]... [--text PATH=VALUE@T]... [--key KEY@T[-T2]]... [--pref KEY=VALUE]... [--screen]");
                         return 2;
                 }
             }
 
             Scenes.Register();
             BackendData.Hand();
+            foreach (var pref in prefs)
+            {
+                var eq = pref.IndexOf('=');
+                if (int.TryParse(pref.Substring(eq + 1), NumberStyles.Integer, CultureInfo.InvariantCulture, out var number)) PlayerPrefs.SetInt(pref.Substring(0, eq), number);
+                else PlayerPrefs.SetString(pref.Substring(0, eq), pref.Substring(eq + 1));
+            }
             Engine.LoadScene(Scenes.First);
             if (scene != null && scene != Scenes.First)
             {
@@ -58,15 +72,15 @@ namespace Player
                 Engine.LoadScene(scene);
             }
             var end = seconds < 0f ? UpperBound : seconds;
-            taps.Sort((a, b) => a.Key.CompareTo(b.Key));
+            controls = controls.OrderBy(c => c.Item1).ToList();
             while (Time.time < end - Engine.FrameTime / 2 && !Engine.QuitRequested)
             {
                 Engine.Step();
-                while (taps.Count > 0 && taps[0].Key <= Time.time)
+                while (controls.Count > 0 && controls[0].Item1 <= Time.time)
                 {
-                    Console.WriteLine("[Tap] " + taps[0].Value + " at " + Time.time.ToString("0.00", CultureInfo.InvariantCulture));
-                    Engine.Tap(taps[0].Value);
-                    taps.RemoveAt(0);
+                    Console.WriteLine(controls[0].Item2 + " at " + Time.time.ToString("0.00", CultureInfo.InvariantCulture));
+                    controls[0].Item3();
+                    controls.RemoveAt(0);
                     if (screen)
                     {
                         Engine.Step();
@@ -76,6 +90,13 @@ namespace Player
             }
             if (screen) Console.Write(Engine.Screen());
             return 0;
+        }
+
+        /// <summary>An option's VALUE@T as the time and the value.</summary>
+        static KeyValuePair<float, string> Timed(string option)
+        {
+            var at = option.LastIndexOf('@');
+            return new KeyValuePair<float, string>(float.Parse(option.Substring(at + 1), CultureInfo.InvariantCulture), option.Substring(0, at));
         }
     }
 }

@@ -352,7 +352,7 @@ namespace Tests
             network.ConnectToServer();
             Assert.True(Engine.RunUntil(() => network.State == ExitGames.Client.Photon.LoadBalancing.ClientState.ConnectedToMaster, 2f));
             network.JoinRoom("battle");
-            Assert.True(Engine.RunUntil(() => network.LocalPlayer != null, 2f));
+            Assert.True(Engine.RunUntil(() => network.State == ExitGames.Client.Photon.LoadBalancing.ClientState.Joined, 2f));
             network.LocalPlayer.HasReward = true;
 
             new RewardScene().Init();

@@ -29,6 +29,11 @@ namespace ExitGames.Client.Photon.LoadBalancing
             }
         }
 
+        public LoadBalancingClient()
+        {
+            LocalPlayer = CreatePlayer(NickName, -1, true, null);
+        }
+
         public bool IsConnected { get { return state != ClientState.PeerCreated && state != ClientState.Disconnected; } }
 
         public bool ConnectToMaster()
@@ -75,7 +80,7 @@ namespace ExitGames.Client.Photon.LoadBalancing
         internal void Disconnected()
         {
             CurrentRoom = null;
-            LocalPlayer = null;
+            LocalPlayer = CreatePlayer(NickName, -1, true, null);
             State = ClientState.Disconnected;
         }
 
@@ -95,7 +100,7 @@ namespace ExitGames.Client.Photon.LoadBalancing
         internal void Left()
         {
             CurrentRoom = null;
-            LocalPlayer = null;
+            LocalPlayer = CreatePlayer(NickName, -1, true, null);
             if (state == ClientState.Leaving) State = ClientState.ConnectedToMaster;
         }
 

@@ -421,13 +421,46 @@ namespace UnityStandIn
         /// <summary>Taps the active object at a hierarchy path: its pointer handlers (a Button's onClick, a Toggle) get a down, an up and a click.</summary>
         public static bool Tap(string path)
         {
-            var go = GameObject.Find(path);
+            var go = Find(path);
             if (go == null)
             {
                 Debug.LogWarning("Tap: no active object at " + path);
                 return false;
             }
             Tap(go);
+            return true;
+        }
+
+        /// <summary>The active object at a hierarchy path, as GameObject.Find; a segment NAME#n picks the n-th (from 0) child of that name.</summary>
+        public static GameObject Find(string path)
+        {
+            if (!path.Contains("#")) return GameObject.Find(path);
+            var level = LiveObjects().Where(g => g.transform.parent == null).Select(g => g.transform);
+            Transform found = null;
+            foreach (var part in path.Trim('/').Split('/'))
+            {
+                var hash = part.LastIndexOf('#');
+                var n = hash < 0 ? 0 : int.Parse(part.Substring(hash + 1));
+                var name = hash < 0 ? part : part.Substring(0, hash);
+                found = level.Where(t => t.name == name).ElementAtOrDefault(n);
+                if (found == null) return null;
+                level = found.Cast<Transform>();
+            }
+            return found.gameObject.activeInHierarchy ? found.gameObject : null;
+        }
+
+        /// <summary>Types a text into the InputField at a hierarchy path and ends the edit, as a user does.</summary>
+        public static bool Type(string path, string text)
+        {
+            var go = Find(path);
+            var field = go != null ? go.GetComponent<InputField>() : null;
+            if (field == null)
+            {
+                Debug.LogWarning("Type: no active InputField at " + path);
+                return false;
+            }
+            field.text = text;
+            field.onEndEdit.Invoke(text);
             return true;
         }
 
