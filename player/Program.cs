@@ -35,7 +35,7 @@ namespace Player
                         break;
                     case "--tap":
                         var tap = Timed(args[++i]);
-                        controls.Add(Tuple.Create<float, string, Action>(tap.Key, "[Tap] " + tap.Value, () => Engine.Tap(tap.Value)));
+                        controls.Add(Tuple.Create<float, string, Action>(tap.Key, "[Tap] " + tap.Value, () => { if (tap.Value.StartsWith("GUI/")) GuiLog.Press(tap.Value.Substring(4)); else Engine.Tap(tap.Value); }));
                         break;
                     case "--text":
                         var text = Timed(args[++i]);

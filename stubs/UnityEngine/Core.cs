@@ -152,7 +152,7 @@ namespace UnityEngine
             {
                 return token.ToObject(type, JsonSerializer.Create(settings));
             }
-            var obj = Activator.CreateInstance(type, true);
+            var obj = SerializedFields.Create(type);
             foreach (var field in SerializedFields.Fields(type, true).Where(f => !typeof(Object).IsAssignableFrom(f.FieldType)))
             {
                 if (!jo.TryGetValue(field.Name, out var value)) continue;

@@ -1,6 +1,7 @@
 // Unity engine stand-in (plain stand-in): the player loop, scenes, taps, keys and the screen print, for the player program and the tests.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using UnityEngine;
@@ -478,6 +479,7 @@ namespace UnityStandIn
             var sb = new StringBuilder();
             sb.AppendLine("== screen: " + ActiveScene + " ==");
             foreach (var root in LiveObjects().Where(g => g.transform.parent == null && g.activeSelf)) Print(sb, root.transform, 0);
+            foreach (var label in GuiLog.Labels) sb.AppendLine("GUI \"" + label + "\"");
             return sb.ToString();
         }
 
@@ -490,6 +492,9 @@ namespace UnityStandIn
             if (text != null && text.enabled) sb.Append(" \"").Append(text.text).Append('"');
             var image = go.GetComponent<Image>();
             if (image != null && image.enabled && image.sprite != null) sb.Append(" [").Append(image.sprite.name).Append(']');
+            if (image != null && image.enabled && image.fillAmount < 1f) sb.Append(" fill ").Append(image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+            var group = go.GetComponent<CanvasGroup>();
+            if (group != null && group.alpha < 1f) sb.Append(" alpha ").Append(group.alpha.ToString("0.00", CultureInfo.InvariantCulture));
             var button = go.GetComponent<Button>();
             if (button != null) sb.Append(button.interactable ? " (button)" : " (button, disabled)");
             var toggle = go.GetComponent<Toggle>();

@@ -230,6 +230,13 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>As Unity's serializer: the parameterless constructor where the class has one, else no constructor at all.</summary>
+        public static object Create(Type type)
+        {
+            if (type.IsValueType || type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null) return Activator.CreateInstance(type, true);
+            return System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+        }
+
         public static void FillDefaults(object target, int depth)
         {
             if (depth > 7) return;
@@ -241,9 +248,9 @@ namespace UnityEngine
                 if (type == typeof(string)) value = "";
                 else if (type.IsArray) value = Array.CreateInstance(type.GetElementType(), 0);
                 else if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) value = Activator.CreateInstance(type);
-                else if (IsSerializable(type) && !type.IsAbstract && !typeof(Object).IsAssignableFrom(type) && type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null)
+                else if (IsSerializable(type) && !type.IsAbstract && !typeof(Object).IsAssignableFrom(type))
                 {
-                    value = Activator.CreateInstance(type, true);
+                    value = Create(type);
                     FillDefaults(value, depth + 1);
                 }
                 if (value != null) field.SetValue(target, value);
