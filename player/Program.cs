@@ -6,6 +6,7 @@ using System.Linq;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using UnityStandIn;
+using GameSparksStandIn;
 
 namespace Player
 {
@@ -42,6 +43,20 @@ namespace Player
                         var eq = text.Value.IndexOf('=');
                         controls.Add(Tuple.Create<float, string, Action>(text.Key, "[Text] " + text.Value, () => Engine.Type(text.Value.Substring(0, eq), text.Value.Substring(eq + 1))));
                         break;
+                    case "--swipe":
+                        var swipe = Timed(args[++i]);
+                        controls.Add(Tuple.Create<float, string, Action>(swipe.Key, "[Swipe] " + swipe.Value, () =>
+                        {
+                            var target = Engine.Find(swipe.Value);
+                            if (target == null) Debug.LogWarning("Swipe: no active object at " + swipe.Value);
+                            else Engine.Swipe(target, new Vector2(300f, 0f), new Vector2(100f, 0f), 0.5f);
+                        }));
+                        break;
+                    case "--offline":
+                        var span = args[++i].Split('-').Select(t => float.Parse(t, CultureInfo.InvariantCulture)).ToArray();
+                        controls.Add(Tuple.Create<float, string, Action>(span[0], "[Offline]", () => Backend.Offline = true));
+                        controls.Add(Tuple.Create<float, string, Action>(span[1], "[Online]", () => Backend.Offline = false));
+                        break;
                     case "--pref":
                         prefs.Add(args[++i]);
                         break;
@@ -51,7 +66,7 @@ namespace Player
                         Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key[0], true), times[0], times.Length > 1 ? times[1] : times[0]);
                         break;
                     default:
-                        Console.Error.WriteLine("usage: player [--seconds N] [--scene NAME] [--tap PATH@T]... [--text PATH=VALUE@T]... [--key KEY@T[-T2]]... [--pref KEY=VALUE]... [--screen]");
+                        Console.Error.WriteLine("usage: player [--seconds N] [--scene NAME] [--tap PATH@T]... [--text PATH=VALUE@T]... [--swipe PATH@T]... [--key KEY@T[-T2]]... [--offline T1-T2] [--pref KEY=VALUE]... [--screen]");
                         return 2;
                 }
             }

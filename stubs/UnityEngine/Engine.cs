@@ -493,6 +493,7 @@ namespace UnityStandIn
             var image = go.GetComponent<Image>();
             if (image != null && image.enabled && image.sprite != null) sb.Append(" [").Append(image.sprite.name).Append(']');
             if (image != null && image.enabled && image.fillAmount < 1f) sb.Append(" fill ").Append(image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+            if (t.localEulerAngles != Vector3.zero) sb.Append(" rotated ").Append(t.localEulerAngles);
             var group = go.GetComponent<CanvasGroup>();
             if (group != null && group.alpha < 1f) sb.Append(" alpha ").Append(group.alpha.ToString("0.00", CultureInfo.InvariantCulture));
             var button = go.GetComponent<Button>();

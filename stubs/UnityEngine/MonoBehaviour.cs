@@ -102,7 +102,7 @@ namespace UnityEngine
             if (w is WaitForEndOfFrame) return endOfFrame;
             if (endOfFrame) return false;
             if (w == null || w is WaitForFixedUpdate) return Time.frameCount > waitFrame;
-            if (w is WaitForSeconds || w is WaitForSecondsRealtime) return Time.time >= resumeTime;
+            if (w is WaitForSeconds) return Time.time >= resumeTime;
             if (w is Coroutine c) return c.done;
             if (w is AsyncOperation op) return op.isDone;
             if (w is CustomYieldInstruction cy) return !cy.keepWaiting;
@@ -144,7 +144,6 @@ namespace UnityEngine
                 waitingFor = current;
                 waitFrame = Time.frameCount;
                 if (current is WaitForSeconds ws) resumeTime = Time.time + ws.seconds;
-                if (current is WaitForSecondsRealtime wr) resumeTime = Time.time + wr.waitTime;
                 if (current is Coroutine c && c.done) continue;
                 return;
             }
@@ -159,9 +158,20 @@ namespace UnityEngine
 
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
+        float waitUntil = -1f;
         public float waitTime { get; set; }
         public WaitForSecondsRealtime(float time) { waitTime = time; }
-        public override bool keepWaiting { get { return false; } }
+
+        public override bool keepWaiting
+        {
+            get
+            {
+                if (waitUntil < 0f) waitUntil = Time.unscaledTime + waitTime;
+                if (Time.unscaledTime < waitUntil) return true;
+                waitUntil = -1f;
+                return false;
+            }
+        }
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }

@@ -41,7 +41,7 @@ namespace UnityEngine
         public Color startColor { get; set; } = Color.white;
         public bool playOnAwake { get; set; } = true;
 
-        public bool isPlaying { get { return playStart >= 0f && (loopValue || emitting || Time.time - playStart < durationValue + startLifetime); } }
+        public bool isPlaying { get { return playStart >= 0f && (loopValue || Time.time - playStart < durationValue + startLifetime); } }
         public bool isEmitting { get { return emitting && (loopValue || Time.time - playStart < durationValue); } }
         public bool IsAlive() { return IsAlive(true); }
         public bool IsAlive(bool withChildren) { return isPlaying; }
