@@ -91,8 +91,10 @@ namespace Player
             details.mountRarityBanner = Pic("RarityBanner", t, typeof(ImageMaterialHelper));
             details.mountArchetypeSymbol = Pic("RoleSymbol", t);
             details.mountImage = Pic("Image", t);
-            details.primaryAbilityImage = Pic("PrimaryAbility", t, typeof(ImageMaterialHelper));
-            details.secondaryAbilityImage = Pic("SecondaryAbility", t, typeof(ImageMaterialHelper));
+            details.primaryAbilityImage = Pic("PrimaryAbility", t, typeof(ImageMaterialHelper), typeof(Button));
+            details.secondaryAbilityImage = Pic("SecondaryAbility", t, typeof(ImageMaterialHelper), typeof(Button));
+            Engine.Wire(details.primaryAbilityImage.GetComponent<Button>().onClick, details, "showActiveAbilityTooltip");
+            Engine.Wire(details.secondaryAbilityImage.GetComponent<Button>().onClick, details, "showPassiveAbilityTooltip");
             details.equipImage = Pic("EquippedPotion", t);
             details.DPS = Art("role_dps"); details.Tank = Art("role_tank"); details.Mage = Art("role_mage"); details.Assassin = Art("role_assassin");
             details.poisonIcon = Art("stat_poison"); details.abilityIcon = Art("stat_ability"); details.defaultPotion = Art("default_potion");

@@ -123,6 +123,21 @@ namespace Tests
         }
 
         [Fact]
+        public void AbilityButtonsOpenTheTooltipInTheChosenLanguage()
+        {
+            OpenCollection();
+            Engine.Tap("Canvas/Collection/MountDetails/PrimaryAbility");
+            Engine.Run(0.2f);
+            Assert.Equal("Ground Slam", Text("PopupTooltip(Clone)/PopupTooltip/Title"));
+            Engine.Tap("PopupTooltip(Clone)/PopupTooltip/Close");
+            Engine.Tap("Canvas/Language/ko");
+            Engine.Tap("Canvas/Collection/MountDetails/SecondaryAbility");
+            Engine.Run(0.2f);
+            Assert.Equal("불구", Text("PopupTooltip(Clone)/PopupTooltip/Title"));
+            Assert.Equal("패시브 능력", Text("PopupTooltip(Clone)/PopupTooltip/Category"));
+        }
+
+        [Fact]
         public void OldPopupShowsStatRowsRarityAndPotions()
         {
             OpenCollection();

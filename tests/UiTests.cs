@@ -30,7 +30,7 @@ namespace Tests
         public void ModalPopupsStackAndTheBackKeyClosesTheTopOneThenAsksToQuit()
         {
             ToMainMenu();
-            DoozyHelper.Get.ShowModalWindow("PopupTooltip", new PopupTooltip.TooltipBundle("Bear", "active"));
+            DoozyHelper.Get.ShowModalWindow("PopupTooltip", new PopupTooltip.TooltipBundle("bear", "active"));
             Engine.Run(0.2f);
             Assert.Equal("Ground Slam", Text("PopupTooltip(Clone)/PopupTooltip/Title"));
             Assert.Equal("Slams the ground and stuns nearby mounts.", Text("PopupTooltip(Clone)/PopupTooltip/Body"));
@@ -69,7 +69,7 @@ namespace Tests
             Engine.Run(0.2f);
             Assert.Null(GameObject.Find("PopupWait(Clone)"));
 
-            DoozyHelper.Get.ShowModalWindow("PopupTooltip", new PopupTooltip.TooltipBundle("Bear", "active"));
+            DoozyHelper.Get.ShowModalWindow("PopupTooltip", new PopupTooltip.TooltipBundle("bear", "active"));
             DoozyHelper.Get.ShowModalWindow("PopupGeneralSettings");
             Engine.Run(0.2f);
             Notification.Post("POPUP_CLOSEALL", new List<string> { "PopupGeneralSettings" });
