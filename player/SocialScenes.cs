@@ -24,7 +24,7 @@ namespace Player
             panel.onlineStatusImage = Ui("Status", panel.transform, typeof(Image)).GetComponent<Image>();
             panel.onlineImage = Art("social_online");
             panel.offlineImage = Art("social_offline");
-            panel.loginButton = Button("Login", panel.transform, null);
+            panel.loginButton = Button("Login", panel.transform, () => SocialManager.Get.Login(signedIn => panel.SendMessage("Init")));
             panel.socialControl = Ui("Friends", panel.transform);
             panel.friendsOnlineCount = Label("OnlineCount", panel.socialControl.transform, "");
             panel.contentContainer = Ui("Content", panel.socialControl.transform, typeof(VerticalLayoutGroup));

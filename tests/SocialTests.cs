@@ -42,16 +42,19 @@ namespace Tests
                 Assert.Null(GameObject.Find(Panel + "Friends"));
                 Assert.Equal("Friends invited: 0/1", Text(Panel + "InviteText"));
                 Assert.Null(GameObject.Find(Panel + "Claim"));
+                Engine.Tap(Panel + "Login");
+                Assert.Null(GameObject.Find(Panel + "Friends"));
+                Assert.NotNull(GameObject.Find(Panel + "Login"));
 
                 Platform.SignedIn = true;
                 Platform.Friends.Add(new KeyValuePair<string, string>("fb1", "Dana"));
                 Platform.Friends.Add(new KeyValuePair<string, string>("fb2", "Eli"));
-                SocialManager.Get.Login(ok => { });
                 SocialManager.inviteDocument.friendCount = 1;
                 var item = new PopupChestUnlock.ChestRewardItem { itemId = "Wolf", amount = 3, category = "mount" };
                 SocialManager.inviteDocument.rewards = new List<SocialManager.SocialReward> { new SocialManager.SocialReward { rewardId = "invite_reward_1", rewardList = { item } } };
-                Engine.LoadScene("MainMenu");
+                Engine.Tap(Panel + "Login");
                 Engine.Run(0.5f);
+                Assert.Null(GameObject.Find(Panel + "Login"));
 
                 var names = GameObject.Find(Panel + "Friends/Content").transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.Find("Name").GetComponent<Text>().text);
                 Assert.Equal(new[] { "Dana", "Eli" }, names);

@@ -55,6 +55,7 @@ namespace Facebook.Unity
 
         public static void LogInWithReadPermissions(IEnumerable<string> permissions, FacebookDelegate<ILoginResult> callback)
         {
+            UnityEngine.Debug.Log("[Facebook] login: " + (IsLoggedIn ? "signed in" : "not signed in"));
             if (callback != null) callback(new Result { Cancelled = !IsLoggedIn });
         }
 
