@@ -17,7 +17,7 @@ namespace Player
         public static readonly string[] NavigationScreens = { "Store", "Collection", "Battle", "League" };
         public const string LockedScreen = "League";
 
-        /// <summary>The main menu's own objects: icons, background, HUD, navigation, arena button, badges, timer, match loading bar.</summary>
+        /// <summary>The main menu's own objects: icons, background, HUD, navigation, arena button, badges.</summary>
         public static void Menu(Transform canvas)
         {
             RegisterMenuResources();
@@ -35,12 +35,6 @@ namespace Player
             var arena = Button("Arena", canvas, null).gameObject.AddComponent<ArenaOpenPopUp>();
             Label("Text", arena.transform, "Arena");
             Engine.Wire(arena.GetComponent<Button>().onClick, arena, "OnArenaClicked");
-
-            var timer = Ui("FreeChestTimer", canvas, typeof(Text), typeof(TimerUpdate)).GetComponent<TimerUpdate>();
-            Set(timer, "countDownTest", true);
-
-            var loading = Ui("MatchLoading", canvas, typeof(MatchMakingLoadingBar)).GetComponent<MatchMakingLoadingBar>();
-            loading.LoadingSliderFill = Ui("Slider", loading.transform, typeof(Slider)).GetComponent<Slider>();
         }
 
         static void Icons()

@@ -153,7 +153,7 @@ namespace Tests
         }
 
         [Fact]
-        public void BadgeShowsForANewTagAndTheTimerCountsDown()
+        public void BadgeShowsForANewTag()
         {
             ToMainMenu();
             var badge = GameObject.Find("Canvas/Navigation/Collection/Badge").GetComponent<Image>();
@@ -161,14 +161,6 @@ namespace Tests
             NewTagger.SetTag("tags_mounts", "Wolf");
             Notification.Post("UPDATE_ITEM");
             Assert.True(badge.enabled);
-
-            var timer = GameObject.Find("Canvas/FreeChestTimer").GetComponent<TimerUpdate>();
-            var end = Time.time + 90f;
-            timer.getRemainingTimeSpan = () => TimeSpan.FromSeconds(end - Time.time);
-            Engine.Run(1f);
-            Assert.Equal("00:01:29", Text("Canvas/FreeChestTimer"));
-            Engine.Run(30f);
-            Assert.Equal("00:00:59", Text("Canvas/FreeChestTimer"));
         }
 
         [Fact]
@@ -188,17 +180,16 @@ namespace Tests
         {
             ToMainMenu();
             var built = false;
-            Engine.RegisterScene("MatchLoadingScene", () => built = true);
-            var bar = UnityEngine.Object.FindObjectOfType<MatchMakingLoadingBar>();
-            var slider = bar.LoadingSliderFill;
-            bar.StartLoading("MatchLoadingScene");
+            Engine.RegisterScene("BattleScene", () => built = true);
+            Engine.LoadScene("MatchLoadingScene");
+            var slider = UnityEngine.Object.FindObjectOfType<MatchMakingLoadingBar>().LoadingSliderFill;
             Assert.Equal(0f, slider.value);
             Engine.Step();
             Assert.Equal(1f, slider.value);
-            Assert.Equal("MainMenu", Engine.ActiveScene);
+            Assert.Equal("MatchLoadingScene", Engine.ActiveScene);
             Engine.Step();
             Assert.True(built);
-            Assert.Equal("MatchLoadingScene", Engine.ActiveScene);
+            Assert.Equal("BattleScene", Engine.ActiveScene);
         }
     }
 }
