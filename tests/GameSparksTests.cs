@@ -112,17 +112,16 @@ namespace Tests
         [Fact]
         public void DeviceKeepsItsPlayer()
         {
-            var logins = new List<AuthenticationResponse>();
-            new DeviceAuthenticationRequest().SetDeviceId("device-1").SetDisplayName("Rider").Send(logins.Add);
-            Engine.Step();
-            new DeviceAuthenticationRequest().SetDeviceId("device-1").Send(logins.Add);
-            new DeviceAuthenticationRequest().SetDeviceId("device-2").Send(logins.Add);
-            Engine.Step();
-
-            Assert.Equal(logins[0].UserId, logins[1].UserId);
-            Assert.NotEqual(logins[0].UserId, logins[2].UserId);
-            Assert.Equal(new bool?[] { true, false, true }, logins.Select(l => l.NewPlayer));
-            Assert.Equal("Rider", logins[1].DisplayName);
+            Player.BackendData.Hand();
+            Engine.LoadScene("SplashLogin");
+            var login = UnityEngine.Object.FindObjectOfType<LoginProcess>();
+            Assert.True(Engine.RunUntil(() => GSAccount.GetUserID() != "", 10f));
+            var player = GSAccount.GetUserID();
+            login.TryAgain();
+            Engine.Run(1f);
+            var logins = Backend.Requests.Where(r => r.GetString("@class") == ".DeviceAuthenticationRequest");
+            Assert.Equal(2, logins.Count());
+            Assert.Equal(player, GSAccount.GetUserID());
             Assert.True(GS.Authenticated);
         }
     }

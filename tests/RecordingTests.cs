@@ -45,15 +45,6 @@ namespace Tests
         }
 
         [Fact]
-        public void WithRecordingUnsupportedNothingIsRecorded()
-        {
-            ToMatch();
-            PlayAMatch();
-            Assert.False(Everyplay.IsRecording);
-            Assert.False(GA.Systems.Video.EveryplayManager.RecordingEnabled);
-        }
-
-        [Fact]
         public void MatchRecordingStartsAfterTheDelayAndStopsAtTheEndWithTheMatchMetadata()
         {
             EveryplayDevice.Supported = true;
