@@ -21,5 +21,25 @@ namespace Player
         {
             Ui("ShoutoutDebug", canvas, typeof(ShoutoutUnitTest));
         }
+
+        /// <summary>The shoutout debug scene: a shoutout line and its tester.</summary>
+        public static void ShoutoutDebug()
+        {
+            new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+            var canvas = Ui("Canvas", null, typeof(Canvas)).transform;
+            var shoutout = Ui("Shoutout", canvas, typeof(ShoutoutManager)).GetComponent<ShoutoutManager>();
+            shoutout.shoutoutText = Label("Text", shoutout.transform, "");
+            ShoutoutDebug(canvas);
+        }
+
+        /// <summary>The animation debug scene: a bear as its network prefab lies before a battle switches it on, with the animation debugger's buttons (Idle, Move, Attack, Die, Skill).</summary>
+        public static void AnimDebug()
+        {
+            new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+            var bear = Object.Instantiate(Resources.Load<GameObject>("Mounts/Bear"));
+            bear.name = "Bear";
+            bear.GetComponent<NetworkMountManager>().enabled = false;
+            bear.AddComponent<AnimDebugger>();
+        }
     }
 }

@@ -30,6 +30,8 @@ namespace Player
             Engine.RegisterScene("Tutorial", Tutorial);
             Engine.RegisterScene("MatchLoadingScene", MatchLoadingScene);
             Engine.RegisterScene("BattleScene", BattleScene);
+            Engine.RegisterScene("ShoutoutDebug", ShoutoutDebug);
+            Engine.RegisterScene("AnimDebug", AnimDebug);
             RegisterArenaResources();
             RegisterNetplay();
             RegisterCoreResources();

@@ -8,23 +8,11 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
-using ClientState = ExitGames.Client.Photon.LoadBalancing.ClientState;
 
 namespace Tests
 {
     public class RecordingTests : GameTest
     {
-        void ToBattleScene()
-        {
-            BackendData.Hand();
-            Engine.LoadScene("SplashLogin");
-            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 20f));
-            PhotonNetwork.Instance.ConnectToServer();
-            Assert.True(Engine.RunUntil(() => PhotonNetwork.Instance.State == ClientState.Joined, 5f));
-            Engine.LoadScene("BattleScene");
-            Engine.Run(0.1f);
-        }
-
         /// <summary>The game's own way into a match: Play in the main menu, matchmaking, the match loading screen, the battle.</summary>
         void ToMatch()
         {
@@ -87,8 +75,7 @@ namespace Tests
         [Fact]
         public void TheShoutoutTesterShowsARandomShoutoutEveryHalfSecond()
         {
-            ToBattleScene();
-            Player.Scenes.ShoutoutDebug(GameObject.Find("Canvas").transform);
+            Engine.LoadScene("ShoutoutDebug");
             var text = Object.FindObjectOfType<ShoutoutManager>().shoutoutText;
             var shown = new System.Collections.Generic.HashSet<string>();
             Engine.Run(0.1f);
@@ -104,14 +91,11 @@ namespace Tests
         [Fact]
         public void TheAnimationDebuggerPlaysThePressedButtonsStateOnTheMount()
         {
-            Player.Scenes.Arrive("Tutorial");
-            Engine.Step();
-            var mount = GameObject.Find("Tut_Player_Boar0");
-            mount.AddComponent<NetworkMountManager>();
-            var debugger = mount.AddComponent<AnimDebugger>();
+            Engine.LoadScene("AnimDebug");
+            var debugger = Object.FindObjectOfType<AnimDebugger>();
             debugger.delay = 0.5f;
             Engine.Step();
-            Assert.True(mount.GetComponent<NetworkMountManager>().IsLocalPlayer);
+            Assert.True(debugger.GetComponent<NetworkMountManager>().IsLocalPlayer);
             GuiLog.Press("Skill");
             Engine.Run(0.4f);
             Assert.NotEqual("Skill", debugger.animator.CurrentState);
