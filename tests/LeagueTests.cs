@@ -220,8 +220,8 @@ namespace Tests
         {
             ToMainMenu();
             var boxes = Children<BulletinBox>("Canvas/Bulletin/Posts");
-            Assert.Equal(new[] { "Welcome to the Arena", "Weekend sale", "A gift" }, boxes.Select(b => b.transform.Find("Title").GetComponent<Text>().text));
-            Assert.Equal(new[] { "BulletinNews(Clone)", "BulletinNews(Clone)", "BulletinMail(Clone)" }, boxes.Select(b => b.name));
+            Assert.Equal(new[] { "Welcome to the Arena", "Weekend sale", "A gift", "Meet the Bear" }, boxes.Select(b => b.transform.Find("Title").GetComponent<Text>().text));
+            Assert.Equal(new[] { "BulletinNews(Clone)", "BulletinNews(Clone)", "BulletinMail(Clone)", "BulletinNews(Clone)" }, boxes.Select(b => b.name));
             Assert.Equal("division_1", boxes[0].transform.Find("Image").GetComponent<Image>().sprite.name);
 
             Backend.SendScriptMessage("event_bulletin_update", Data(@"{""posts"":[{""postId"":""mail-2"",""postType"":0,""prefabName"":""BulletinMail"",""category"":""mail"",""actions"":[],
@@ -251,7 +251,7 @@ namespace Tests
             Assert.Equal(1, flows);
             Assert.Equal(new[] { "welcome-1 ok confirm", "mail-1 claim claimreward" }, Backend.Requests.Where(r => r.GetString("eventKey") == "bulletin_actionhandler")
                 .Select(r => r.GetString("post_id") + " " + r.GetString("button_id") + " " + r.GetString("action")));
-            Assert.Equal(new[] { "event-1", "league-result-1", "league-placement-1" }, BulletinModule.Posts.Select(p => p.postId));
+            Assert.Equal(new[] { "event-1", "league-result-1", "league-placement-1", "mount-1" }, BulletinModule.Posts.Select(p => p.postId));
 
             Engine.Tap(boxes[1].transform.Find("ok").gameObject);
             Assert.DoesNotContain(Backend.Requests, r => r.GetString("eventKey") == "bulletin_actionhandler" && r.GetString("post_id") == "event-1");

@@ -138,10 +138,10 @@ namespace Tests
         }
 
         [Fact]
-        public void OldPopupShowsStatRowsRarityAndPotions()
+        public void TheBulletinPostOpensTheOldPopupWithStatRowsRarityAndPotions()
         {
             OpenCollection();
-            MonoSingleton<DoozyHelper>.Get.ShowModalWindow("MountPopUp", new MountPopUp.MountStatBundle(null, "Bear", false));
+            Engine.Tap("Canvas/Bulletin/Posts/BulletinNews(Clone)#2/more");
             Engine.Run(0.5f);
             const string popup = "MountPopUp(Clone)/MountPopUp";
             Assert.Equal("Common", Text(popup + "/RarityText"));

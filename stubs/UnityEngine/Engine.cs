@@ -499,6 +499,8 @@ namespace UnityStandIn
             if (button != null) sb.Append(button.interactable ? " (button)" : " (button, disabled)");
             var toggle = go.GetComponent<Toggle>();
             if (toggle != null) sb.Append(toggle.isOn ? " (on)" : " (off)");
+            var animator = go.GetComponent<Animator>();
+            if (animator != null && animator.CurrentState != "") sb.Append(" <").Append(animator.CurrentState).Append('>');
             sb.AppendLine();
             foreach (Transform child in t) Print(sb, child, depth + 1);
         }
