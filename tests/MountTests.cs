@@ -123,10 +123,25 @@ namespace Tests
         }
 
         [Fact]
-        public void OldPopupShowsStatRowsRarityAndPotions()
+        public void AbilityButtonsOpenTheTooltipInTheChosenLanguage()
         {
             OpenCollection();
-            MonoSingleton<DoozyHelper>.Get.ShowModalWindow("MountPopUp", new MountPopUp.MountStatBundle(null, "Bear", false));
+            Engine.Tap("Canvas/Collection/MountDetails/PrimaryAbility");
+            Engine.Run(0.2f);
+            Assert.Equal("Ground Slam", Text("PopupTooltip(Clone)/PopupTooltip/Title"));
+            Engine.Tap("PopupTooltip(Clone)/PopupTooltip/Close");
+            Engine.Tap("Canvas/Language/ko");
+            Engine.Tap("Canvas/Collection/MountDetails/SecondaryAbility");
+            Engine.Run(0.2f);
+            Assert.Equal("불구", Text("PopupTooltip(Clone)/PopupTooltip/Title"));
+            Assert.Equal("패시브 능력", Text("PopupTooltip(Clone)/PopupTooltip/Category"));
+        }
+
+        [Fact]
+        public void TheBulletinPostOpensTheOldPopupWithStatRowsRarityAndPotions()
+        {
+            OpenCollection();
+            Engine.Tap("Canvas/Bulletin/Posts/BulletinNews(Clone)#2/more");
             Engine.Run(0.5f);
             const string popup = "MountPopUp(Clone)/MountPopUp";
             Assert.Equal("Common", Text(popup + "/RarityText"));
