@@ -8,10 +8,11 @@ namespace Player
 {
     public static partial class Scenes
     {
-        /// <summary>The match recorder: it records from the configured match event to the match's end and tags the video (a kill streak of 3 or more from the shoutouts).</summary>
-        public static void MatchRecording()
+        /// <summary>The match recorder on the GameManager object (it hears the login): it records from the configured match event to the match's end and tags the video (a kill streak of 3 or more from the shoutouts).</summary>
+        public static void MatchRecording(GameManager manager)
         {
             var listener = new GameObject("MatchRecording", typeof(GAEveryplayEventListener)).GetComponent<GAEveryplayEventListener>();
+            listener.transform.SetParent(manager.transform);
             listener.manager = MonoSingleton<GA.Systems.Video.EveryplayManager>.Get;
             listener.hashTagRegisterList.Add(new GAEveryplayEventListener.TagEventInfo { id = (int)GAEveryplayEventListener.TagEventType.Shoutout, eventType = GAEveryplayEventListener.TagEventType.Shoutout, text = "Killstreak ", valueCheck = 3 });
         }

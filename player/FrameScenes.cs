@@ -1,4 +1,4 @@
-// The online battle's frame in BattleScene: the scene managers, the match loading screen and countdown, the mount selection, the fan points, the timer, the podium, the reward popup and the new division popup.
+// The online battle's frame in BattleScene: the scene managers, the match loading screen and countdown, the mount selection, the fan points, the timer, the podium, the reward popup (its slots-full overlay opens the slots-full popup) and the new division popup.
 using System.Linq;
 using DoozyUI;
 using GA;
@@ -14,6 +14,7 @@ namespace Player
         public static void BattleFrame(Transform canvas, MountSelectSlot[] slots)
         {
             Icons();
+            ChestIcons();
             Blocker();
             Modules();
             NetplayArena();
@@ -48,7 +49,7 @@ namespace Player
             BattleTimer(canvas);
             Podium(canvas);
             CombinedReward(canvas);
-            NewDivision(canvas);
+            NewDivisionPopup(canvas);
 
             var rewardPanel = Element("RewardPanel", canvas, typeof(RewardPanel)).GetComponent<RewardPanel>();
             Set(rewardPanel, "UiElement", rewardPanel.GetComponent<UIElement>());
@@ -170,25 +171,10 @@ namespace Player
             reward.nextDivGlowAnimatedElement = element("NextDivisionGlowAnim");
             reward.divisionUpParticles = Ui("DivisionUp", t, typeof(ParticleSystem)).GetComponent<ParticleSystem>();
             reward.fullChestOverlay = element("FullChest");
+            var slotsFull = Button("SlotsFull", reward.fullChestOverlay.transform, null).gameObject.AddComponent<ShowNotificationButton>();
+            slotsFull.doozyPrefabName = "PopupChestSlotsFull";
+            Engine.Wire(slotsFull.GetComponent<Button>().onClick, slotsFull, "OpenNotification");
             Wired("Continue", t, reward, "OnContinueButton");
-        }
-
-        /// <summary>The new division popup (Doozy element "NewDivision"): old and new division, arena, texts, OK.</summary>
-        static void NewDivision(Transform canvas)
-        {
-            var popup = Element("NewDivision", canvas, typeof(NewDivisionPopup), typeof(Animator)).GetComponent<NewDivisionPopup>();
-            var t = popup.transform;
-            popup.UiElement = popup.GetComponent<UIElement>();
-            popup.animator = popup.GetComponent<Animator>();
-            popup.divImageNew = Ui("DivisionNew", t, typeof(Image)).GetComponent<Image>();
-            popup.divGlowNew = Ui("DivisionNewGlow", t, typeof(Image)).GetComponent<Image>();
-            popup.divImagePrev = Ui("DivisionPrev", t, typeof(Image)).GetComponent<Image>();
-            popup.divGlowPrev = Ui("DivisionPrevGlow", t, typeof(Image)).GetComponent<Image>();
-            popup.arenaImage = Ui("Arena", t, typeof(Image)).GetComponent<Image>();
-            popup.arenaGlow = Ui("ArenaGlow", t, typeof(Image)).GetComponent<Image>();
-            popup.DivisionText = Label("Division", t, "");
-            popup.ArenaText = Label("ArenaText", t, "");
-            Wired("Ok", t, popup, "Close");
         }
     }
 }

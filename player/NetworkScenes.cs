@@ -82,7 +82,7 @@ namespace Player
             new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
             new GameObject("NetworkPing", typeof(NetworkPing));
             new GameObject("NetworkEntityManager", typeof(NetworkEntityManager));
-            MatchRecording();
+            AnalyticsHub();
             var canvas = Ui("Canvas", null, typeof(Canvas)).transform;
 
             var ping = Ui("Ping", canvas, typeof(PingDisplayUI)).GetComponent<PingDisplayUI>();
@@ -96,10 +96,7 @@ namespace Player
 
             Element("PlayersJoin", canvas, typeof(PlayersJoinScreen));
 
-            var disconnect = Element("Popup/DisconnectClose", canvas, typeof(DisconnectNotification));
-            disconnect.name = "DisconnectClose";
-            Label("Message", disconnect.transform, "Disconnected");
-            Engine.Wire(disconnect.GetComponent<UIElement>().onOutAnimationsFinish, disconnect.GetComponent<DisconnectNotification>(), "OnClose");
+            DisconnectClose(canvas).AddComponent<DisconnectNotification>();
 
             var finding = Element("FindingMatch", canvas, typeof(FindingMatch)).GetComponent<FindingMatch>();
             finding.matchInfo = Label("Info", finding.transform, "Finding match");

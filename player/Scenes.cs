@@ -215,6 +215,7 @@ namespace Player
             everyplay.everyplaySettings = ScriptableObject.CreateInstance<EveryplaySettings>();
             everyplay.everyplaySettings.gameId = "1001";
             everyplay.urlTemplate = EveryplayApi.Address + "search?type=video&sort=created_at:desc&game_id={0}&limit={1}&offset={2}";
+            MatchRecording(manager);
         }
 
         /// <summary>The replay screen (a Doozy element, opened by the Replays button): own and community videos, the player, the highlight panel, share.</summary>

@@ -78,28 +78,5 @@ namespace Player
             element.Hide(true);
             return popup;
         }
-
-        /// <summary>The end of a battle, after the reward screen, for the new division popup alone: the modules and icons it reads, the popup, and a button that
-        /// moves on to the NewDivisionScene as the battle's scene manager does. Started on its own (--scene), the splash's login (its flow off) brings the player's data first.</summary>
-        public static void NewDivision()
-        {
-            new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
-            Modules();
-            var icons = ScriptableObject.CreateInstance<IconResource>();
-            icons.packageID = "division";
-            icons.iconResourceList = new List<IconResource.Item>();
-            foreach (var type in new[] { "division_0", "division_1", "division_2", "division_3", "division_4", "arena_1", "arena_2", "arena_3", "Bear", "Boar", "Wolf" })
-                icons.iconResourceList.Add(new IconResource.Item { type = type, name = type, image = Art(type), alternateSprite = Art(type) });
-            AddIcons(icons);
-            var canvas = Ui("Canvas", null, typeof(Canvas));
-            NewDivisionPopup(canvas.transform);
-            Button("Next", canvas.transform, () => new NewDivisionScene().Init());
-            if (!GameSparks.Core.GS.Authenticated)
-            {
-                var login = SplashUi();
-                login.GetComponent<SplashFlow>().enabled = false;
-                login.nextScene = null;
-            }
-        }
     }
 }

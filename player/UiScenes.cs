@@ -182,14 +182,9 @@ namespace Player
             return blocker.GetComponent<UIDoozyBlockerController>();
         }
 
-        /// <summary>The main menu's settings button, the disconnect element, the sound manager.</summary>
-        public static void MainMenuUi(Transform canvas)
+        /// <summary>The disconnect element (Doozy "Popup/DisconnectClose", hidden): its Close button hides it and goes back to MainMenu.</summary>
+        public static GameObject DisconnectClose(Transform canvas)
         {
-            var settings = Button("Settings", canvas, null).gameObject.AddComponent<ShowNotificationButton>();
-            Label("Text", settings.transform, "Settings");
-            settings.doozyPrefabName = "PopupGeneralSettings";
-            Engine.Wire(settings.GetComponent<Button>().onClick, settings, "OpenNotification");
-
             var disconnect = Ui("DisconnectClose", canvas, typeof(UIElement), typeof(ConnectionPopupClose));
             var element = disconnect.GetComponent<UIElement>();
             element.elementName = "Popup/DisconnectClose";
@@ -198,6 +193,18 @@ namespace Player
             var close = disconnect.GetComponent<ConnectionPopupClose>();
             close.closePopUpButton = Wired("Close", disconnect.transform, close, "onClickedClosePopUpButton");
             Engine.Wire(close.closePopUpButton.onClick, close, "OnClose");
+            return disconnect;
+        }
+
+        /// <summary>The main menu's settings button, the disconnect element, the sound manager.</summary>
+        public static void MainMenuUi(Transform canvas)
+        {
+            var settings = Button("Settings", canvas, null).gameObject.AddComponent<ShowNotificationButton>();
+            Label("Text", settings.transform, "Settings");
+            settings.doozyPrefabName = "PopupGeneralSettings";
+            Engine.Wire(settings.GetComponent<Button>().onClick, settings, "OpenNotification");
+
+            DisconnectClose(canvas);
 
             var sound = new GameObject("SoundManager", typeof(SoundManager)).GetComponent<SoundManager>();
             sound.BG_Music = new AudioClip { name = "MusicMainMenu" };

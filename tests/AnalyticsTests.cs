@@ -110,11 +110,14 @@ namespace Tests
         }
 
         [Fact]
-        public void MatchEndSendsTheMatchEventsAndTheUnityMatchEndEventsComputedFromTheJson()
+        public void ARankedBattleSendsMatchBeginAndTheMatchEndEventsComputedFromItsResult()
         {
-            ToMainMenu();
-            PhotonMatchmaking.Instance.currentBattleType = BattleType.kUnRank;
-            var output = Run(() => Notification.Post("MATCH_END", MatchJson));
+            var output = Run(() => FrameTests.ToReward(0, "", 80, 80, MatchJson));
+            var begin = Analytics("match_begin").Single().GetGSData("data");
+            Assert.Equal("match-1", begin.GetString("match_id"));
+            Assert.Equal("free_for_all", begin.GetString("match_type"));
+            Assert.Equal("1", begin.GetString("arena_id"));
+            Assert.Contains("[UnityAnalytics] match_begin {player_id=" + Backend.PlayerId + ",", output);
             Assert.Equal("4053b213-d74d-4fed-8605-e7d1a4f9d37c", Analytics("match_end_ping").Single().GetGSData("data").GetString("match_id"));
             Assert.Single(Analytics("match_end_basic"));
             Assert.Single(Analytics("match_end_fight"));
@@ -122,8 +125,9 @@ namespace Tests
             var matchEnd1 = output.Split('\n').Single(l => l.Contains("[UnityAnalytics] match_end1 "));
             Assert.Contains("kills=4", matchEnd1);
             Assert.Contains("deaths=4", matchEnd1);
-            Assert.Contains("match_type=casual", matchEnd1);
-            foreach (var e in new[] { "match_end2", "match_end3", "match_end4", "match_end6" }) Assert.Contains("[UnityAnalytics] " + e + " ", output);
+            Assert.Contains("match_type=battle", matchEnd1);
+            Assert.Contains("mount_level_1=1,mount_level_2=0,mount_level_3=0,mount_level_4=0,mount_level_5=0,mount_level_6=0,mount_level_7=0,mount_level_8=0,mount_level_9=0,match_id=4053b213-d74d-4fed-8605-e7d1a4f9d37c}", output.Split('\n').Single(l => l.Contains("[UnityAnalytics] match_end4 ")));
+            foreach (var e in new[] { "match_end2", "match_end3", "match_end6" }) Assert.Contains("[UnityAnalytics] " + e + " ", output);
         }
 
         [Fact]

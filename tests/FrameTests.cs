@@ -1,8 +1,11 @@
+using System.Collections.Generic;
 using System.Linq;
 using DoozyUI;
 using ExitGames.Client.Photon.LoadBalancing;
 using GA;
 using GA.Network;
+using GameSparks.Core;
+using GameSparksStandIn;
 using Player;
 using PhotonStandIn;
 using UnityEngine;
@@ -21,11 +24,51 @@ namespace Tests
         void ToBattle()
         {
             BackendData.Hand();
+            Play();
+        }
+
+        internal static void Play()
+        {
             Engine.LoadScene("SplashLogin");
             Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 20f));
             Engine.Run(0.5f);
             Engine.Tap("Canvas/Battle/Play");
             Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "BattleScene", 20f));
+        }
+
+        internal const string SilverChest = "{\"id\":0,\"chestTier\":\"ChestSilver\",\"openDateTime\":-1,\"chestDivision\":1}";
+
+        /// <summary>The player's backend data, and the room scripted as BattleServer scripts it but ending the battle (of <paramref name="length"/> seconds) with the result the test hands it:
+        /// the slots-full flag, the chest, 50 gold, the player alone with 90 fan points and its prestige, the match JSON; the backend pushes the prestige wallet with the change.</summary>
+        internal static void HandResult(byte slotsFull, string chest, int prestige, int change, string match = "", int length = 2)
+        {
+            BackendData.Hand();
+            Server.Handle(CustomEventCode.kReadyToStartBattle, e =>
+            {
+                Server.Raise(CustomEventCode.kNotiCountDown, Content(3));
+                Server.Raise(CustomEventCode.NotiStartBattle, Content(0L, length), 3f);
+                Server.Raise(CustomEventCode.NotiEndBattle, Content(), 3f + length);
+                Server.Raise(CustomEventCode.NotiBattleResult, Content(slotsFull, chest, 50, (byte)1, e.Sender, 90, prestige, match), 3.5f + length);
+                var item = new Dictionary<string, object> { { "prestige", prestige }, { "difference", change }, { "highestValue", System.Math.Max(prestige, prestige - change) } };
+                Server.After(3.5f + length, () => Backend.SendScriptMessage("data_update_prestigewallet", new GSData(new Dictionary<string, object> { { "free_for_all", item } })));
+            });
+        }
+
+        /// <summary>A battle with the handed result, through the podium to the reward screen.</summary>
+        internal static void ToReward(byte slotsFull, string chest, int prestige, int change, string match = "")
+        {
+            HandResult(slotsFull, chest, prestige, change, match);
+            Play();
+            Assert.True(Engine.RunUntil(() => Manager.GetCurrentSceneName == "PodiumScene", 10f));
+            Engine.Run(2.1f);
+            Engine.Tap("Canvas/PodiumScreen/Continue");
+        }
+
+        static ExitGames.Client.Photon.Hashtable Content(params object[] values)
+        {
+            var table = new ExitGames.Client.Photon.Hashtable();
+            for (var i = 0; i < values.Length; i++) table[(byte)(i + 1)] = values[i];
+            return table;
         }
 
         [Fact]
@@ -107,22 +150,47 @@ namespace Tests
         }
 
         [Fact]
-        public void APrestigeChangeIntoTheNextDivisionShowsTheNewDivisionAfterTheReward()
+        public void APrestigeRiseIntoTheNextDivisionShowsTheNewDivisionTheUnlockedArenaAndItsDropsAfterTheReward()
         {
-            ToBattle();
-            BattleServer.Prestige = 60;
-            Assert.True(Engine.RunUntil(() => Manager.GetCurrentSceneName == "PodiumScene", 30f));
-            Engine.Run(2.1f);
-            Engine.Tap("Canvas/PodiumScreen/Continue");
-            Assert.Equal("60", Text("Canvas/RewardPopUp/Fans"));
+            ToReward(0, "", 260, 30);
+            Assert.Equal("230", Text("Canvas/RewardPopUp/Fans"));
 
             Engine.Tap("Canvas/RewardPopUp/Continue");
             Assert.Equal("NewDivisionScene", Manager.GetCurrentSceneName);
-            Assert.True(GameObject.Find("Canvas/NewDivision").GetComponent<UIElement>().isVisible);
-            Assert.Equal("DIVISION UP", Text("Canvas/NewDivision/Division"));
-            Assert.Equal("division_1", GameObject.Find("Canvas/NewDivision/DivisionNew").GetComponent<Image>().sprite.name);
-            Engine.Tap("Canvas/NewDivision/Ok");
+            var popup = Object.FindObjectOfType<NewDivisionPopup>();
+            Assert.True(popup.UiElement.isVisible);
+            Assert.Equal("DIVISION UP", popup.DivisionText.text);
+            Assert.Equal("NEW ARENA UNLOCKED", popup.ArenaText.text);
+            Assert.Equal("division_1", popup.divImagePrev.sprite.name);
+            Assert.Equal("division_2", popup.divImageNew.sprite.name);
+            Assert.Equal("arena_2", popup.arenaImage.sprite.name);
+            Assert.Equal(new[] { "Boar", "Wolf" }, popup.dropDisplayContainers.Where(d => d.gameObject.activeSelf).Select(d => d.mountImage.sprite.name));
+            Assert.Equal("divisionUpArena", popup.animator.CurrentState);
+            Engine.Tap("Canvas/NewDivision/Continue");
             Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 2f));
+        }
+
+        [Fact]
+        public void APrestigeFallIntoTheDivisionBelowShowsTheDivisionDownAfterTheReward()
+        {
+            ToReward(0, "", 240, -20);
+            Assert.Equal("260", Text("Canvas/RewardPopUp/Fans"));
+            Assert.True(GameObject.Find("Canvas/RewardPopUp/FanSubtract").activeSelf);
+            Engine.Tap("Canvas/RewardPopUp/Continue");
+            var popup = Object.FindObjectOfType<NewDivisionPopup>();
+            Assert.Equal("DIVISION DOWN", popup.DivisionText.text);
+            Assert.Equal("division_2", popup.divImagePrev.sprite.name);
+            Assert.Equal("division_1", popup.divImageNew.sprite.name);
+            Assert.Equal("divisionDown", popup.animator.CurrentState);
+        }
+
+        [Fact]
+        public void AWonChestShowsOnTheRewardScreenAndJoinsThePlayersChests()
+        {
+            ToReward(0, SilverChest, 80, 80);
+            Assert.Equal("chest_silver", GameObject.Find("Canvas/RewardPopUp/RewardChest/Chest").GetComponent<Image>().sprite.name);
+            Assert.False(GameObject.Find("Canvas/RewardPopUp/FullChest").GetComponent<UIElement>().isVisible);
+            Assert.Equal("ChestSilver", PlayerCloud.GetChest(0).chestTier);
         }
     }
 }

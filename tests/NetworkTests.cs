@@ -152,7 +152,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DisconnectNotificationShowsWhenTheRoomDropsDuringMatchLoading()
+        public void DisconnectNotificationShowsWhenTheRoomDropsDuringMatchLoadingAndClosesToTheMainMenu()
         {
             ToMainMenu();
             Engine.Tap("Canvas/Battle/Play");
@@ -162,6 +162,8 @@ namespace Tests
             Assert.Equal(ClientState.Disconnected, PhotonNetwork.Instance.State);
             Engine.Step();
             Assert.True(GameObject.Find("Canvas/DisconnectClose").GetComponent<UIElement>().isVisible);
+            Engine.Tap("Canvas/DisconnectClose/Close");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 1f));
         }
     }
 }

@@ -37,44 +37,35 @@ namespace Tests
             Engine.Run(0.1f);
         }
 
-        static void PlayAMatch()
-        {
-            Notification.Post("CONNECT_LOGINSUCCESS");
-            Notification.Post(MonoSingleton<GSGANet>.Get.globalSettings.everyplay.matchRecordingEvent);
-            Engine.Run(MonoSingleton<GSGANet>.Get.globalSettings.everyplay.recordingDelay + 0.2f);
-        }
-
         [Fact]
         public void WithRecordingUnsupportedNothingIsRecorded()
         {
             ToMatch();
-            PlayAMatch();
+            Assert.True(Engine.RunUntil(() => GameObject.Find("Canvas/BattleTimer/Panel") != null, 6f));
+            Engine.Run(MonoSingleton<GSGANet>.Get.globalSettings.everyplay.recordingDelay + 0.2f);
             Assert.False(Everyplay.IsRecording);
             Assert.False(GA.Systems.Video.EveryplayManager.RecordingEnabled);
         }
 
         [Fact]
-        public void MatchRecordingStartsAfterTheDelayAndStopsAtTheEndWithTheMatchMetadata()
+        public void TheBattleIsRecordedFromItsBeginningAfterTheDelayAndStopsAtItsResultWithTheMatchMetadata()
         {
             EveryplayDevice.Supported = true;
-            ToMatch();
-            Notification.Post("CONNECT_LOGINSUCCESS");
-            Notification.Post("MATCH_BEGIN");
+            FrameTests.HandResult(0, "", 80, 20, AnalyticsTests.MatchJson, 5);
+            FrameTests.Play();
+            GSAccount.SetDisplayName("Rider");
+            Assert.True(Engine.RunUntil(() => GameObject.Find("Canvas/BattleTimer/Panel") != null, 6f));
             Engine.Run(2.9f);
             Assert.False(Everyplay.IsRecording);
             Engine.Run(0.2f);
             Assert.True(Everyplay.IsRecording);
 
-            GSAccount.SetDisplayName("Rider");
-            Notification.Post("MATCH_SHOUTOUT", new ShoutoutData { index = 1, countInRow = 3, attackerName = "Ash" });
-            Notification.Post("MATCH_END", "{\"total_cheer_points\":120,\"prestige\":80,\"prestige_acquired\":20,\"mount_instance_use\":["
-                + "{\"mount_index_id\":2,\"kill_list\":[{},{}],\"killed_by\":{}},{\"mount_index_id\":4,\"kill_list\":[],\"killed_by\":{}}]}");
-            Assert.False(Everyplay.IsRecording);
-            Assert.Equal(120, Everyplay.Metadata["score"]);
+            Assert.True(Engine.RunUntil(() => !Everyplay.IsRecording, 3f));
+            Assert.Equal(305, Everyplay.Metadata["score"]);
             Assert.Equal("Rider", Everyplay.Metadata["displayname"]);
             Assert.Equal(PlayerCloud.GetPrestigeCurrentRank("free_for_all"), Everyplay.Metadata["division"]);
             Assert.Equal(2, Everyplay.Metadata["kostreak"]);
-            Assert.Equal("#Killstreak 3#KO Streak 2#120 points#Boar#Horse", Everyplay.Metadata["tags"]);
+            Assert.Equal("#KO Streak 2#305 points#Unicorn#Scorpion#Wolf", Everyplay.Metadata["tags"]);
         }
 
         [Fact]

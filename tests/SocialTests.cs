@@ -84,44 +84,5 @@ namespace Tests
                 SocialManager.inviteDocument = new SocialManager.InviteDocument();
             }
         }
-
-        static NewDivisionPopup ToNewDivision(int prestige, int difference, int highest)
-        {
-            ToMainMenu();
-            Engine.RegisterScene("NewDivision", Player.Scenes.NewDivision);
-            Engine.LoadScene("NewDivision");
-            Engine.Step();
-            var wallet = new Dictionary<string, object> { { "free_for_all", new Dictionary<string, object> { { "prestige", prestige }, { "difference", difference }, { "highestValue", highest } } } };
-            Backend.SendScriptMessage("data_update_prestigewallet", new GSData(wallet));
-            Engine.Run(0.2f);
-            new NewDivisionScene().Init();
-            return Object.FindObjectOfType<NewDivisionPopup>();
-        }
-
-        [Fact]
-        public void NewDivisionShowsTheDivisionUpTheUnlockedArenaAndItsDropsAndClosesToTheMainMenu()
-        {
-            var popup = ToNewDivision(260, 30, 260);
-            Assert.Equal("DIVISION UP", popup.DivisionText.text);
-            Assert.Equal("NEW ARENA UNLOCKED", popup.ArenaText.text);
-            Assert.Equal("division_1", popup.divImagePrev.sprite.name);
-            Assert.Equal("division_2", popup.divImageNew.sprite.name);
-            Assert.Equal("arena_2", popup.arenaImage.sprite.name);
-            Assert.Equal(new[] { "Boar", "Wolf" }, popup.dropDisplayContainers.Where(d => d.gameObject.activeSelf).Select(d => d.mountImage.sprite.name));
-            Assert.Equal("divisionUpArena", popup.animator.CurrentState);
-
-            Engine.Tap("Canvas/NewDivision/Continue");
-            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 2f));
-        }
-
-        [Fact]
-        public void NewDivisionShowsTheDivisionDown()
-        {
-            var popup = ToNewDivision(240, -20, 260);
-            Assert.Equal("DIVISION DOWN", popup.DivisionText.text);
-            Assert.Equal("division_2", popup.divImagePrev.sprite.name);
-            Assert.Equal("division_1", popup.divImageNew.sprite.name);
-            Assert.Equal("", popup.ArenaText.text);
-        }
     }
 }

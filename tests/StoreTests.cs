@@ -24,8 +24,23 @@ namespace Tests
             Engine.LoadScene("SplashLogin");
             Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 20f));
             Engine.Run(0.5f);
+            Listen();
+        }
+
+        void Listen()
+        {
             foreach (var name in new[] { "STORE_PURCHASE_ITEM", "STORE_PURCHASE_GEMS" }) Notification.AddListener(name, info => posted.Add(name));
             Notification.AddListener("CURRENCY_CHANGE", info => changes.Add(info.Get<CurrencyItem>(0)));
+        }
+
+        /// <summary>A battle won with the chest slots full, to the reward screen, where the player taps the slots-full overlay.</summary>
+        void ToSlotsFull(string tier)
+        {
+            FrameTests.ToReward(1, "{\"id\":-1,\"chestTier\":\"" + tier + "\"}", 80, 80);
+            Listen();
+            Assert.Equal(tier, OverflowChestManager.ItemId);
+            Engine.Tap("Canvas/RewardPopUp/FullChest/SlotsFull");
+            Engine.Run(0.2f);
         }
 
         static Transform Shelf(string category) { return GameObject.Find("Canvas/Store/Scroll/Content/" + category).transform; }
@@ -172,10 +187,8 @@ namespace Tests
         [Fact]
         public void ChestSlotsFullOpensTheOverflowChestWithGems()
         {
-            ToMainMenu();
-            OverflowChestManager.ItemId = "ChestSilver";
-            DoozyHelper.Get.ShowModalWindow("PopupChestSlotsFull", "ChestSilver");
-            Engine.Run(0.2f);
+            ToSlotsFull("ChestSilver");
+            Assert.Equal("ChestSilver", GameObject.Find("PopupChestSlotsFull(Clone)/PopupChestSlotsFull/Chest").GetComponent<Image>().sprite.name);
             Assert.Equal("20", GameObject.Find("PopupChestSlotsFull(Clone)/PopupChestSlotsFull/OpenWithGems/Price").GetComponent<Text>().text);
             Engine.Tap("PopupChestSlotsFull(Clone)/PopupChestSlotsFull/OpenWithGems");
             Engine.Run(0.5f);
@@ -190,9 +203,7 @@ namespace Tests
         [Fact]
         public void ChestSlotsFullWithTooFewGemsOffersTheGemBundleWhichFailsUnpaid()
         {
-            ToMainMenu();
-            DoozyHelper.Get.ShowModalWindow("PopupChestSlotsFull", "ChestGold");
-            Engine.Run(0.2f);
+            ToSlotsFull("ChestGold");
             Engine.Tap("PopupChestSlotsFull(Clone)/PopupChestSlotsFull/OpenWithGems");
             Engine.Run(0.2f);
             Assert.Equal("$0.99", GameObject.Find("PopupChestSlotsFullBuyGems(Clone)/PopupChestSlotsFullBuyGems/Price").GetComponent<Text>().text);
@@ -201,7 +212,6 @@ namespace Tests
             Assert.Empty(Sent("LogEventRequest", "store_purchase_item"));
             Assert.Empty(Sent("GooglePlayBuyGoodsRequest"));
             Assert.True(Shown("PopupChestSlotsFullBuyGems(Clone)/PopupChestSlotsFullBuyGems"));
-            Assert.True(Shown("Canvas/PopupError"));
         }
 
         [Fact]

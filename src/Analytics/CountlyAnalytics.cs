@@ -97,6 +97,7 @@ public class AnalyicEventTrigger : MonoBase
         AddListener("chest_capture", new System.Action<EventInfo>(ChestCaptureEvent));
         AddListener(UA_CURRENCY_FLOW, new System.Action<EventInfo>(CurrencyFlow));
         AddListener("MATCH_END", new System.Action<EventInfo>(MatchEndEvent));
+        AddListener("MATCH_BEGIN", new System.Action<EventInfo>(MatchBeginEvent));
         AddListener("MATCH_SEARCH_START", new System.Action<EventInfo>(MatchSearchStart));
         AddListener("MATCH_SEARCH_FOUND", new System.Action<EventInfo>(MatchSearchEnd));
         AddListener("MATCH_SEARCH_CANCEL", new System.Action<EventInfo>(MatchSearchCancel));

@@ -47,7 +47,7 @@ namespace GA
 
         private void OnPopupOpen(object obj)
         {
-            itemID = GetStoreItemId(obj as string);
+            itemID = GetStoreItemId(obj as string ?? OverflowChestManager.ItemId);
 
             item = GA.Modules.Store.StoreModule.GetStoreItemById(itemID);
             if (item == null)

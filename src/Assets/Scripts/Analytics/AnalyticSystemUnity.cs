@@ -42,7 +42,7 @@ public class AnalyticSystemUnity : AnalatyicSystem
         Debug.LogFormat("Sending event[{0}] data[{1}] to Flurry ", eventID, json);
 
         Dictionary<string, object> tempD = Json.Deserialize(json) as Dictionary<string, object>;
-        Dictionary<string, string> parms = new Dictionary<string, string>();
+        Dictionary<string, object> parms = new Dictionary<string, object>();
 
         parms.Add("player_id" , GA.PlayerCloud.GetPlayerID());
         parms.Add("revision", Application.version);
@@ -53,5 +53,6 @@ public class AnalyticSystemUnity : AnalatyicSystem
             if (!parms.ContainsKey(s.Key))
                 parms.Add(s.Key, s.Value.ToString());
         }
+        UnityEngine.Analytics.Analytics.CustomEvent(eventID, parms);
 }
 }

@@ -700,6 +700,9 @@ public class InBattleState : IMatchState
         timerUI.OnMatchTimeOut = new BattleTimerUI.MatchTimeOutDelegate(this.OnMatchTimeOut);
 		BattleSceneUIManager.Instance.OpenUI(eUI.kBattleTimer);
 
+		string modeKey = GameMode.GetGameModeKey(GameMode.CurrentGameMode);
+		Notification.Post(NotificationEvents.MATCH_BEGIN, modeKey, PhotonNetwork.Instance.LocalRoom.Name, ArenaByDivision.GetData(PlayerCloud.GetPrestigeCurrentRank(modeKey)));
+
 		Trace.Instance.Log(traceType.kInformation, "Battle", watchFlag);
     }
 

@@ -100,7 +100,6 @@ public class UnityAnalyticsJsonParser : MonoSingleton<UnityAnalyticsJsonParser>
 		ua_obj1.kills = matchEndPlayerStats.kills;
 		ua_obj1.deaths = matchEndPlayerStats.death;
 		ua_obj1.position = matchEnd.position_acquired;
-		sendForMacthEnd4(matchEnd.mount_level);
 		int numMounts = data["mount_instance_use"].Count;
 
         ua_obj1.match_id = matchEnd.match_id;
@@ -109,6 +108,7 @@ public class UnityAnalyticsJsonParser : MonoSingleton<UnityAnalyticsJsonParser>
         ua_obj4.match_id = matchEnd.match_id;
         ua_obj5.match_id = matchEnd.match_id;
         ua_obj6.match_id = matchEnd.match_id;
+		sendForMacthEnd4(matchEnd.mount_level);
 
         Debug.Log("match_id: " + ua_obj4.match_id);
         Debug.Log("num of mounts: " + numMounts);
