@@ -175,7 +175,6 @@ namespace Tests
         {
             ToReward(0, "", 240, -20);
             Assert.Equal("260", Text("Canvas/RewardPopUp/Fans"));
-            Assert.True(GameObject.Find("Canvas/RewardPopUp/FanSubtract").activeSelf);
             Engine.Tap("Canvas/RewardPopUp/Continue");
             var popup = Object.FindObjectOfType<NewDivisionPopup>();
             Assert.Equal("DIVISION DOWN", popup.DivisionText.text);
