@@ -130,11 +130,11 @@ namespace Player
             Engine.Wire(button.onClick, podium, "onClickedContinueButton");
         }
 
-        /// <summary>The reward popup after the podium (Doozy element "RewardPopUp"): gold, chest, prestige bar, divisions and arenas, continue.</summary>
+        /// <summary>The reward popup after the podium (Doozy element "RewardPopUp"): its panel (gold, chest, prestige bar, divisions and arenas, slots-full overlay), shown and hidden as a whole, and continue.</summary>
         static void CombinedReward(Transform canvas)
         {
             var reward = Element("RewardPopUp", canvas, typeof(CombinedRewardPopup)).GetComponent<CombinedRewardPopup>();
-            var t = reward.transform;
+            var t = Ui("Panel", reward.transform).transform;
             reward.UiElement = reward.GetComponent<UIElement>();
             System.Func<string, Image> image = n => Ui(n, t, typeof(Image)).GetComponent<Image>();
             System.Func<string, Slider> slider = n => Ui(n, t, typeof(Slider)).GetComponent<Slider>();
@@ -174,7 +174,7 @@ namespace Player
             var slotsFull = Button("SlotsFull", reward.fullChestOverlay.transform, null).gameObject.AddComponent<ShowNotificationButton>();
             slotsFull.doozyPrefabName = "PopupChestSlotsFull";
             Engine.Wire(slotsFull.GetComponent<Button>().onClick, slotsFull, "OpenNotification");
-            Wired("Continue", t, reward, "OnContinueButton");
+            Wired("Continue", reward.transform, reward, "OnContinueButton");
         }
     }
 }

@@ -122,7 +122,7 @@ namespace Tests
 
             Engine.Tap("Canvas/PodiumScreen/Continue");
             Assert.Equal("RewardScene", Manager.GetCurrentSceneName);
-            Assert.Equal("50", Text("Canvas/RewardPopUp/Gold"));
+            Assert.Equal("50", Text("Canvas/RewardPopUp/Panel/Gold"));
 
             Engine.Tap("Canvas/RewardPopUp/Continue");
             Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 2f));
@@ -153,7 +153,7 @@ namespace Tests
         public void APrestigeRiseIntoTheNextDivisionShowsTheNewDivisionTheUnlockedArenaAndItsDropsAfterTheReward()
         {
             ToReward(0, "", 260, 30);
-            Assert.Equal("230", Text("Canvas/RewardPopUp/Fans"));
+            Assert.Equal("230", Text("Canvas/RewardPopUp/Panel/Fans"));
 
             Engine.Tap("Canvas/RewardPopUp/Continue");
             Assert.Equal("NewDivisionScene", Manager.GetCurrentSceneName);
@@ -174,7 +174,10 @@ namespace Tests
         public void APrestigeFallIntoTheDivisionBelowShowsTheDivisionDownAfterTheReward()
         {
             ToReward(0, "", 240, -20);
-            Assert.Equal("260", Text("Canvas/RewardPopUp/Fans"));
+            Assert.Equal("260", Text("Canvas/RewardPopUp/Panel/Fans"));
+            Assert.Equal("20", Text("Canvas/RewardPopUp/Panel/FanSubtract/Text"));
+            Assert.Null(GameObject.Find("Canvas/RewardPopUp/Panel/FanAdd"));
+            Assert.Null(GameObject.Find("Canvas/RewardPopUp/Panel/RewardChest"));
             Engine.Tap("Canvas/RewardPopUp/Continue");
             var popup = Object.FindObjectOfType<NewDivisionPopup>();
             Assert.Equal("DIVISION DOWN", popup.DivisionText.text);
@@ -187,8 +190,8 @@ namespace Tests
         public void AWonChestShowsOnTheRewardScreenAndJoinsThePlayersChests()
         {
             ToReward(0, SilverChest, 80, 80);
-            Assert.Equal("chest_silver", GameObject.Find("Canvas/RewardPopUp/RewardChest/Chest").GetComponent<Image>().sprite.name);
-            Assert.False(GameObject.Find("Canvas/RewardPopUp/FullChest").GetComponent<UIElement>().isVisible);
+            Assert.Equal("chest_silver", GameObject.Find("Canvas/RewardPopUp/Panel/RewardChest/Chest").GetComponent<Image>().sprite.name);
+            Assert.False(GameObject.Find("Canvas/RewardPopUp/Panel/FullChest").GetComponent<UIElement>().isVisible);
             Assert.Equal("ChestSilver", PlayerCloud.GetChest(0).chestTier);
         }
     }

@@ -39,7 +39,7 @@ namespace Tests
             FrameTests.ToReward(1, "{\"id\":-1,\"chestTier\":\"" + tier + "\"}", 80, 80);
             Listen();
             Assert.Equal(tier, OverflowChestManager.ItemId);
-            Engine.Tap("Canvas/RewardPopUp/FullChest/SlotsFull");
+            Engine.Tap("Canvas/RewardPopUp/Panel/FullChest/SlotsFull");
             Engine.Run(0.2f);
         }
 
