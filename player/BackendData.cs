@@ -1,4 +1,4 @@
-// Hands the backend stand-in the game's server data from backend/: each file answers the LogEvent of its name; the script messages in backend/messages/ (named by their extCode) are pushed when the player's bundle is sent after login.
+// Hands the backend stand-in the game's server data from backend/: each file answers the LogEvent of its name; the player's bundle is the player's record (PlayerRecord); the script messages in backend/messages/ (named by their extCode) are pushed when the player's bundle is sent after login.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,7 +20,9 @@ namespace Player
                 var json = File.ReadAllText(file);
                 Backend.Handle("LogEventRequest", key, request => Answer(key, json));
             }
+            PlayerRecord.Clear();
             StoreBackend.Hand();
+            MountBackend.Hand();
             LeagueBackend.Hand();
             ChestBackend.Hand();
             var videos = File.ReadAllText(Path.Combine(Folder, "everyplay", "search.json"));
@@ -33,15 +35,17 @@ namespace Player
             var data = (Dictionary<string, object>)GSJson.From(json);
             if (key == "retrieve_player_bundle")
             {
-                var bundle = (Dictionary<string, object>)data["bundle"];
-                bundle["_id"] = Backend.PlayerId;
+                var bundle = PlayerRecord.Bundle;
+                if (!string.IsNullOrEmpty(Backend.DisplayName)) PlayerRecord.Dict(bundle, "infoItem")["name"] = Backend.DisplayName;
+                data["bundle"] = bundle;
                 PushWallets(bundle);
-                ChestBackend.WithBundle(bundle);
                 StoreBackend.PushWithBundle(bundle);
                 foreach (var file in Directory.GetFiles(Path.Combine(Folder, "messages"), "*.json"))
                 {
                     Backend.SendScriptMessage(Path.GetFileNameWithoutExtension(file), new GSData((Dictionary<string, object>)GSJson.From(LeagueBackend.WithPlayer(File.ReadAllText(file)))));
                 }
+                ChestBackend.PushChests("fanMail");
+                ChestBackend.PushChests("battleChest");
             }
             return new GSData(data);
         }

@@ -1,7 +1,6 @@
-// The server's chest clocks: a chest unlocked now opens after its tier's hours; the player's unlocking chest opens two hours after login.
+// The server's chests on the player's record: a chest unlocked now opens after its tier's hours; a chest opened (when ready, or paid with gems) leaves its slot and gives its tier's rewards (backend/chests/rewards.json); a running chest on the bundle file opens two hours after the first login.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using GameSparks.Core;
 using GameSparksStandIn;
 
@@ -15,20 +14,83 @@ namespace Player
 
         public static void Hand()
         {
-            var json = File.ReadAllText(Path.Combine(BackendData.Folder, "unlockChest.json"));
             Backend.Handle("LogEventRequest", "unlockChest", request =>
             {
-                var data = (Dictionary<string, object>)GSJson.From(json);
-                data["openDateTime"] = Now + Hours[request.GetString("chestTier")] * 3600000L;
-                return new GSData(data);
+                var chest = Chest("battleChest", request.GetInt("index").Value);
+                chest["openDateTime"] = Now + Hours[request.GetString("chestTier")] * 3600000L;
+                PushChests("battleChest");
+                return PlayerRecord.Answer(new Dictionary<string, object> { { "success", true }, { "openDateTime", chest["openDateTime"] } });
+            });
+            Backend.Handle("LogEventRequest", "payToOpenChest", request =>
+            {
+                var type = request.GetString("chestType");
+                var index = request.GetInt("index").Value;
+                var price = Price(Chest(type, index));
+                var gems = PlayerRecord.Long(PlayerRecord.Wallet, "gems");
+                if (gems < price) return PlayerRecord.Answer(new Dictionary<string, object> { { "status", "NOT_ENOUGH_GEMS" }, { "gem_balance", gems } });
+                PlayerRecord.Wallet["gems"] = gems - price;
+                var rewards = Open(type, index);
+                return PlayerRecord.Answer(new Dictionary<string, object> { { "status", "success" }, { "gem_balance", gems - price }, { "rewards", rewards } });
+            });
+            Backend.Handle("LogEventRequest", "open_chest", request =>
+            {
+                var type = request.GetString("chestType");
+                var index = request.GetInt("index").Value;
+                var opens = PlayerRecord.Long(Chest(type, index), "openDateTime");
+                if (type == "battleChest" && (opens == -1 || opens > Now)) return Backend.Error("open_chest", "CHEST_NOT_READY");
+                return PlayerRecord.Answer(new Dictionary<string, object> { { "rewards", Open(type, index) } });
             });
         }
 
+        static Dictionary<string, object> Chest(string type, int index)
+        {
+            return (Dictionary<string, object>)((List<object>)PlayerRecord.Bundle[type])[index];
+        }
+
+        /// <summary>The gems to open a chest now, as BattleChest shows them: a running chest one gem for each 15 minutes left, a locked one its hours times 4.</summary>
+        public static long Price(Dictionary<string, object> chest)
+        {
+            var opens = PlayerRecord.Long(chest, "openDateTime");
+            if (opens == -1) return Hours[(string)chest["chestTier"]] * 4;
+            return Math.Max(0L, (long)Math.Ceiling((opens - Now) / 60000d / 15));
+        }
+
+        /// <summary>Takes the chest from its slot (a battle chest leaves an empty slot, a fan-mail chest leaves the list and restarts the free chest clock) and adds its tier's rewards.</summary>
+        static List<object> Open(string type, int index)
+        {
+            var chests = (List<object>)PlayerRecord.Bundle[type];
+            var tier = (string)Chest(type, index)["chestTier"];
+            if (type == "fanMail")
+            {
+                chests.RemoveAt(index);
+                PlayerRecord.Bundle["lastFanMail"] = Now;
+            }
+            else chests[index] = new Dictionary<string, object> { { "id", -1L }, { "createdAt", 1L }, { "isOpened", true }, { "chestTier", "empty" }, { "openDateTime", -1L }, { "dropCount", 0L }, { "chestDivision", 0L }, { "timesAdvanced", 0L } };
+            PushChests(type);
+            var rewards = Rewards(tier);
+            PlayerRecord.AddRewards(rewards);
+            return rewards;
+        }
+
+        public static List<object> Rewards(string tier)
+        {
+            return (List<object>)PlayerRecord.Read("chests/rewards")[tier];
+        }
+
+        /// <summary>The chest group as the record holds it: the fan-mail chests with the last free chest's time, or the battle chests.</summary>
+        public static void PushChests(string type)
+        {
+            var group = new Dictionary<string, object> { { "chestGroup", type }, { "chests", PlayerRecord.Bundle[type] } };
+            if (type == "fanMail") group["lastFreeChestTimeUTC"] = PlayerRecord.Bundle["lastFanMail"];
+            Backend.SendScriptMessage(type == "fanMail" ? "UPDATE_FREE_CHESTS" : "CHESTGROUP_UPDATE", new GSData(group));
+        }
+
+        /// <summary>At the first login: chest times still to come on the bundle file start two hours from now.</summary>
         public static void WithBundle(Dictionary<string, object> bundle)
         {
             foreach (Dictionary<string, object> chest in (List<object>)bundle["battleChest"])
             {
-                if (Convert.ToInt64(chest["openDateTime"]) > 0) chest["openDateTime"] = Now + 2 * 3600000L;
+                if (Convert.ToInt64(chest["openDateTime"]) > Now) chest["openDateTime"] = Now + 2 * 3600000L;
             }
         }
     }

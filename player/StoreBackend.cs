@@ -1,4 +1,4 @@
-// The server's store: the listing (backend/store/basic.json) pushed as data_update_store with the player's bundle and on store_retrieve_listing; gem purchases against the player's wallet, potions and chests answered with their rewards; the Google Play receipt check adds the bundle's gems.
+// The server's store: the listing (backend/store/basic.json) pushed as data_update_store with the player's bundle and on store_retrieve_listing; gem purchases against the wallet of the player's record, a potion giving the consumable it names (item_type), a chest its tier's rewards; the Google Play receipt check adds the bundle's gems.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,7 +10,7 @@ namespace Player
 {
     public static class StoreBackend
     {
-        static Dictionary<string, object> wallet = new Dictionary<string, object> { { "gems", 0L }, { "gold", 0L } };
+        static Dictionary<string, object> wallet { get { return PlayerRecord.Wallet; } }
 
         static string Listing { get { return File.ReadAllText(Path.Combine(BackendData.Folder, "store", "basic.json")); } }
 
@@ -25,10 +25,9 @@ namespace Player
             Backend.Handle("GooglePlayBuyGoodsRequest", null, GooglePurchase);
         }
 
-        /// <summary>With the bundle: the store listing, and the wallet the purchases count from.</summary>
+        /// <summary>With the bundle: the store listing.</summary>
         public static void PushWithBundle(Dictionary<string, object> bundle)
         {
-            wallet = new Dictionary<string, object>((Dictionary<string, object>)bundle["wallet"]);
             PushListing();
         }
 
@@ -45,7 +44,7 @@ namespace Player
 
         static long Balance(string key) { return Convert.ToInt64(wallet[key]); }
 
-        /// <summary>A purchase with gems: gold packs add gold, potions and chests are taken for the gems.</summary>
+        /// <summary>A purchase with gems: gold packs add gold (the answer's purchased_value is the new gold balance), potions and chests add their rewards.</summary>
         static GSData Purchase(GSData request)
         {
             var item = Item(request.GetString("item_id"));
@@ -58,24 +57,26 @@ namespace Player
             }
             long value = Convert.ToInt64(item["value"]);
             if ((string)item["category"] == "gold") wallet["gold"] = Balance("gold") + value;
-            Backend.SendScriptMessage("data_update_currencywallet", new GSData(new Dictionary<string, object>(wallet)));
-            return Answer("SUCCESS", Balance("gems"), value, Rewards(item));
+            var rewards = Rewards(item);
+            PlayerRecord.AddRewards(rewards);
+            return Answer("SUCCESS", Balance("gems"), (string)item["category"] == "gold" ? Balance("gold") : value, rewards);
         }
 
-        /// <summary>What a bought potion or chest holds: the potion itself; a chest's gold and mount XP.</summary>
+        /// <summary>What a bought potion or chest holds: the consumable the potion names; the chest tier's rewards.</summary>
         static List<object> Rewards(Dictionary<string, object> item)
         {
             switch ((string)item["category"])
             {
-                case "potion": return new List<object> { Reward("ConsumableBattleItem", (string)item["image"], Convert.ToInt64(item["value"])) };
-                case "chest": return new List<object> { Reward("Currency", "Gold", 50), Reward("MountXP", "Bear", 5) };
+                case "potion": return new List<object> { Reward("ConsumableBattleItem", (string)item["item_type"], Convert.ToInt64(item["value"])) };
+                case "chest":
+                case "overflow_chest": return ChestBackend.Rewards((string)item["image"]);
                 default: return new List<object>();
             }
         }
 
         static Dictionary<string, object> Reward(string category, string itemId, long amount)
         {
-            return new Dictionary<string, object> { { "category", category }, { "itemId", itemId }, { "amount", amount } };
+            return new Dictionary<string, object> { { "category", category }, { "itemId", itemId }, { "amount", amount }, { "dropCount", amount }, { "image", itemId } };
         }
 
         static GSData Answer(string status, long balance, long value, List<object> rewards = null)
@@ -95,7 +96,7 @@ namespace Player
             var item = Item((string)signed["productId"]);
             if (item == null || string.IsNullOrEmpty(request.GetString("signature"))) return new GSData(new Dictionary<string, object> { { "status", "FAILED_PURCHASE" }, { "gem_balance", Balance("gems") } });
             wallet["gems"] = Balance("gems") + Convert.ToInt64(item["value"]);
-            Backend.SendScriptMessage("data_update_currencywallet", new GSData(new Dictionary<string, object>(wallet)));
+            PlayerRecord.PushWallet();
             return new GSData(new Dictionary<string, object> { { "status", "SUCCESS" }, { "gem_balance", Balance("gems") }, { "meta_version", "1.0.0" }, { "client_version", "1.0.0" } });
         }
     }

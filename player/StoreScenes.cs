@@ -129,7 +129,7 @@ namespace Player
             var icons = ScriptableObject.CreateInstance<IconResource>();
             icons.packageID = "store";
             icons.iconResourceList = new List<IconResource.Item>();
-            foreach (var id in new[] { "gold_pack_01", "gold_pack_02", "gold_pack_03", "gem_pack_01", "gem_pack_02", "ChestSilver", "ChestGold", "potion_heal", "potion_speed" })
+            foreach (var id in new[] { "gold_pack_01", "gold_pack_02", "gold_pack_03", "gem_pack_01", "gem_pack_02", "ChestSilver", "ChestGold", "potion_damage", "potion_speed" })
             {
                 icons.iconResourceList.Add(new IconResource.Item { type = id, name = id, image = Art(id), alternateSprite = Art(id) });
             }

@@ -54,7 +54,7 @@ namespace Tests
             var text = log.ToString();
             Assert.Contains("[CoolaData] setup user " + Backend.PlayerId, text);
             var first = Analytics("screen_first").Single().GetGSData("data");
-            Assert.Equal("Bear,Boar,Wolf", first.GetString("mount_id"));
+            Assert.Equal("Bear,Boar,Wolf,Scorpion", first.GetString("mount_id"));
             Assert.Equal("500", first.GetString("gold_balance"));
             Assert.Single(Analytics("install"));
             Assert.Contains("[CoolaData] install {\"player_id\":\"" + Backend.PlayerId + "\",\"revision\":\"1.0\",\"bundleId\":\"com.ga.game\",\"test\":2.0}", text);

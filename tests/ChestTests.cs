@@ -201,6 +201,7 @@ namespace Tests
         {
             Menu();
             PlayerCloud.removeChest(1);
+            PlayerCloud.removeChest(2);
             Notification.Post("CHEST_CLAIM", "ChestGold", new PopupChestUnlock.ChestRewardItem[0], "locked");
             var posted = Posted("CHEST_OPEN", "CHEST_START_TIMER");
             Open("Canvas/BattleChests/Slot0");
@@ -216,7 +217,7 @@ namespace Tests
         }
 
         [Fact]
-        public void PayingGemsOpensTheChestAndShowsTheRevealButNotWithTooFewGems()
+        public void PayingGemsAfterBuyingGoldOpensTheChestLeavingTheRecordsGemsButNotWithTooFewGems()
         {
             Menu();
             var posted = Posted("CHEST_CLAIM");
@@ -227,26 +228,47 @@ namespace Tests
             Assert.Null(Sent("payToOpenChest"));
 
             GA.Modules.Currency.CurrencyWalletModule.SetCurrency(CurrencyType.Gems, 50);
+            Engine.Tap("Canvas/Store/Scroll/Content/gold/PurchaseItem(Clone)");
+            Engine.Run(0.5f);
             Engine.Tap(Mini + "/Price/PayGems");
             Assert.True(Engine.RunUntil(() => GameObject.Find(Reveal) != null, 2f));
+            Engine.Step();
             Assert.Equal("ChestGold", Sent("payToOpenChest").GetString("chestTier"));
-            Assert.Equal(38, PlayerCloud.GetWalletDict()["gems"]);
+            Assert.Equal(50 - 10 - 8 + 4, PlayerCloud.GetCurrency(CurrencyType.Gems));
+            Assert.Equal(100 + 120, PlayerCloud.GetCurrency(CurrencyType.Gold) - 500);
             Assert.Equal("empty", BattleChestData(1)["chestTier"]);
             Assert.Equal(new[] { "CHEST_CLAIM" }, posted);
         }
 
         [Fact]
-        public void AReadyChestOpensWithOpenChestAndTheReveal()
+        public void TheServerRefusesToOpenAChestForTooFewGemsOrBeforeItIsReady()
         {
             Menu();
-            BattleChestData(1)["openDateTime"] = NowMs(-1);
-            Notification.Post("CHEST_UPDATED", 1);
-            Engine.Step();
-            Open("Canvas/BattleChests/Slot1");
+            string status = null, error = null;
+            new GameSparks.Api.Requests.LogEventRequest().SetEventKey("store_purchase_item").SetEventAttribute("item_id", "gold_pack_02").Send(r => { });
+            new GameSparks.Api.Requests.LogEventRequest().SetEventKey("payToOpenChest").SetEventAttribute("index", 0).SetEventAttribute("chestType", "battleChest")
+                .Send(r => status = r.ScriptData.GetString("status") + " " + r.ScriptData.GetInt("gem_balance"));
+            new GameSparks.Api.Requests.LogEventRequest().SetEventKey("open_chest").SetEventAttribute("index", 1).SetEventAttribute("chestType", "battleChest")
+                .Send(r => error = r.Errors.JSON);
+            Engine.Run(0.5f);
+            Assert.Equal("NOT_ENOUGH_GEMS 5", status);
+            Assert.Contains("CHEST_NOT_READY", error);
+            Assert.Equal(5, PlayerCloud.GetCurrency(CurrencyType.Gems));
+        }
+
+        [Fact]
+        public void AReadyChestOpensWithOpenChestAndTheRevealAndLeavesItsSlotEmpty()
+        {
+            Menu();
+            Open("Canvas/BattleChests/Slot2");
             Engine.Tap(Mini + "/Open/OpenChest");
             Assert.True(Engine.RunUntil(() => GameObject.Find(Reveal) != null, 2f));
+            Engine.Step();
             Assert.Equal("battleChest", Sent("open_chest").GetString("chestType"));
-            Assert.Equal(1, Sent("open_chest").GetInt("index"));
+            Assert.Equal(2, Sent("open_chest").GetInt("index"));
+            Assert.Equal("empty", BattleChestData(2)["chestTier"]);
+            Assert.Equal("empty", UnityEngine.Object.FindObjectOfType<ChestModule>().GetChestGroup("battleChest")[2].chestTier);
+            Assert.Equal(500 + 60, PlayerCloud.GetCurrency(CurrencyType.Gold));
         }
 
         [Fact]
@@ -265,17 +287,24 @@ namespace Tests
         public void TheFreeChestShowsItsCountOpensAsFanMailAndCountsDownWhenEmpty()
         {
             Menu();
-            Assert.Equal("1/4", Text("Canvas/FreeChest/Chest/Count"));
+            Assert.Equal("2/4", Text("Canvas/FreeChest/Chest/Count"));
             Engine.Tap("Canvas/FreeChest");
             Engine.Run(0.2f);
             Engine.Tap("PopupFreeChest(Clone)/PopupFreeChest/Open");
             Assert.True(Engine.RunUntil(() => GameObject.Find(Reveal) != null, 2f));
+            Engine.Step();
             Assert.Equal("fanMail", Sent("open_chest").GetString("chestType"));
+            Assert.Equal(1, Sent("open_chest").GetInt("index"));
+            Assert.Single(UnityEngine.Object.FindObjectOfType<ChestModule>().GetChestGroup("fanMail"));
+            Assert.Equal("1/4", Text("Canvas/FreeChest/Chest/Count"));
+
+            GameObject.Find(Reveal).GetComponent<UIElement>().Hide(false);
+            Engine.Tap("Canvas/FreeChest");
+            Engine.Run(0.2f);
+            Engine.Tap("PopupFreeChest(Clone)/PopupFreeChest/Open");
+            Engine.Run(1.2f);
             Assert.Equal(0, Sent("open_chest").GetInt("index"));
             Assert.True(GameObject.Find("Canvas/FreeChest/ChestGrey").activeSelf);
-
-            Backend.SendScriptMessage("UPDATE_FREE_CHESTS", Data("{\"lastFreeChestTimeUTC\":" + NowMs(0) + ",\"chestGroup\":\"fanMail\",\"chests\":[]}"));
-            Engine.Run(1.2f);
             Assert.StartsWith("0:01:1", Text("Canvas/FreeChest/Timer"));
         }
 
@@ -283,13 +312,13 @@ namespace Tests
         public void TheOlderFanMailChestOpensAsFanMail()
         {
             Menu();
-            Assert.Equal("1/4", Text("Canvas/FanMailChest/Count"));
+            Assert.Equal("2/4", Text("Canvas/FanMailChest/Count"));
             Engine.Tap("Canvas/FanMailChest");
             Engine.Run(0.2f);
             Engine.Tap("PopupFanMailChestUnlock(Clone)/PopupFanMailChestUnlock/Unlock/OpenChest");
             Assert.True(Engine.RunUntil(() => GameObject.Find(Reveal) != null, 2f));
             Assert.Equal("fanMail", Sent("open_chest").GetString("chestType"));
-            Assert.Equal("empty", ((Dictionary<string, object>)PlayerCloud.GetFanMailChestArray()[0])["chestTier"]);
+            Assert.Equal("empty", ((Dictionary<string, object>)PlayerCloud.GetFanMailChestArray()[Sent("open_chest").GetInt("index").Value])["chestTier"]);
         }
 
         [Fact]

@@ -85,12 +85,14 @@ namespace Tests
             }
 
             var player = Backend.PlayerId;
+            GSAccount.SetDisplayName("Rider");
             Engine.LoadScene("SplashLogin");
             posted.Clear();
             Listen("CONNECT_LOGINSUCCESS", "INSTALL");
             Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 20f));
             Assert.Equal(new[] { "CONNECT_LOGINSUCCESS" }, posted);
             Assert.Equal(player, Backend.PlayerId);
+            Assert.Equal("Rider", GA.PlayerCloud.GetInfo().name);
         }
 
         [Fact]

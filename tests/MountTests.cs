@@ -60,25 +60,37 @@ namespace Tests
             Assert.Equal("??", Text("Canvas/Collection/MountDetails/Stats/Hp/Value"));
         }
 
+        static string[] Upgrades() { return Backend.Requests.Where(r => r.GetString("eventKey") == "mountLevelUp_test").Select(r => r.GetString("mount")).ToArray(); }
+
         [Fact]
-        public void UpgradeSendsLevelUpAndShowsGrowth()
+        public void TwoUpgradesGiveEachMountItsNextLevelAndTakeEachCostAndATooDearOneOpensNotEnoughGold()
         {
             OpenCollection();
-            var sent = new List<string>();
-            Backend.Handle("LogEventRequest", "mountLevelUp_test", request =>
-            {
-                sent.Add(request.GetString("mount"));
-                return new GSData((Dictionary<string, object>)GSJson.From(System.IO.File.ReadAllText(System.IO.Path.Combine(BackendData.Folder, "mountLevelUp_test.json"))));
-            });
             Engine.Tap("Canvas/Collection/MountDetails/Upgrade/UpgradeButton");
             Engine.Run(1f);
-            Assert.Equal(new[] { "Bear" }, sent);
             Assert.Contains("UPGRADE", posted);
             Assert.Contains("UPDATE_ITEM", posted);
-            Assert.Contains("CURRENCY_CHANGE", posted);
             var rows = Object.FindObjectsOfType<MountStatsData>().Where(r => r.gameObject.activeInHierarchy).ToList();
             Assert.Contains(rows, r => r.statRating.text == "100" && r.statXPAdd.text == "+10");
             Assert.Equal(".Lvl 3", Text("Canvas/Collection/MountDetails/Level"));
+            Assert.Equal("110", Text("Canvas/Collection/MountDetails/Stats/Hp/Value"));
+            Assert.Equal(500 - 20, GA.PlayerCloud.GetCurrency(CurrencyType.Gold));
+
+            Engine.Tap(Slot(3));
+            Engine.Step();
+            Engine.Tap("Canvas/Collection/MountDetails/Upgrade/UpgradeButton");
+            Engine.Run(1f);
+            Assert.Equal(".Lvl 2", Text("Canvas/Collection/MountDetails/Level"));
+            Assert.Equal(500 - 20 - 50, GA.PlayerCloud.GetCurrency(CurrencyType.Gold));
+            Assert.Equal("3", Slot(0).transform.Find("Level").GetComponent<Text>().text);
+
+            Engine.Tap(Slot(2));
+            Engine.Step();
+            Assert.Equal("1000", Text("Canvas/Collection/MountDetails/Upgrade/Gold"));
+            Engine.Tap("Canvas/Collection/MountDetails/Upgrade/UpgradeButton");
+            Engine.Run(0.5f);
+            Assert.NotNull(GameObject.Find("PopupNotEnoughGold(Clone)"));
+            Assert.Equal(new[] { "Bear", "Scorpion" }, Upgrades());
         }
 
         [Fact]
@@ -95,14 +107,18 @@ namespace Tests
         }
 
         [Fact]
-        public void UpgradeBackendErrorPostsGameSparksError()
+        public void TheServerRefusesAnUpgradeShortOfGoldWithAnError()
         {
             OpenCollection();
-            Backend.Handle("LogEventRequest", "mountLevelUp_test", request => Backend.Error("mountLevelUp_test", "script failed"));
+            Engine.Tap(Slot(2));
+            Engine.Step();
+            GA.Modules.Currency.CurrencyWalletModule.SetCurrency(CurrencyType.Gold, 5000);
             Engine.Tap("Canvas/Collection/MountDetails/Upgrade/UpgradeButton");
             Engine.Run(1f);
+            Assert.Equal(new[] { "Wolf" }, Upgrades());
             Assert.Contains("GAMESPARKS_ERROR", posted);
             Assert.DoesNotContain("UPGRADE", posted);
+            Assert.Equal(".Lvl 1", Text("Canvas/Collection/MountDetails/Level"));
         }
 
         [Fact]
@@ -120,6 +136,7 @@ namespace Tests
             Engine.Run(0.5f);
             Assert.Equal("Speed Potion", Text("Canvas/Collection/MountDetails/PotionDetails/Name"));
             Assert.Contains(Backend.Requests, r => r.GetString("eventKey") == "battle_consumable_equip");
+            Assert.Contains("speed_potion", GSJson.To(PlayerRecord.Container("Bear")));
         }
 
         [Fact]

@@ -100,27 +100,30 @@ namespace Tests
         }
 
         [Fact]
-        public void BuyingAPotionRevealsItsRewardsAndClosesThePleaseWait()
+        public void BuyingAPotionRevealsTheConsumableToItsEndAndAddsIt()
         {
             ToMainMenu();
-            BareReveal();
             object[] claim = null;
             Notification.AddListener("CHEST_CLAIM", info => claim = new[] { info.Get<object>(0), info.Get<object>(1), info.Get<object>(2) });
             Engine.Tap(Tile("potion", 0).gameObject);
             Assert.True(Shown("PopupWait(Clone)"));
             Engine.Run(0.5f);
-            Assert.Equal("potion_heal", Assert.Single(Sent("LogEventRequest", "store_purchase_item")).GetString("item_id"));
-            var bundle = Revealed();
-            Assert.Equal("potion_heal", bundle.chestName);
-            var reward = Assert.Single(bundle.rewardList);
-            Assert.Equal(("ConsumableBattleItem", "potion_heal", 1), (reward.category, reward.itemId, reward.amount));
-            Assert.Equal("potion_heal", claim[0]);
-            var claimed = Assert.Single((PopupChestUnlock.ChestRewardItem[])claim[1]);
-            Assert.Equal(("ConsumableBattleItem", "potion_heal", 1), (claimed.category, claimed.itemId, claimed.amount));
+            Assert.Equal("potion_damage", Assert.Single(Sent("LogEventRequest", "store_purchase_item")).GetString("item_id"));
+            var reward = Assert.Single(Revealed().rewardList);
+            Assert.Equal(("ConsumableBattleItem", "damage_potion", 1, 1), (reward.category, reward.itemId, reward.amount, reward.dropCount));
+            Assert.Equal("potion_damage", claim[0]);
             Assert.Equal("shop", claim[2]);
             Assert.Contains("STORE_PURCHASE_ITEM", posted);
             Assert.Contains(changes, c => c.type == CurrencyType.Gems && c.value == 45);
             Assert.False(Shown("PopupWait(Clone)"));
+            Assert.Equal(1, Prirofen.Gamesparks.Modules.Inventory.ConsumableModule.GetBattleConsumableItem(2).Value);
+
+            const string reveal = "PopupChestUnlock(Clone)/PopupChestUnlock";
+            Engine.Tap(reveal + "/Next");
+            Assert.Equal("DAMAGE POTION", GameObject.Find(reveal + "/Card/Type").GetComponent<Text>().text);
+            Engine.Run(2.6f);
+            Engine.Tap(reveal + "/Next");
+            Assert.False(Shown(reveal));
         }
 
         [Fact]

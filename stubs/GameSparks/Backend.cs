@@ -35,6 +35,9 @@ namespace GameSparksStandIn
         /// <summary>The player of the current session (set by authentication), or null.</summary>
         public static string PlayerId { get; private set; }
 
+        /// <summary>The display name of the current session's player: given at its creation, or by its device's latest login.</summary>
+        public static string DisplayName { get; private set; }
+
         /// <summary>The requests received, oldest first, as the backend read them.</summary>
         public static IReadOnlyList<GSData> Requests { get { return requests; } }
 
@@ -82,6 +85,7 @@ namespace GameSparksStandIn
             tokens = 0;
             Offline = false;
             PlayerId = null;
+            DisplayName = null;
         }
 
         internal static void EndSession() { PlayerId = null; }
@@ -124,6 +128,7 @@ namespace GameSparksStandIn
                     if (string.IsNullOrEmpty(deviceId)) return Error("deviceId", "REQUIRED");
                     isNew = !devices.TryGetValue(deviceId, out player);
                     if (isNew) player = devices[deviceId] = NewPlayer(request.GetString("displayName"));
+                    else if (!string.IsNullOrEmpty(request.GetString("displayName"))) player.displayName = request.GetString("displayName");
                     break;
                 case "RegistrationRequest":
                     if (string.IsNullOrEmpty(userName)) return Error("userName", "REQUIRED");
@@ -140,6 +145,7 @@ namespace GameSparksStandIn
                     return null;
             }
             PlayerId = player.id;
+            DisplayName = player.displayName;
             return new GSData(new Dictionary<string, object>
             {
                 { "userId", player.id },
