@@ -31,13 +31,13 @@ namespace Player
             scorpion.transform.SetParent(mounts, true);
             deferred.Dispose();
 
-            var fireGenerator = new GameObject("FireGenerator", typeof(FireGenerator));
-            fireGenerator.transform.position = new Vector3(-30, 0, -30);
-            Set(fireGenerator.GetComponent<FireGenerator>(), "fireZone", FireZone());
-            Set(fireGenerator.GetComponent<FireGenerator>(), "fireDistance", 2f);
-            Set(fireGenerator.GetComponent<FireGenerator>(), "stepDistance", 1f);
+            var fireGenerator = mounts.Find("Tut_Player_Dragon").gameObject.AddComponent<FireGenerator>();
+            Set(fireGenerator, "fireZone", FireZone());
+            Set(fireGenerator, "fireDistance", -2f);
+            Set(fireGenerator, "stepDistance", 1f);
 
             var heal = new GameObject("HealZone", typeof(SphereCollider), typeof(Zone));
+            heal.layer = 2;
             heal.transform.position = new Vector3(-30, 0, 30);
             heal.GetComponent<SphereCollider>().isTrigger = true;
             heal.GetComponent<SphereCollider>().radius = 3f;
@@ -51,22 +51,7 @@ namespace Player
             Ui("Arrow", arrow.transform, typeof(Image));
             new GameObject("ArrowModelOffset", typeof(MeshRenderer)).transform.SetParent(radar.transform, false);
 
-            var canvas = GameObject.Find("Canvas").transform;
-            canvas.Find("Joystick").gameObject.AddComponent<JoystickAdjuster>();
-            var settings = Ui("Settings", canvas);
-            var joystick = Button("ToggleJoystick", settings.transform, null);
-            var toggleJoystick = joystick.gameObject.AddComponent<ToggleJoystick>();
-            toggleJoystick.onLabel = Label("Text", joystick.transform, "");
-            joystick.onClick.AddListener(toggleJoystick.OnClick);
-            var hand = Button("ToggleHand", settings.transform, null);
-            var toggleHand = hand.gameObject.AddComponent<ToggleHand>();
-            toggleHand.onLabel = Label("Text", hand.transform, "");
-            toggleHand.playerPrefKey = "hand";
-            toggleHand.defaultValue = "right";
-            toggleHand.swapList = new Sprite[0];
-            toggleHand.states.Add(new IToggleButton.ToggleButtonState { value = "right" });
-            toggleHand.states.Add(new IToggleButton.ToggleButtonState { value = "left", spriteIndex = 1 });
-            hand.onClick.AddListener(toggleHand.Toggle);
+            GameObject.Find("Canvas").transform.Find("Joystick").gameObject.AddComponent<JoystickAdjuster>();
         }
 
         /// <summary>A mount of another player seen in the arena: a bot-driven mount with its network components, not the local player's.</summary>

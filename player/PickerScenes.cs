@@ -1,4 +1,4 @@
-// The offline arena's mount picker: the battle UI manager, the mount icons, the MountSelection panel with the trainer boar's slot, and the FSM part that opens it after the player's mount dies and respawns the picked mount.
+// The offline arena's mount picker: the battle UI manager, the mount icons, the MountSelection panel with the trainer boar's slot, and the tutorial FSM's states that open it after the player's mount dies and respawn the picked mount.
 using System;
 using DoozyUI;
 using GA;
@@ -28,7 +28,9 @@ namespace Player
             element.elementName = "MountSelection";
             element.startHidden = true;
             Set(ui, "UiElement", element);
-            ui.slots = new MountSelectSlot[0];
+            var mounts = PlayerCloud.GetMountsDictionary();
+            ui.slots = new MountSelectSlot[mounts == null ? 0 : mounts.Count];
+            for (var i = 0; i < ui.slots.Length; i++) ui.slots[i] = MountSlot("Slot" + i, panel.transform, -1, null);
             ui.TipText = Label("Tip", panel.transform, "");
             tutorial.tipText = ui.TipText;
             ui.chosenMountImage = Ui("ChosenMount", panel.transform, typeof(Image)).GetComponent<Image>();
@@ -42,23 +44,21 @@ namespace Player
 
             var slot = MountSlot("Slot_Boar", panel.transform, 1, icons.mountIcons[(int)GA.Db.MountType.Boar]);
             tutorial.playerFirstMount = GameObject.Find("Tut_Player_Boar0").GetComponent<MountManager>();
-            var mounts = GameObject.Find("Mounts").transform;
-            tutorial.playerMountRound2 = mounts.Find("Tut_Player_Dragon").GetComponent<MountManager>();
-            tutorial.playerMountRound3_A = mounts.Find("Tut_Player_Horse").GetComponent<MountManager>();
-            tutorial.playerMountRound3_B = mounts.Find("Tut_Player_Bear").GetComponent<MountManager>();
+            var others = GameObject.Find("Mounts").transform;
+            tutorial.playerMountRound2 = others.Find("Tut_Player_Dragon").GetComponent<MountManager>();
+            tutorial.playerMountRound3_A = others.Find("Tut_Player_Horse").GetComponent<MountManager>();
+            tutorial.playerMountRound3_B = others.Find("Tut_Player_Bear").GetComponent<MountManager>();
             tutorial.mountCooldownTrainer = slot;
 
-            var fsm = new GameObject("MountPicker FSM", typeof(PlayMakerFSM)).GetComponent<PlayMakerFSM>();
-            var f = fsm.Fsm;
-            f.Name = "MountPicker";
-            f.AddState("Battle");
-            f.AddState("MountPanel",
+            var f = GameObject.Find("Tutorial FSM").GetComponent<PlayMakerFSM>().Fsm;
+            f.GetState("TutorialPlayerKilled").Transitions["OpenMountPanel"] = "OpenMountPanel";
+            f.AddState("OpenMountPanel",
                 new CallMethod { behaviour = element, methodName = "Show", parameters = new object[] { false } }
-            ).Transitions["MountChosen"] = "Respawn";
-            f.AddState("Respawn",
+            ).Transitions["MountChosen"] = "MountChosen";
+            f.GetState("OpenMountPanel").Transitions["BattleOver"] = "BattleOver";
+            f.AddState("MountChosen",
                 new CallMethod { behaviour = tutorial, methodName = "RespawnLastDeadMount" }
             ).Transitions["FINISHED"] = "Battle";
-            f.GlobalTransitions["OpenMountPanel"] = "MountPanel";
         }
 
         /// <summary>A tutorial slot of the picker: the mount's icon, level, cooldown fill and button.</summary>

@@ -394,10 +394,10 @@ namespace Player
             tutorial.shoutout = shoutout;
             Ui("Joystick", canvas.transform, typeof(Image), typeof(CnControls.SimpleJoystick));
 
-            Wall("WallNorth", new Vector3(0, 0, 40), new Vector3(80, 4, 2));
-            Wall("WallSouth", new Vector3(0, 0, -40), new Vector3(80, 4, 2));
-            Wall("WallEast", new Vector3(40, 0, 0), new Vector3(2, 4, 80));
-            Wall("WallWest", new Vector3(-40, 0, 0), new Vector3(2, 4, 80));
+            Wall("WallNorth", new Vector3(0, 0, 60), new Vector3(120, 4, 2));
+            Wall("WallSouth", new Vector3(0, 0, -60), new Vector3(120, 4, 2));
+            Wall("WallEast", new Vector3(60, 0, 0), new Vector3(2, 4, 120));
+            Wall("WallWest", new Vector3(-60, 0, 0), new Vector3(2, 4, 120));
 
             Mount("Tut_Player_Boar0", GA.Db.MountType.Boar, typeof(MountBoarAttack), true, 0, new Vector3(0, 0, -10));
             Mount("Tut_Bot_Bear", GA.Db.MountType.Bear, typeof(MountBearAttack), false, 1, new Vector3(0, 0, 10));

@@ -52,12 +52,15 @@ namespace Player
             f.Name = "Tutorial";
             var load = f.AddState("Load Checkpoint", new CallMethod { behaviour = tutorial, methodName = "LoadCheckpoint" });
             load.Transitions["NoSave"] = "Splash";
+            var resume = new[] { "Battle1", "Name Entry", "Rewards 1", "GoToMainMenu", "NextStep", "GoToBattle", "Rewards 2" };
             for (var n = 1; n <= 7; n++)
             {
                 load.Transitions["Save" + n] = "Save " + n;
                 f.AddState("Save " + n,
                     new CallMethod { behaviour = splash.GetComponent<UIElement>(), methodName = "Hide", parameters = new object[] { false } },
-                    new CallMethod { behaviour = black, methodName = "Hide", parameters = new object[] { false } });
+                    new CallMethod { behaviour = black, methodName = "Hide", parameters = new object[] { false } },
+                    new PlayerPrefsSetInt { keys = new[] { "pref_tutorial_checkpoint" }, values = new[] { n } }
+                ).Transitions["FINISHED"] = resume[n - 1];
             }
             f.AddState("Splash",
                 new CallMethod { behaviour = black, methodName = "Hide", parameters = new object[] { false } },
@@ -80,15 +83,45 @@ namespace Player
                 new CallMethod { behaviour = loading.GetComponent<UIElement>(), methodName = "Show", parameters = new object[] { false } },
                 new CallMethod { behaviour = loading, methodName = "BeginLoadingBar", parameters = new object[] { 8f } },
                 new RecordAnalytics { analyticsKey = "02_MatchLoading" }
-            ).Transitions["LoadingComplete"] = "Battle1";
+            ).Transitions["LoadingComplete"] = "Save 1";
             f.AddState("Battle1",
                 new CallMethod { behaviour = loading.GetComponent<UIElement>(), methodName = "Hide", parameters = new object[] { false } },
                 new DisplayDialogueBubble { bubbleText = "move_tip" },
                 new DisplayBattleBottomNote { messageText = "skill_note" },
                 new ActivateUnityUIButton { uiButton = itemButton, activate = true },
                 new CallMethod { behaviour = tutorial, methodName = "StartBattleTimer" },
+                new CallMethod { behaviour = tutorial, methodName = "FireFirstMovement" },
                 new RecordAnalytics { analyticsKey = "03_FirstBattle" }
-            ).Transitions["BattleOver"] = "Name Entry";
+            ).Transitions["FINISHED"] = "Battle";
+            f.AddState("Battle");
+            f.AddState("MovementDone", new CallMethod { behaviour = tutorial, methodName = "SetFirstMountKillable" }).Transitions["FINISHED"] = "Battle";
+            f.AddState("RoastingComplete", new CallMethod { behaviour = tutorial, methodName = "ShowStreakShoutout_DragonRoasting" }).Transitions["FINISHED"] = "Battle";
+            f.AddState("TutorialPlayerKilled", new CallMethod { behaviour = tutorial, methodName = "ShowKilledByShoutout" });
+            foreach (var state in new[] { "Battle", "TutorialPlayerKilled" })
+            {
+                f.GetState(state).Transitions["MovementDone"] = "MovementDone";
+                f.GetState(state).Transitions["RoastingComplete"] = "RoastingComplete";
+                f.GetState(state).Transitions["TutorialPlayerKilled"] = "TutorialPlayerKilled";
+                f.GetState(state).Transitions["BattleOver"] = "BattleOver";
+            }
+
+            var podium = TutorialPodium(canvas);
+            f.AddState("BattleOver",
+                new CallMethod { behaviour = tutorial, methodName = "StopLoopingMountSounds" },
+                new CallMethod { behaviour = tutorial, methodName = "PlayMusicToPodium" },
+                new CallMethod { behaviour = podium, methodName = "Show", parameters = new object[] { false } },
+                new CallMethod { behaviour = tutorial, methodName = "DisplayTutorialScoresToPodium" }
+            ).Transitions["PodiumContinue"] = "PodiumContinue";
+            f.GetState("BattleOver").Transitions["RepeatBattle"] = "RepeatBattle";
+            f.AddState("RepeatBattle",
+                new CallMethod { behaviour = podium, methodName = "Hide", parameters = new object[] { false } },
+                new CallMethod { behaviour = tutorial, methodName = "ResetTutorialScores" }
+            ).Transitions["FINISHED"] = "MatchLoading";
+            f.AddState("PodiumContinue",
+                new CallMethod { behaviour = podium, methodName = "Hide", parameters = new object[] { false } },
+                new CallMethod { behaviour = tutorial, methodName = "PlayMusicToMainMenu" },
+                new CallMethod { behaviour = tutorial, methodName = "AddFakePrestige", parameters = new object[] { 33 } }
+            ).Transitions["FINISHED"] = "Save 2";
             f.AddState("Name Entry",
                 new ChangeDialogueText { showDialogue = false },
                 new CallMethod { behaviour = names, methodName = "Show", parameters = new object[] { false } }
@@ -98,7 +131,84 @@ namespace Player
                 new CallMethod { behaviour = names, methodName = "Hide", parameters = new object[] { false } },
                 new CallMethod { behaviour = dialogue.GetComponent<UIElement>(), methodName = "Show", parameters = new object[] { false } },
                 new CallMethod { behaviour = tutorial, methodName = "SetNameEnteredDialogue" }
-            );
+            ).Transitions["NextDialogue"] = "Save 3";
+
+            var menu = TutorialMenu(canvas, tutorial);
+            Rewards(f, "Rewards 1", "Tutorial_InitializeRewards1", dialogue, "Save 4");
+            f.AddState("GoToMainMenu",
+                new CallMethod { behaviour = menu, methodName = "Show", parameters = new object[] { false } },
+                new FocusRectTransform { target = menu.transform.Find("Upgrade").GetComponent<RectTransform>(), showFocus = true }
+            ).Transitions["UpgradeMount"] = "UpgradeMount";
+            f.AddState("UpgradeMount", new FocusRectTransform { showFocus = false }, new CallMethod { behaviour = tutorial, methodName = "ShowUpgradeNotification" }).Transitions["NextStep"] = "Save 5";
+            var steps = new[] { "NextStep", "ViewActiveAbility", "ViewPassiveAbility", "ItemTabPressed", "PotionPressed" };
+            var buttons = new[] { "Active", "Passive", "Items", "Potion", "Battle" };
+            for (var i = 0; i < steps.Length; i++)
+            {
+                f.AddState(steps[i], new FocusRectTransform { target = menu.transform.Find(buttons[i]).GetComponent<RectTransform>(), showFocus = true })
+                    .Transitions[i + 1 < steps.Length ? steps[i + 1] : "GoToBattle"] = i + 1 < steps.Length ? steps[i + 1] : "Save 6";
+            }
+            f.AddState("GoToBattle",
+                new FocusRectTransform { showFocus = false },
+                new CallMethod { behaviour = menu, methodName = "Hide", parameters = new object[] { false } }
+            ).Transitions["FINISHED"] = "Save 7";
+            Rewards(f, "Rewards 2", "Tutorial_InitializeRewards2", dialogue, "MainMenu");
+            f.AddState("MainMenu",
+                new CallMethod { behaviour = tutorial, methodName = "ForceMainMenuMusic" },
+                new LoadLevel { levelName = "MainMenu" });
+        }
+
+        /// <summary>A reward step: the dialogue closes, the chest reveal opens with the step's rewards, each tap on it goes on (ChestOpenContinue) until it closes (GoToMainMenu).</summary>
+        static void Rewards(Fsm f, string name, string method, DialogueMenuUI dialogue, string next)
+        {
+            var tutorial = TutorialManager.Instance;
+            f.AddState(name,
+                new CallMethod { behaviour = dialogue, methodName = "CloseDialogueWithoutSound" },
+                new CallMethod { behaviour = tutorial, methodName = method }
+            ).Transitions["ChestOpenContinue"] = name + " ChestOpenContinue";
+            f.GetState(name).Transitions["GoToMainMenu"] = next;
+            f.AddState(name + " ChestOpenContinue").Transitions["GoToMainMenu"] = next;
+        }
+
+        /// <summary>The tutorial's podium (GameObject "Podium", Doozy element "PodiumScreen") with its continue button.</summary>
+        static UIElement TutorialPodium(Transform canvas)
+        {
+            var go = Ui("Podium", canvas, typeof(Animator), typeof(PodiumUI));
+            var podium = go.GetComponent<PodiumUI>();
+            podium.PodiumAnimator = go.GetComponent<Animator>();
+            podium.PodiumPanel = Ui("Panel", go.transform);
+            podium.players = new PodiumPosition[0];
+            var button = Button("Continue", go.transform, null);
+            podium.ButtonText = Label("Text", button.transform, "Continue");
+            Engine.Wire(button.onClick, podium, "onClickedContinueButton");
+            var element = go.AddComponent<UIElement>();
+            element.elementName = "PodiumScreen";
+            element.disableWhenHidden = true;
+            element.startHidden = true;
+            return element;
+        }
+
+        /// <summary>The tutorial's main menu (Doozy element "TutorialMenu"): the collection's upgrade, ability, item and potion buttons and the battle button, each calling its TutorialManager method; the upgrade popup closes with NextStep.</summary>
+        static UIElement TutorialMenu(Transform canvas, TutorialManager tutorial)
+        {
+            var go = Ui("TutorialMenu", canvas);
+            foreach (var (name, method) in new[] { ("Upgrade", "UpgradeButtonPressed"), ("Active", "CollectionActivePressed"), ("Passive", "CollectionPassivePressed"), ("Items", "ItemTabPressed"), ("Potion", "PotionPressed"), ("Battle", "GoToBattleButtonPressed") })
+            {
+                var button = Button(name, go.transform, null);
+                Label("Text", button.transform, name);
+                Engine.Wire(button.onClick, tutorial, method);
+            }
+            var popup = Ui("UpgradePopup", canvas);
+            Label("Text", popup.transform, "Boar");
+            var close = Button("Close", popup.transform, null);
+            Engine.Wire(close.onClick, tutorial, "ForceNextStepEvent");
+            close.onClick.AddListener(() => popup.SetActive(false));
+            popup.SetActive(false);
+            tutorial.mountUpgradePopup = popup;
+            var element = go.AddComponent<UIElement>();
+            element.elementName = "TutorialMenu";
+            element.disableWhenHidden = true;
+            element.startHidden = true;
+            return element;
         }
 
         /// <summary>The battle's HUD and the TutorialManager's inspector fields for it: the timer, the countdown, the score panel and fan points, the coins and gems, the mount slots that cool down, the name entry (Doozy element "NameEntry", returned), the prestige.</summary>
@@ -150,7 +260,7 @@ namespace Player
             element.elementName = "NameEntry";
             element.disableWhenHidden = true;
             element.startHidden = true;
-            ChestRevealPopup();
+            ChestPopups();
             return element;
         }
 
@@ -168,24 +278,6 @@ namespace Player
             return slot;
         }
 
-        /// <summary>The chest reveal the reward steps open (PopupChestUnlock), as little as its opening binds.</summary>
-        static void ChestRevealPopup()
-        {
-            RegisterPopup("PopupChestUnlock", (body, observer) =>
-            {
-                var reveal = body.GetComponent<PopupChestUnlock>();
-                reveal.popup = observer;
-                reveal.root = observer.element;
-                reveal.chestAnimator = Ui("Chest", body.transform, typeof(Animator)).GetComponent<Animator>();
-                reveal.chestImage = Ui("ChestImage", body.transform, typeof(Image), typeof(IconImage)).GetComponent<IconImage>();
-                reveal.chestImageGlow = Ui("ChestGlow", body.transform, typeof(Image), typeof(IconImage)).GetComponent<IconImage>();
-                reveal.chestOpenImage = Ui("ChestOpen", body.transform, typeof(Image), typeof(IconImage)).GetComponent<IconImage>();
-                reveal.chestOpenImageGlow = Ui("ChestOpenGlow", body.transform, typeof(Image), typeof(IconImage)).GetComponent<IconImage>();
-                reveal.textRewardItemCount = Label("Count", body.transform, "");
-                reveal.textRewardItemCountTotal = Label("Total", body.transform, "");
-            }, typeof(PopupChestUnlock));
-        }
-
         /// <summary>The arena's health pack and speed-up pickups.</summary>
         public static void TutorialPickups()
         {
@@ -196,6 +288,7 @@ namespace Player
         static TutorialPickup TutorialPickup(string name, PickupType type, Vector3 position)
         {
             var go = new GameObject(name, typeof(SphereCollider), typeof(MeshRenderer));
+            go.layer = 2;
             go.transform.position = position;
             go.GetComponent<SphereCollider>().isTrigger = true;
             var pickup = go.AddComponent<TutorialPickup>();

@@ -127,6 +127,20 @@ namespace Player
                 };
                 Engine.Wire(notification.GetComponent<Button>().onClick, notification, "Toggle");
 
+                var joystick = Button("ToggleJoystick", body.transform, null);
+                var toggleJoystick = joystick.gameObject.AddComponent<ToggleJoystick>();
+                toggleJoystick.onLabel = Label("Text", joystick.transform, "");
+                joystick.onClick.AddListener(toggleJoystick.OnClick);
+                var hand = Button("ToggleHand", body.transform, null);
+                var toggleHand = hand.gameObject.AddComponent<ToggleHand>();
+                toggleHand.onLabel = Label("Text", hand.transform, "");
+                toggleHand.playerPrefKey = "hand";
+                toggleHand.defaultValue = "right";
+                toggleHand.swapList = new Sprite[0];
+                toggleHand.states.Add(new IToggleButton.ToggleButtonState { value = "right" });
+                toggleHand.states.Add(new IToggleButton.ToggleButtonState { value = "left", spriteIndex = 1 });
+                hand.onClick.AddListener(toggleHand.Toggle);
+
                 var link = Button("Facebook", body.transform, null).gameObject.AddComponent<HyperlinkButton>();
                 Label("Text", link.transform, "Facebook");
                 link.hyperLink = "facebook";
