@@ -12,8 +12,8 @@ namespace Player
 {
     public static partial class Scenes
     {
-        /// <summary>The mount picker of the Tutorial arena (Doozy element "MountSelection"): the slot of the player's first mount cools down when it dies, and the spawn button brings the picked mount back.</summary>
-        public static void MountPicker()
+        /// <summary>The mount picker of the Tutorial arena (Doozy element "MountSelection"): a slot per mount the player holds, the slot of the player's first mount cools down when it dies, and the spawn button brings the picked mount back.</summary>
+        public static void MountPicker(MountSelectSlot[] slots)
         {
             var tutorial = GameObject.Find("TutorialManager").GetComponent<TutorialManager>();
             var canvas = GameObject.Find("Canvas").transform;
@@ -24,13 +24,12 @@ namespace Player
 
             var panel = Ui("MountSelection", canvas, typeof(Image));
             var ui = panel.AddComponent<MountSelectUI>();
+            ui.slots = slots;
+            foreach (var s in slots) s.transform.SetParent(panel.transform, false);
             var element = panel.AddComponent<UIElement>();
             element.elementName = "MountSelection";
             element.startHidden = true;
             Set(ui, "UiElement", element);
-            var mounts = PlayerCloud.GetMountsDictionary();
-            ui.slots = new MountSelectSlot[mounts == null ? 0 : mounts.Count];
-            for (var i = 0; i < ui.slots.Length; i++) ui.slots[i] = MountSlot("Slot" + i, panel.transform, -1, null);
             ui.TipText = Label("Tip", panel.transform, "");
             tutorial.tipText = ui.TipText;
             ui.chosenMountImage = Ui("ChosenMount", panel.transform, typeof(Image)).GetComponent<Image>();
@@ -59,6 +58,15 @@ namespace Player
             f.AddState("MountChosen",
                 new CallMethod { behaviour = tutorial, methodName = "RespawnLastDeadMount" }
             ).Transitions["FINISHED"] = "Battle";
+        }
+
+        /// <summary>The picker's slots, one per mount the player holds, made before the scene's canvas so that they wake before the picker hides them.</summary>
+        public static MountSelectSlot[] PickerSlots()
+        {
+            var mounts = PlayerCloud.GetMountsDictionary();
+            var slots = new MountSelectSlot[mounts == null ? 0 : mounts.Count];
+            for (var i = 0; i < slots.Length; i++) slots[i] = MountSlot("Slot" + i, null, -1, null);
+            return slots;
         }
 
         /// <summary>A tutorial slot of the picker: the mount's icon, level, cooldown fill and button.</summary>

@@ -388,6 +388,7 @@ namespace Player
             new GameObject("PlayerColor", typeof(PlayerColor));
             new GameObject("UIFanPoints", typeof(UIFanPoints)).GetComponent<UIFanPoints>().tutorialBotNames = new[] { "You", "Ursus" };
 
+            var slots = PickerSlots();
             var canvas = Ui("Canvas", null, typeof(Canvas));
             var shoutout = Ui("Shoutout", canvas.transform, typeof(ShoutoutManager)).GetComponent<ShoutoutManager>();
             shoutout.shoutoutText = Label("Text", shoutout.transform, "");
@@ -404,7 +405,7 @@ namespace Player
             tutorial.crystalStats = Crystal("Crystal", new Vector3(20, 0, 0)).GetComponent<DestructibleObject>();
             Arena();
             TutorialUi(canvas.transform);
-            MountPicker();
+            MountPicker(slots);
         }
 
         public static GameObject Wall(string name, Vector3 position, Vector3 size)

@@ -134,7 +134,7 @@ namespace Player
             ).Transitions["NextDialogue"] = "Save 3";
 
             var menu = TutorialMenu(canvas, tutorial);
-            Rewards(f, "Rewards 1", "Tutorial_InitializeRewards1", dialogue, "Save 4");
+            Rewards(f, tutorial, "Rewards 1", "Tutorial_InitializeRewards1", dialogue, "Save 4");
             f.AddState("GoToMainMenu",
                 new CallMethod { behaviour = menu, methodName = "Show", parameters = new object[] { false } },
                 new FocusRectTransform { target = menu.transform.Find("Upgrade").GetComponent<RectTransform>(), showFocus = true }
@@ -151,16 +151,15 @@ namespace Player
                 new FocusRectTransform { showFocus = false },
                 new CallMethod { behaviour = menu, methodName = "Hide", parameters = new object[] { false } }
             ).Transitions["FINISHED"] = "Save 7";
-            Rewards(f, "Rewards 2", "Tutorial_InitializeRewards2", dialogue, "MainMenu");
+            Rewards(f, tutorial, "Rewards 2", "Tutorial_InitializeRewards2", dialogue, "MainMenu");
             f.AddState("MainMenu",
                 new CallMethod { behaviour = tutorial, methodName = "ForceMainMenuMusic" },
                 new LoadLevel { levelName = "MainMenu" });
         }
 
         /// <summary>A reward step: the dialogue closes, the chest reveal opens with the step's rewards, each tap on it goes on (ChestOpenContinue) until it closes (GoToMainMenu).</summary>
-        static void Rewards(Fsm f, string name, string method, DialogueMenuUI dialogue, string next)
+        static void Rewards(Fsm f, TutorialManager tutorial, string name, string method, DialogueMenuUI dialogue, string next)
         {
-            var tutorial = TutorialManager.Instance;
             f.AddState(name,
                 new CallMethod { behaviour = dialogue, methodName = "CloseDialogueWithoutSound" },
                 new CallMethod { behaviour = tutorial, methodName = method }
@@ -261,6 +260,10 @@ namespace Player
             element.disableWhenHidden = true;
             element.startHidden = true;
             ChestPopups();
+            ChestIcons();
+            var icons = ScriptableObject.CreateInstance<IconResource>();
+            foreach (var n in new[] { "bar_exp_fill", "bar_exp_cap", "Boar", "Bear", "damage_potion" }) icons.iconResourceList.Add(Icon(n, n));
+            AddIcons(icons);
             return element;
         }
 

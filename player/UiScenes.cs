@@ -130,7 +130,7 @@ namespace Player
                 var joystick = Button("ToggleJoystick", body.transform, null);
                 var toggleJoystick = joystick.gameObject.AddComponent<ToggleJoystick>();
                 toggleJoystick.onLabel = Label("Text", joystick.transform, "");
-                joystick.onClick.AddListener(toggleJoystick.OnClick);
+                Engine.Wire(joystick.onClick, toggleJoystick, "OnClick");
                 var hand = Button("ToggleHand", body.transform, null);
                 var toggleHand = hand.gameObject.AddComponent<ToggleHand>();
                 toggleHand.onLabel = Label("Text", hand.transform, "");
@@ -139,7 +139,7 @@ namespace Player
                 toggleHand.swapList = new Sprite[0];
                 toggleHand.states.Add(new IToggleButton.ToggleButtonState { value = "right" });
                 toggleHand.states.Add(new IToggleButton.ToggleButtonState { value = "left", spriteIndex = 1 });
-                hand.onClick.AddListener(toggleHand.Toggle);
+                Engine.Wire(hand.onClick, toggleHand, "Toggle");
 
                 var link = Button("Facebook", body.transform, null).gameObject.AddComponent<HyperlinkButton>();
                 Label("Text", link.transform, "Facebook");

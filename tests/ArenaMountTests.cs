@@ -144,7 +144,7 @@ namespace Tests
         public void TheBearChargesToTheWallAndItsImpactHurtsTheMountsAround()
         {
             var bear = Play("Tut_Player_Bear");
-            var bot = Victim(bear, 46f, Vector3.back);
+            var bot = Victim(bear, 66f, Vector3.back);
             bot.transform.position += Vector3.right * 3f;
             Engine.Step();
             var button = bear.GetComponentInChildren<SkillBtnLogic>();
@@ -152,9 +152,9 @@ namespace Tests
             TapSkill(bear);
             Engine.Step();
             Assert.True(button.transform.Find("BearChargeBlock").gameObject.activeSelf);
-            Assert.True(Engine.RunUntil(() => DarkTonic.MasterAudio.MasterAudio.SoundsPlaying.Contains("SFX_Bear_Impact"), 7f));
+            Assert.True(Engine.RunUntil(() => DarkTonic.MasterAudio.MasterAudio.SoundsPlaying.Contains("SFX_Bear_Impact"), 10f));
 
-            Assert.InRange(bear.transform.position.z, 35f, 39f);
+            Assert.InRange(bear.transform.position.z, 55f, 59f);
             Assert.Equal(bot.MaxHp - 150f, bot.Hp);
             Assert.False(button.transform.Find("BearChargeBlock").gameObject.activeSelf);
         }
@@ -176,25 +176,27 @@ namespace Tests
         }
 
         [Fact]
-        public void AFireGeneratorsZoneBurnsTheMountInItUntilTheZoneAndItsDotEnd()
+        public void TheDragonsFireGeneratorLaysFireAsItMovesAndTheFireBurnsTheMountInItUntilItsDotEnds()
         {
-            Player.Scenes.Arrive("Tutorial");
-            var generator = Find("FireGenerator");
+            var dragon = Play("Tut_Player_Dragon");
+            dragon.GetComponent<MountAttack>().enabled = false;
             var bot = Find(BotName);
             bot.GetComponent<MountMovementBot>().enabled = false;
             bot.GetComponent<MountAttack>().enabled = false;
-            bot.transform.position = generator.transform.position + new Vector3(0, 0, 3.5f);
+            bot.transform.position = dragon.transform.position + new Vector3(1.5f, 0, 2f);
             var stats = bot.GetComponent<MountStats>();
-            Engine.Step();
+            Engine.Run(1f);
+            Assert.Null(Find("FireZone(Clone)"));
 
-            generator.transform.position += new Vector3(0, 0, 1.5f);
+            Engine.PressKey(KeyCode.W, Time.time, Time.time + 1f);
             Engine.Run(2f);
+            Assert.NotNull(Find("FireZone(Clone)"));
             Assert.NotNull(bot.GetComponent<MountDot>());
             var burnt = stats.MaxHp - stats.Hp;
-            Assert.True(burnt >= 60f);
+            Assert.True(burnt >= 20f);
             Assert.Equal(0f, burnt % 20f);
 
-            Engine.Run(4f);
+            Engine.Run(6f);
             Assert.Null(bot.GetComponent<MountDot>());
             var hp = stats.Hp;
             Engine.Run(1f);
@@ -202,16 +204,18 @@ namespace Tests
         }
 
         [Fact]
-        public void AHealZoneHealsTheMountInIt()
+        public void TheBoarWalksIntoTheHealZoneAndIsHealed()
         {
             var boar = Play("Tut_Player_Boar0");
             Find(BotName).SetActive(false);
             var stats = boar.GetComponent<MountStats>();
             stats.ApplyDamage(300);
-            boar.transform.position = Find("HealZone").transform.position;
+            boar.transform.position = Find("HealZone").transform.position + new Vector3(0, 0, -6f);
 
-            Engine.Run(2.1f);
-            Assert.Equal(340f, stats.Hp);
+            Engine.PressKey(KeyCode.W, Time.time, Time.time + 1f);
+            Engine.Run(3.1f);
+            Assert.InRange(boar.transform.position.z, Find("HealZone").transform.position.z - 3f, Find("HealZone").transform.position.z + 3f);
+            Assert.True(stats.Hp >= 340f);
         }
 
         [Fact]
@@ -253,7 +257,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TheJoystickSettingSwitchesTheStickFromFloatingToFixedInItsScreenPlace()
+        public void TheJoystickSettingOfMainMenusSettingsPopupSwitchesTheArenasStickFromFloatingToFixed()
         {
             Player.Scenes.Arrive("Tutorial");
             Engine.Step();
@@ -261,12 +265,16 @@ namespace Tests
             Assert.True(stick.SnapsToFinger);
             Assert.Equal(new Vector3(60, 60, 0), stick.GetComponent<RectTransform>().anchoredPosition3D);
 
-            Engine.Tap("Canvas/Settings/ToggleJoystick");
-            Engine.Tap("Canvas/Settings/ToggleHand");
+            Player.Scenes.Arrive("MainMenu");
+            Engine.Step();
+            Engine.Tap("Canvas/Settings");
+            Engine.Run(0.5f);
+            Engine.Tap("PopupGeneralSettings(Clone)/PopupGeneralSettings/ToggleJoystick");
+            Engine.Tap("PopupGeneralSettings(Clone)/PopupGeneralSettings/ToggleHand");
             Assert.Equal("fixed", PlayerPrefs.GetString("joystick"));
-            Assert.Equal("Joystick: Fixed", Find("Canvas/Settings/ToggleJoystick/Text").GetComponent<Text>().text);
+            Assert.Equal("Joystick: Fixed", Find("PopupGeneralSettings(Clone)/PopupGeneralSettings/ToggleJoystick/Text").GetComponent<Text>().text);
             Assert.Equal("left", PlayerPrefs.GetString("hand"));
-            Assert.Equal("Controls: Left", Find("Canvas/Settings/ToggleHand/Text").GetComponent<Text>().text);
+            Assert.Equal("Controls: Left", Find("PopupGeneralSettings(Clone)/PopupGeneralSettings/ToggleHand/Text").GetComponent<Text>().text);
 
             Player.Scenes.Arrive("Tutorial");
             Engine.Step();

@@ -81,11 +81,11 @@ namespace Tests
         public void TheMountStopsAtAWall()
         {
             var player = Arena(withBot: false);
-            player.transform.position = new Vector3(0, 0, 34);
+            player.transform.position = new Vector3(0, 0, 54);
             Engine.PressKey(KeyCode.W, Time.time, Time.time + 3f);
             Engine.Run(3f);
 
-            Assert.InRange(player.transform.position.z, 35f, 39f);
+            Assert.InRange(player.transform.position.z, 55f, 59f);
         }
 
         [Fact]

@@ -33,12 +33,24 @@ namespace Tests
             Notification.AddListener("TUTORIAL_STEP", info => steps.Add(info.Get<string>(0)));
         }
 
-        [Fact]
-        public void AFreshPlayerGoesFromTheSplashToTheTutorial()
+        /// <summary>The Tutorial scene as the player reaches it: after the splash has logged in and downloaded the player's data, resuming at a checkpoint.</summary>
+        void LoggedInTutorial(int checkpoint)
         {
+            PlayerPrefs.SetInt("pref_tutorial_checkpoint", checkpoint);
             BackendData.Hand();
             Engine.LoadScene("SplashLogin");
-            Object.FindObjectOfType<LoginProcess>().enableTutorial = true;
+            var login = Object.FindObjectOfType<LoginProcess>();
+            Engine.RunUntil(() => login.done, 20f);
+            Engine.LoadScene("Tutorial");
+            Engine.Step();
+        }
+
+        [Fact]
+        public void ADeviceLeftMidTutorialGoesFromTheSplashToTheTutorial()
+        {
+            PlayerPrefs.SetInt("pref_tutorial_state", 2);
+            BackendData.Hand();
+            Engine.LoadScene("SplashLogin");
 
             Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "Tutorial", 20f));
             Engine.Step();
@@ -108,7 +120,8 @@ namespace Tests
             Assert.InRange(bar.value, 0.05f, 0.9f);
             Assert.True(Engine.RunUntil(() => PlayMakerFSM.Broadcasts.Contains("LoadingComplete"), 60f));
             Assert.Equal(1f, bar.value);
-            Assert.Equal("Battle1", Fsm.ActiveStateName);
+            Assert.Equal("Battle", Fsm.ActiveStateName);
+            Assert.Equal(1, PlayerPrefs.GetInt("pref_tutorial_checkpoint"));
             Assert.Null(Find("Canvas/MatchLoading"));
             Assert.Equal("Move toward the bear!", TextOf("Canvas/SpeechBubbles/Panel/Bubble(Clone)/Text"));
             Assert.True(Find("Canvas/Hud/ItemButton").GetComponent<Button>().interactable);
@@ -156,9 +169,9 @@ namespace Tests
             Engine.Step();
             stats.ApplyDamage(60f);
             var hp = stats.Hp;
-            player.transform.position = Find("HealthPack").transform.position;
-            Engine.Step();
-            Engine.Step();
+            player.transform.position = Find("HealthPack").transform.position + new Vector3(4f, 0, 0);
+            Engine.PressKey(KeyCode.A, Time.time, Time.time + 1f);
+            Assert.True(Engine.RunUntil(() => stats.Hp > hp, 1.5f));
             Assert.Equal(hp + 25f, stats.Hp);
             Assert.False(Find("HealthPack").GetComponent<MeshRenderer>().enabled);
 
@@ -179,12 +192,13 @@ namespace Tests
         static TutorialManager Manager { get { return TutorialManager.Instance; } }
 
         [Fact]
-        public void TheBattleTimerCountsDownTwoMinutesOpensTheCountdownAndEndsTheBattle()
+        public void TheFirstBattlesTimerCountsDownTwoMinutesOpensTheCountdownAndEndsAtThePodium()
         {
+            PlayerPrefs.SetInt("pref_tutorial_checkpoint", 1);
             Tutorial();
             Engine.Step();
-            Manager.StartBattleTimer();
             Engine.Step();
+            Assert.Equal("Battle", Fsm.ActiveStateName);
             Assert.Equal("1:59", TextOf("Canvas/Hud/BattleTime"));
             Engine.Run(60f);
             Assert.Equal("0:59", TextOf("Canvas/Hud/BattleTime"));
@@ -194,6 +208,10 @@ namespace Tests
             Assert.DoesNotContain("BattleOver", PlayMakerFSM.Broadcasts);
             Assert.True(Engine.RunUntil(() => PlayMakerFSM.Broadcasts.Contains("BattleOver"), 7f));
             Assert.Equal("0:00", TextOf("Canvas/Hud/BattleTime"));
+            Assert.Equal("BattleOver", Fsm.ActiveStateName);
+            Engine.Tap("Canvas/Podium/Continue");
+            Assert.Equal("Name Entry", Fsm.ActiveStateName);
+            Assert.Equal(2, PlayerPrefs.GetInt("pref_tutorial_checkpoint"));
         }
 
         [Fact]
@@ -215,78 +233,123 @@ namespace Tests
         }
 
         [Fact]
-        public void ThePlayersDeathCoolsItsSlotDownAndOpensTheMountPanelASecondLater()
+        public void ThePlayersDeathOpensThePickerWithItsMountsAndTheCooledDownBoarRespawns()
         {
-            Tutorial();
-            Engine.Step();
-            Find("Tut_Player_Boar0").GetComponent<MountStats>().ApplyDamage(10000f);
-            Assert.True(Engine.RunUntil(() => PlayMakerFSM.Broadcasts.Contains("TutorialPlayerKilled"), 10f));
-            var slot = Manager.mountCooldownTrainer;
+            LoggedInTutorial(1);
+            Find("Tut_Bot_Bear").SetActive(false);
+            var player = Find("Tut_Player_Boar0");
+            var stats = player.GetComponent<MountStats>();
+            stats.ApplyDamage(stats.Hp);
+            Assert.True(Engine.RunUntil(() => Fsm.ActiveStateName == "TutorialPlayerKilled", 5f));
+            Assert.False(player.activeSelf);
+            Assert.True(Engine.RunUntil(() => Fsm.ActiveStateName == "OpenMountPanel", 1.1f));
+
+            var panel = Find("Canvas/MountSelection").transform;
+            Assert.Equal(new[] { "2", "1", "12" }, new[] { "Slot0", "Slot1", "Slot2" }.Select(n => panel.Find(n + "/Level").GetComponent<Text>().text));
+            var slot = panel.Find("Slot_Boar").GetComponent<MountSelectSlot>();
             Assert.False(slot.mountButton.interactable);
-            Assert.DoesNotContain("OpenMountPanel", PlayMakerFSM.Broadcasts);
-            Engine.Run(1.1f);
-            Assert.Contains("OpenMountPanel", PlayMakerFSM.Broadcasts);
             Assert.True(Engine.RunUntil(() => slot.mountButton.interactable, 17f));
+            Engine.Tap(slot.mountButton.gameObject);
+            Engine.Tap("Canvas/MountSelection/Spawn");
+            Engine.Step();
+            Assert.Equal("Battle", Fsm.ActiveStateName);
+            Assert.True(player.activeSelf);
+            Assert.Equal(stats.MaxHp, stats.Hp);
+            Assert.False(panel.gameObject.activeInHierarchy && panel.Find("Slot_Boar").gameObject.activeInHierarchy);
         }
 
         [Fact]
-        public void ABadNameTurnsTheFieldRedAndAGoodOneIsSavedAsTheDisplayName()
+        public void TheKilledBotRespawnsInsideTheWallsAndComesBackToFight()
         {
-            Tutorial();
+            Player.Scenes.Arrive("Tutorial");
+            var bot = Find("Tut_Bot_Bear");
+            var stats = bot.GetComponent<MountStats>();
             Engine.Step();
-            Fsm.Fsm.SetState("Name Entry");
+            stats.ApplyDamage(stats.Hp);
+            Assert.True(Engine.RunUntil(() => !bot.activeSelf, 5f));
+            Assert.True(Engine.RunUntil(() => bot.activeSelf, 5f));
+            var player = Find("Tut_Player_Boar0").transform.position;
+            var distance = Vector3.Distance(bot.transform.position, player);
+            Engine.Run(3f);
+            Assert.True(Vector3.Distance(bot.transform.position, player) < distance - 10f);
+        }
+
+        [Fact]
+        public void ABadNameTurnsTheFieldRedAndAGoodOneIsSentAsTheDisplayName()
+        {
+            LoggedInTutorial(2);
+            Assert.Equal("Name Entry", Fsm.ActiveStateName);
             var input = Find("Canvas/NameEntry/Input").GetComponent<InputField>();
             input.text = "shithead";
             Assert.Equal(Color.red, input.GetComponent<Image>().color);
             Assert.True(Find("Canvas/NameEntry/Invalid").activeSelf);
             Assert.False(UnderCanvas("NameEntry/Confirm").activeSelf);
-            Manager.CheckValidName();
+
+            input.text = "";
+            Engine.Tap("Canvas/NameEntry/Confirm");
             Assert.Contains("BadName", PlayMakerFSM.Broadcasts);
             Assert.Equal("Name Entry", Fsm.ActiveStateName);
 
             input.text = "Rider";
             Assert.Equal(Color.white, input.GetComponent<Image>().color);
             Engine.Tap("Canvas/NameEntry/Confirm");
-            Assert.Contains("GoodName", PlayMakerFSM.Broadcasts);
             Assert.Equal("Name Entered", Fsm.ActiveStateName);
             Assert.Equal("Rider", GSAccount.GetDisplayName());
+            Engine.Step();
+            Assert.Equal("Rider", GameSparksStandIn.Backend.Requests.Last(r => r.GetString("@class") == ".ChangeUserDetailsRequest").GetString("displayName"));
             Assert.False(UnderCanvas("NameEntry").activeSelf);
             Engine.Tap("Canvas/Dialogue/Box");
             Assert.Equal("Rider, you are ready for the online challenges!", TextOf("Canvas/Dialogue/Box/Text"));
+            Engine.Tap("Canvas/Dialogue/Box");
+            Assert.Equal("Rewards 1", Fsm.ActiveStateName);
         }
 
         [Fact]
-        public void TheFakeEconomyPostsCurrencyChangesAndTheRewardsOpenTheChestRevealAndTagTheMounts()
+        public void TheRewardsRevealTheirChestsAndTheTutorialEndsInMainMenuWithTheNewMountsBadge()
         {
-            Tutorial();
-            var changes = new List<CurrencyItem>();
-            Notification.AddListener("CURRENCY_CHANGE", info => changes.Add(info.Get<CurrencyItem>(0)));
-            Engine.Run(1.5f);
-            Manager.SetCoins(20);
-            Manager.SetGems(5);
-            Engine.Run(2f);
-            Assert.Equal("20", TextOf("Canvas/Hud/Coins"));
-            Manager.AddCoins(10);
-            Assert.Equal(CurrencyType.Gold, changes.Last().type);
-            Assert.Equal(30, changes.Last().value);
-            Assert.Equal(5, changes.Single(c => c.type == CurrencyType.Gems && c.value != 0).value);
-
-            Manager.Tutorial_InitializeRewards1();
+            LoggedInTutorial(3);
+            Assert.Equal("Rewards 1", Fsm.ActiveStateName);
             Engine.Run(0.2f);
-            Assert.Equal("1", TextOf("PopupChestUnlock(Clone)/PopupChestUnlock/Total"));
+            Assert.Equal("1", TextOf("PopupChestUnlock(Clone)/PopupChestUnlock/Remaining/Total"));
             Assert.True(NewTagger.HasTag("tags_mounts", "Horse"));
-            Assert.False(NewTagger.HasTag("tags_mounts", "Boar"));
+            Engine.Tap("PopupChestUnlock(Clone)/PopupChestUnlock/Next");
+            Assert.Equal("Rewards 1 ChestOpenContinue", Fsm.ActiveStateName);
+            Engine.Run(2.6f);
+            Engine.Tap("PopupChestUnlock(Clone)/PopupChestUnlock/Next");
+            Assert.Equal("GoToMainMenu", Fsm.ActiveStateName);
+            Assert.Equal(4, PlayerPrefs.GetInt("pref_tutorial_checkpoint"));
+
+            foreach (var button in new[] { "Canvas/TutorialMenu/Upgrade", "Canvas/UpgradePopup/Close", "Canvas/TutorialMenu/Active", "Canvas/TutorialMenu/Passive", "Canvas/TutorialMenu/Items", "Canvas/TutorialMenu/Potion", "Canvas/TutorialMenu/Battle" })
+            {
+                Engine.Step();
+                Engine.Tap(button);
+            }
+            Assert.Equal(new[] { "UpgradeMount", "NextStep", "ViewActiveAbility", "ViewPassiveAbility", "ItemTabPressed", "PotionPressed", "GoToBattle" }, PlayMakerFSM.Broadcasts.Skip(PlayMakerFSM.Broadcasts.IndexOf("GoToMainMenu") + 1));
+            Assert.Equal("Rewards 2", Fsm.ActiveStateName);
+            Assert.Equal(7, PlayerPrefs.GetInt("pref_tutorial_checkpoint"));
+            Assert.True(NewTagger.HasTag("tags_mounts", "Boar"));
+
+            Engine.Run(0.2f);
+            for (var i = 0; i < 4; i++)
+            {
+                Engine.Tap("PopupChestUnlock(Clone)/PopupChestUnlock/Next");
+                Engine.Run(2.6f);
+            }
+            Assert.Equal("MainMenu", Engine.ActiveScene);
+            Engine.Step();
+            Assert.True(Find("Canvas/Navigation/Collection/Badge").activeInHierarchy);
         }
 
         [Fact]
-        public void ASavedCheckpointResumesAtItsSaveStateWithItsBalances()
+        public void ASavedCheckpointResumesAtItsSaveStateWithItsBalancesAndGoesOn()
         {
             PlayerPrefs.SetInt("pref_tutorial_checkpoint", 5);
             var changes = new List<CurrencyItem>();
             Tutorial();
             Notification.AddListener("CURRENCY_CHANGE", info => changes.Add(info.Get<CurrencyItem>(0)));
             Engine.Step();
-            Assert.Equal("Save 5", Fsm.ActiveStateName);
+            Assert.Contains("Save5", PlayMakerFSM.Broadcasts);
+            Assert.Equal("NextStep", Fsm.ActiveStateName);
             Assert.False(Manager.tutorialFSM1.activeSelf || Manager.tutorialFSM2.activeSelf);
             Assert.Null(Find("Canvas/Tut_Black"));
             Assert.Null(Find("Canvas/TutorialSplash"));
