@@ -95,8 +95,8 @@ namespace Player
             ).Transitions["FINISHED"] = "Battle";
             f.AddState("Battle");
             f.AddState("MovementDone", new CallMethod { behaviour = tutorial, methodName = "SetFirstMountKillable" }).Transitions["FINISHED"] = "Battle";
-            f.AddState("RoastingComplete", new CallMethod { behaviour = tutorial, methodName = "ShowStreakShoutout_DragonRoasting" }).Transitions["FINISHED"] = "Battle";
-            f.AddState("TutorialPlayerKilled", new CallMethod { behaviour = tutorial, methodName = "ShowKilledByShoutout" });
+            f.AddState("RoastingComplete").Transitions["FINISHED"] = "Battle";
+            f.AddState("TutorialPlayerKilled");
             foreach (var state in new[] { "Battle", "TutorialPlayerKilled" })
             {
                 f.GetState(state).Transitions["MovementDone"] = "MovementDone";
