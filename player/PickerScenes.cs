@@ -1,4 +1,4 @@
-// The offline arena's mount picker: the battle UI manager, the mount icons, the MountSelection panel with the trainer boar's slot, and the FSM part that opens it after the player's mount dies and respawns the picked mount.
+// The offline arena's mount picker: the battle UI manager, the mount icons, the MountSelection panel with the trainer boar's slot, and the tutorial FSM's states that open it after the player's mount dies and respawn the picked mount.
 using System;
 using DoozyUI;
 using GA;
@@ -12,8 +12,8 @@ namespace Player
 {
     public static partial class Scenes
     {
-        /// <summary>The mount picker of the Tutorial arena (Doozy element "MountSelection"): the slot of the player's first mount cools down when it dies, and the spawn button brings the picked mount back.</summary>
-        public static void MountPicker()
+        /// <summary>The mount picker of the Tutorial arena (Doozy element "MountSelection"): a slot per mount the player holds, the slot of the player's first mount cools down when it dies, and the spawn button brings the picked mount back.</summary>
+        public static void MountPicker(MountSelectSlot[] slots)
         {
             var tutorial = GameObject.Find("TutorialManager").GetComponent<TutorialManager>();
             var canvas = GameObject.Find("Canvas").transform;
@@ -24,11 +24,12 @@ namespace Player
 
             var panel = Ui("MountSelection", canvas, typeof(Image));
             var ui = panel.AddComponent<MountSelectUI>();
+            ui.slots = slots;
+            foreach (var s in slots) s.transform.SetParent(panel.transform, false);
             var element = panel.AddComponent<UIElement>();
             element.elementName = "MountSelection";
             element.startHidden = true;
             Set(ui, "UiElement", element);
-            ui.slots = new MountSelectSlot[0];
             ui.TipText = Label("Tip", panel.transform, "");
             tutorial.tipText = ui.TipText;
             ui.chosenMountImage = Ui("ChosenMount", panel.transform, typeof(Image)).GetComponent<Image>();
@@ -42,23 +43,30 @@ namespace Player
 
             var slot = MountSlot("Slot_Boar", panel.transform, 1, icons.mountIcons[(int)GA.Db.MountType.Boar]);
             tutorial.playerFirstMount = GameObject.Find("Tut_Player_Boar0").GetComponent<MountManager>();
-            var mounts = GameObject.Find("Mounts").transform;
-            tutorial.playerMountRound2 = mounts.Find("Tut_Player_Dragon").GetComponent<MountManager>();
-            tutorial.playerMountRound3_A = mounts.Find("Tut_Player_Horse").GetComponent<MountManager>();
-            tutorial.playerMountRound3_B = mounts.Find("Tut_Player_Bear").GetComponent<MountManager>();
+            var others = GameObject.Find("Mounts").transform;
+            tutorial.playerMountRound2 = others.Find("Tut_Player_Dragon").GetComponent<MountManager>();
+            tutorial.playerMountRound3_A = others.Find("Tut_Player_Horse").GetComponent<MountManager>();
+            tutorial.playerMountRound3_B = others.Find("Tut_Player_Bear").GetComponent<MountManager>();
             tutorial.mountCooldownTrainer = slot;
 
-            var fsm = new GameObject("MountPicker FSM", typeof(PlayMakerFSM)).GetComponent<PlayMakerFSM>();
-            var f = fsm.Fsm;
-            f.Name = "MountPicker";
-            f.AddState("Battle");
-            f.AddState("MountPanel",
+            var f = GameObject.Find("Tutorial FSM").GetComponent<PlayMakerFSM>().Fsm;
+            f.GetState("TutorialPlayerKilled").Transitions["OpenMountPanel"] = "OpenMountPanel";
+            f.AddState("OpenMountPanel",
                 new CallMethod { behaviour = element, methodName = "Show", parameters = new object[] { false } }
-            ).Transitions["MountChosen"] = "Respawn";
-            f.AddState("Respawn",
+            ).Transitions["MountChosen"] = "MountChosen";
+            f.GetState("OpenMountPanel").Transitions["BattleOver"] = "BattleOver";
+            f.AddState("MountChosen",
                 new CallMethod { behaviour = tutorial, methodName = "RespawnLastDeadMount" }
             ).Transitions["FINISHED"] = "Battle";
-            f.GlobalTransitions["OpenMountPanel"] = "MountPanel";
+        }
+
+        /// <summary>The picker's slots, one per mount the player holds, made before the scene's canvas so that they wake before the picker hides them.</summary>
+        public static MountSelectSlot[] PickerSlots()
+        {
+            var mounts = PlayerCloud.GetMountsDictionary();
+            var slots = new MountSelectSlot[mounts == null ? 0 : mounts.Count];
+            for (var i = 0; i < slots.Length; i++) slots[i] = MountSlot("Slot" + i, null, -1, null);
+            return slots;
         }
 
         /// <summary>A tutorial slot of the picker: the mount's icon, level, cooldown fill and button.</summary>
