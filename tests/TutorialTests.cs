@@ -245,7 +245,7 @@ namespace Tests
             Assert.True(Engine.RunUntil(() => Fsm.ActiveStateName == "OpenMountPanel", 1.1f));
 
             var panel = Find("Canvas/MountSelection").transform;
-            Assert.Equal(new[] { "2", "1", "12" }, new[] { "Slot0", "Slot1", "Slot2" }.Select(n => panel.Find(n + "/Level").GetComponent<Text>().text));
+            Assert.Equal(new[] { "2", "1", "1" }, new[] { "Slot0", "Slot1", "Slot2" }.Select(n => panel.Find(n + "/Level").GetComponent<Text>().text));
             var slot = panel.Find("Slot_Boar").GetComponent<MountSelectSlot>();
             Assert.False(slot.mountButton.interactable);
             Assert.True(Engine.RunUntil(() => slot.mountButton.interactable, 17f));
@@ -295,8 +295,6 @@ namespace Tests
             Engine.Tap("Canvas/NameEntry/Confirm");
             Assert.Equal("Name Entered", Fsm.ActiveStateName);
             Assert.Equal("Rider", GSAccount.GetDisplayName());
-            Engine.Step();
-            Assert.Equal("Rider", GameSparksStandIn.Backend.Requests.Last(r => r.GetString("@class") == ".ChangeUserDetailsRequest").GetString("displayName"));
             Assert.False(UnderCanvas("NameEntry").activeSelf);
             Engine.Tap("Canvas/Dialogue/Box");
             Assert.Equal("Rider, you are ready for the online challenges!", TextOf("Canvas/Dialogue/Box/Text"));

@@ -18,7 +18,6 @@ public static class GSAccount
     public static void SetDisplayName(string displayName)
     {
         PlayerPrefs.SetString(PREFKEY_DISPLAYNAME, displayName);
-        new ChangeUserDetailsRequest().SetDisplayName(displayName).Send(null);
     }
 
     public static string GetAccountName()
@@ -67,7 +66,7 @@ public static class GSAccount
             PlayerPrefs.SetString(PREFKEY_USERID, response.UserId);
             if (!string.IsNullOrEmpty(response.DisplayName))
             {
-                PlayerPrefs.SetString(PREFKEY_DISPLAYNAME, response.DisplayName);
+                SetDisplayName(response.DisplayName);
             }
         }
 

@@ -159,19 +159,6 @@ namespace GameSparks.Api.Requests
         protected override GSTypedResponse BuildResponse(GSObject response) { return new AuthenticationResponse(response); }
     }
 
-    public class ChangeUserDetailsRequest : GSTypedRequest<ChangeUserDetailsRequest, ChangeUserDetailsResponse>
-    {
-        public ChangeUserDetailsRequest() : base("ChangeUserDetailsRequest") { }
-
-        public ChangeUserDetailsRequest SetDisplayName(string displayName)
-        {
-            request.AddString("displayName", displayName);
-            return this;
-        }
-
-        protected override GSTypedResponse BuildResponse(GSObject response) { return new ChangeUserDetailsResponse(response); }
-    }
-
     public class AuthenticationRequest : GSTypedRequest<AuthenticationRequest, AuthenticationResponse>
     {
         public AuthenticationRequest() : base("AuthenticationRequest") { }

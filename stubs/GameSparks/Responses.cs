@@ -52,11 +52,6 @@ namespace GameSparks.Api.Responses
         public AroundMeLeaderboardResponse(GSData data) : base(data) { }
     }
 
-    public class ChangeUserDetailsResponse : GSTypedResponse
-    {
-        public ChangeUserDetailsResponse(GSData data) : base(data) { }
-    }
-
     public class AuthenticationResponse : GSTypedResponse
     {
         public AuthenticationResponse(GSData data) : base(data) { }
