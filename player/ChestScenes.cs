@@ -64,7 +64,7 @@ namespace Player
         }
 
         /// <summary>The parts a battle chest slot and its popup share: the chest image, the timer, the pay-to-open price, the open and unlock marks.</summary>
-        static void ChestParts(BattleChest chest, Transform t)
+        static void ChestParts(BattleChest chest, Transform t, bool inChest = false)
         {
             chest.ChestSilver = Art("chest_silver");
             chest.ChestGold = Art("chest_gold");
@@ -72,15 +72,16 @@ namespace Player
             chest.ChestImage = Ui("Chest", t, typeof(Image)).GetComponent<Image>();
             chest.chestOutline = Ui("Outline", t, typeof(Image));
             chest.chestOutline.SetActive(false);
-            var timer = Ui("Timer", t, typeof(Text), typeof(Animator), typeof(TimerUpdate), typeof(ChestTimer));
+            var parts = inChest ? chest.ChestImage.transform : t;
+            var timer = Ui("Timer", parts, typeof(Text), typeof(Animator), typeof(TimerUpdate), typeof(ChestTimer));
             chest.ChestTimer = timer;
             chest.timerText = timer.GetComponent<Text>();
             chest.chestTimer = timer.GetComponent<ChestTimer>();
-            chest.PayToOpenGreenObj = Ui("PayToOpen", t, typeof(Image));
-            chest.PayToOpenOpen = Label("Open", t, "OPEN").gameObject;
-            chest.PayToOpenPrice = Ui("Price", t, typeof(Image));
+            chest.PayToOpenGreenObj = Ui("PayToOpen", parts, typeof(Image));
+            chest.PayToOpenOpen = Label("Open", parts, "OPEN").gameObject;
+            chest.PayToOpenPrice = Ui("Price", parts, typeof(Image));
             chest.PriceText = Label("Gems", chest.PayToOpenPrice.transform, "").gameObject;
-            chest.Unlock = Label("Unlock", t, "UNLOCK").gameObject;
+            chest.Unlock = Label("Unlock", parts, "UNLOCK").gameObject;
             foreach (var part in new[] { timer, chest.PayToOpenGreenObj, chest.PayToOpenOpen, chest.PayToOpenPrice, chest.Unlock }) part.SetActive(false);
         }
 
@@ -90,7 +91,7 @@ namespace Player
             slot.transform.position = new Vector3(100f + 200f * index, 200f, 0f);
             var chest = slot.GetComponent<BattleChest>();
             chest.index = index;
-            ChestParts(chest, slot.transform);
+            ChestParts(chest, slot.transform, true);
             chest.unityChest = chest.ChestImage.gameObject;
             Engine.Wire(slot.GetComponent<Button>().onClick, chest, "openBattleChestPopUp");
         }

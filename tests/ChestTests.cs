@@ -181,15 +181,15 @@ namespace Tests
         {
             Menu();
             Assert.Equal("chest_silver", GameObject.Find("Canvas/BattleChests/Slot0/Chest").GetComponent<Image>().sprite.name);
-            Assert.Equal("12", Text("Canvas/BattleChests/Slot0/Price/Gems"));
-            Assert.StartsWith("1:59:5", Text("Canvas/BattleChests/Slot1/Timer"));
-            Assert.Equal("8", Text("Canvas/BattleChests/Slot1/Price/Gems"));
+            Assert.Equal("12", Text("Canvas/BattleChests/Slot0/Chest/Price/Gems"));
+            Assert.StartsWith("1:59:5", Text("Canvas/BattleChests/Slot1/Chest/Timer"));
+            Assert.Equal("8", Text("Canvas/BattleChests/Slot1/Chest/Price/Gems"));
             Assert.True(GameObject.Find("Canvas/BattleChests/Slot3/Outline").activeSelf);
 
             BattleChestData(1)["openDateTime"] = NowMs(44);
             Notification.Post("CHEST_UPDATED", 1);
             Engine.Step();
-            Assert.Equal("3", Text("Canvas/BattleChests/Slot1/Price/Gems"));
+            Assert.Equal("3", Text("Canvas/BattleChests/Slot1/Chest/Price/Gems"));
 
             Open("Canvas/BattleChests/Slot1");
             Assert.Equal("chest_gold", GameObject.Find(Mini + "/Chest").GetComponent<Image>().sprite.name);
@@ -212,7 +212,7 @@ namespace Tests
             Assert.Equal(0, Sent("unlockChest").GetInt("index"));
             Assert.Equal("ChestSilver", Sent("unlockChest").GetString("chestTier"));
             Assert.Equal(new[] { "CHEST_OPEN", "CHEST_START_TIMER" }, posted);
-            Assert.StartsWith("2:59:5", Text("Canvas/BattleChests/Slot0/Timer"));
+            Assert.StartsWith("2:59:5", Text("Canvas/BattleChests/Slot0/Chest/Timer"));
             Assert.NotNull(GameObject.Find("PopupEnableNotifications(Clone)"));
         }
 
@@ -269,6 +269,8 @@ namespace Tests
             Assert.Equal("empty", BattleChestData(2)["chestTier"]);
             Assert.Equal("empty", UnityEngine.Object.FindObjectOfType<ChestModule>().GetChestGroup("battleChest")[2].chestTier);
             Assert.Equal(500 + 60, PlayerCloud.GetCurrency(CurrencyType.Gold));
+            Assert.Null(GameObject.Find("Canvas/BattleChests/Slot2/Chest/Unlock"));
+            Assert.True(GameObject.Find("Canvas/BattleChests/Slot2/Outline").activeSelf);
         }
 
         [Fact]
