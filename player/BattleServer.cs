@@ -42,6 +42,7 @@ namespace Player
                 Server.Raise(CustomEventCode.NotiEndBattle, Content(), CountDown + Length);
                 Server.Raise(CustomEventCode.NotiBattleResult, Result(), CountDown + Length + 0.5f);
                 Server.After(CountDown + Length + 0.5f, () => PushPrestige(e.Sender));
+                NetplayBot.Play(new List<Seat>(Server.Players).Find(p => p.NickName == Riders[0]).Actor, CountDown);
             });
 
             Server.Handle((byte)NetworkEvents.NEntityCreate, e => Server.Raise(e.Code, e.Content, 0f, e.Sender));

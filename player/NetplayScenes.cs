@@ -52,10 +52,14 @@ namespace Player
             return root;
         }
 
-        /// <summary>The arena's play objects in BattleScene: the mounts' container, particles and stats bars.</summary>
+        /// <summary>The arena's play objects in BattleScene: the mounts' container, particles and stats bars, the walls around it.</summary>
         public static void NetplayArena()
         {
             new GameObject("PhotonMatchController", typeof(MountsContainer));
+            Wall("WallNorth", new Vector3(0, 0, 40), new Vector3(80, 4, 2));
+            Wall("WallSouth", new Vector3(0, 0, -40), new Vector3(80, 4, 2));
+            Wall("WallEast", new Vector3(40, 0, 0), new Vector3(2, 4, 80));
+            Wall("WallWest", new Vector3(-40, 0, 0), new Vector3(2, 4, 80));
             new GameObject("ParticleGenerator", typeof(ParticleGenerator));
             new GameObject("InstantiateManager", typeof(InstantiateManager));
             NetplayWorld();

@@ -1,7 +1,10 @@
 // The room plugin's battle play: spawns, movement sync, auto-attacks with the victims' HP and deaths, skills and items, answered to the room's players.
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using ExitGames.Client.Photon;
 using GA.Network;
+using Newtonsoft.Json.Linq;
 using PhotonStandIn;
 using UnityEngine;
 
@@ -21,12 +24,17 @@ namespace Player
         }
 
         public static readonly Dictionary<int, Rider> Riders = new Dictionary<int, Rider>();
-        public static int ItemAmount = 3;
+        /// <summary>Per rider (by actor): the damage it dealt, its kills, and the items it used (by item index).</summary>
+        public static readonly Dictionary<int, float> Damage = new Dictionary<int, float>();
+        public static readonly Dictionary<int, int> Kills = new Dictionary<int, int>();
+        static readonly Dictionary<int, Dictionary<int, int>> used = new Dictionary<int, Dictionary<int, int>>();
 
         public static void Hand()
         {
             Riders.Clear();
-            ItemAmount = 3;
+            Damage.Clear();
+            Kills.Clear();
+            used.Clear();
 
             Server.Handle(CustomEventCode.kSpawnRequest, e =>
             {
@@ -35,6 +43,7 @@ namespace Player
                     Actor = e.Sender,
                     MountId = (int)e.Content[(byte)1],
                     Position = new Vector3((float)e.Content[(byte)2], 0f, (float)e.Content[(byte)3]),
+                    Hp = (float)MountRow((int)e.Content[(byte)1])["hp"],
                 };
                 Server.Raise(CustomEventCode.kResSpawnMount, Content((byte)0));
             });
@@ -42,50 +51,69 @@ namespace Player
             Server.Handle(CustomEventCode.IMountAutoAttack, e =>
             {
                 var count = (byte)e.Content[(byte)3];
-                var values = new List<object> { e.Sender, (byte)0, count };
-                var dead = new List<int>();
+                var hits = new List<object>();
                 for (var i = 0; i < count; i++)
                 {
-                    var victim = (int)e.Content[(byte)(4 + 4 * i)];
-                    var damage = (float)e.Content[(byte)(5 + 4 * i)];
-                    values.Add(victim);
-                    values.Add(damage);
-                    values.Add(e.Content[(byte)(6 + 4 * i)]);
-                    Rider rider;
-                    if (Riders.TryGetValue(victim, out rider) && rider.Hp > 0f)
-                    {
-                        rider.Hp = Mathf.Max(0f, rider.Hp - damage);
-                        if (rider.Hp <= 0f) dead.Add(victim);
-                    }
+                    hits.Add(e.Content[(byte)(4 + 4 * i)]);
+                    hits.Add(e.Content[(byte)(5 + 4 * i)]);
+                    hits.Add(e.Content[(byte)(6 + 4 * i)]);
                 }
-                Server.Raise(CustomEventCode.NotiAttackStart, Content(values.ToArray()), 0f, e.Sender);
-                Sync();
-                foreach (var victim in dead)
-                {
-                    Riders.Remove(victim);
-                    Server.Raise(CustomEventCode.NotiMountDie, Content(victim, e.Sender));
-                }
+                Attack(e.Sender, hits.ToArray());
             });
 
             Server.Handle(CustomEventCode.RequestUseSkill, e =>
             {
-                Server.Raise(CustomEventCode.ResActiveSkillStart, Content((byte)0, (int)e.Content[(byte)2]));
+                var skill = (int)e.Content[(byte)2];
+                Server.Raise(CustomEventCode.ResActiveSkillStart, Content((byte)0, skill));
+                Server.Raise(CustomEventCode.NotiActiveSkillStop, Content(e.Sender, skill), (float)SkillRow(skill)["effect_duration"]);
             });
 
             Server.Handle(CustomEventCode.RequestUseItem, e =>
             {
                 var itemIndex = (int)e.Content[(byte)1];
-                ItemAmount--;
-                Server.Raise(CustomEventCode.ResUseItem, Content(ItemAmount >= 0 ? (byte)0 : (byte)1, itemIndex, 1, Mathf.Max(0, ItemAmount)));
+                if (!used.ContainsKey(e.Sender)) used[e.Sender] = new Dictionary<int, int>();
+                int count;
+                used[e.Sender].TryGetValue(itemIndex, out count);
+                var left = Held(itemIndex) - count - 1;
+                if (left >= 0) used[e.Sender][itemIndex] = count + 1;
+                Server.Raise(CustomEventCode.ResUseItem, Content(left >= 0 ? (byte)0 : (byte)1, itemIndex, 1, Mathf.Max(0, left)));
             });
 
             NetplayServer2.Hand();
         }
 
+        /// <summary>A rider's hits (victim, damage, particle)...: the room takes the damage off the victims' HP, tells the room the attack and the HP, and the dead.</summary>
+        public static void Attack(int attacker, params object[] hits)
+        {
+            var values = new List<object> { attacker, (byte)0, (byte)(hits.Length / 3) };
+            var dead = new List<int>();
+            for (var i = 0; i < hits.Length; i += 3)
+            {
+                var victim = (int)hits[i];
+                var damage = (float)hits[i + 1];
+                values.AddRange(new[] { hits[i], hits[i + 1], hits[i + 2] });
+                Rider rider;
+                if (Riders.TryGetValue(victim, out rider) && rider.Hp > 0f)
+                {
+                    Damage[attacker] = (Damage.ContainsKey(attacker) ? Damage[attacker] : 0f) + Mathf.Min(damage, rider.Hp);
+                    rider.Hp = Mathf.Max(0f, rider.Hp - damage);
+                    if (rider.Hp <= 0f) dead.Add(victim);
+                }
+            }
+            Server.Raise(CustomEventCode.NotiAttackStart, Content(values.ToArray()), 0f, attacker);
+            Sync();
+            foreach (var victim in dead)
+            {
+                Riders.Remove(victim);
+                Kills[attacker] = (Kills.ContainsKey(attacker) ? Kills[attacker] : 0) + 1;
+                Server.Raise(CustomEventCode.NotiMountDie, Content(victim, attacker));
+            }
+        }
+
         /// <summary>Another player's mount enters the arena: the room is told where and at what level.</summary>
         public static void Spawn(int actor, GA.Db.MountType type, Vector3 position, byte level = 1)
         {
-            Riders[actor] = new Rider { Actor = actor, MountId = (int)type, Position = position, Level = level };
+            Riders[actor] = new Rider { Actor = actor, MountId = (int)type, Position = position, Level = level, Hp = (float)MountRow((int)type)["hp"] };
             Server.Raise(CustomEventCode.kNotiSpawnMount, Content(actor, (int)type, position.x, position.z, 0f, 1f, level));
         }
 
@@ -105,6 +133,36 @@ namespace Player
                 values.AddRange(new object[] { rider.Actor, 0, rider.Position.x, rider.Position.z, rider.Direction.x, rider.Direction.z, rider.Direction.x, rider.Direction.z, rider.Hp });
             }
             Server.Raise(CustomEventCode.NotiMovementSync, Content(values.ToArray()));
+        }
+
+        /// <summary>The server's meta data rows (backend/retrieve_meta_data.json): a mount, a skill, a drop weapon by its skill.</summary>
+        public static JToken MountRow(int id) { return Meta("mount_table").First(r => (int)r["id"] == id); }
+        public static JToken SkillRow(int id) { return Meta("mountskills_table").First(r => (int)r["id"] == id); }
+        public static JToken DropWeaponRow(int skill) { return Meta("dropWeapon").First(r => (int)r["skill_id"] == skill); }
+
+        public static JToken MountSkills(int id)
+        {
+            var data = JObject.Parse(File.ReadAllText(Path.Combine(BackendData.Folder, "retrieve_mount_level_data.json")));
+            return data["mount_level_data"].First(m => (int)m["id"] == id)["skills"];
+        }
+
+        /// <summary>A rider's fan points: the damage it dealt and 100 a kill.</summary>
+        public static int FanPoints(int actor)
+        {
+            return (int)(Damage.ContainsKey(actor) ? Damage[actor] : 0f) + 100 * (Kills.ContainsKey(actor) ? Kills[actor] : 0);
+        }
+
+        static JToken Meta(string table)
+        {
+            return JObject.Parse(File.ReadAllText(Path.Combine(BackendData.Folder, "retrieve_meta_data.json")))["meta_data"][table];
+        }
+
+        /// <summary>The amount of that battle item the player holds (the player's bundle on the backend).</summary>
+        static int Held(int itemIndex)
+        {
+            var bundle = JObject.Parse(File.ReadAllText(Path.Combine(BackendData.Folder, "retrieve_player_bundle.json")));
+            var item = bundle.SelectTokens("$..inventory[*]").FirstOrDefault(i => (int)i["indexId"] == itemIndex);
+            return item == null ? 0 : (int)item["value"];
         }
 
         static Hashtable Content(params object[] values)

@@ -247,7 +247,7 @@ namespace UnityStandIn
             {
                 foreach (var t in go.transform.Descendants(true).Reverse().ToList())
                 {
-                    foreach (var c in t.gameObject.components.ToList()) DestroyComponent(c);
+                    foreach (var c in t.gameObject.components.OrderBy(c => c is Transform).ToList()) DestroyComponent(c);
                     t.gameObject.destroyed = true;
                 }
                 if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);

@@ -82,7 +82,9 @@ namespace GA.Network
                     if (OnLeave != null) OnLeave(null);
                     break;
                 default:
-                    PacketHandler.Instance.Handle(new GAPacket(eventData.Code, eventData.CustomData));
+                    var packet = new GAPacket(eventData.Code, eventData.CustomData);
+                    Debug.Log("[PhotonNetwork] Receive " + packet);
+                    PacketHandler.Instance.Handle(packet);
                     break;
             }
         }

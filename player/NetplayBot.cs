@@ -1,0 +1,91 @@
+// The room plugin's bot rider: a virtual player of the room on a mount of the meta data (the spider), played at set times over the battle's length beside the player.
+using System.Linq;
+using ExitGames.Client.Photon;
+using GA.Db;
+using GA.Network;
+using PhotonStandIn;
+using UnityEngine;
+
+namespace Player
+{
+    public static class NetplayBot
+    {
+        public const MountType Mount = MountType.Spider;
+        public static readonly Vector3 Home = new Vector3(-20, 0, -20);
+
+        /// <summary>The bot's play, in seconds from the battle's start: spawn, moves, a crystal, its skill and web, attacks while the player's mount is near, fan points with a shoutout on a kill, its retreat.</summary>
+        public static void Play(int bot, float start)
+        {
+            var row = NetplayServer.MountRow((int)Mount);
+            var skill = (int)NetplayServer.MountSkills((int)Mount).First(s => (string)s["type"] == "active")["id"];
+            Server.After(start + 0.5f, () => NetplayServer.Spawn(bot, Mount, Home));
+            At(start + 1.5f, bot, () => NetplayServer.Move(bot, Home + new Vector3(6, 0, 0), Vector3.right));
+            Server.After(start + 3f, () => { NetplayServer2.BuffSpawn(0); NetplayServer2.BuffSpawn(1); });
+            Server.After(start + 4f, () => Server.Raise(CustomEventCode.NotiBuffChange, Content(0)));
+            At(start + 4.5f, bot, () =>
+            {
+                var target = Target(bot);
+                if (target != null) NetplayServer.Move(bot, target.Position - new Vector3(3, 0, 0), Vector3.right);
+            });
+            for (var t = 5f; t < 20f; t += 1f)
+            {
+                At(start + t, bot, () =>
+                {
+                    var target = Target(bot);
+                    if (target != null && Vector3.Distance(target.Position, NetplayServer.Riders[bot].Position) <= 4f)
+                    {
+                        NetplayServer.Attack(bot, target.Actor, (float)row["damage"], (byte)ParticleType.Hit_Poison);
+                        if (!NetplayServer.Riders.ContainsKey(target.Actor)) Scores(bot);
+                    }
+                });
+            }
+            At(start + 5.5f, bot, () =>
+            {
+                Server.Raise(CustomEventCode.NotiPreActiveSkill, Content(bot, skill));
+                Server.Raise(CustomEventCode.NotiActiveSkillStart, Content(bot, skill));
+                var target = Target(bot);
+                if (target != null) Server.Raise(CustomEventCode.NotiSkillEffect, Content(bot, skill, (byte)1, target.Actor, target.Hp));
+                Server.Raise(CustomEventCode.NotiActiveSkillStop, Content(bot, skill), (float)NetplayServer.SkillRow(skill)["effect_duration"]);
+            });
+            At(start + 6.5f, bot, () =>
+            {
+                var at = NetplayServer.Riders[bot].Position;
+                Server.Raise(CustomEventCode.NotiActiveDropWeapon, Content((int)NetplayServer.DropWeaponRow(skill)["id"], at.x, at.z, bot));
+            });
+            At(start + 7.5f, bot, () => NetplayServer2.PickUp(bot, 1, 1));
+            Server.After(start + 8.5f, () => Scores(bot));
+            At(start + 16f, bot, () => NetplayServer2.Retreat(bot, (int)Mount));
+        }
+
+        /// <summary>Runs a step of the bot's if its mount is in the arena.</summary>
+        static void At(float time, int bot, System.Action step)
+        {
+            Server.After(time, () =>
+            {
+                if (NetplayServer.Riders.ContainsKey(bot)) step();
+            });
+        }
+
+        /// <summary>The mount the bot goes for: another rider's in the arena.</summary>
+        static NetplayServer.Rider Target(int bot)
+        {
+            return NetplayServer.Riders.Values.FirstOrDefault(r => r.Actor != bot);
+        }
+
+        /// <summary>The fan points of the riders in the room (damage dealt, 100 a kill), and a shoutout for the bot's.</summary>
+        static void Scores(int bot)
+        {
+            var points = Server.Players.SelectMany(p => new[] { p.Actor, NetplayServer.FanPoints(p.Actor) }).ToArray();
+            NetplayServer2.FanPoints(points);
+            var name = Server.Players.First(p => p.Actor == bot).NickName;
+            NetplayServer2.ShoutOut(0, NetplayServer.FanPoints(bot), name, (byte)(NetplayServer.Kills.ContainsKey(bot) ? NetplayServer.Kills[bot] : 0));
+        }
+
+        static Hashtable Content(params object[] values)
+        {
+            var table = new Hashtable();
+            for (var i = 0; i < values.Length; i++) table[(byte)(i + 1)] = values[i];
+            return table;
+        }
+    }
+}
