@@ -18,19 +18,26 @@ namespace Player
         /// <summary>The player's free-for-all prestige on the server; the battle result adds the player's change and pushes the prestige wallet.</summary>
         public static int Prestige;
         static int highest;
+        /// <summary>The matchmaking requests so far: a cancel ends the search before it, and the seats it would add.</summary>
+        static int searches;
 
         public static void Hand()
         {
             Prestige = highest = 0;
             Backend.Answer("MatchmakingRequest", null, request =>
             {
+                var search = ++searches;
                 if (request.GetString("action") == "cancel") return new GSData();
-                Server.AddPlayer(Riders[0]);
-                Server.After(1f, () => Backend.SendMessage("MatchFoundMessage", new GSData(new Dictionary<string, object> { { "matchId", MatchId } })));
+                Server.After(1f, () =>
+                {
+                    if (search != searches) return;
+                    Server.AddPlayer(Riders[0]);
+                    Backend.SendMessage("MatchFoundMessage", new GSData(new Dictionary<string, object> { { "matchId", MatchId } }));
+                });
                 for (var i = 1; i < Riders.Length; i++)
                 {
                     var rider = Riders[i];
-                    Server.After(1f + 1.5f * i, () => Server.AddPlayer(rider));
+                    Server.After(1f + 1.5f * i, () => { if (search == searches) Server.AddPlayer(rider); });
                 }
                 return new GSData();
             });

@@ -197,6 +197,7 @@ namespace GA {
         private void ShowBattleButton() {
             currentButton.Show();
             currentButton.Activate();
+            BattleButton.interactable = true;
 
             CancelButton.gameObject.SetActive(false);
 
