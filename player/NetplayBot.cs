@@ -21,7 +21,7 @@ namespace Player
             Server.After(start + 0.5f, () => NetplayServer.Spawn(bot, Mount, Home));
             At(start + 1.5f, bot, () => NetplayServer.Move(bot, Home + new Vector3(6, 0, 0), Vector3.right));
             Server.After(start + 3f, () => { NetplayServer2.BuffSpawn(0); NetplayServer2.BuffSpawn(1); });
-            Server.After(start + 4f, () => Server.Raise(CustomEventCode.NotiBuffChange, Content(0)));
+            Server.After(start + 4f, () => { NetplayServer2.Crystals.Remove(0); Server.Raise(CustomEventCode.NotiBuffChange, Content(0)); });
             At(start + 4.5f, bot, () =>
             {
                 var target = Target(bot);

@@ -8,18 +8,25 @@ namespace Player
 {
     public static class NetplayServer2
     {
+        /// <summary>The crystals up in the arena.</summary>
+        public static readonly List<int> Crystals = new List<int>();
+
         public static void Hand()
         {
+            Crystals.Clear();
             Server.Handle(CustomEventCode.ReqRetreatMount, e =>
             {
                 NetplayServer.Riders.Remove(e.Sender);
                 Server.Raise(CustomEventCode.ResRetreatMount, Content((byte)0), 0f, e.Sender);
             });
+
+            Server.Handle(ExitGames.Client.Photon.LoadBalancing.EventCode.Join, e => Server.Raise(CustomEventCode.ResReJoinRoom, RoomState(Crystals.ToArray())));
         }
 
         /// <summary>A crystal appears, and everyone is told.</summary>
         public static void BuffSpawn(int instance)
         {
+            Crystals.Add(instance);
             Server.Raise(CustomEventCode.NotiBuffRespawnAlert, Content(instance));
             Server.Raise(CustomEventCode.NotiBuffSpawn, Content(instance));
         }
@@ -27,6 +34,7 @@ namespace Player
         /// <summary>A rider picks a crystal up: it goes, and its buff is applied to the rider with a shout.</summary>
         public static void PickUp(int actor, int instance, int buff)
         {
+            Crystals.Remove(instance);
             Server.Raise(CustomEventCode.NotiPickUpBuff, Content(actor, instance));
             Server.Raise(CustomEventCode.NotiApplyBuff, Content(actor, buff, (byte)1));
         }

@@ -18,6 +18,7 @@ namespace Player
             float seconds = -1f;
             string scene = null;
             bool screen = false;
+            float drop = -1f;
             var taps = new List<KeyValuePair<float, string>>();
             for (int i = 0; i < args.Length; i++)
             {
@@ -37,19 +38,23 @@ namespace Player
                         var at = tap.LastIndexOf('@');
                         taps.Add(new KeyValuePair<float, string>(float.Parse(tap.Substring(at + 1), CultureInfo.InvariantCulture), tap.Substring(0, at)));
                         break;
+                    case "--drop":
+                        drop = float.Parse(args[++i], CultureInfo.InvariantCulture);
+                        break;
                     case "--key":
                         var key = args[++i].Split('@');
                         var times = key[1].Split('-').Select(t => float.Parse(t, CultureInfo.InvariantCulture)).ToArray();
                         Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key[0], true), times[0], times.Length > 1 ? times[1] : times[0]);
                         break;
                     default:
-                        Console.Error.WriteLine("usage: player [--seconds N] [--scene NAME] [--tap PATH@T]... [--key KEY@T[-T2]]... [--screen]");
+                        Console.Error.WriteLine("usage: player [--seconds N] [--scene NAME] [--tap PATH@T]... [--key KEY@T[-T2]]... [--drop T] [--screen]");
                         return 2;
                 }
             }
 
             Scenes.Register();
             BackendData.Hand();
+            if (drop >= 0f) PhotonStandIn.Server.After(drop, PhotonStandIn.Server.Drop);
             Engine.LoadScene(Scenes.First);
             if (scene != null && scene != Scenes.First)
             {

@@ -1,4 +1,4 @@
-// Photon realtime server with the game's room plugin (plain stand-in): in process, no network; one room whose players are the connected client and the seats the player program or a test adds (the room ends, its seats with it, when its last client leaves); events the client raises go to the handlers registered per event code, which answer with events to the room's players; with none, nothing answers. Everything arrives on a later frame.
+// Photon realtime server with the game's room plugin (plain stand-in): in process, no network; one room whose players are the connected client and the seats the player program or a test adds (the room ends, its seats with it, when its last client leaves); events the client raises go to the handlers registered per event code, which answer with events to the room's players (a client joining again after a drop is handed to the handler of EventCode.Join); with none, nothing answers. Everything arrives on a later frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -36,6 +36,7 @@ namespace PhotonStandIn
         static readonly List<Seat> seats = new List<Seat>();
         static readonly List<LoadBalancingClient> connected = new List<LoadBalancingClient>();
         static readonly Dictionary<LoadBalancingClient, int> inRoom = new Dictionary<LoadBalancingClient, int>();
+        static readonly Dictionary<LoadBalancingClient, int> away = new Dictionary<LoadBalancingClient, int>();
         static readonly List<Pending> pending = new List<Pending>();
         static int actors;
 
@@ -88,12 +89,18 @@ namespace PhotonStandIn
             return seat;
         }
 
-        /// <summary>The connection drops: every client ends disconnected.</summary>
+        /// <summary>The connection drops: every client ends disconnected; the room keeps their seats until they join it again.</summary>
         public static void Drop()
         {
             After(0f, () =>
             {
-                foreach (var client in connected.ToList()) Disconnect(client);
+                foreach (var client in connected.ToList())
+                {
+                    if (inRoom.ContainsKey(client)) away[client] = inRoom[client];
+                    inRoom.Remove(client);
+                    connected.Remove(client);
+                    client.Disconnected();
+                }
             });
         }
 
@@ -111,6 +118,7 @@ namespace PhotonStandIn
             seats.Clear();
             connected.Clear();
             inRoom.Clear();
+            away.Clear();
             pending.Clear();
             actors = 0;
             Offline = false;
@@ -147,11 +155,16 @@ namespace PhotonStandIn
             {
                 if (!connected.Contains(client)) return;
                 RoomName = roomName;
-                var actor = ++actors;
+                int actor;
+                var back = away.TryGetValue(client, out actor);
+                if (!back) actor = ++actors;
+                away.Remove(client);
                 foreach (var other in inRoom.Keys.ToList()) other.OtherJoined(new Seat { Actor = actor, NickName = client.NickName });
                 var others = seats.Concat(inRoom.Select(c => new Seat { Actor = c.Value, NickName = c.Key.NickName })).ToList();
                 inRoom[client] = actor;
                 client.Joined(roomName, MaxPlayers, actor, others);
+                Action<RoomEvent> handler;
+                if (back && handlers.TryGetValue(EventCode.Join, out handler)) handler(new RoomEvent { Sender = actor, Code = EventCode.Join, Content = new Hashtable() });
             });
         }
 

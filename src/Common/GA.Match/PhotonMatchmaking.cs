@@ -93,10 +93,10 @@ namespace GA
             switch (state)
             {
                 case ClientState.ConnectedToMaster:
-                    StartMatchmaking(MatchmakingModeType.kFreeForAll);
+                    if (!PhotonNetwork.Instance.BattleStarted) StartMatchmaking(MatchmakingModeType.kFreeForAll);
                     break;
                 case ClientState.Joined:
-                    CurMatchmakingStep = MatchmakingStepType.kJoined;
+                    if (CurMatchmakingStep == MatchmakingStepType.kJoining) CurMatchmakingStep = MatchmakingStepType.kJoined;
                     break;
                 case ClientState.Disconnected:
                     if (CurMatchmakingStep == MatchmakingStepType.kJoined && OnMatchCancelled != null) OnMatchCancelled();

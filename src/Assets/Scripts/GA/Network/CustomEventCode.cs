@@ -50,5 +50,6 @@ namespace GA.Network
         public const byte ResUseItem = 46;
         public const byte ResRetreatMount = 47;
         public const byte NotiRetreatMount = 48;
+        public const byte ResReJoinRoom = 49;
     }
 }

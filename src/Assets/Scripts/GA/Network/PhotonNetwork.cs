@@ -96,6 +96,8 @@ namespace GA.Network
             {
                 OnDisconnected(DisconnectedReason);
             }
+            if (state == ClientState.Disconnected && BattleStarted) Client.ConnectToMaster();
+            if (state == ClientState.ConnectedToMaster && BattleStarted) JoinRoom(ReJoinManager.Instance.roomName);
         }
     }
 }

@@ -170,9 +170,11 @@ namespace GA
             if (PhotonNetwork.Instance.State == ClientState.Disconnected)
             {
                 DoozyUI.UIManager.ShowUiElement("Popup/DisconnectClose");
+                return;
             }
 
             PhotonNetwork.Instance.BattleStarted = true;
+            ReJoinManager.Instance.SaveRoomInfo();
 
             this.InitManagers();
             DebugRoot.Instance.Init();

@@ -23,6 +23,7 @@ namespace GA
             {
                 instance_ = this;
                 DontDestroyOnLoad(gameObject);
+                PacketHandler.Instance.RegisterHandler(CustomEventCode.ResReJoinRoom, BuildData);
             }
             else
             {
