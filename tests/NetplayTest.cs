@@ -41,6 +41,23 @@ namespace Tests
             Engine.Run(0.2f);
         }
 
+        /// <summary>The real battle after its countdown, with the local mount spawned from the mount menu.</summary>
+        protected void ToBattle()
+        {
+            BackendData.Hand();
+            Engine.LoadScene("SplashLogin");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 20f));
+            Engine.Run(0.5f);
+            Engine.Tap("Canvas/Battle/Play");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "BattleScene", 20f));
+            Assert.True(Engine.RunUntil(() => Manager.GetCurrentSceneName == "BattleScene", 5f));
+            Engine.Tap("Canvas/MountSelection/Slot0/Button");
+            Engine.Tap("Canvas/MountSelection/Spawn");
+            Assert.True(Engine.RunUntil(() => Local.mount != null && Local.mount.activeSelf, 2f));
+        }
+
+        protected static BattleSceneManager Manager { get { return Object.FindObjectOfType<BattleSceneManager>(); } }
+
         protected static GAPlayer Local { get { return PhotonNetwork.Instance.LocalPlayer; } }
         protected GAPlayer Remote { get { return (GAPlayer)PhotonNetwork.Instance.LocalRoom.GetPlayer(other.Actor); } }
 

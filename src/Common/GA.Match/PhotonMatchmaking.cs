@@ -93,7 +93,7 @@ namespace GA
             switch (state)
             {
                 case ClientState.ConnectedToMaster:
-                    if (!PhotonNetwork.Instance.BattleStarted) StartMatchmaking(MatchmakingModeType.kFreeForAll);
+                    if (!PhotonNetwork.Instance.Rejoining) StartMatchmaking(MatchmakingModeType.kFreeForAll);
                     break;
                 case ClientState.Joined:
                     if (CurMatchmakingStep == MatchmakingStepType.kJoining) CurMatchmakingStep = MatchmakingStepType.kJoined;

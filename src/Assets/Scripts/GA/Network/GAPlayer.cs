@@ -66,6 +66,8 @@ namespace GA.Network
 
         public void SetMovement(MountTransformState state)
         {
+            if (IsLocal)
+                return;
             mount.transform.position = state.position;
             if (state.direction != Vector3.zero)
                 mount.transform.rotation = Quaternion.LookRotation(state.direction);

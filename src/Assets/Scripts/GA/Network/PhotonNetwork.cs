@@ -24,6 +24,7 @@ namespace GA.Network
 
         public LoadBalancingClient Client { get; private set; }
         public bool BattleStarted;
+        public bool Rejoining { get; private set; }
         public GameDisconnectedReason DisconnectedReason = GameDisconnectedReason.kNone;
 
         public event Action<GAPlayer> OnJoin;
@@ -96,8 +97,13 @@ namespace GA.Network
             {
                 OnDisconnected(DisconnectedReason);
             }
-            if (state == ClientState.Disconnected && BattleStarted) Client.ConnectToMaster();
-            if (state == ClientState.ConnectedToMaster && BattleStarted) JoinRoom(ReJoinManager.Instance.roomName);
+            if (state == ClientState.Disconnected)
+            {
+                Rejoining = BattleStarted && ReJoinManager.Instance != null;
+                if (Rejoining) Client.ConnectToMaster();
+            }
+            if (state == ClientState.ConnectedToMaster && Rejoining) JoinRoom(ReJoinManager.Instance.roomName);
+            if (state == ClientState.Joined) Rejoining = false;
         }
     }
 }
