@@ -44,7 +44,8 @@ namespace Player
             countDown.countText = Label("Count", countDown.transform, "");
 
             MountSelection(canvas, slots);
-            Ui("FanPoints", canvas, typeof(FanPointsBoardUI));
+            var board = Ui("FanPoints", canvas, typeof(FanPointsBoardUI)).GetComponent<FanPointsBoardUI>();
+            board.rows = Enumerable.Range(0, 4).Select(i => Label("Row" + i, board.transform, "")).ToArray();
             BattleTimer(canvas);
             Podium(canvas);
             CombinedReward(canvas);

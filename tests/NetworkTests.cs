@@ -55,6 +55,22 @@ namespace Tests
         }
 
         [Fact]
+        public void AfterACancelPlayStartsASecondSearchWhoseRoomHoldsOnlyItsOwnRiders()
+        {
+            ToMainMenu();
+            Engine.Tap("Canvas/Battle/Play");
+            Engine.Run(0.3f);
+            Engine.Tap("Canvas/Battle/Cancel");
+            Engine.Run(1.5f);
+            Assert.True(GameObject.Find("Canvas/Battle/Play").GetComponent<Button>().interactable);
+
+            Engine.Tap("Canvas/Battle/Play");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "BattleScene", 20f));
+            Assert.Equal(2, Matchmaking().Count(r => r.GetString("action") != "cancel"));
+            Assert.Equal(4, PhotonNetwork.Instance.LocalRoom.PlayerCount);
+        }
+
+        [Fact]
         public void CasualButtonShowsItsNoticeBeforeMatchmakingAndComingSoonStaysDisabled()
         {
             ToMainMenu();

@@ -30,6 +30,7 @@ namespace Tests
             Assert.True(Engine.RunUntil(() => !Crystals[1].gameObject.activeSelf, 3f));
             Assert.Contains(Object.FindObjectsOfType<WorldSpaceNotification>(), n => n.messageLabel.text == "ASH SHOUTS DOUBLE DAMAGE");
             Assert.True(Engine.RunUntil(() => Manager.kingID == Bot.ID, 2f));
+            Assert.StartsWith("King 1. Ash", GameObject.Find("Canvas/FanPoints/Row0").GetComponent<UnityEngine.UI.Text>().text);
 
             Assert.True(Engine.RunUntil(() => NetplayServer.Kills.ContainsKey(Bot.ID), 5f));
             Engine.Run(0.1f);
