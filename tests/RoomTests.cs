@@ -23,6 +23,7 @@ namespace Tests
             Assert.True(Engine.RunUntil(() => Bot.mount != null, 5f));
             Assert.Equal("Spider(Clone)", Bot.mount.name);
             Assert.True(Engine.RunUntil(() => Crystals[1].gameObject.activeSelf, 4f));
+            Assert.Contains(Object.FindObjectsOfType<ArenaNotificationPopup>(), p => p.MsgText.text == "A CRYSTAL HAS APPEARED!");
 
             Assert.True(Engine.RunUntil(() => Local.mount.GetComponent<MountStats>().Hp < 100f, 4f));
             Assert.Equal(100f - 16f, Local.mount.GetComponent<MountStats>().Hp);
