@@ -41,7 +41,13 @@ namespace GA.Network
 
             GameObject controller = GameObject.Find("PhotonMatchController");
             if (controller != null)
-                controller.GetComponent<MountsContainer>().mountObjectList[peerId] = mount;
+            {
+                var mounts = controller.GetComponent<MountsContainer>().mountObjectList;
+                GameObject old;
+                if (mounts.TryGetValue(peerId, out old) && old != null)
+                    Object.Destroy(old);
+                mounts[peerId] = mount;
+            }
 
             if (RadarManager.Instance != null)
             {
