@@ -79,7 +79,9 @@ namespace Player
         public static void BattleScene()
         {
             var slots = MountSlots();
-            new GameObject("Main Camera", typeof(Camera)).tag = "MainCamera";
+            var camera = new GameObject("Main Camera", typeof(Camera), typeof(MountCamera));
+            camera.tag = "MainCamera";
+            camera.GetComponent<MountCamera>().shakeEventData = ShakeData();
             new GameObject("NetworkPing", typeof(NetworkPing));
             new GameObject("NetworkEntityManager", typeof(NetworkEntityManager));
             MatchRecording();

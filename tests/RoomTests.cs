@@ -40,13 +40,18 @@ namespace Tests
         }
 
         [Fact]
-        public void TheRoomAnswersTheBearsChargeWithItsStopNoticeAndTheImpactZoneComes()
+        public void TheBearsChargeGetsTheRoomsStopNoticeAndEndsOnTheArenaWallSoItCoolsDown()
         {
             ToBattle();
             Assert.True(Engine.RunUntil(() => Bot.mount != null, 5f));
+            Local.mount.transform.position = new Vector3(20, 0, 20);
+            var charge = Local.mount.GetComponent<MountStats>().GetSkill(GA.Db.SkillType.Charge);
             Engine.Tap(Object.FindObjectOfType<NetworkSkillBtnLogic>().gameObject);
             Assert.True(Engine.RunUntil(() => Object.FindObjectsOfType<ZoneObject>().Any(z => z.gameObject.activeInHierarchy), 1f));
-            Assert.Contains(Server.Events, e => e.Code == CustomEventCode.RequestUseSkill);
+
+            Assert.True(Engine.RunUntil(() => charge.cooling, 5f));
+            Assert.Contains(Server.Events, e => e.Code == CustomEventCode.UpdateConfirmActiveSkill);
+            Assert.True(Local.mount.transform.position.z > 35f);
         }
 
         [Fact]

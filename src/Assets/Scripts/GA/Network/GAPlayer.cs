@@ -38,6 +38,7 @@ namespace GA.Network
             networkMountManager.IsLocalPlayer = isLocal;
             networkMountManager.SetCurMountLevel(level);
             mount.GetComponent<MountInitializer>().MountInitialize(isLocal, peerId, level);
+            mount.GetComponent<MountMovement>().enabled = isLocal;
 
             GameObject controller = GameObject.Find("PhotonMatchController");
             if (controller != null)
