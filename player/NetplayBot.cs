@@ -31,8 +31,8 @@ namespace Player
             {
                 At(start + t, bot, () =>
                 {
-                    var target = Target(bot);
-                    if (target != null && Vector3.Distance(target.Position, NetplayServer.Riders[bot].Position) <= 4f)
+                    var target = Near(bot);
+                    if (target != null)
                     {
                         NetplayServer.Attack(bot, target.Actor, (float)row["damage"], (byte)ParticleType.Hit_Poison);
                         if (!NetplayServer.Riders.ContainsKey(target.Actor)) Scores(bot);
@@ -43,7 +43,7 @@ namespace Player
             {
                 Server.Raise(CustomEventCode.NotiPreActiveSkill, Content(bot, skill));
                 Server.Raise(CustomEventCode.NotiActiveSkillStart, Content(bot, skill));
-                var target = Target(bot);
+                var target = Near(bot);
                 if (target != null) Server.Raise(CustomEventCode.NotiSkillEffect, Content(bot, skill, (byte)1, target.Actor, target.Hp));
                 Server.Raise(CustomEventCode.NotiActiveSkillStop, Content(bot, skill), (float)NetplayServer.SkillRow(skill)["effect_duration"]);
             });
@@ -70,6 +70,13 @@ namespace Player
         static NetplayServer.Rider Target(int bot)
         {
             return NetplayServer.Riders.Values.FirstOrDefault(r => r.Actor != bot);
+        }
+
+        /// <summary>The mount the bot goes for, if it is near enough to hit.</summary>
+        static NetplayServer.Rider Near(int bot)
+        {
+            var target = Target(bot);
+            return target != null && Vector3.Distance(target.Position, NetplayServer.Riders[bot].Position) <= 4f ? target : null;
         }
 
         /// <summary>The fan points of the riders in the room (damage dealt, 100 a kill), and a shoutout for the bot's.</summary>
