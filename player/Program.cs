@@ -60,13 +60,16 @@ namespace Player
                     case "--pref":
                         prefs.Add(args[++i]);
                         break;
+                    case "--drop":
+                        controls.Add(Tuple.Create<float, string, Action>(float.Parse(args[++i], CultureInfo.InvariantCulture), "[Drop]", PhotonStandIn.Server.Drop));
+                        break;
                     case "--key":
                         var key = args[++i].Split('@');
                         var times = key[1].Split('-').Select(t => float.Parse(t, CultureInfo.InvariantCulture)).ToArray();
                         Engine.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), key[0], true), times[0], times.Length > 1 ? times[1] : times[0]);
                         break;
                     default:
-                        Console.Error.WriteLine("usage: player [--seconds N] [--scene NAME] [--tap PATH@T]... [--text PATH=VALUE@T]... [--swipe PATH@T]... [--key KEY@T[-T2]]... [--offline T1-T2] [--pref KEY=VALUE]... [--screen]");
+                        Console.Error.WriteLine("usage: player [--seconds N] [--scene NAME] [--tap PATH@T]... [--text PATH=VALUE@T]... [--swipe PATH@T]... [--key KEY@T[-T2]]... [--offline T1-T2] [--drop T] [--pref KEY=VALUE]... [--screen]");
                         return 2;
                 }
             }

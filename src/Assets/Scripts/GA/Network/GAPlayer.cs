@@ -38,10 +38,17 @@ namespace GA.Network
             networkMountManager.IsLocalPlayer = isLocal;
             networkMountManager.SetCurMountLevel(level);
             mount.GetComponent<MountInitializer>().MountInitialize(isLocal, peerId, level);
+            mount.GetComponent<MountMovement>().enabled = isLocal;
 
             GameObject controller = GameObject.Find("PhotonMatchController");
             if (controller != null)
-                controller.GetComponent<MountsContainer>().mountObjectList[peerId] = mount;
+            {
+                var mounts = controller.GetComponent<MountsContainer>().mountObjectList;
+                GameObject old;
+                if (mounts.TryGetValue(peerId, out old) && old != null)
+                    Object.Destroy(old);
+                mounts[peerId] = mount;
+            }
 
             if (RadarManager.Instance != null)
             {
@@ -66,6 +73,8 @@ namespace GA.Network
 
         public void SetMovement(MountTransformState state)
         {
+            if (IsLocal)
+                return;
             mount.transform.position = state.position;
             if (state.direction != Vector3.zero)
                 mount.transform.rotation = Quaternion.LookRotation(state.direction);

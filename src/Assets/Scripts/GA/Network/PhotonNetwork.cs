@@ -24,6 +24,7 @@ namespace GA.Network
 
         public LoadBalancingClient Client { get; private set; }
         public bool BattleStarted;
+        public bool Rejoining { get; private set; }
         public GameDisconnectedReason DisconnectedReason = GameDisconnectedReason.kNone;
 
         public event Action<GAPlayer> OnJoin;
@@ -82,7 +83,9 @@ namespace GA.Network
                     if (OnLeave != null) OnLeave(null);
                     break;
                 default:
-                    PacketHandler.Instance.Handle(new GAPacket(eventData.Code, eventData.CustomData));
+                    var packet = new GAPacket(eventData.Code, eventData.CustomData);
+                    Debug.Log("[PhotonNetwork] Receive " + packet);
+                    PacketHandler.Instance.Handle(packet);
                     break;
             }
         }
@@ -94,6 +97,13 @@ namespace GA.Network
             {
                 OnDisconnected(DisconnectedReason);
             }
+            if (state == ClientState.Disconnected)
+            {
+                Rejoining = BattleStarted && ReJoinManager.Instance != null;
+                if (Rejoining) Client.ConnectToMaster();
+            }
+            if (state == ClientState.ConnectedToMaster && Rejoining) JoinRoom(ReJoinManager.Instance.roomName);
+            if (state == ClientState.Joined) Rejoining = false;
         }
     }
 }
