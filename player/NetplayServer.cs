@@ -35,6 +35,7 @@ namespace Player
             Damage.Clear();
             Kills.Clear();
             used.Clear();
+            BattleMatch.Begin();
 
             Server.Handle(CustomEventCode.kSpawnRequest, e =>
             {
@@ -44,7 +45,9 @@ namespace Player
                     MountId = (int)e.Content[(byte)1],
                     Position = new Vector3((float)e.Content[(byte)2], 0f, (float)e.Content[(byte)3]),
                     Hp = (float)MountRow((int)e.Content[(byte)1])["hp"],
+                    Level = BattleMatch.Level((int)e.Content[(byte)1]),
                 };
+                BattleMatch.Spawned(e.Sender, Riders[e.Sender].MountId, Riders[e.Sender].Level);
                 Server.Raise(CustomEventCode.kResSpawnMount, Content((byte)0));
             });
 
@@ -76,6 +79,7 @@ namespace Player
                 used[e.Sender].TryGetValue(itemIndex, out count);
                 var left = Held(itemIndex) - count - 1;
                 if (left >= 0) used[e.Sender][itemIndex] = count + 1;
+                if (left >= 0) BattleMatch.UsedItem(e.Sender, itemIndex);
                 Server.Raise(CustomEventCode.ResUseItem, Content(left >= 0 ? (byte)0 : (byte)1, itemIndex, 1, Mathf.Max(0, left)));
             });
 
@@ -96,6 +100,7 @@ namespace Player
                 if (Riders.TryGetValue(victim, out rider) && rider.Hp > 0f)
                 {
                     Damage[attacker] = (Damage.ContainsKey(attacker) ? Damage[attacker] : 0f) + Mathf.Min(damage, rider.Hp);
+                    BattleMatch.Hit(attacker, victim, Mathf.Min(damage, rider.Hp));
                     rider.Hp = Mathf.Max(0f, rider.Hp - damage);
                     if (rider.Hp <= 0f) dead.Add(victim);
                 }
@@ -106,6 +111,7 @@ namespace Player
             {
                 Riders.Remove(victim);
                 Kills[attacker] = (Kills.ContainsKey(attacker) ? Kills[attacker] : 0) + 1;
+                BattleMatch.Killed(victim, attacker);
                 Server.Raise(CustomEventCode.NotiMountDie, Content(victim, attacker));
             }
         }
@@ -114,6 +120,7 @@ namespace Player
         public static void Spawn(int actor, GA.Db.MountType type, Vector3 position, byte level = 1)
         {
             Riders[actor] = new Rider { Actor = actor, MountId = (int)type, Position = position, Level = level, Hp = (float)MountRow((int)type)["hp"] };
+            BattleMatch.Spawned(actor, (int)type, level);
             Server.Raise(CustomEventCode.kNotiSpawnMount, Content(actor, (int)type, position.x, position.z, 0f, 1f, level));
         }
 

@@ -17,6 +17,7 @@ namespace Player
             Server.Handle(CustomEventCode.ReqRetreatMount, e =>
             {
                 NetplayServer.Riders.Remove(e.Sender);
+                BattleMatch.Left(e.Sender);
                 Server.Raise(CustomEventCode.ResRetreatMount, Content((byte)0), 0f, e.Sender);
             });
 
@@ -35,6 +36,7 @@ namespace Player
         public static void PickUp(int actor, int instance, int buff)
         {
             Crystals.Remove(instance);
+            BattleMatch.PickedUp(actor);
             Server.Raise(CustomEventCode.NotiPickUpBuff, Content(actor, instance));
             Server.Raise(CustomEventCode.NotiApplyBuff, Content(actor, buff, (byte)1));
         }
@@ -56,6 +58,7 @@ namespace Player
         public static void Retreat(int actor, int mountId)
         {
             NetplayServer.Riders.Remove(actor);
+            BattleMatch.Left(actor);
             Server.Raise(CustomEventCode.NotiRetreatMount, Content(actor, mountId));
         }
 

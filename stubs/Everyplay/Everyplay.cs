@@ -1,4 +1,4 @@
-// Everyplay SDK (device-like, plain stand-in): recording is unsupported (unless UnityStandIn.EveryplayDevice says so: then it only holds the recording flag) and nothing is recorded or shown; MakeRequest reaches only the web API stand-in UnityStandIn.EveryplayApi.
+// Everyplay SDK (device-like, plain stand-in): recording is unsupported (unless UnityStandIn.EveryplayDevice says so: then it only holds the recording flag) and nothing is recorded or shown; the metadata set is held and printed; MakeRequest reaches only the web API stand-in UnityStandIn.EveryplayApi.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -44,7 +44,7 @@ public static class Everyplay
     public static void ShowSharingModal() { }
     public static void PlayLastRecording() { }
 
-    public static void SetMetadata(string key, object val) { Metadata[key] = val; }
+    public static void SetMetadata(string key, object val) { Metadata[key] = val; Debug.Log("[Everyplay] metadata " + key + " = " + val); }
     public static void SetLowMemoryDevice(bool state) { }
     public static void SetDisableSingleCoreDevices(bool state) { }
     public static void SetMaxRecordingMinutesLength(int minutes) { }
