@@ -28,11 +28,12 @@ namespace Player
         public static readonly Dictionary<int, int> Crystals = new Dictionary<int, int>();
         static float start;
 
-        public static void Begin()
+        /// <summary>A new battle, which starts in that many seconds (times count from its start).</summary>
+        public static void Begin(float countDown)
         {
             Uses.Clear();
             Crystals.Clear();
-            start = Time.time;
+            start = Time.time + countDown;
         }
 
         /// <summary>The level of the mount in the player's record.</summary>
@@ -108,7 +109,7 @@ namespace Player
             return new Dictionary<string, object> { { "opp_mount_index_id", use == null ? 0 : use.MountId }, { "mount_level", use == null ? 0 : use.Level } };
         }
 
-        /// <summary>The rider's match JSON: the result's fields (place, prestige, gold, balances) and the rider's mounts, kills, deaths and damage as the room saw them.</summary>
+        /// <summary>The rider's match JSON: the result's fields (place, prestige, gold, balances), the player's mounts and levels (its record), and the mounts it rode, kills, deaths and damage as the room saw them.</summary>
         public static string Json(int actor, Dictionary<string, object> result)
         {
             foreach (var rider in Uses.Keys.ToList()) Left(rider);
@@ -117,14 +118,15 @@ namespace Player
             int crystals;
             Crystals.TryGetValue(actor, out crystals);
             var kills = uses.SelectMany(u => u.Kills).ToList();
+            var mounts = PlayerRecord.Dict(PlayerRecord.Bundle, "mounts").Values.Cast<Dictionary<string, object>>().Where(m => (bool)m["owned"]).ToList();
             var json = new Dictionary<string, object>(result)
             {
                 { "total_cheer_points", NetplayServer.FanPoints(actor) },
                 { "number_of_final_blows", kills.Count },
                 { "buffs_captured", crystals },
-                { "mount_id", string.Join(",", uses.Select(u => u.MountId)) },
-                { "mount_level", string.Join(",", uses.Select(u => u.Level)) },
-                { "number_of_mounts", uses.Select(u => u.MountId).Distinct().Count() },
+                { "mount_id", string.Join(",", mounts.Select(m => (int)System.Enum.Parse(typeof(GA.Db.MountType), (string)m["type"]))) },
+                { "mount_level", string.Join(",", mounts.Select(m => m["level"])) },
+                { "number_of_mounts", mounts.Count },
                 { "player_stats", new Dictionary<string, object> { { "kills", kills.Count }, { "death", uses.Count(u => u.KilledBy != null) }, { "buffs_captured", crystals } } },
                 { "mount_stats", uses.GroupBy(u => u.MountId).Select(g => new Dictionary<string, object> { { "mount_id", g.Key }, { "kills", g.Sum(u => u.Kills.Count) }, { "buffs_captured", 0 } }).ToList() },
                 { "mount_instance_use", uses.Select(u => new Dictionary<string, object>

@@ -55,9 +55,9 @@ namespace Player
 
             Server.Handle(CustomEventCode.kReadyToStartBattle, e =>
             {
+                BattleMatch.Begin(CountDown);
                 Server.Raise(CustomEventCode.kNotiCountDown, Content(CountDown));
                 Server.Raise(CustomEventCode.NotiStartBattle, Content(0L, Length), CountDown);
-                Server.After(CountDown, BattleMatch.Begin);
                 Server.After(CountDown + Length, () => End(e.Sender));
                 NetplayBot.Play(new List<Seat>(Server.Players).Find(p => p.NickName == Riders[0]).Actor, CountDown);
             });

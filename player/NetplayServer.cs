@@ -35,7 +35,7 @@ namespace Player
             Damage.Clear();
             Kills.Clear();
             used.Clear();
-            BattleMatch.Begin();
+            BattleMatch.Begin(0f);
 
             Server.Handle(CustomEventCode.kSpawnRequest, e =>
             {

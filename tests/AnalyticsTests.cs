@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using GA;
+using GA.Network;
 using GA.Systems.Video;
 using GameSparksStandIn;
 using Player;
@@ -112,21 +113,23 @@ namespace Tests
         [Fact]
         public void ARankedBattleSendsMatchBeginAndTheMatchEndEventsComputedFromItsResult()
         {
-            var output = Run(() => FrameTests.ToReward(0, "", 80, 80, MatchJson));
+            var output = Run(() => FrameTests.ToReward(true));
             var begin = Analytics("match_begin").Single().GetGSData("data");
             Assert.Equal("match-1", begin.GetString("match_id"));
             Assert.Equal("free_for_all", begin.GetString("match_type"));
             Assert.Equal("1", begin.GetString("arena_id"));
             Assert.Contains("[UnityAnalytics] match_begin {player_id=" + Backend.PlayerId + ",", output);
-            Assert.Equal("4053b213-d74d-4fed-8605-e7d1a4f9d37c", Analytics("match_end_ping").Single().GetGSData("data").GetString("match_id"));
+            Assert.Equal("match-1", Analytics("match_end_ping").Single().GetGSData("data").GetString("match_id"));
             Assert.Single(Analytics("match_end_basic"));
             Assert.Single(Analytics("match_end_fight"));
+            Assert.Contains("damage_to_player2=" + NetplayServer.FanPoints(PhotonNetwork.Instance.LocalPlayer.ID) + ",", output.Split('\n').Single(l => l.Contains("[UnityAnalytics] match_end_fight ")));
             Assert.Single(Analytics("match_end_misc"));
             var matchEnd1 = output.Split('\n').Single(l => l.Contains("[UnityAnalytics] match_end1 "));
-            Assert.Contains("kills=4", matchEnd1);
-            Assert.Contains("deaths=4", matchEnd1);
+            Assert.Contains("kills=0,", matchEnd1);
+            Assert.Contains("deaths=1,", matchEnd1);
+            Assert.Contains("positiom=2,", matchEnd1);
             Assert.Contains("match_type=battle", matchEnd1);
-            Assert.Contains("mount_level_1=1,mount_level_2=0,mount_level_3=0,mount_level_4=0,mount_level_5=0,mount_level_6=0,mount_level_7=0,mount_level_8=0,mount_level_9=0,match_id=4053b213-d74d-4fed-8605-e7d1a4f9d37c}", output.Split('\n').Single(l => l.Contains("[UnityAnalytics] match_end4 ")));
+            Assert.Contains("mount_level_1=1,mount_level_2=0,mount_level_3=0,mount_level_4=0,mount_level_5=0,mount_level_6=0,mount_level_7=0,mount_level_8=0,mount_level_9=0,match_id=match-1}", output.Split('\n').Single(l => l.Contains("[UnityAnalytics] match_end4 ")));
             foreach (var e in new[] { "match_end2", "match_end3", "match_end6" }) Assert.Contains("[UnityAnalytics] " + e + " ", output);
         }
 
@@ -165,7 +168,6 @@ namespace Tests
             Assert.False(ui.ShareVidPrefab.activeSelf);
         }
 
-        internal const string MatchJson = "{\"prestige_acquired\":0,\"mount_instance_use\":[{\"mount_index_id\":8,\"end_time\":77606,\"equipped_potion\":0,\"cheer_points_earned\":129.67894,\"damage_done\":2261.75,\"total_time\":-77678,\"kill_list\":[{\"mount_level\":7,\"opp_mount_index_id\":7}],\"equipped_potion_use_count\":0,\"killed_by\":{\"mount_level\":7,\"opp_mount_index_id\":9},\"damage_taken\":615.1214,\"buffs_captured\":\"2,2\",\"spawn_time\":-72},{\"mount_index_id\":6,\"end_time\":25430,\"equipped_potion\":0,\"cheer_points_earned\":145.821884,\"damage_done\":2060.0,\"total_time\":45394,\"kill_list\":[{\"mount_level\":7,\"opp_mount_index_id\":9},{\"mount_level\":7,\"opp_mount_index_id\":7}],\"equipped_potion_use_count\":0,\"killed_by\":{\"mount_level\":5,\"opp_mount_index_id\":4},\"damage_taken\":1073.16638,\"buffs_captured\":\",2,2,1\",\"spawn_time\":70824},{\"mount_index_id\":9,\"end_time\":6726,\"equipped_potion\":2,\"cheer_points_earned\":43.0856323,\"damage_done\":432.47998,\"total_time\":3172,\"kill_list\":[{\"mount_level\":5,\"opp_mount_index_id\":4}],\"equipped_potion_use_count\":1,\"killed_by\":{\"mount_level\":5,\"opp_mount_index_id\":4},\"damage_taken\":706.6117,\"buffs_captured\":\"\",\"spawn_time\":9898}],\"number_of_final_blows\":4,\"timestamp\":\"2017-03-16 11:04:58\",\"gem_balance\":845,\"tie\":1,\"player_level\":0,\"arena_id\":\"free_for_all\",\"gold_acquired\":12,\"prestige\":140,\"position_acquired\":2,\"mount_level\":\"1,0,0,0,0,0,0,0,0\",\"buffs_captured\":5,\"number_of_mounts\":9,\"mount_id\":\"9,7,2,5,3,1,4,6,8\",\"total_players\":2,\"max_prestige\":140,\"total_cheer_points\":305,\"gold_balance\":1095,\"mount_stats\":[{\"kills\":1,\"mount_id\":9,\"buffs_captured\":0},{\"kills\":2,\"mount_id\":6,\"buffs_captured\":3},{\"kills\":1,\"mount_id\":8,\"buffs_captured\":2}],\"total_kill_list\":[{\"mount_level\":7,\"opp_mount_index_id\":7},{\"mount_level\":7,\"opp_mount_index_id\":9},{\"mount_level\":5,\"opp_mount_index_id\":4}],\"player_stats\":{\"kills\":4,\"buffs_captured\":5,\"death\":4},\"match_id\":\"4053b213-d74d-4fed-8605-e7d1a4f9d37c\",\"player_id\":\"p1\",\"revision\":\"version0.5\"}";
     }
 }
 

@@ -36,39 +36,28 @@ namespace Tests
             Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "BattleScene", 20f));
         }
 
-        internal const string SilverChest = "{\"id\":0,\"chestTier\":\"ChestSilver\",\"openDateTime\":-1,\"chestDivision\":1}";
-
-        /// <summary>The player's backend data, and the room scripted as BattleServer scripts it but ending the battle (of <paramref name="length"/> seconds) with the result the test hands it:
-        /// the slots-full flag, the chest, 50 gold, the player alone with 90 fan points and its prestige, the match JSON; the backend pushes the prestige wallet with the change.</summary>
-        internal static void HandResult(byte slotsFull, string chest, int prestige, int change, string match = "", int length = 2)
+        /// <summary>The ranked battle as the player plays it, to the podium and on to the reward screen, the player's record on the server holding that prestige (and, if asked, a chest in every slot).</summary>
+        internal static void ToReward(bool fight, long prestige = 0, bool slotsFull = false)
         {
             BackendData.Hand();
-            Server.Handle(CustomEventCode.kReadyToStartBattle, e =>
-            {
-                Server.Raise(CustomEventCode.kNotiCountDown, Content(3));
-                Server.Raise(CustomEventCode.NotiStartBattle, Content(0L, length), 3f);
-                Server.Raise(CustomEventCode.NotiEndBattle, Content(), 3f + length);
-                Server.Raise(CustomEventCode.NotiBattleResult, Content(slotsFull, chest, 50, (byte)1, e.Sender, 90, prestige, match), 3.5f + length);
-                var item = new Dictionary<string, object> { { "prestige", prestige }, { "difference", change }, { "highestValue", System.Math.Max(prestige, prestige - change) } };
-                Server.After(3.5f + length, () => Backend.SendScriptMessage("data_update_prestigewallet", new GSData(new Dictionary<string, object> { { "free_for_all", item } })));
-            });
-        }
-
-        /// <summary>A battle with the handed result, through the podium to the reward screen.</summary>
-        internal static void ToReward(byte slotsFull, string chest, int prestige, int change, string match = "")
-        {
-            HandResult(slotsFull, chest, prestige, change, match);
             Play();
-            Assert.True(Engine.RunUntil(() => Manager.GetCurrentSceneName == "PodiumScene", 10f));
+            PlayerRecord.Dict(PlayerRecord.Dict(PlayerRecord.Bundle, "prestigeWallet"), "free_for_all")["prestige"] = prestige;
+            var chests = (List<object>)PlayerRecord.Bundle["battleChest"];
+            if (slotsFull) chests[3] = chests[0];
+            if (fight) Fight();
+            Assert.True(Engine.RunUntil(() => Manager.GetCurrentSceneName == "PodiumScene", 40f));
             Engine.Run(2.1f);
             Engine.Tap("Canvas/PodiumScreen/Continue");
         }
 
-        static ExitGames.Client.Photon.Hashtable Content(params object[] values)
+        /// <summary>The player spawns the bear and, when the bot's spider comes near, turns at it (A), so the bear bites it until it dies.</summary>
+        internal static void Fight()
         {
-            var table = new ExitGames.Client.Photon.Hashtable();
-            for (var i = 0; i < values.Length; i++) table[(byte)(i + 1)] = values[i];
-            return table;
+            Assert.True(Engine.RunUntil(() => Manager.GetCurrentSceneName == "BattleScene", 5f));
+            Engine.Tap("Canvas/MountSelection/Slot0/Button");
+            Engine.Tap("Canvas/MountSelection/Spawn");
+            Assert.True(Engine.RunUntil(() => NetplayServer.Riders.Values.Any(r => r.MountId == (int)GA.Db.MountType.Spider && r.Position.x > 0f), 10f));
+            Engine.PressKey(KeyCode.A, Time.time, Time.time + 0.2f);
         }
 
         [Fact]
@@ -103,26 +92,31 @@ namespace Tests
         }
 
         [Fact]
-        public void ResultPlacesThePodiumByScoreThenRewardThenMainMenu()
+        public void ResultPlacesThePodiumByTheBattlesFanPointsThenRewardThenMainMenu()
         {
-            ToBattle();
-            Assert.True(Engine.RunUntil(() => Manager.GetCurrentSceneName == "PodiumScene", 30f));
+            BackendData.Hand();
+            Play();
+            Fight();
+            Assert.True(Engine.RunUntil(() => Manager.GetCurrentSceneName == "PodiumScene", 40f));
             var local = PhotonNetwork.Instance.LocalPlayer;
-            Assert.Equal(80, local.Prestige);
-            Assert.Equal(80, local.fanpoint);
+            var points = Server.Players.Select(p => NetplayServer.FanPoints(p.Actor)).OrderByDescending(p => p).ToArray();
+            Assert.True(points[1] > 0 && points[1] == NetplayServer.FanPoints(local.ID));
+            Assert.Equal(50, local.Prestige);
+            Assert.Equal(50L, PlayerRecord.Dict(PlayerRecord.Dict(PlayerRecord.Bundle, "prestigeWallet"), "free_for_all")["prestige"]);
 
             Engine.Run(2.1f);
             var places = Object.FindObjectOfType<PodiumUI>().players;
-            Assert.Equal(new[] { "100", "80", "60", "40" }, places.Select(p => p.cheersText.text).ToArray());
+            Assert.Equal(points.Select(p => p.ToString()), places.Select(p => p.cheersText.text));
             Assert.Equal("Ash", places[0].playerNameText.text);
             Assert.Equal(Object.FindObjectOfType<PlayerColor>().GetColor(Manager.GetBattleIdByPeerId(1)), places[0].colorBackground.color);
             Assert.Equal(places[1].localColor, places[1].darkenBackground.color);
-            Assert.Equal("division_2", places[0].DivisionImage.resourceId);
-            Assert.Equal("OK", Text("Canvas/PodiumScreen/Continue/Text"));
+            Assert.Equal("division_1", places[0].DivisionImage.resourceId);
+            Assert.Equal("CONTINUE", Text("Canvas/PodiumScreen/Continue/Text"));
 
             Engine.Tap("Canvas/PodiumScreen/Continue");
             Assert.Equal("RewardScene", Manager.GetCurrentSceneName);
-            Assert.Equal("50", Text("Canvas/RewardPopUp/Panel/Gold"));
+            Assert.Equal("16", Text("Canvas/RewardPopUp/Panel/Gold"));
+            Assert.Equal(516L, PlayerRecord.Wallet["gold"]);
 
             Engine.Tap("Canvas/RewardPopUp/Continue");
             Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 2f));
@@ -152,8 +146,8 @@ namespace Tests
         [Fact]
         public void APrestigeRiseIntoTheNextDivisionShowsTheNewDivisionTheUnlockedArenaAndItsDropsAfterTheReward()
         {
-            ToReward(0, "", 260, 30);
-            Assert.Equal("230", Text("Canvas/RewardPopUp/Panel/Fans"));
+            ToReward(true, 220);
+            Assert.Equal("220", Text("Canvas/RewardPopUp/Panel/Fans"));
 
             Engine.Tap("Canvas/RewardPopUp/Continue");
             Assert.Equal("NewDivisionScene", Manager.GetCurrentSceneName);
@@ -171,13 +165,12 @@ namespace Tests
         }
 
         [Fact]
-        public void APrestigeFallIntoTheDivisionBelowShowsTheDivisionDownAfterTheReward()
+        public void ALostBattleTakesPrestigeAndAFallIntoTheDivisionBelowShowsTheDivisionDownAfterTheReward()
         {
-            ToReward(0, "", 240, -20);
-            Assert.Equal("260", Text("Canvas/RewardPopUp/Panel/Fans"));
-            Assert.Equal("20", Text("Canvas/RewardPopUp/Panel/FanSubtract/Text"));
+            ToReward(false, 270);
+            Assert.Equal("270", Text("Canvas/RewardPopUp/Panel/Fans"));
+            Assert.Equal("40", Text("Canvas/RewardPopUp/Panel/FanSubtract/Text"));
             Assert.Null(GameObject.Find("Canvas/RewardPopUp/Panel/FanAdd"));
-            Assert.Null(GameObject.Find("Canvas/RewardPopUp/Panel/RewardChest"));
             Engine.Tap("Canvas/RewardPopUp/Continue");
             var popup = Object.FindObjectOfType<NewDivisionPopup>();
             Assert.Equal("DIVISION DOWN", popup.DivisionText.text);
@@ -187,12 +180,13 @@ namespace Tests
         }
 
         [Fact]
-        public void AWonChestShowsOnTheRewardScreenAndJoinsThePlayersChests()
+        public void AChestOfTheArenasTierIsWonIntoTheFirstEmptySlotAndShowsOnTheRewardScreen()
         {
-            ToReward(0, SilverChest, 80, 80);
-            Assert.Equal("chest_silver", GameObject.Find("Canvas/RewardPopUp/Panel/RewardChest/Chest").GetComponent<Image>().sprite.name);
+            ToReward(true, 220);
+            Assert.Equal("chest_gold", GameObject.Find("Canvas/RewardPopUp/Panel/RewardChest/Chest").GetComponent<Image>().sprite.name);
             Assert.False(GameObject.Find("Canvas/RewardPopUp/Panel/FullChest").GetComponent<UIElement>().isVisible);
-            Assert.Equal("ChestSilver", PlayerCloud.GetChest(0).chestTier);
+            Assert.Equal("ChestGold", PlayerCloud.GetChest(3).chestTier);
+            Assert.Equal("ChestGold", ((Dictionary<string, object>)((List<object>)PlayerRecord.Bundle["battleChest"])[3])["chestTier"]);
         }
     }
 }

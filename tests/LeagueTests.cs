@@ -87,15 +87,21 @@ namespace Tests
         }
 
         [Fact]
-        public void AnAchievementEventReportsToThePlatformAndTheButtonOpensItsList()
+        public void AfterABattleTheBoardHoldsThePlayersNewPrestigeAndTheMenusNextAskReportsTheAchievements()
         {
-            ToMainMenu();
-            Backend.SendScriptMessage("ACHIEVEMENT_EVENT", Data(@"{""name"":""first_win"",""platformIds"":{""and"":""CgkIwin""},""step"":1,""type"":""reward""}"));
-            Backend.SendScriptMessage("ACHIEVEMENT_EVENT", Data(@"{""name"":""ten_battles"",""platformIds"":{""and"":""CgkIten""},""step"":2,""type"":""increment""}"));
+            FrameTests.ToReward(true, 60);
+            var board = PlayerCloud.GetCurrentLeagueListByType("prestige25");
+            Assert.Equal(new[] { "Arlo:240:1", "Brenna:210:2", "Corin:160:3", "You:110:4", "Dagny:90:5" }, board.Select(r => r.userName + ":" + r.entry + ":" + r.rank));
+
+            Engine.Tap("Canvas/RewardPopUp/Continue");
+            Engine.Tap("Canvas/NewDivision/Continue");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 2f));
+            Engine.Run(0.5f);
+            Assert.Empty(SocialPlatform.Calls);
+            Engine.Tap("Canvas/Battle/Play");
             Engine.Run(0.5f);
             Engine.Tap("Canvas/Social/Achievements");
-
-            Assert.Equal(new[] { "ReportProgress CgkIwin 100", "IncrementAchievement CgkIten 2", "ShowAchievementsUI" }, SocialPlatform.Calls);
+            Assert.Equal(new[] { "IncrementAchievement ga_battles_played 1", "ReportProgress ga_division_up 100", "ShowAchievementsUI" }, SocialPlatform.Calls);
         }
 
         [Fact]

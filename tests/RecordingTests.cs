@@ -29,7 +29,7 @@ namespace Tests
         public void TheBattleIsRecordedFromItsBeginningAfterTheDelayAndStopsAtItsResultWithTheMatchMetadata()
         {
             EveryplayDevice.Supported = true;
-            FrameTests.HandResult(0, "", 80, 20, AnalyticsTests.MatchJson, 5);
+            BackendData.Hand();
             FrameTests.Play();
             GSAccount.SetDisplayName("Rider");
             Assert.True(Engine.RunUntil(() => GameObject.Find("Canvas/BattleTimer/Panel") != null, 6f));
@@ -38,12 +38,15 @@ namespace Tests
             Engine.Run(0.2f);
             Assert.True(Everyplay.IsRecording);
 
-            Assert.True(Engine.RunUntil(() => !Everyplay.IsRecording, 3f));
-            Assert.Equal(305, Everyplay.Metadata["score"]);
+            FrameTests.Fight();
+            Assert.True(Engine.RunUntil(() => !Everyplay.IsRecording, 30f));
+            var points = NetplayServer.FanPoints(PhotonNetwork.Instance.LocalPlayer.ID);
+            Assert.Equal(points, Everyplay.Metadata["score"]);
             Assert.Equal("Rider", Everyplay.Metadata["displayname"]);
             Assert.Equal(PlayerCloud.GetPrestigeCurrentRank("free_for_all"), Everyplay.Metadata["division"]);
-            Assert.Equal(2, Everyplay.Metadata["kostreak"]);
-            Assert.Equal("#KO Streak 2#305 points#Unicorn#Scorpion#Wolf", Everyplay.Metadata["tags"]);
+            Assert.Equal(50, Everyplay.Metadata["prestige"]);
+            Assert.Equal(0, Everyplay.Metadata["kostreak"]);
+            Assert.Equal("#" + points + " points#Bear", Everyplay.Metadata["tags"]);
         }
 
         [Fact]

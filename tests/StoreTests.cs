@@ -33,10 +33,10 @@ namespace Tests
             Notification.AddListener("CURRENCY_CHANGE", info => changes.Add(info.Get<CurrencyItem>(0)));
         }
 
-        /// <summary>A battle won with the chest slots full, to the reward screen, where the player taps the slots-full overlay.</summary>
-        void ToSlotsFull(string tier)
+        /// <summary>A battle fought with the chest slots full (the chest's tier by the division that prestige reaches), to the reward screen, where the player taps the slots-full overlay.</summary>
+        void ToSlotsFull(string tier, long prestige)
         {
-            FrameTests.ToReward(1, "{\"id\":-1,\"chestTier\":\"" + tier + "\"}", 80, 80);
+            FrameTests.ToReward(true, prestige, true);
             Listen();
             Assert.Equal(tier, OverflowChestManager.ItemId);
             Engine.Tap("Canvas/RewardPopUp/Panel/FullChest/SlotsFull");
@@ -190,7 +190,7 @@ namespace Tests
         [Fact]
         public void ChestSlotsFullOpensTheOverflowChestWithGems()
         {
-            ToSlotsFull("ChestSilver");
+            ToSlotsFull("ChestSilver", 0);
             Assert.Equal("ChestSilver", GameObject.Find("PopupChestSlotsFull(Clone)/PopupChestSlotsFull/Chest").GetComponent<Image>().sprite.name);
             Assert.Equal("20", GameObject.Find("PopupChestSlotsFull(Clone)/PopupChestSlotsFull/OpenWithGems/Price").GetComponent<Text>().text);
             Engine.Tap("PopupChestSlotsFull(Clone)/PopupChestSlotsFull/OpenWithGems");
@@ -206,7 +206,7 @@ namespace Tests
         [Fact]
         public void ChestSlotsFullWithTooFewGemsOffersTheGemBundleWhichFailsUnpaid()
         {
-            ToSlotsFull("ChestGold");
+            ToSlotsFull("ChestGold", 220);
             Engine.Tap("PopupChestSlotsFull(Clone)/PopupChestSlotsFull/OpenWithGems");
             Engine.Run(0.2f);
             Assert.Equal("$0.99", GameObject.Find("PopupChestSlotsFullBuyGems(Clone)/PopupChestSlotsFullBuyGems/Price").GetComponent<Text>().text);
