@@ -87,10 +87,10 @@ namespace Player
             {
                 values.Add(rider.Actor);
                 values.Add(points[rider.Actor]);
-                values.Add(rider.Actor == actor ? PlayerRecord.Long(Wallet, "prestige") : Prestige(rider.NickName, PlaceChange[Place(points, rider.Actor)]));
+                values.Add(rider.Actor == actor ? (int)PlayerRecord.Long(Wallet, "prestige") : Prestige(rider.NickName, PlaceChange[Place(points, rider.Actor)]));
             }
             values.Add(BattleMatch.Json(actor, result));
-            Server.Raise(CustomEventCode.NotiBattleResult, Content(values.Select(v => v is long ? (int)(long)v : v).ToArray()), 0.5f);
+            Server.Raise(CustomEventCode.NotiBattleResult, Content(values.ToArray()), 0.5f);
         }
 
         /// <summary>The rider's place (0 best): the riders with at least its fan points, less one.</summary>
@@ -109,7 +109,7 @@ namespace Player
         static Dictionary<string, object> Wallet { get { return PlayerRecord.Dict(PlayerRecord.Dict(PlayerRecord.Bundle, "prestigeWallet"), "free_for_all"); } }
 
         /// <summary>The division of a prestige: the prestige table's first threshold above it.</summary>
-        public static int Division(long amount)
+        static int Division(long amount)
         {
             var table = ((List<object>)PlayerRecord.Meta["prestige_table"]).Select(System.Convert.ToInt64).ToList();
             var division = table.FindIndex(t => t > amount);
