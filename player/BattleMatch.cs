@@ -9,7 +9,7 @@ namespace Player
     public static class BattleMatch
     {
         /// <summary>One mount of a rider, from its spawn to its death, retreat or the battle's end.</summary>
-        public class Use
+        class Use
         {
             public int MountId;
             public int Level;
@@ -24,15 +24,15 @@ namespace Player
             public Use KilledBy;
         }
 
-        public static readonly Dictionary<int, List<Use>> Uses = new Dictionary<int, List<Use>>();
-        public static readonly Dictionary<int, int> Crystals = new Dictionary<int, int>();
+        static readonly Dictionary<int, List<Use>> rides = new Dictionary<int, List<Use>>();
+        static readonly Dictionary<int, int> pickUps = new Dictionary<int, int>();
         static float start;
 
         /// <summary>A new battle, which starts in that many seconds (times count from its start).</summary>
         public static void Begin(float countDown)
         {
-            Uses.Clear();
-            Crystals.Clear();
+            rides.Clear();
+            pickUps.Clear();
             start = Time.time + countDown;
         }
 
@@ -49,14 +49,14 @@ namespace Player
         static Use Current(int actor)
         {
             List<Use> uses;
-            return Uses.TryGetValue(actor, out uses) && uses.Count > 0 && uses[uses.Count - 1].EndTime < 0 ? uses[uses.Count - 1] : null;
+            return rides.TryGetValue(actor, out uses) && uses.Count > 0 && uses[uses.Count - 1].EndTime < 0 ? uses[uses.Count - 1] : null;
         }
 
         public static void Spawned(int actor, int mountId, int level)
         {
             Left(actor);
-            if (!Uses.ContainsKey(actor)) Uses[actor] = new List<Use>();
-            Uses[actor].Add(new Use { MountId = mountId, Level = level, SpawnTime = Now });
+            if (!rides.ContainsKey(actor)) rides[actor] = new List<Use>();
+            rides[actor].Add(new Use { MountId = mountId, Level = level, SpawnTime = Now });
         }
 
         public static void Hit(int attacker, int victim, float damage)
@@ -100,8 +100,8 @@ namespace Player
         public static void PickedUp(int actor)
         {
             int count;
-            Crystals.TryGetValue(actor, out count);
-            Crystals[actor] = count + 1;
+            pickUps.TryGetValue(actor, out count);
+            pickUps[actor] = count + 1;
         }
 
         static Dictionary<string, object> Kill(Use use)
@@ -112,11 +112,11 @@ namespace Player
         /// <summary>The rider's match JSON: the result's fields (place, prestige, gold, balances), the player's mounts and levels (its record), and the mounts it rode, kills, deaths and damage as the room saw them.</summary>
         public static string Json(int actor, Dictionary<string, object> result)
         {
-            foreach (var rider in Uses.Keys.ToList()) Left(rider);
+            foreach (var rider in rides.Keys.ToList()) Left(rider);
             List<Use> uses;
-            if (!Uses.TryGetValue(actor, out uses)) uses = new List<Use>();
+            if (!rides.TryGetValue(actor, out uses)) uses = new List<Use>();
             int crystals;
-            Crystals.TryGetValue(actor, out crystals);
+            pickUps.TryGetValue(actor, out crystals);
             var kills = uses.SelectMany(u => u.Kills).ToList();
             var mounts = PlayerRecord.Dict(PlayerRecord.Bundle, "mounts").Values.Cast<Dictionary<string, object>>().Where(m => (bool)m["owned"]).ToList();
             var json = new Dictionary<string, object>(result)
