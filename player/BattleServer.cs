@@ -20,21 +20,12 @@ namespace Player
         static readonly int[] PlaceChange = { 80, 50, -20, -40 };
         /// <summary>The other riders' prestige, by name.</summary>
         static readonly Dictionary<string, int> prestige = new Dictionary<string, int>();
-        /// <summary>The achievements of the last battles, sent to the game with its next version check (from the main menu, where AchievementModule listens).</summary>
-        static readonly List<Dictionary<string, object>> achievements = new List<Dictionary<string, object>>();
         /// <summary>The matchmaking requests so far: a cancel ends the search before it, and the seats it would add.</summary>
         static int searches;
 
         public static void Hand()
         {
             prestige.Clear();
-            achievements.Clear();
-            Backend.Handle("LogEventRequest", "validateClientVersion", request =>
-            {
-                foreach (var achievement in achievements) Backend.SendScriptMessage("ACHIEVEMENT_EVENT", new GSData(achievement));
-                achievements.Clear();
-                return new GSData(PlayerRecord.Read("validateClientVersion"));
-            });
             Backend.Answer("MatchmakingRequest", null, request =>
             {
                 var search = ++searches;
@@ -117,7 +108,7 @@ namespace Player
         }
 
         /// <summary>The player's record after its place: the prestige change (pushed with the league board), a chest of its arena's tier in the first empty battle chest slot (else the slots-full flag),
-        /// gold from its division's range by place (pushed); the result's first values, the achievements to send, and the match JSON's fields.</summary>
+        /// gold from its division's range by place (pushed); the achievements; the result's first values and the match JSON's fields.</summary>
         static Dictionary<string, object> Reward(int actor, int place, List<object> values)
         {
             var wallet = Wallet;
@@ -149,8 +140,8 @@ namespace Player
             PlayerRecord.Wallet["gold"] = PlayerRecord.Long(PlayerRecord.Wallet, "gold") + gold;
             PlayerRecord.PushWallet();
 
-            achievements.Add(Achievement("battles_played", "increment"));
-            if (Division(before) < division) achievements.Add(Achievement("division_up", "reward"));
+            Achievement("battles_played", "increment");
+            if (Division(before) < division) Achievement("division_up", "reward");
 
             values.AddRange(new object[] { slot < 0 ? (byte)1 : (byte)0, GSJson.To(chest), gold });
             return new Dictionary<string, object>
@@ -162,10 +153,10 @@ namespace Player
             };
         }
 
-        static Dictionary<string, object> Achievement(string name, string type)
+        static void Achievement(string name, string type)
         {
             var ids = new Dictionary<string, object> { { "and", "ga_" + name }, { "ios", "ga_" + name } };
-            return new Dictionary<string, object> { { "name", name }, { "platformIds", ids }, { "step", 1 }, { "type", type } };
+            Backend.SendScriptMessage("ACHIEVEMENT_EVENT", new GSData(new Dictionary<string, object> { { "name", name }, { "platformIds", ids }, { "step", 1 }, { "type", type } }));
         }
     }
 }

@@ -271,7 +271,7 @@ namespace Player
         /// <summary>The data modules: each scene holds its own, listening for the backend's data updates.</summary>
         public static void Modules()
         {
-            new GameObject("Modules", typeof(CurrencyWalletModule), typeof(PrestigeWalletModule), typeof(MountModule), typeof(ConsumableModule));
+            new GameObject("Modules", typeof(CurrencyWalletModule), typeof(PrestigeWalletModule), typeof(MountModule), typeof(ConsumableModule), typeof(GA.Modules.Achievement.AchievmentModule));
         }
 
         /// <summary>The bulletin board's module; it keeps the posts the backend pushes (also right after login, in SplashLogin).</summary>
@@ -287,10 +287,9 @@ namespace Player
             Bulletin();
         }
 
-        /// <summary>The achievements module and a button that opens the platform's achievements list.</summary>
+        /// <summary>A button that opens the platform's achievements list.</summary>
         public static void Social(Transform canvas)
         {
-            new GameObject("Achievements", typeof(GA.Modules.Achievement.AchievmentModule));
             var show = Button("Achievements", Ui("Social", canvas).transform, null).gameObject.AddComponent<ShowAchievements>();
             Engine.Wire(show.GetComponent<Button>().onClick, show, "ShowNativeAchievements");
         }

@@ -87,21 +87,12 @@ namespace Tests
         }
 
         [Fact]
-        public void AfterABattleTheBoardHoldsThePlayersNewPrestigeAndTheMenusNextAskReportsTheAchievements()
+        public void AfterABattleTheBoardHoldsThePlayersNewPrestigeAndTheAchievementsAreReported()
         {
             FrameTests.ToReward(true, 60);
             var board = PlayerCloud.GetCurrentLeagueListByType("prestige25");
             Assert.Equal(new[] { "Arlo:240:1", "Brenna:210:2", "Corin:160:3", "You:110:4", "Dagny:90:5" }, board.Select(r => r.userName + ":" + r.entry + ":" + r.rank));
-
-            Engine.Tap("Canvas/RewardPopUp/Continue");
-            Engine.Tap("Canvas/NewDivision/Continue");
-            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 2f));
-            Engine.Run(0.5f);
-            Assert.Empty(SocialPlatform.Calls);
-            Engine.Tap("Canvas/Battle/Play");
-            Engine.Run(0.5f);
-            Engine.Tap("Canvas/Social/Achievements");
-            Assert.Equal(new[] { "IncrementAchievement ga_battles_played 1", "ReportProgress ga_division_up 100", "ShowAchievementsUI" }, SocialPlatform.Calls);
+            Assert.Equal(new[] { "IncrementAchievement ga_battles_played 1", "ReportProgress ga_division_up 100" }, SocialPlatform.Calls);
         }
 
         [Fact]
