@@ -57,7 +57,8 @@ namespace Player
             NetplayServer.Hand();
         }
 
-        static Hashtable Content(params object[] values)
+        /// <summary>An event's content: the values under the keys 1, 2, ... in order.</summary>
+        public static Hashtable Content(params object[] values)
         {
             var table = new Hashtable();
             for (var i = 0; i < values.Length; i++) table[(byte)(i + 1)] = values[i];

@@ -1,6 +1,5 @@
 // The room plugin's bot rider: a virtual player of the room on a mount of the meta data (the spider), played at set times over the battle's length beside the player.
 using System.Linq;
-using ExitGames.Client.Photon;
 using GA.Db;
 using GA.Network;
 using PhotonStandIn;
@@ -21,7 +20,7 @@ namespace Player
             Server.After(start + 0.5f, () => NetplayServer.Spawn(bot, Mount, Home));
             At(start + 1.5f, bot, () => NetplayServer.Move(bot, Home + new Vector3(6, 0, 0), Vector3.right));
             Server.After(start + 3f, () => { NetplayServer2.BuffSpawn(0); NetplayServer2.BuffSpawn(1); });
-            Server.After(start + 4f, () => { NetplayServer2.Crystals.Remove(0); Server.Raise(CustomEventCode.NotiBuffChange, Content(0)); });
+            Server.After(start + 4f, () => { NetplayServer2.Crystals.Remove(0); Server.Raise(CustomEventCode.NotiBuffChange, BattleServer.Content(0)); });
             At(start + 4.5f, bot, () =>
             {
                 var target = Target(bot);
@@ -41,16 +40,16 @@ namespace Player
             }
             At(start + 5.5f, bot, () =>
             {
-                Server.Raise(CustomEventCode.NotiPreActiveSkill, Content(bot, skill));
-                Server.Raise(CustomEventCode.NotiActiveSkillStart, Content(bot, skill));
+                Server.Raise(CustomEventCode.NotiPreActiveSkill, BattleServer.Content(bot, skill));
+                Server.Raise(CustomEventCode.NotiActiveSkillStart, BattleServer.Content(bot, skill));
                 var target = Near(bot);
-                if (target != null) Server.Raise(CustomEventCode.NotiSkillEffect, Content(bot, skill, (byte)1, target.Actor, target.Hp));
-                Server.Raise(CustomEventCode.NotiActiveSkillStop, Content(bot, skill), (float)NetplayServer.SkillRow(skill)["effect_duration"]);
+                if (target != null) Server.Raise(CustomEventCode.NotiSkillEffect, BattleServer.Content(bot, skill, (byte)1, target.Actor, target.Hp));
+                Server.Raise(CustomEventCode.NotiActiveSkillStop, BattleServer.Content(bot, skill), (float)NetplayServer.SkillRow(skill)["effect_duration"]);
             });
             At(start + 6.5f, bot, () =>
             {
                 var at = NetplayServer.Riders[bot].Position;
-                Server.Raise(CustomEventCode.NotiActiveDropWeapon, Content((int)NetplayServer.DropWeaponRow(skill)["id"], at.x, at.z, bot));
+                Server.Raise(CustomEventCode.NotiActiveDropWeapon, BattleServer.Content((int)NetplayServer.DropWeaponRow(skill)["id"], at.x, at.z, bot));
             });
             At(start + 7.5f, bot, () => NetplayServer2.PickUp(bot, 1, 1));
             Server.After(start + 8.5f, () => Scores(bot));
@@ -86,13 +85,6 @@ namespace Player
             NetplayServer2.FanPoints(points);
             var name = Server.Players.First(p => p.Actor == bot).NickName;
             NetplayServer2.ShoutOut(0, NetplayServer.FanPoints(bot), name, (byte)(NetplayServer.Kills.ContainsKey(bot) ? NetplayServer.Kills[bot] : 0));
-        }
-
-        static Hashtable Content(params object[] values)
-        {
-            var table = new Hashtable();
-            for (var i = 0; i < values.Length; i++) table[(byte)(i + 1)] = values[i];
-            return table;
         }
     }
 }

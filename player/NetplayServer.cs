@@ -2,7 +2,6 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using ExitGames.Client.Photon;
 using GA.Network;
 using Newtonsoft.Json.Linq;
 using PhotonStandIn;
@@ -48,7 +47,7 @@ namespace Player
                     Level = BattleMatch.Level((int)e.Content[(byte)1]),
                 };
                 BattleMatch.Spawned(e.Sender, Riders[e.Sender].MountId, Riders[e.Sender].Level);
-                Server.Raise(CustomEventCode.kResSpawnMount, Content((byte)0));
+                Server.Raise(CustomEventCode.kResSpawnMount, BattleServer.Content((byte)0));
             });
 
             Server.Handle(CustomEventCode.IMountAutoAttack, e =>
@@ -67,8 +66,8 @@ namespace Player
             Server.Handle(CustomEventCode.RequestUseSkill, e =>
             {
                 var skill = (int)e.Content[(byte)2];
-                Server.Raise(CustomEventCode.ResActiveSkillStart, Content((byte)0, skill));
-                Server.Raise(CustomEventCode.NotiActiveSkillStop, Content(e.Sender, skill), (float)SkillRow(skill)["effect_duration"]);
+                Server.Raise(CustomEventCode.ResActiveSkillStart, BattleServer.Content((byte)0, skill));
+                Server.Raise(CustomEventCode.NotiActiveSkillStop, BattleServer.Content(e.Sender, skill), (float)SkillRow(skill)["effect_duration"]);
             });
 
             Server.Handle(CustomEventCode.RequestUseItem, e =>
@@ -80,7 +79,7 @@ namespace Player
                 var left = Held(itemIndex) - count - 1;
                 if (left >= 0) used[e.Sender][itemIndex] = count + 1;
                 if (left >= 0) BattleMatch.UsedItem(e.Sender, itemIndex);
-                Server.Raise(CustomEventCode.ResUseItem, Content(left >= 0 ? (byte)0 : (byte)1, itemIndex, 1, Mathf.Max(0, left)));
+                Server.Raise(CustomEventCode.ResUseItem, BattleServer.Content(left >= 0 ? (byte)0 : (byte)1, itemIndex, 1, Mathf.Max(0, left)));
             });
 
             NetplayServer2.Hand();
@@ -105,14 +104,14 @@ namespace Player
                     if (rider.Hp <= 0f) dead.Add(victim);
                 }
             }
-            Server.Raise(CustomEventCode.NotiAttackStart, Content(values.ToArray()), 0f, attacker);
+            Server.Raise(CustomEventCode.NotiAttackStart, BattleServer.Content(values.ToArray()), 0f, attacker);
             Sync();
             foreach (var victim in dead)
             {
                 Riders.Remove(victim);
                 Kills[attacker] = (Kills.ContainsKey(attacker) ? Kills[attacker] : 0) + 1;
                 BattleMatch.Killed(victim, attacker);
-                Server.Raise(CustomEventCode.NotiMountDie, Content(victim, attacker));
+                Server.Raise(CustomEventCode.NotiMountDie, BattleServer.Content(victim, attacker));
             }
         }
 
@@ -121,7 +120,7 @@ namespace Player
         {
             Riders[actor] = new Rider { Actor = actor, MountId = (int)type, Position = position, Level = level, Hp = (float)MountRow((int)type)["hp"] };
             BattleMatch.Spawned(actor, (int)type, level);
-            Server.Raise(CustomEventCode.kNotiSpawnMount, Content(actor, (int)type, position.x, position.z, 0f, 1f, level));
+            Server.Raise(CustomEventCode.kNotiSpawnMount, BattleServer.Content(actor, (int)type, position.x, position.z, 0f, 1f, level));
         }
 
         /// <summary>A player's mount moves (and heads that way); the room gets the positions and HP of every mount.</summary>
@@ -139,7 +138,7 @@ namespace Player
             {
                 values.AddRange(new object[] { rider.Actor, 0, rider.Position.x, rider.Position.z, rider.Direction.x, rider.Direction.z, rider.Direction.x, rider.Direction.z, rider.Hp });
             }
-            Server.Raise(CustomEventCode.NotiMovementSync, Content(values.ToArray()));
+            Server.Raise(CustomEventCode.NotiMovementSync, BattleServer.Content(values.ToArray()));
         }
 
         /// <summary>The server's meta data rows (backend/retrieve_meta_data.json): a mount, a skill, a drop weapon by its skill.</summary>
@@ -170,13 +169,6 @@ namespace Player
             var bundle = JObject.Parse(File.ReadAllText(Path.Combine(BackendData.Folder, "retrieve_player_bundle.json")));
             var item = bundle.SelectTokens("$..inventory[*]").FirstOrDefault(i => (int)i["indexId"] == itemIndex);
             return item == null ? 0 : (int)item["value"];
-        }
-
-        static Hashtable Content(params object[] values)
-        {
-            var table = new Hashtable();
-            for (var i = 0; i < values.Length; i++) table[(byte)(i + 1)] = values[i];
-            return table;
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Player
             {
                 NetplayServer.Riders.Remove(e.Sender);
                 BattleMatch.Left(e.Sender);
-                Server.Raise(CustomEventCode.ResRetreatMount, Content((byte)0), 0f, e.Sender);
+                Server.Raise(CustomEventCode.ResRetreatMount, BattleServer.Content((byte)0), 0f, e.Sender);
             });
 
             Server.Handle(ExitGames.Client.Photon.LoadBalancing.EventCode.Join, e => Server.Raise(CustomEventCode.ResReJoinRoom, RoomState(Crystals.ToArray())));
@@ -28,8 +28,8 @@ namespace Player
         public static void BuffSpawn(int instance)
         {
             Crystals.Add(instance);
-            Server.Raise(CustomEventCode.NotiBuffRespawnAlert, Content(instance));
-            Server.Raise(CustomEventCode.NotiBuffSpawn, Content(instance));
+            Server.Raise(CustomEventCode.NotiBuffRespawnAlert, BattleServer.Content(instance));
+            Server.Raise(CustomEventCode.NotiBuffSpawn, BattleServer.Content(instance));
         }
 
         /// <summary>A rider picks a crystal up: it goes, and its buff is applied to the rider with a shout.</summary>
@@ -37,8 +37,8 @@ namespace Player
         {
             Crystals.Remove(instance);
             BattleMatch.PickedUp(actor);
-            Server.Raise(CustomEventCode.NotiPickUpBuff, Content(actor, instance));
-            Server.Raise(CustomEventCode.NotiApplyBuff, Content(actor, buff, (byte)1));
+            Server.Raise(CustomEventCode.NotiPickUpBuff, BattleServer.Content(actor, instance));
+            Server.Raise(CustomEventCode.NotiApplyBuff, BattleServer.Content(actor, buff, (byte)1));
         }
 
         /// <summary>The fan points of the given riders (actor, points).</summary>
@@ -46,12 +46,12 @@ namespace Player
         {
             var values = new List<object> { (byte)(actorPoints.Length / 2) };
             foreach (var value in actorPoints) values.Add(value);
-            Server.Raise(CustomEventCode.NotiFanPointSync, Content(values.ToArray()));
+            Server.Raise(CustomEventCode.NotiFanPointSync, BattleServer.Content(values.ToArray()));
         }
 
         public static void ShoutOut(byte index, int points, string attacker, byte inRow)
         {
-            Server.Raise(CustomEventCode.NotiShoutOut, Content(index, points, attacker, inRow));
+            Server.Raise(CustomEventCode.NotiShoutOut, BattleServer.Content(index, points, attacker, inRow));
         }
 
         /// <summary>Another rider's mount leaves the arena (the rider asking is answered by ResRetreatMount).</summary>
@@ -59,7 +59,7 @@ namespace Player
         {
             NetplayServer.Riders.Remove(actor);
             BattleMatch.Left(actor);
-            Server.Raise(CustomEventCode.NotiRetreatMount, Content(actor, mountId));
+            Server.Raise(CustomEventCode.NotiRetreatMount, BattleServer.Content(actor, mountId));
         }
 
         /// <summary>The room's state as ReJoinManager reads it: game state, the crystals up, no drop weapons, the riders' mounts (hp as int) with no skills, packet counts.</summary>
@@ -75,14 +75,7 @@ namespace Player
             }
             values.Add(0);
             values.Add(0);
-            return Content(values.ToArray());
-        }
-
-        static Hashtable Content(params object[] values)
-        {
-            var table = new Hashtable();
-            for (var i = 0; i < values.Length; i++) table[(byte)(i + 1)] = values[i];
-            return table;
+            return BattleServer.Content(values.ToArray());
         }
     }
 }
