@@ -106,6 +106,15 @@ namespace Player
             Set(podium, "UiElement", podium.GetComponent<UIElement>());
             podium.PodiumAnimator = podium.GetComponent<Animator>();
             podium.PodiumPanel = Ui("Panel", podium.transform);
+            PodiumPlaces(podium);
+            var button = Button("Continue", podium.transform, null);
+            podium.ButtonText = Label("Text", button.transform, "");
+            Engine.Wire(button.onClick, podium, "onClickedContinueButton");
+        }
+
+        /// <summary>The podium's four places: name, score, division, colours and the mount's model.</summary>
+        static void PodiumPlaces(PodiumUI podium)
+        {
             var models = ScriptableObject.CreateInstance<ModelResource>();
             for (var m = 1; m < MountNames.Length; m++)
             {
@@ -126,9 +135,6 @@ namespace Player
                 place.opponentColor = Color.gray;
                 return place;
             }).ToArray();
-            var button = Button("Continue", podium.transform, null);
-            podium.ButtonText = Label("Text", button.transform, "");
-            Engine.Wire(button.onClick, podium, "onClickedContinueButton");
         }
 
         /// <summary>The reward popup after the podium (Doozy element "RewardPopUp"): its panel (gold, chest, prestige bar, divisions and arenas, slots-full overlay), shown and hidden as a whole, and continue.</summary>

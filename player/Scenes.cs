@@ -388,7 +388,7 @@ namespace Player
             new GameObject("ArenaNotification", typeof(ArenaNotification));
             new GameObject("InstantiateManager", typeof(InstantiateManager)).GetComponent<InstantiateManager>().destructibleObjUIPrefab = DestructibleBar();
             new GameObject("PlayerColor", typeof(PlayerColor));
-            new GameObject("UIFanPoints", typeof(UIFanPoints)).GetComponent<UIFanPoints>().tutorialBotNames = new[] { "You", "Ursus" };
+            new GameObject("UIFanPoints", typeof(UIFanPoints));
 
             var slots = PickerSlots();
             var canvas = Ui("Canvas", null, typeof(Canvas));

@@ -175,13 +175,12 @@ namespace Player
             var podium = go.GetComponent<PodiumUI>();
             podium.PodiumAnimator = go.GetComponent<Animator>();
             podium.PodiumPanel = Ui("Panel", go.transform);
-            podium.players = new PodiumPosition[0];
+            PodiumPlaces(podium);
             var button = Button("Continue", go.transform, null);
             podium.ButtonText = Label("Text", button.transform, "Continue");
             Engine.Wire(button.onClick, podium, "onClickedContinueButton");
             var element = go.AddComponent<UIElement>();
             element.elementName = "PodiumScreen";
-            element.disableWhenHidden = true;
             element.startHidden = true;
             return element;
         }
@@ -230,7 +229,13 @@ namespace Player
                 return display;
             }).ToArray();
             var fanPoints = Ui("FanPoints", hud);
-            GameObject.Find("UIFanPoints").GetComponent<UIFanPoints>().tutorialPointTexts = new[] { Label("0", fanPoints.transform, "0"), Label("1", fanPoints.transform, "0") };
+            GameObject.Find("UIFanPoints").GetComponent<UIFanPoints>().tutorialPanels = new[] { "You", "Ursus" }.Select((name, i) =>
+            {
+                var panel = Ui(i.ToString(), fanPoints.transform, typeof(UIFanPointPanel)).GetComponent<UIFanPointPanel>();
+                panel.playerNameText = Label("Name", panel.transform, name);
+                panel.fanpoint = Label("Points", panel.transform, "0");
+                return panel;
+            }).ToArray();
 
             var currency = hud.gameObject.AddComponent<CurrencyMonitor>();
             tutorial.coinsText = Label("Coins", hud, "0");

@@ -209,6 +209,8 @@ namespace Tests
             Assert.True(Engine.RunUntil(() => PlayMakerFSM.Broadcasts.Contains("BattleOver"), 7f));
             Assert.Equal("0:00", TextOf("Canvas/Hud/BattleTime"));
             Assert.Equal("BattleOver", Fsm.ActiveStateName);
+            var places = new[] { "Place1", "Place2" }.Select(p => TextOf("Canvas/Podium/Panel/" + p + "/Name") + " " + TextOf("Canvas/Podium/Panel/" + p + "/Score")).ToArray();
+            Assert.Equal(new[] { "You " + TextOf("Canvas/Hud/FanPoints/0/Points"), "Ursus " + TextOf("Canvas/Hud/FanPoints/1/Points") }.OrderByDescending(r => int.Parse(r.Split(' ')[1])), places);
             Engine.Tap("Canvas/Podium/Continue");
             Assert.Equal("Name Entry", Fsm.ActiveStateName);
             Assert.Equal(2, PlayerPrefs.GetInt("pref_tutorial_checkpoint"));
@@ -221,14 +223,14 @@ namespace Tests
             Engine.Step();
             Manager.AddTutorialScore(1, 30f);
             Assert.Equal("Enemy 1: 30", TextOf("Canvas/Hud/Scores/Enemy1/Text"));
-            Assert.Equal("30", TextOf("Canvas/Hud/FanPoints/1"));
+            Assert.Equal("30", TextOf("Canvas/Hud/FanPoints/1/Points"));
             Assert.Equal(1, BattleSceneManager.Instance.kingID);
 
             Manager.AddTutorialScore(0, 50f);
             Manager.AddTutorialScore(1, -60f);
             Assert.Equal("Player: 50", TextOf("Canvas/Hud/Scores/Player/Text"));
             Assert.Equal("Enemy 1: 0", TextOf("Canvas/Hud/Scores/Enemy1/Text"));
-            Assert.Equal("0", TextOf("Canvas/Hud/FanPoints/1"));
+            Assert.Equal("0", TextOf("Canvas/Hud/FanPoints/1/Points"));
             Assert.Equal(0, BattleSceneManager.Instance.kingID);
         }
 

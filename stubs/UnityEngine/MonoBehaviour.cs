@@ -256,7 +256,7 @@ namespace UnityEngine
             object result;
             try
             {
-                result = m.Invoke(target, parameters.Length == 0 ? null : new[] { arg ?? (parameters[0].ParameterType.IsValueType ? Activator.CreateInstance(parameters[0].ParameterType) : null) });
+                result = m.Invoke(target, parameters.Length == 0 ? null : new[] { arg ?? (parameters[0].HasDefaultValue ? parameters[0].DefaultValue : parameters[0].ParameterType.IsValueType ? Activator.CreateInstance(parameters[0].ParameterType) : null) });
             }
             catch (TargetInvocationException e)
             {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace GA
 {
@@ -10,25 +9,28 @@ namespace GA
 
         public Dictionary<int, UIFanPointPanel> panels = new Dictionary<int, UIFanPointPanel>();
 
-        public string[] tutorialBotNames = new string[0];
-        public Text[] tutorialPointTexts = new Text[0];
+        public UIFanPointPanel[] tutorialPanels = new UIFanPointPanel[0];
 
         void Awake()
         {
             Instance = this;
+            for (int i = 0; i < tutorialPanels.Length; i++)
+                panels[i] = tutorialPanels[i];
         }
 
         public string GetTutorialBotName(int battlerId)
         {
-            if (battlerId >= 0 && battlerId < tutorialBotNames.Length)
-                return tutorialBotNames[battlerId];
+            UIFanPointPanel panel;
+            if (panels.TryGetValue(battlerId, out panel))
+                return panel.playerNameText.text;
             return "Bot " + battlerId;
         }
 
         public void Tutorial_UpdatePoints(int battlerId, float points)
         {
-            if (battlerId >= 0 && battlerId < tutorialPointTexts.Length)
-                tutorialPointTexts[battlerId].text = Mathf.FloorToInt(points).ToString();
+            UIFanPointPanel panel;
+            if (panels.TryGetValue(battlerId, out panel))
+                panel.fanpoint.text = Mathf.FloorToInt(points).ToString();
         }
     }
 }
