@@ -1,4 +1,4 @@
-// The player's matchmaking and room server data: GameSparks matchmaking finds a match of four riders, and the Photon room's plugin scripts a short battle (countdown, length) whose result comes from the riders' fan points; the backend then changes the player's record (prestige, chest, gold) and sends the league board and the achievements.
+// The player's matchmaking and room server data: GameSparks matchmaking finds a match of four riders, and the Photon room's plugin scripts a short battle (countdown, length) whose result comes from the riders' fan points; the backend then changes the player's record (prestige, in a ranked match only, FFA_RANK; chest, gold) and sends the league board and the achievements.
 using System.Collections.Generic;
 using System.Linq;
 using ExitGames.Client.Photon;
@@ -22,6 +22,8 @@ namespace Player
         static readonly Dictionary<string, int> prestige = new Dictionary<string, int>();
         /// <summary>The matchmaking requests so far: a cancel ends the search before it, and the seats it would add.</summary>
         static int searches;
+        /// <summary>The match's short code is FFA_CASUAL (CasualBattleButton): no rider's prestige changes.</summary>
+        static bool casual;
 
         public static void Hand()
         {
@@ -30,6 +32,7 @@ namespace Player
             {
                 var search = ++searches;
                 if (request.GetString("action") == "cancel") return new GSData();
+                casual = request.GetString("matchShortCode") == "FFA_CASUAL";
                 Server.After(1f, () =>
                 {
                     if (search != searches) return;
@@ -79,7 +82,7 @@ namespace Player
             {
                 values.Add(rider.Actor);
                 values.Add(points[rider.Actor]);
-                values.Add(rider.Actor == actor ? (int)PlayerRecord.Long(Wallet, "prestige") : Prestige(rider.NickName, PlaceChange[Place(points, rider.Actor)]));
+                values.Add(rider.Actor == actor ? (int)PlayerRecord.Long(Wallet, "prestige") : Prestige(rider.NickName, Change(Place(points, rider.Actor))));
             }
             values.Add(BattleMatch.Json(actor, result));
             Server.Raise(CustomEventCode.NotiBattleResult, Content(values.ToArray()), 0.5f);
@@ -90,6 +93,9 @@ namespace Player
         {
             return points.Values.Count(p => p >= points[actor]) - 1;
         }
+
+        /// <summary>The prestige change of a place: none in a casual match.</summary>
+        static int Change(int place) { return casual ? 0 : PlaceChange[place]; }
 
         static int Prestige(string rider, int change)
         {
@@ -114,7 +120,7 @@ namespace Player
         {
             var wallet = Wallet;
             var before = PlayerRecord.Long(wallet, "prestige");
-            var now = System.Math.Max(0L, before + PlaceChange[place]);
+            var now = System.Math.Max(0L, before + Change(place));
             wallet["prestige"] = now;
             wallet["difference"] = now - before;
             wallet["highestValue"] = System.Math.Max(PlayerRecord.Long(wallet, "highestValue"), now);

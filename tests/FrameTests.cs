@@ -124,6 +124,26 @@ namespace Tests
         }
 
         [Fact]
+        public void ACasualBattleLeavesThePrestigeAsItWas()
+        {
+            BackendData.Hand();
+            Engine.LoadScene("SplashLogin");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "MainMenu", 20f));
+            Engine.Run(0.5f);
+            PlayerRecord.Dict(PlayerRecord.Dict(PlayerRecord.Bundle, "prestigeWallet"), "free_for_all")["prestige"] = 60L;
+            Engine.Tap("Canvas/Battle/Right");
+            Engine.Tap("Canvas/Battle/Play");
+            Engine.Run(0.5f);
+            Engine.Tap("PopupCasualBattleNotice(Clone)/PopupCasualBattleNotice/Ok");
+            Assert.True(Engine.RunUntil(() => Engine.ActiveScene == "BattleScene", 20f));
+            Fight();
+            Assert.True(Engine.RunUntil(() => Manager.GetCurrentSceneName == "PodiumScene", 40f));
+
+            Assert.Equal(60, PhotonNetwork.Instance.LocalPlayer.Prestige);
+            Assert.Equal(60L, PlayerRecord.Dict(PlayerRecord.Dict(PlayerRecord.Bundle, "prestigeWallet"), "free_for_all")["prestige"]);
+        }
+
+        [Fact]
         public void ASecondBattleHasFourPlayersAgainThroughThePodium()
         {
             ToBattle();
