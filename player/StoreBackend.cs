@@ -1,4 +1,4 @@
-// The server's store: the listing (backend/store/basic.json) pushed as data_update_store with the player's bundle and on store_retrieve_listing; gem purchases against the wallet of the player's record, a potion giving the consumable it names (item_type), a chest its tier's rewards; the Google Play receipt check adds the bundle's gems.
+// The server's store: the listing (backend/store/basic.json) pushed as data_update_store with the player's bundle and on store_retrieve_listing; purchases paid in the item's own currency (currency_type: Gems, Gold, AdsTicket) against the wallet of the player's record, a potion giving the consumable it names (item_type), a chest its tier's rewards; the Google Play receipt check adds the bundle's gems.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -42,24 +42,23 @@ namespace Player
             return items.Cast<Dictionary<string, object>>().FirstOrDefault(i => (string)i["id"] == id);
         }
 
-        static long Balance(string key) { return Convert.ToInt64(wallet[key]); }
+        /// <summary>The wallet's balance of a currency (its key the currency type in lower case); none held is 0.</summary>
+        static long Balance(string key) { object value; return wallet.TryGetValue(key, out value) ? Convert.ToInt64(value) : 0; }
 
-        /// <summary>A purchase with gems: gold packs add gold (the answer's purchased_value is the new gold balance), potions and chests add their rewards.</summary>
+        /// <summary>A purchase paid in the item's own currency (gems, gold, ads tickets): gold packs add gold (the answer's purchased_value is the new gold balance), potions and chests add their rewards.</summary>
         static GSData Purchase(GSData request)
         {
             var item = Item(request.GetString("item_id"));
             if (item == null) return Answer("ITEM_NOT_AVAILABLE", 0, 0);
             long cost = Convert.ToInt64(item["cost"]);
-            if ((string)item["currency_type"] == "Gems")
-            {
-                if (Balance("gems") < cost) return Answer("NOT_ENOUGH_GEMS", Balance("gems"), 0);
-                wallet["gems"] = Balance("gems") - cost;
-            }
+            var currency = ((string)item["currency_type"]).ToLower();
+            if (Balance(currency) < cost) return Answer("NOT_ENOUGH_" + currency.ToUpper(), Balance(currency), 0);
+            wallet[currency] = Balance(currency) - cost;
             long value = Convert.ToInt64(item["value"]);
             if ((string)item["category"] == "gold") wallet["gold"] = Balance("gold") + value;
             var rewards = Rewards(item);
             PlayerRecord.AddRewards(rewards);
-            return Answer("SUCCESS", Balance("gems"), (string)item["category"] == "gold" ? Balance("gold") : value, rewards);
+            return Answer("SUCCESS", Balance(currency), (string)item["category"] == "gold" ? Balance("gold") : value, rewards);
         }
 
         /// <summary>What a bought potion or chest holds: the consumable the potion names; the chest tier's rewards.</summary>

@@ -142,7 +142,7 @@ namespace Tests
         }
 
         [Fact]
-        public void AnAdsTicketPotionSkipsTheGemCheckThatStopsATooDearChest()
+        public void AnAdsTicketPotionSkipsTheGemCheckThatStopsATooDearChestAndTheServerRefusesItWithoutATicket()
         {
             ToMainMenu();
             BareReveal();
@@ -155,8 +155,9 @@ namespace Tests
             Engine.Tap(Tile("potion", 1).gameObject);
             Engine.Run(0.5f);
             Assert.Equal("potion_ad", Assert.Single(Sent("LogEventRequest", "store_purchase_item")).GetString("item_id"));
-            Assert.Contains(changes, c => c.type == CurrencyType.AdsTicket && c.value == 0);
-            Assert.Equal("potion_speed", Revealed().chestName);
+            Assert.DoesNotContain("STORE_PURCHASE_ITEM", posted);
+            Assert.False(Shown("PopupChestUnlock(Clone)/PopupChestUnlock"));
+            Assert.False(Shown("PopupWait(Clone)"));
             Assert.Equal(50, PlayerCloud.GetCurrency(CurrencyType.Gems));
         }
 
