@@ -1,4 +1,4 @@
-// Hands the backend stand-in the game's server data from backend/: each file answers the LogEvent of its name; the player's bundle is the player's record (PlayerRecord); the script messages in backend/messages/ (named by their extCode) are pushed when the player's bundle is sent after login.
+// Hands the backend stand-in the game's server data from backend/: each file answers the LogEvent of its name (with the versions every answer carries, PlayerRecord.Answer); the player's bundle is the player's record (PlayerRecord); the script messages in backend/messages/ (named by their extCode) are pushed when the player's bundle is sent after login.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -47,7 +47,7 @@ namespace Player
                 ChestBackend.PushChests("fanMail");
                 ChestBackend.PushChests("battleChest");
             }
-            return new GSData(data);
+            return PlayerRecord.Answer(data);
         }
 
         /// <summary>The Everyplay search: the videos whose metadata match the URL's filter (JSON of "metadata.key": value).</summary>

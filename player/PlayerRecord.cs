@@ -41,11 +41,11 @@ namespace Player
 
         public static Dictionary<string, object> Meta { get { return Dict(Read("retrieve_meta_data"), "meta_data"); } }
 
-        /// <summary>A script's answer: its fields and the versions every answer carries.</summary>
+        /// <summary>A script's answer: its fields and the versions every answer carries (the client version the one validateClientVersion answers).</summary>
         public static GSData Answer(Dictionary<string, object> fields)
         {
             fields["meta_version"] = "1.0.0";
-            fields["client_version"] = "1.0";
+            fields["client_version"] = Read("validateClientVersion")["client_version"];
             return new GSData(fields);
         }
 

@@ -96,7 +96,7 @@ namespace Player
             if (item == null || string.IsNullOrEmpty(request.GetString("signature"))) return new GSData(new Dictionary<string, object> { { "status", "FAILED_PURCHASE" }, { "gem_balance", Balance("gems") } });
             wallet["gems"] = Balance("gems") + Convert.ToInt64(item["value"]);
             PlayerRecord.PushWallet();
-            return new GSData(new Dictionary<string, object> { { "status", "SUCCESS" }, { "gem_balance", Balance("gems") }, { "meta_version", "1.0.0" }, { "client_version", "1.0.0" } });
+            return PlayerRecord.Answer(new Dictionary<string, object> { { "status", "SUCCESS" }, { "gem_balance", Balance("gems") } });
         }
     }
 }

@@ -177,6 +177,8 @@ namespace Tests
         public void APaidGemPurchaseIsVerifiedByGameSparksThenConsumed()
         {
             ToMainMenu();
+            string version = null;
+            Notification.AddListener("GAMESPARKS_VERSION_CLIENT", info => version = info.Get<string>(0));
             Billing.PayNextPurchase();
             Engine.Tap(Tile("gems", 0).gameObject);
             Engine.Run(0.5f);
@@ -186,6 +188,7 @@ namespace Tests
             Assert.Contains("STORE_PURCHASE_GEMS", posted);
             Assert.Contains(changes, c => c.type == CurrencyType.Gems && c.value == 130);
             Assert.False(Shown("Canvas/PopupError"));
+            Assert.Equal(PlayerRecord.Read("validateClientVersion")["client_version"], version);
         }
 
         [Fact]
