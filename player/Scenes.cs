@@ -325,6 +325,7 @@ namespace Player
             Blocker();
             Modules();
             Bulletin();
+            StoreListing();
             ChestModuleObject();
             SplashUi();
         }

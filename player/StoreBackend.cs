@@ -1,4 +1,4 @@
-// The server's store: the listing (backend/store/basic.json) pushed as data_update_store with the player's bundle and on store_retrieve_listing; purchases paid in the item's own currency (currency_type: Gems, Gold, AdsTicket) against the wallet of the player's record, a potion giving the consumable it names (item_type), a chest its tier's rewards; the Google Play receipt check adds the bundle's gems.
+// The server's store: the listing (backend/store/basic.json) pushed as data_update_store with the player's bundle and on store_retrieve_listing, its next_update and its deals' end dates set from the server's clock; purchases paid in the item's own currency (currency_type: Gems, Gold, AdsTicket) against the wallet of the player's record, a potion giving the consumable it names (item_type), a chest its tier's rewards; the Google Play receipt check adds the bundle's gems.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -31,9 +31,19 @@ namespace Player
             PushListing();
         }
 
+        /// <summary>The listing as the server's clock makes it: next_update one update_period (ms) from now; a deal's date_range ends at the end of its period (ms, counted from the epoch).</summary>
         static void PushListing()
         {
-            Backend.SendScriptMessage("data_update_store", new GSData((Dictionary<string, object>)GSJson.From(Listing)));
+            var listing = (Dictionary<string, object>)GSJson.From(Listing);
+            var now = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+            listing["next_update"] = now + PlayerRecord.Long(listing, "update_period");
+            foreach (Dictionary<string, object> item in (List<object>)listing["items"])
+            {
+                if (!item.ContainsKey("date_range")) continue;
+                var range = PlayerRecord.Dict(item, "date_range");
+                range["endDate"] = (now / PlayerRecord.Long(range, "period") + 1) * PlayerRecord.Long(range, "period");
+            }
+            Backend.SendScriptMessage("data_update_store", new GSData(listing));
         }
 
         static Dictionary<string, object> Item(string id)

@@ -1,4 +1,4 @@
-// The store: the store module and ad services kept with the GameManager, and the main menu's store screen (shelves per category, purchase tiles, special deal banner, free-gems video) with its popups.
+// The store: the ad services kept with the GameManager, the store module in SplashLogin and on the main menu's store screen (shelves per category, purchase tiles, special deal banner, free-gems video) with its popups.
 using System;
 using System.Collections.Generic;
 using DoozyUI;
@@ -18,12 +18,10 @@ namespace Player
     {
         public static readonly string[] StoreCategories = { "gold", "gems", "chest", "potion" };
 
-        /// <summary>On the GameManager object: the store module with its IAP purchaser, the ads network, Tapjoy and Tune; the currency data; the store's prices.</summary>
+        /// <summary>On the GameManager object: the ads network, Tapjoy and Tune; the currency data; the store's prices.</summary>
         public static void StoreServices(GameManager manager)
         {
             var go = manager.gameObject;
-            go.AddComponent<IAPPurchaser>();
-            go.AddComponent<StoreModule>();
             manager.adsNetwork = go.AddComponent<AdsNetworkManager>();
             manager.adsNetwork.videoAdTimeout = 5;
             go.AddComponent<TapJoyHelper>();
@@ -36,15 +34,22 @@ namespace Player
             }
             Billing.Price("ga_cashbundle_01", "$0.99", "USD", 0.99m);
             Billing.Price("ga_cashbundle_02", "$4.99", "USD", 4.99m);
+            Billing.Price("ga_starterpack_01", "$1.99", "USD", 1.99m);
         }
 
-        /// <summary>The store screen: category buttons, a scrolled content with the shelf templates and one StoreManager per category (gold, gems, chests, potions), the special deal banner, the free-gems video; the store's popups.</summary>
+        /// <summary>SplashLogin's store module (with its IAP purchaser): it keeps the listing the backend pushes after login until MainMenu's takes it at the level load.</summary>
+        public static void StoreListing()
+        {
+            new GameObject("Store", typeof(StoreModule));
+        }
+
+        /// <summary>The store screen, with the store module (on the storefront page, as its comment says: it takes the listing at the level load and listens from its Start, after the load has cleaned the listeners): category buttons, a scrolled content with the shelf templates and one StoreManager per category (gold, gems, chests, potions), the special deal banner, the free-gems video; the store's popups.</summary>
         public static void Store(Transform canvas)
         {
             StoreIcons();
             StorePopups(canvas);
 
-            var screen = Ui("Store", canvas, typeof(StoreMenu));
+            var screen = Ui("Store", canvas, typeof(StoreMenu), typeof(StoreModule));
             var menu = screen.GetComponent<StoreMenu>();
             menu.storeType = "basic";
             menu.gemCategoryPosition = 0.003f;

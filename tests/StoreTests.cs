@@ -238,10 +238,18 @@ namespace Tests
         }
 
         [Fact]
-        public void TheSpecialDealStaysHiddenWithoutAnOfferAndTheUnavailablePopupCloses()
+        public void TheSpecialDealShowsItsTimerTheListingRefreshesAtItsNextUpdateAndTheUnavailablePopupCloses()
         {
             ToMainMenu();
-            Assert.False(Shown("Canvas/Store/SpecialDeal/Banner"));
+            Assert.True(Shown("Canvas/Store/SpecialDeal/Banner"));
+            Engine.Run(1f);
+            Assert.Matches(@"^\d\d:\d\d:\d\d$", GameObject.Find("Canvas/Store/SpecialDeal/Banner/Timer").GetComponent<Text>().text);
+            var listing = GA.Modules.Store.StoreModule.GetStoreData();
+            Assert.Empty(Sent("LogEventRequest", "store_retrieve_listing"));
+            Engine.Run(61f);
+            Assert.Single(Sent("LogEventRequest", "store_retrieve_listing"));
+            Assert.True(GA.Modules.Store.StoreModule.GetStoreData().next_update > listing.next_update);
+
             DoozyHelper.Get.ShowModalWindow("PopupContentUnavailable", TapjoyUnity.TJPlacement.CreatePlacement("SpecialDeal"));
             Engine.Run(0.2f);
             Engine.Tap("PopupContentUnavailable(Clone)/PopupContentUnavailable/ShowOffers");
