@@ -1,4 +1,4 @@
-// The server's league board: a LeaderboardDataRequest for a league instance answers with the board in backend/league/leaderboard.json, the player's own row marked "$playerId"; after a battle the board with the player's new prestige is sent as the league challenge's change.
+// The server's league board: a LeaderboardDataRequest for a league instance answers with the others' rows in backend/league/leaderboard.json and the player's own row (marked "$playerId") at the record's prestige, ranked by prestige; after a battle the board with the player's new prestige is sent as the league challenge's change. LeagueBoards_leagueEndTime answers the league's times (backend/LeagueBoards_leagueEndTime.json) with the division of the record's prestige.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -13,19 +13,37 @@ namespace Player
         {
             Backend.Answer("LeaderboardDataRequest", null, request =>
             {
-                var rows = (List<object>)GSJson.From(WithPlayer(File.ReadAllText(Path.Combine(BackendData.Folder, "league", "leaderboard.json"))));
-                var data = rows.Take((int)request.GetLong("entryCount")).ToList();
+                var data = Board(PlayerRecord.Long(Prestige, "prestige")).Take((int)request.GetLong("entryCount")).Cast<object>().ToList();
                 return new GSData(new Dictionary<string, object> { { "data", data } });
+            });
+            Backend.Handle("LogEventRequest", "LeagueBoards_leagueEndTime", request =>
+            {
+                var times = PlayerRecord.Read("LeagueBoards_leagueEndTime");
+                var table = ((List<object>)PlayerRecord.Meta["prestige_table"]).Select(System.Convert.ToInt64).ToList();
+                var division = table.FindIndex(t => t > PlayerRecord.Long(Prestige, "prestige"));
+                if (division < 0) division = table.Count;
+                times["leagueDiv"] = ((List<object>)PlayerRecord.Meta["prestigename_table"])[division];
+                times["divNumber"] = division + 1;
+                return new GSData(times);
             });
         }
 
-        /// <summary>The player's league board after a battle (the player's entry its new prestige, the rows ranked again), sent as the league challenge's change.</summary>
-        public static void PushChallenge(long prestige)
+        static Dictionary<string, object> Prestige { get { return PlayerRecord.Dict(PlayerRecord.Dict(PlayerRecord.Bundle, "prestigeWallet"), "free_for_all"); } }
+
+        /// <summary>The league board: the player's entry that prestige, the rows ranked by entry.</summary>
+        static List<Dictionary<string, object>> Board(long prestige)
         {
             var rows = ((List<object>)GSJson.From(WithPlayer(File.ReadAllText(Path.Combine(BackendData.Folder, "league", "leaderboard.json"))))).Cast<Dictionary<string, object>>().ToList();
             rows.First(r => (string)r["userId"] == Backend.PlayerId)["entry"] = prestige;
             rows = rows.OrderByDescending(r => System.Convert.ToInt64(r["entry"])).ToList();
             for (var i = 0; i < rows.Count; i++) rows[i]["rank"] = i + 1;
+            return rows;
+        }
+
+        /// <summary>The player's league board after a battle (the player's entry its new prestige, the rows ranked again), sent as the league challenge's change.</summary>
+        public static void PushChallenge(long prestige)
+        {
+            var rows = Board(prestige);
             var league = (Dictionary<string, object>)((List<object>)PlayerRecord.Dict(PlayerRecord.Bundle, "leagueModule")["leagueData"])[0];
             var challenge = new Dictionary<string, object> { { "challengeId", league["leagueId"] } };
             Backend.SendMessage("ChallengeChangedMessage", new GSData(new Dictionary<string, object> { { "challenge", challenge }, { "leaderboardData", rows.Cast<object>().ToList() } }));

@@ -142,17 +142,19 @@ namespace Tests
         public void TheLeagueBoardShowsTheLeaguesRowsAndTimerAndLeavingRotatesTheLists()
         {
             ToMainMenu();
+            PlayerRecord.Dict(PlayerRecord.Dict(PlayerRecord.Bundle, "prestigeWallet"), "free_for_all")["prestige"] = 180L;
             Engine.Tap("Canvas/Leagues");
             Engine.Run(0.5f);
 
             Assert.Contains(Backend.Requests, r => r.GetString("eventKey") == "LeagueBoards_leagueChecker");
             Assert.Contains(Backend.Requests, r => r.GetString("@class") == ".LeaderboardDataRequest" && r.GetString("challengeInstanceId") == "league-prestige25-1");
             var rows = Children<leaderboardEntry>("Canvas/LeagueBoard/Grid");
-            Assert.Equal(new[] { "1 Arlo 240 500 up", "2 Brenna 210 200 down", "3 Corin 160 200 same", "4 You 120 --- same", "5 Dagny 90 --- same" },
+            Assert.Equal(new[] { "1 Arlo 240 500 up", "2 Brenna 210 200 down", "3 You 180 200 same", "4 Corin 160 --- same", "5 Dagny 90 --- same" },
                 rows.Select(r => r.rank.text + " " + r.username.text + " " + r.score.text + " " + r.GoldText.text + " " + Arrow(r)));
             Assert.Equal("You", rows.Single(r => r.PlayerArrow.activeSelf).username.text);
             Assert.True(rows[0].ChestGold.activeSelf);
-            Assert.Equal("BRONZE LEAGUE", GameObject.Find("Canvas/LeagueBoard/LeagueName").GetComponent<Text>().text);
+            Assert.Equal("SILVER LEAGUE", GameObject.Find("Canvas/LeagueBoard/LeagueName").GetComponent<Text>().text);
+            Assert.Equal("division_2", GameObject.Find("Canvas/LeagueBoard/Division").GetComponent<Image>().sprite.name);
             Assert.Matches(@"^\d+:\d\d:\d\d$", GameObject.Find("Canvas/LeagueBoard/Timer").GetComponent<Text>().text);
 
             Engine.LoadScene("PrirofenCore");
