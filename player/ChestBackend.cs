@@ -1,6 +1,7 @@
-// The server's chests on the player's record: a chest unlocked now opens after its tier's hours; a chest opened (when ready, or paid with gems) leaves its slot and gives its tier's rewards (backend/chests/rewards.json); a running chest on the bundle file opens two hours after the first login.
+// The server's chests on the player's record: a chest unlocked now (the locked battle or fan-mail chest of the request's tier at its index) opens after its tier's hours; a chest opened (when ready, or paid with gems) leaves its slot and gives its tier's rewards (backend/chests/rewards.json); a running chest on the bundle file opens two hours after the first login.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using GameSparks.Core;
 using GameSparksStandIn;
 
@@ -16,9 +17,13 @@ namespace Player
         {
             Backend.Handle("LogEventRequest", "unlockChest", request =>
             {
-                var chest = Chest("battleChest", request.GetInt("index").Value);
-                chest["openDateTime"] = Now + Hours[request.GetString("chestTier")] * 3600000L;
-                PushChests("battleChest");
+                var index = request.GetInt("index").Value;
+                var tier = request.GetString("chestTier");
+                var type = new[] { "battleChest", "fanMail" }.First(t => index < ((List<object>)PlayerRecord.Bundle[t]).Count
+                    && (string)Chest(t, index)["chestTier"] == tier && PlayerRecord.Long(Chest(t, index), "openDateTime") == -1);
+                var chest = Chest(type, index);
+                chest["openDateTime"] = Now + Hours[tier] * 3600000L;
+                PushChests(type);
                 return PlayerRecord.Answer(new Dictionary<string, object> { { "success", true }, { "openDateTime", chest["openDateTime"] } });
             });
             Backend.Handle("LogEventRequest", "payToOpenChest", request =>

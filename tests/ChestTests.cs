@@ -324,6 +324,23 @@ namespace Tests
         }
 
         [Fact]
+        public void UnlockingTheFanMailChestStartsItAndLeavesTheBattleChestOfItsIndex()
+        {
+            Menu();
+            var module = UnityEngine.Object.FindObjectOfType<ChestModule>();
+            var gold = module.GetChestGroup("battleChest")[1].openDateTime;
+            Engine.Tap("Canvas/FanMailChest");
+            Engine.Run(0.2f);
+            Engine.Tap("PopupFanMailChestUnlock(Clone)/PopupFanMailChestUnlock/UnlockChest");
+            Engine.Run(0.5f);
+
+            Assert.Equal("ChestWood", Sent("unlockChest").GetString("chestTier"));
+            Assert.Equal(1, Sent("unlockChest").GetInt("index"));
+            Assert.NotEqual(-1, module.GetChestGroup("fanMail")[1].openDateTime);
+            Assert.Equal(gold, module.GetChestGroup("battleChest")[1].openDateTime);
+        }
+
+        [Fact]
         public void TheRevealStepsThroughTheRewardsCardByCard()
         {
             Menu();
