@@ -163,10 +163,10 @@ namespace Player
             return JObject.Parse(File.ReadAllText(Path.Combine(BackendData.Folder, "retrieve_meta_data.json")))["meta_data"][table];
         }
 
-        /// <summary>The amount of that battle item the player holds (the player's bundle on the backend).</summary>
+        /// <summary>The amount of that battle item the player holds (the player's record on the backend).</summary>
         static int Held(int itemIndex)
         {
-            var bundle = JObject.Parse(File.ReadAllText(Path.Combine(BackendData.Folder, "retrieve_player_bundle.json")));
+            var bundle = JObject.FromObject(PlayerRecord.Bundle);
             var item = bundle.SelectTokens("$..inventory[*]").FirstOrDefault(i => (int)i["indexId"] == itemIndex);
             return item == null ? 0 : (int)item["value"];
         }

@@ -19,11 +19,15 @@ namespace Tests
         public void TheItemButtonUsesTheEquippedPotionAndTheAnswerStartsItsSkillAndSetsTheAmount()
         {
             ToArena();
+            Player.Scenes.Modules();
+            Engine.Step();
+            PlayerRecord.AddRewards(ChestBackend.Rewards("ChestSilver"));
+            Engine.Run(0.1f);
             ConsumableModule.EquipBattleConsumable((int)MountType.Bear, 1);
             BothSpawned(MountType.Wolf, new Vector3(20, 0, 20));
             Engine.Run(0.6f);
             var button = Object.FindObjectOfType<NetworkItemBtnLogic>();
-            Assert.Equal("3", button.GetComponentInChildren<UnityEngine.UI.Text>().text);
+            Assert.Equal("4", button.GetComponentInChildren<UnityEngine.UI.Text>().text);
             Engine.Tap(button.gameObject);
             Engine.Run(0.2f);
 
@@ -33,8 +37,8 @@ namespace Tests
             Assert.Equal((int)SkillType.MoveSpeedUp, start.Content[(byte)2]);
             var stats = Local.mount.GetComponent<MountStats>();
             Assert.True(stats.GetSkill(SkillType.MoveSpeedUp).activate);
-            Assert.Equal(2, stats.ItemSettings.itemList[0].itemAmount);
-            Assert.Equal("2", button.GetComponentInChildren<UnityEngine.UI.Text>().text);
+            Assert.Equal(3, stats.ItemSettings.itemList[0].itemAmount);
+            Assert.Equal("3", button.GetComponentInChildren<UnityEngine.UI.Text>().text);
         }
 
         [Fact]
