@@ -25,6 +25,7 @@ namespace Player
             MountBackend.Hand();
             LeagueBackend.Hand();
             ChestBackend.Hand();
+            BulletinBackend.Hand();
             var videos = File.ReadAllText(Path.Combine(Folder, "everyplay", "search.json"));
             UnityStandIn.EveryplayApi.Answer = url => SearchVideos(videos, url);
             BattleServer.Hand();

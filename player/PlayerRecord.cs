@@ -1,4 +1,4 @@
-// The server's record of each player, by player id (one per device): the bundle (backend/retrieve_player_bundle.json) and the mounts' level data (backend/retrieve_mount_level_data.json) as they stand, made at the player's first login; the server's handlers read and change it and push the changes to the game.
+// The server's record of each player, by player id (one per device): the bundle (backend/retrieve_player_bundle.json) and the mounts' level data (backend/retrieve_mount_level_data.json) as they stand, made at the player's first login, and the bulletin posts it has claimed; the server's handlers read and change it and push the changes to the game.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -14,7 +14,7 @@ namespace Player
 
         public static void Clear() { records.Clear(); }
 
-        /// <summary>The player's record: "bundle" (wallet, prestige, mounts, chests, inventory, name) and "mount_level_data".</summary>
+        /// <summary>The player's record: "bundle" (wallet, prestige, mounts, chests, inventory, name), "mount_level_data" and "claimed_posts" (the bulletin posts whose reward it has had).</summary>
         public static Dictionary<string, object> Of(string playerId)
         {
             Dictionary<string, object> record;
@@ -22,7 +22,7 @@ namespace Player
             var bundle = Dict(Read("retrieve_player_bundle"), "bundle");
             bundle["_id"] = playerId;
             ChestBackend.WithBundle(bundle);
-            return records[playerId] = new Dictionary<string, object> { { "bundle", bundle }, { "mount_level_data", Read("retrieve_mount_level_data")["mount_level_data"] } };
+            return records[playerId] = new Dictionary<string, object> { { "bundle", bundle }, { "mount_level_data", Read("retrieve_mount_level_data")["mount_level_data"] }, { "claimed_posts", new HashSet<string>() } };
         }
 
         /// <summary>The bundle of the session's player.</summary>

@@ -230,7 +230,7 @@ namespace Tests
         }
 
         [Fact]
-        public void ABulletinBoxButtonRunsItsPostsAction()
+        public void ABulletinBoxButtonRunsItsPostsActionAndAClaimGivesThePostsRewardOnce()
         {
             ToMainMenu();
             var boxes = Children<BulletinBox>("Canvas/Bulletin/Posts");
@@ -254,6 +254,11 @@ namespace Tests
 
             Engine.Tap(boxes[1].transform.Find("ok").gameObject);
             Assert.DoesNotContain(Backend.Requests, r => r.GetString("eventKey") == "bulletin_actionhandler" && r.GetString("post_id") == "event-1");
+            Assert.Equal(600, PlayerCloud.GetCurrency("Gold"));
+            Engine.Tap(boxes[2].transform.Find("claim").gameObject);
+            Engine.Run(0.5f);
+            Assert.Equal(2, Backend.Requests.Count(r => r.GetString("eventKey") == "bulletin_actionhandler" && r.GetString("post_id") == "mail-1"));
+            Assert.Equal(600, PlayerCloud.GetCurrency("Gold"));
         }
 
         [Fact]
@@ -272,6 +277,7 @@ namespace Tests
             Engine.Run(0.5f);
             Assert.Null(GameObject.Find("PopupLeagueResult(Clone)"));
             Assert.Contains(Backend.Requests, r => r.GetString("eventKey") == "bulletin_actionhandler" && r.GetString("post_id") == "league-result-1");
+            Assert.Equal(560, PlayerCloud.GetCurrency("Gold"));
             Assert.True(Engine.RunUntil(() => GameObject.Find("PopupLeaguePlacement(Clone)") != null, 4f));
         }
 
