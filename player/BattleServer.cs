@@ -107,7 +107,7 @@ namespace Player
         static Dictionary<string, object> Wallet { get { return PlayerRecord.Dict(PlayerRecord.Dict(PlayerRecord.Bundle, "prestigeWallet"), "free_for_all"); } }
 
         /// <summary>The division of a prestige: the prestige table's first threshold above it.</summary>
-        static int Division(long amount)
+        public static int Division(long amount)
         {
             var table = ((List<object>)PlayerRecord.Meta["prestige_table"]).Select(System.Convert.ToInt64).ToList();
             var division = table.FindIndex(t => t > amount);
