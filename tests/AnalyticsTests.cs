@@ -120,7 +120,7 @@ namespace Tests
             Assert.Equal("1", begin.GetString("arena_id"));
             Assert.Contains("[UnityAnalytics] match_begin {player_id=" + Backend.PlayerId + ",", output);
             Assert.Equal("match-1", Analytics("match_end_ping").Single().GetGSData("data").GetString("match_id"));
-            Assert.Single(Analytics("match_end_basic"));
+            Assert.Equal("4.09375", Analytics("match_end_basic").Single().GetGSData("data").GetString("match_search_time"));
             Assert.Single(Analytics("match_end_fight"));
             Assert.Contains("damage_to_player2=" + NetplayServer.FanPoints(PhotonNetwork.Instance.LocalPlayer.ID) + ",", output.Split('\n').Single(l => l.Contains("[UnityAnalytics] match_end_fight ")));
             Assert.Single(Analytics("match_end_misc"));
@@ -130,7 +130,7 @@ namespace Tests
             Assert.Contains("positiom=2,", matchEnd1);
             Assert.Contains("match_type=battle", matchEnd1);
             Assert.Contains("mount_level_1=1,mount_level_2=0,mount_level_3=0,mount_level_4=0,mount_level_5=0,mount_level_6=0,mount_level_7=0,mount_level_8=0,mount_level_9=0,match_id=match-1}", output.Split('\n').Single(l => l.Contains("[UnityAnalytics] match_end4 ")));
-            foreach (var e in new[] { "match_end2", "match_end3", "match_end6" }) Assert.Contains("[UnityAnalytics] " + e + " ", output);
+            foreach (var e in new[] { "match_end2", "match_end3", "match_end5", "match_end6" }) Assert.Contains("[UnityAnalytics] " + e + " ", output);
         }
 
         [Fact]

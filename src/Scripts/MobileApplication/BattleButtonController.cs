@@ -99,6 +99,7 @@ namespace GA {
             // Check if user is disconnected to internet
             if(checker.hasInternetConnection()) {
                 currentButton.OnClicked();
+                Notification.Post("MATCH_SEARCH_START");
 
                 leftArrow.interactable = false;
                 RightArrow.interactable = false;

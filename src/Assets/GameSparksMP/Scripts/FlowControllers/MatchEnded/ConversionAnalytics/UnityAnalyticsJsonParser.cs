@@ -314,7 +314,7 @@ public class UnityAnalyticsJsonParser : MonoSingleton<UnityAnalyticsJsonParser>
 				break;
 			}
 		}
-
+		UnityAnalyticsManager.Get.MatchEndEvent5(UA_MATCH_END5, ua_obj5);
 	}
 
 	private void SendForMatchEnd2(int mount_id, int potion_id){
