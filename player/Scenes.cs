@@ -369,7 +369,7 @@ namespace Player
         }
 
         #region Tutorial
-        /// <summary>The offline arena: the player's mount, a bot mount, the camera, the joystick, the skill button, a crystal and walls.</summary>
+        /// <summary>The offline arena: the player's mount and a bot mount (asleep until the FSM's battle wakes them), the camera, the joystick, the skill button, a crystal and walls.</summary>
         public static void Tutorial()
         {
             var camera = new GameObject("Main Camera", typeof(Camera));
@@ -402,12 +402,14 @@ namespace Player
             Wall("WallEast", new Vector3(60, 0, 0), new Vector3(2, 4, 120));
             Wall("WallWest", new Vector3(-60, 0, 0), new Vector3(2, 4, 120));
 
-            Mount("Tut_Player_Boar0", GA.Db.MountType.Boar, typeof(MountBoarAttack), true, 0, new Vector3(0, 0, -10));
-            Mount("Tut_Bot_Bear", GA.Db.MountType.Bear, typeof(MountBearAttack), false, 1, new Vector3(0, 0, 10));
+            var boar = Mount("Tut_Player_Boar0", GA.Db.MountType.Boar, typeof(MountBoarAttack), true, 0, new Vector3(0, 0, -10));
+            var bot = Mount("Tut_Bot_Bear", GA.Db.MountType.Bear, typeof(MountBearAttack), false, 1, new Vector3(0, 0, 10));
             tutorial.crystalStats = Crystal("Crystal", new Vector3(20, 0, 0)).GetComponent<DestructibleObject>();
             Arena();
             TutorialUi(canvas.transform);
             MountPicker(slots);
+            boar.SetActive(false);
+            bot.SetActive(false);
         }
 
         public static GameObject Wall(string name, Vector3 position, Vector3 size)

@@ -86,6 +86,8 @@ namespace Player
             ).Transitions["LoadingComplete"] = "Save 1";
             f.AddState("Battle1",
                 new CallMethod { behaviour = loading.GetComponent<UIElement>(), methodName = "Hide", parameters = new object[] { false } },
+                new ActivateGameObject { gameObject = GameObject.Find("Tut_Player_Boar0") },
+                new ActivateGameObject { gameObject = GameObject.Find("Tut_Bot_Bear") },
                 new DisplayDialogueBubble { bubbleText = "move_tip" },
                 new DisplayBattleBottomNote { messageText = "skill_note" },
                 new ActivateUnityUIButton { uiButton = itemButton, activate = true },
@@ -144,7 +146,7 @@ namespace Player
             var buttons = new[] { "Active", "Passive", "Items", "Potion", "Battle" };
             for (var i = 0; i < steps.Length; i++)
             {
-                f.AddState(steps[i], new FocusRectTransform { target = menu.transform.Find(buttons[i]).GetComponent<RectTransform>(), showFocus = true })
+                f.AddState(steps[i], new CallMethod { behaviour = menu, methodName = "Show", parameters = new object[] { false } }, new FocusRectTransform { target = menu.transform.Find(buttons[i]).GetComponent<RectTransform>(), showFocus = true })
                     .Transitions[i + 1 < steps.Length ? steps[i + 1] : "GoToBattle"] = i + 1 < steps.Length ? steps[i + 1] : "Save 6";
             }
             f.AddState("GoToBattle",

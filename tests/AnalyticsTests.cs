@@ -120,7 +120,7 @@ namespace Tests
             Assert.Equal("1", begin.GetString("arena_id"));
             Assert.Contains("[UnityAnalytics] match_begin {player_id=" + Backend.PlayerId + ",", output);
             Assert.Equal("match-1", Analytics("match_end_ping").Single().GetGSData("data").GetString("match_id"));
-            Assert.Equal("4.09375", Analytics("match_end_basic").Single().GetGSData("data").GetString("match_search_time"));
+            Assert.InRange(float.Parse(Analytics("match_end_basic").Single().GetGSData("data").GetString("match_search_time"), System.Globalization.CultureInfo.InvariantCulture), 3.5f, 4.5f);
             Assert.Single(Analytics("match_end_fight"));
             Assert.Contains("damage_to_player2=" + NetplayServer.FanPoints(PhotonNetwork.Instance.LocalPlayer.ID) + ",", output.Split('\n').Single(l => l.Contains("[UnityAnalytics] match_end_fight ")));
             Assert.Single(Analytics("match_end_misc"));

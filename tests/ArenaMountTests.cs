@@ -23,9 +23,7 @@ namespace Tests
         /// <summary>Loads the arena and puts the mount of that name in play in the player's place, in place of the boar.</summary>
         static GameObject Play(string name)
         {
-            Player.Scenes.Arrive("Tutorial");
-            Engine.Step();
-            var boar = Find("Tut_Player_Boar0");
+            var boar = ArenaTests.Arena();
             if (name == "Tut_Player_Boar0") return boar;
             var mount = Find("Mounts").transform.Find(name).gameObject;
             mount.transform.position = boar.transform.position;
@@ -50,7 +48,7 @@ namespace Tests
         [Fact]
         public void ABotThatDiesRespawnsAfterAFewSecondsWhileItsObjectIsInactive()
         {
-            Player.Scenes.Arrive("Tutorial");
+            ArenaTests.Arena();
             var bot = Find(BotName);
             var stats = bot.GetComponent<MountStats>();
             stats.ApplyDamage(stats.Hp);

@@ -22,9 +22,12 @@ namespace Tests
         static GameObject Find(string name) { return GameObject.Find(name); }
         static MountStats Stats(string name) { return Find(name).GetComponent<MountStats>(); }
 
-        static GameObject Arena(bool withBot = true)
+        /// <summary>The arena with its riders awake: the tutorial resumed at its first battle ("Save 1").</summary>
+        internal static GameObject Arena(bool withBot = true)
         {
+            PlayerPrefs.SetInt("pref_tutorial_checkpoint", 1);
             Player.Scenes.Arrive("Tutorial");
+            Engine.Step();
             if (!withBot) Find(BotName).SetActive(false);
             return Find(PlayerName);
         }

@@ -25,11 +25,10 @@ namespace Tests
         static string TextOf(string path) { return Find(path).GetComponent<Text>().text; }
         static PlayMakerFSM Fsm { get { return Object.FindObjectOfType<PlayMakerFSM>(); } }
 
-        /// <summary>The Tutorial scene with the bot standing aside, its TUTORIAL_STEP analytics recorded.</summary>
+        /// <summary>The Tutorial scene, its TUTORIAL_STEP analytics recorded.</summary>
         void Tutorial()
         {
             Player.Scenes.Arrive("Tutorial");
-            Find("Tut_Bot_Bear").SetActive(false);
             Notification.AddListener("TUTORIAL_STEP", info => steps.Add(info.Get<string>(0)));
         }
 
@@ -111,6 +110,7 @@ namespace Tests
             Fsm.SendEvent("NextDialogue");
             Fsm.SendEvent("NextDialogue");
             Assert.Equal("MatchLoading", Fsm.ActiveStateName);
+            Assert.Null(Find("Tut_Bot_Bear"));
             Assert.False(UnderCanvas("Dialogue/Box").activeSelf);
             Assert.False(UnderCanvas("Overlay").activeSelf);
             Assert.Contains("02_MatchLoading", steps);
@@ -122,6 +122,7 @@ namespace Tests
             Assert.Equal(1f, bar.value);
             Assert.Equal("Battle", Fsm.ActiveStateName);
             Assert.Equal(1, PlayerPrefs.GetInt("pref_tutorial_checkpoint"));
+            Assert.All(new[] { "Tut_Player_Boar0", "Tut_Bot_Bear" }, n => Assert.NotNull(Find(n)));
             Assert.Null(Find("Canvas/MatchLoading"));
             Assert.Equal("Move toward the bear!", TextOf("Canvas/SpeechBubbles/Panel/Bubble(Clone)/Text"));
             Assert.True(Find("Canvas/Hud/ItemButton").GetComponent<Button>().interactable);
@@ -163,7 +164,7 @@ namespace Tests
         [Fact]
         public void PickupsHealOrSpeedUpForAMomentAndReturnAfterTenSeconds()
         {
-            Tutorial();
+            ArenaTests.Arena(withBot: false);
             var player = Find("Tut_Player_Boar0");
             var stats = player.GetComponent<MountStats>();
             Engine.Step();
@@ -263,7 +264,7 @@ namespace Tests
         [Fact]
         public void TheKilledBotRespawnsInsideTheWallsAndComesBackToFight()
         {
-            Player.Scenes.Arrive("Tutorial");
+            ArenaTests.Arena();
             var bot = Find("Tut_Bot_Bear");
             var stats = bot.GetComponent<MountStats>();
             Engine.Step();
@@ -350,6 +351,7 @@ namespace Tests
             Engine.Step();
             Assert.Contains("Save5", PlayMakerFSM.Broadcasts);
             Assert.Equal("NextStep", Fsm.ActiveStateName);
+            Assert.NotNull(Find("Canvas/TutorialMenu/Active"));
             Assert.False(Manager.tutorialFSM1.activeSelf || Manager.tutorialFSM2.activeSelf);
             Assert.Null(Find("Canvas/Tut_Black"));
             Assert.Null(Find("Canvas/TutorialSplash"));
