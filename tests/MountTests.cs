@@ -43,6 +43,9 @@ namespace Tests
             Engine.Tap(Slot(1));
             Engine.Step();
             Assert.Equal("BOAR", Text("Canvas/Collection/MountDetails/Name"));
+            Engine.Tap(Slot(5));
+            Engine.Step();
+            Assert.Equal("HORSE", Text("Canvas/Collection/MountDetails/Name"));
         }
 
         [Fact]

@@ -315,6 +315,7 @@ namespace Tests
             Assert.True(NewTagger.HasTag("tags_mounts", "Horse"));
             Engine.Tap("PopupChestUnlock(Clone)/PopupChestUnlock/Next");
             Assert.Equal("Rewards 1 ChestOpenContinue", Fsm.ActiveStateName);
+            Assert.Equal("Rare", TextOf("PopupChestUnlock(Clone)/PopupChestUnlock/Card/RarityLabel/Text"));
             Engine.Run(2.6f);
             Engine.Tap("PopupChestUnlock(Clone)/PopupChestUnlock/Next");
             Assert.Equal("GoToMainMenu", Fsm.ActiveStateName);
@@ -331,7 +332,10 @@ namespace Tests
             Assert.True(NewTagger.HasTag("tags_mounts", "Boar"));
 
             Engine.Run(0.2f);
-            for (var i = 0; i < 4; i++)
+            Engine.Tap("PopupChestUnlock(Clone)/PopupChestUnlock/Next");
+            Assert.Equal("Common", TextOf("PopupChestUnlock(Clone)/PopupChestUnlock/Card/RarityLabel/Text"));
+            Engine.Run(2.6f);
+            for (var i = 0; i < 3; i++)
             {
                 Engine.Tap("PopupChestUnlock(Clone)/PopupChestUnlock/Next");
                 Engine.Run(2.6f);
