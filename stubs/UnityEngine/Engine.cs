@@ -502,6 +502,8 @@ namespace UnityStandIn
             if (toggle != null) sb.Append(toggle.isOn ? " (on)" : " (off)");
             var animator = go.GetComponent<Animator>();
             if (animator != null && animator.CurrentState != "") sb.Append(" <").Append(animator.CurrentState).Append('>');
+            var audio = go.GetComponent<AudioSource>();
+            if (audio != null && audio.isPlaying) sb.Append(" playing ").Append(audio.clip.name);
             sb.AppendLine();
             foreach (Transform child in t) Print(sb, child, depth + 1);
         }
