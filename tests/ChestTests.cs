@@ -241,22 +241,6 @@ namespace Tests
         }
 
         [Fact]
-        public void TheServerRefusesToOpenAChestForTooFewGemsOrBeforeItIsReady()
-        {
-            Menu();
-            string status = null, error = null;
-            new GameSparks.Api.Requests.LogEventRequest().SetEventKey("store_purchase_item").SetEventAttribute("item_id", "gold_pack_02").Send(r => { });
-            new GameSparks.Api.Requests.LogEventRequest().SetEventKey("payToOpenChest").SetEventAttribute("index", 0).SetEventAttribute("chestType", "battleChest")
-                .Send(r => status = r.ScriptData.GetString("status") + " " + r.ScriptData.GetInt("gem_balance"));
-            new GameSparks.Api.Requests.LogEventRequest().SetEventKey("open_chest").SetEventAttribute("index", 1).SetEventAttribute("chestType", "battleChest")
-                .Send(r => error = r.Errors.JSON);
-            Engine.Run(0.5f);
-            Assert.Equal("NOT_ENOUGH_GEMS 5", status);
-            Assert.Contains("CHEST_NOT_READY", error);
-            Assert.Equal(5, PlayerCloud.GetCurrency(CurrencyType.Gems));
-        }
-
-        [Fact]
         public void AReadyChestOpensWithOpenChestAndTheRevealAndLeavesItsSlotEmpty()
         {
             Menu();

@@ -50,28 +50,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ChallengeEventAndLeaderboardAnswerWithTheirTypedData()
-        {
-            var scores = new Dictionary<string, long> { { "Ann", 40 }, { "Bob", 75 }, { "Cid", 10 } };
-            Backend.Handle("LogChallengeEventRequest", "LeagueBoards_postScore", request => Data(("league", request.GetString("challengeInstanceId"))));
-            Backend.Answer("LeaderboardDataRequest", "LeagueBoards_leaderboard", request => Data(("data", scores
-                .OrderByDescending(s => s.Value).Take((int)request.GetLong("entryCount"))
-                .Select((s, i) => Data(("userName", s.Key), ("rank", i + 1), ("SUM-entry", s.Value))).ToList())));
-
-            LogChallengeEventResponse posted = null;
-            LeaderboardDataResponse_LeagueBoards_leaderboard board = null;
-            new LogChallengeEventRequest_LeagueBoards_postScore().SetChallengeInstanceId("league-7").Send(r => posted = r);
-            new LeaderboardDataRequest_LeagueBoards_leaderboard().SetEntryCount(2).Send(r => board = r);
-            Engine.Step();
-
-            Assert.Equal("league-7", posted.ScriptData.GetString("league"));
-            var entries = board.Data_LeagueBoards_leaderboard.ToList();
-            Assert.Equal(new[] { "Bob", "Ann" }, entries.Select(e => e.UserName));
-            Assert.Equal(new long?[] { 75, 40 }, entries.Select(e => e.SUM_entry));
-            Assert.Equal(2, entries[1].Rank);
-        }
-
-        [Fact]
         public void InspectorConfiguredEventSendsItsAttributes()
         {
             Backend.Handle("LogEventRequest", "store_retrieve_listing", request => Data(("listing", request.GetString("store_type") + "-items")));

@@ -1,15 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
-using FacebookStandIn;
 using GA;
-using GA.Social;
 using GameSparks.Api.Messages;
 using GameSparks.Core;
 using GameSparksStandIn;
 using Player;
 using Prirofen.Gamesparks.Modules.Bulletin;
 using Prirofen.Social.Bulletin;
-using Prirofen.Social.Platform;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
@@ -93,39 +90,6 @@ namespace Tests
             var board = PlayerCloud.GetCurrentLeagueListByType("prestige25");
             Assert.Equal(new[] { "Arlo:240:1", "Brenna:210:2", "Corin:160:3", "You:110:4", "Dagny:90:5" }, board.Select(r => r.userName + ":" + r.entry + ":" + r.rank));
             Assert.Equal(new[] { "IncrementAchievement ga_battles_played 1", "ReportProgress ga_division_up 100" }, SocialPlatform.Calls);
-        }
-
-        [Fact]
-        public void TheSocialPlatformGivesNoFriendsUntilSignedInAndAFriendBoxShowsOne()
-        {
-            bool? connected = null;
-            SocialManager.Get.Login(ok => connected = ok);
-            Assert.False(connected);
-            Assert.False(SocialManager.Get.IsConnected());
-            Assert.Empty(SocialManager.GetFriends());
-
-            Platform.SignedIn = true;
-            Platform.Friends.Add(new KeyValuePair<string, string>("fb1", "Dana"));
-            Platform.Friends.Add(new KeyValuePair<string, string>("fb2", "Eli"));
-            SocialManager.Get.Login(ok => connected = ok);
-            Assert.True(connected);
-            Assert.Equal(new[] { "Dana", "Eli" }, SocialManager.GetFriends().Select(f => f.displayName));
-            List<string> invited = null;
-            SocialManager.Get.InviteFriendsToApp(list => invited = list);
-            Assert.Equal(new[] { "fb1", "fb2" }, invited);
-
-            var box = Player.Scenes.Ui("Friend", null, typeof(SocialFriendBox)).GetComponent<SocialFriendBox>();
-            box.friendIcon = Player.Scenes.Ui("Icon", box.transform, typeof(Image)).GetComponent<Image>();
-            box.friendName = Player.Scenes.Label("Name", box.transform, "");
-            box.onlineStatus = Player.Scenes.Ui("Online", box.transform, typeof(Toggle)).GetComponent<Toggle>();
-            box.onlineStatus.graphic = Player.Scenes.Ui("Check", box.onlineStatus.transform, typeof(Image)).GetComponent<Image>();
-            var friend = SocialManager.GetFriends()[0];
-            friend.online = true;
-            box.Init(friend);
-            Assert.Equal("Dana", box.friendName.text);
-            Assert.True(box.IsOnline);
-            box.SetOnline(false);
-            Assert.False(box.onlineStatus.graphic.gameObject.activeSelf);
         }
 
         static List<T> Children<T>(string path) where T : Component

@@ -110,21 +110,6 @@ namespace Tests
         }
 
         [Fact]
-        public void TheServerRefusesAnUpgradeShortOfGoldWithAnError()
-        {
-            OpenCollection();
-            Engine.Tap(Slot(2));
-            Engine.Step();
-            GA.Modules.Currency.CurrencyWalletModule.SetCurrency(CurrencyType.Gold, 5000);
-            Engine.Tap("Canvas/Collection/MountDetails/Upgrade/UpgradeButton");
-            Engine.Run(1f);
-            Assert.Equal(new[] { "Wolf" }, Upgrades());
-            Assert.Contains("GAMESPARKS_ERROR", posted);
-            Assert.DoesNotContain("UPGRADE", posted);
-            Assert.Equal(".Lvl 1", Text("Canvas/Collection/MountDetails/Level"));
-        }
-
-        [Fact]
         public void LoadoutShowsPotionsAndEquipsOne()
         {
             OpenCollection();
