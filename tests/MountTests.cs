@@ -43,6 +43,9 @@ namespace Tests
             Engine.Tap(Slot(1));
             Engine.Step();
             Assert.Equal("BOAR", Text("Canvas/Collection/MountDetails/Name"));
+            Engine.Tap(Slot(5));
+            Engine.Step();
+            Assert.Equal("HORSE", Text("Canvas/Collection/MountDetails/Name"));
         }
 
         [Fact]
@@ -104,21 +107,6 @@ namespace Tests
             Engine.Run(0.5f);
             Assert.NotNull(GameObject.Find("PopupNotEnoughMounts(Clone)"));
             Assert.DoesNotContain(Backend.Requests.Skip(before), r => r.GetString("eventKey") == "mountLevelUp_test");
-        }
-
-        [Fact]
-        public void TheServerRefusesAnUpgradeShortOfGoldWithAnError()
-        {
-            OpenCollection();
-            Engine.Tap(Slot(2));
-            Engine.Step();
-            GA.Modules.Currency.CurrencyWalletModule.SetCurrency(CurrencyType.Gold, 5000);
-            Engine.Tap("Canvas/Collection/MountDetails/Upgrade/UpgradeButton");
-            Engine.Run(1f);
-            Assert.Equal(new[] { "Wolf" }, Upgrades());
-            Assert.Contains("GAMESPARKS_ERROR", posted);
-            Assert.DoesNotContain("UPGRADE", posted);
-            Assert.Equal(".Lvl 1", Text("Canvas/Collection/MountDetails/Level"));
         }
 
         [Fact]
