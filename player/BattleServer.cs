@@ -104,7 +104,7 @@ namespace Player
             return prestige[rider] = System.Math.Max(0, now + change);
         }
 
-        static Dictionary<string, object> Wallet { get { return PlayerRecord.Dict(PlayerRecord.Dict(PlayerRecord.Bundle, "prestigeWallet"), "free_for_all"); } }
+        public static Dictionary<string, object> Wallet { get { return PlayerRecord.Dict(PlayerRecord.Dict(PlayerRecord.Bundle, "prestigeWallet"), "free_for_all"); } }
 
         /// <summary>The division of a prestige: the prestige table's first threshold above it.</summary>
         public static int Division(long amount)

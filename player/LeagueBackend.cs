@@ -13,20 +13,18 @@ namespace Player
         {
             Backend.Answer("LeaderboardDataRequest", null, request =>
             {
-                var data = Board(PlayerRecord.Long(Prestige, "prestige")).Take((int)request.GetLong("entryCount")).Cast<object>().ToList();
+                var data = Board(PlayerRecord.Long(BattleServer.Wallet, "prestige")).Take((int)request.GetLong("entryCount")).Cast<object>().ToList();
                 return new GSData(new Dictionary<string, object> { { "data", data } });
             });
             Backend.Handle("LogEventRequest", "LeagueBoards_leagueEndTime", request =>
             {
                 var times = PlayerRecord.Read("LeagueBoards_leagueEndTime");
-                var division = BattleServer.Division(PlayerRecord.Long(Prestige, "prestige"));
+                var division = BattleServer.Division(PlayerRecord.Long(BattleServer.Wallet, "prestige"));
                 times["leagueDiv"] = ((List<object>)PlayerRecord.Meta["prestigename_table"])[division];
                 times["divNumber"] = division + 1;
                 return new GSData(times);
             });
         }
-
-        static Dictionary<string, object> Prestige { get { return PlayerRecord.Dict(PlayerRecord.Dict(PlayerRecord.Bundle, "prestigeWallet"), "free_for_all"); } }
 
         /// <summary>The league board: the player's entry that prestige, the rows ranked by entry.</summary>
         static List<Dictionary<string, object>> Board(long prestige)
