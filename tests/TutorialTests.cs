@@ -212,6 +212,7 @@ namespace Tests
             Assert.Equal("BattleOver", Fsm.ActiveStateName);
             var places = new[] { "Place1", "Place2" }.Select(p => TextOf("Canvas/Podium/Panel/" + p + "/Name") + " " + TextOf("Canvas/Podium/Panel/" + p + "/Score")).ToArray();
             Assert.Equal(new[] { "You " + TextOf("Canvas/Hud/FanPoints/0/Points"), "Ursus " + TextOf("Canvas/Hud/FanPoints/1/Points") }.OrderByDescending(r => int.Parse(r.Split(' ')[1])), places);
+            Assert.Contains("You " + TextOf("Canvas/Hud/Scores/Player/Text").Substring("Player: ".Length), places);
             Engine.Tap("Canvas/Podium/Continue");
             Assert.Equal("Name Entry", Fsm.ActiveStateName);
             Assert.Equal(2, PlayerPrefs.GetInt("pref_tutorial_checkpoint"));

@@ -30,7 +30,7 @@ namespace GA
         {
             UIFanPointPanel panel;
             if (panels.TryGetValue(battlerId, out panel))
-                panel.fanpoint.text = Mathf.FloorToInt(points).ToString();
+                panel.fanpoint.text = Mathf.CeilToInt(points).ToString();
         }
     }
 }
