@@ -600,6 +600,10 @@ public class AnalyicEventTrigger : MonoBase
         ping.ping_low = lowPing;
         ping.ping_high = highPing;
         MonoSingleton<GameManager>.Get.analyticManager.SendAnalyticMessage(EVENT_MATCH_END_PING, ping);
+
+        avgPing = 0;
+        highPing = 0;
+        lowPing = 1000;
     }
 
     void MatchBeginEvent(EventInfo info)
