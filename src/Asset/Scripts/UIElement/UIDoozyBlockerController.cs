@@ -214,12 +214,9 @@ namespace GA.UI
 
             for (int index = openedList.Count - 1; index >= 0; index--)
             {
-                if (exceptionList != null && exceptionList.Count > 0)
+                if (exceptionList == null || !exceptionList.Contains(openedList[index].name))
                 {
-                    if (!exceptionList.Contains(openedList[index].name))
-                    {
-                        Close(openedList[index]);
-                    }
+                    Close(openedList[index]);
                 }
             }
         }
