@@ -16,6 +16,7 @@ namespace GA.Db
         {
             lockDirection = source.lockDirection;
             moveSpeed = source.moveSpeed;
+            bonusMoveSpeed = source.bonusMoveSpeed;
             rotationSpeed = source.rotationSpeed;
             bodyWidth = source.bodyWidth;
             castHeightOffset = source.castHeightOffset;
