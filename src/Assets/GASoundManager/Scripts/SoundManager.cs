@@ -23,6 +23,7 @@ namespace GA
             Instance = this;
 
             audioSource = gameObject.AddComponent<AudioSource>();
+            populateMatchSFXDict();
         }
 
         void populateMatchSFXDict()
