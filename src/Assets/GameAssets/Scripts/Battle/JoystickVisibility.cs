@@ -42,6 +42,16 @@ namespace GA
             }
         }
 
+        void OnDestroy()
+        {
+            GA.UI.UIDoozyBlockerController blocker = MonoSingleton<GA.UI.UIDoozyBlockerController>.Get;
+            if (blocker != null)
+            {
+                blocker.EventShow -= OnUiBlockerOpened;
+                blocker.EventHide -= OnUiBlockerClosed;
+            }
+        }
+
         #endregion
 
 
