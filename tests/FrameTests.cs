@@ -65,6 +65,11 @@ namespace Tests
         {
             ToBattle();
             Assert.True(Engine.RunUntil(() => Manager.GetCurrentSceneName == "BattleScene", 2f));
+            var timer = Object.FindObjectOfType<BattleTimerUI>();
+            timer.StartTimer(600000);
+            Engine.Step();
+            Assert.Equal("10:00", timer.timerText.text);
+            Assert.False(Manager.MatchTimerFinished);
 
             Assert.Contains(Server.Events, e => e.Code == CustomEventCode.kReadyToStartBattle);
             Assert.Equal("3", Text("Canvas/CountDown/Count"));
