@@ -133,7 +133,7 @@ public class UnityAnalyticsJsonParser : MonoSingleton<UnityAnalyticsJsonParser>
 				itemUsage[mountInstanceUse.mount_index_id - 1] = mountInstanceUse.equipped_potion_use_count;
 				mountItemPair.Add(mountInstanceUse.mount_index_id, mountInstanceUse.equipped_potion);
 				SendForMatchEnd2(mountInstanceUse.mount_index_id,mountInstanceUse.equipped_potion);
-				mountSeq[i] = mountInstanceUse.mount_index_id;
+				mountSeq[numOfMounts] = mountInstanceUse.mount_index_id;
 				numOfMounts++;
 				killStreak[mountInstanceUse.mount_index_id-1] = numOfKillsBy;
 			}
