@@ -91,6 +91,7 @@ namespace GA
 
                 if (oneShotZone)
                 {
+                    start = false;
                     Execute();
                 }
                 else
@@ -318,7 +319,7 @@ namespace GA
                         {
                             if (target.GetComponent<MountStats>().MountType == Db.MountType.Spider)
                             {
-                                yield break;
+                                continue;
                             }
 
                             float moveSpeed = target.GetComponent<MountSettings>().MovementSettings.moveSpeed;
