@@ -63,7 +63,9 @@ namespace GA
 
         public void OnBuffPickup(int buffID, float duration)
         {
-            OnBuffPickupEvent(buffID, duration);
+            BuffPickupEvent handler = OnBuffPickupEvent;
+            if (handler != null)
+                handler(buffID, duration);
         }
 
         public void OnIdle()
