@@ -265,6 +265,12 @@ public class Leaderboard : MonoBase
 
 
                     //after setcurrentleagurestats
+                    for (int i = 0; i < entries.Count; i++)
+                    {
+                        Destroy(entries[i]);
+                    }
+                    entries.Clear();
+                    leaderboardEntryPrefab.SetActive(true);
                     foreach (LBData data in lbDataHolder)
                     {
                         GameObject go = Instantiate(leaderboardEntryPrefab);
