@@ -626,7 +626,11 @@ namespace GA
 				chestTierInfo = new ChestTierInfo();
 			
 			if (chestTierInfo.lastDivision == last_division)
+			{
+				if (callback != null)
+					callback();
 				return;
+			}
 
 			LogEventRequest request = new LogEventRequest();
 			request.SetEventKey("retrieve_chest_tierinfo");
