@@ -56,7 +56,8 @@ namespace GA
                         delay = 0;
                         counter = 0;
                     }
-                } else if (oneShotZone && particleSystem.isEmitting) {
+                } else if (oneShotZone && (particleSystem == null || particleSystem.isEmitting)) {
+                    start = false;
                     Execute(zoneType);
                 } else {
                     if (elapsed < duration) {
