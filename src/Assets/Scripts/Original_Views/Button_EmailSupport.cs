@@ -28,13 +28,13 @@ public class EmailButton : MonoBehaviour
 	{
 		yield return new WaitForSeconds(delay);
 
-		string linkURL = string.Empty;
+		string linkURL = hyperLink;
 		string subjectURL = "{0}";
-		string bodyURL = string.Empty;
+		string bodyURL = MyEscapeURL(body);
 
 		string playerID = GA.PlayerCloud.GetPlayerID();
 
-		subjectURL = string.Format(subject, playerID);
+		subjectURL = MyEscapeURL(string.Format(subject, playerID));
 
 		if(useApiKey)
 		{
