@@ -167,6 +167,7 @@ namespace VisualEffects
 				{
 					currentColor = baseColor;
 					toggle = false;
+					deactivating = false;
 				}
 				else
 				{
@@ -185,6 +186,7 @@ namespace VisualEffects
 				if(toggle)
 				{
 					toggle = false;
+					deactivating = false;
 				}
 				else
 				{
