@@ -17,6 +17,7 @@ namespace Prirofen.UI.Widgets{
 			GetCurrency
 		}
 		
+		[System.Serializable]
 		public struct ParticleItem{
 			public ParticleTypes type;
 			public UIParticleSystem particle;
