@@ -103,12 +103,12 @@ namespace GA
 
         protected override void OnEnable()
         {
-            base.Start();
+            base.OnEnable();
         }
 
         protected override void OnDisable()
         {
-            base.Start();
+            base.OnDisable();
         }
 
 
