@@ -69,7 +69,7 @@ public class ConfirmationPopup : MonoBase
 
     public void callOkayAction()
     {
-        okayAction();
+        okayAction?.Invoke();
         popup.element.Hide(false);
     }
 }

@@ -77,7 +77,7 @@ public class FreeChestPopup : MonoBase
 
     public void OnOpenButton()
     {
-        openChestAction();
+        openChestAction?.Invoke();
         element.Hide(false);
     }
 
