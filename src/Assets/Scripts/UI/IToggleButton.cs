@@ -53,7 +53,7 @@ public class IToggleButton : SpriteSwap
 			else
 			{
 				PlayerPrefs.SetString(playerPrefKey, defaultValue);
-				return FindState();
+				return states.Find( x=> x.value.Equals(defaultValue));
 			}
 		}
 
