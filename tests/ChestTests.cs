@@ -72,6 +72,8 @@ namespace Tests
             Assert.StartsWith("1:59:5", chest.GetComponent<Text>().text);
             Assert.StartsWith("0:00:1", free.GetComponent<Text>().text);
             Assert.StartsWith("03:29:5", league.GetComponent<Text>().text);
+            league.GetComponent<ChestTimer>().startLBTimer(NowMs(100));
+            Assert.StartsWith("01:39:5", league.GetComponent<Text>().text);
         }
 
         [Fact]

@@ -76,7 +76,7 @@ public class TimerUpdate : MonoBase
 			if(remainingTimeSpan.Ticks > 0)
 			{
 				string val = string.Empty;
-				val += string.Format("{0:00}",remainingTimeSpan.TotalHours);
+				val += string.Format("{0:00}",(long)remainingTimeSpan.TotalHours);
 				val += ":";
 				val += string.Format("{0:00}",remainingTimeSpan.Minutes);
 				val += ":";
