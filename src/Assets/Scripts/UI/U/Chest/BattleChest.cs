@@ -143,6 +143,7 @@ public class BattleChest : MonoBase
 		else
 		{
 			chestOutline.SetActive(false);
+			return;
 		}
 
 		timerCheck(chest, timerString, timerSeconds, timerMinutes, timerText, ChestTimer, PriceText,
@@ -151,7 +152,7 @@ public class BattleChest : MonoBase
 		{
 			BattleChestItem chestItem =
 				CloudTools.GetObject<BattleChestItem>((Dictionary<string, object>) obj);
-			if (chestItem.openDateTime != -1)
+			if (chestItem != null && chestItem.openDateTime != -1)
 			{
 				anotherChestCountingDown = true;
 			}
