@@ -184,6 +184,9 @@ namespace GA
                 for (int i = 0; i < psList.Count; i++) {
                     if (psList[i].IsAlive(true) == false) {
                         tempPS = psList[i];
+                        foreach (PoolParticleDisplayHelper oldHelper in tempPS.GetComponents<PoolParticleDisplayHelper>()) {
+                            Destroy(oldHelper);
+                        }
                         tempPS.transform.localPosition = pos;
                         tempPS.Play(true);
 
