@@ -202,6 +202,7 @@ namespace GA {
 			m_networkRecieveTick.clear ();
 			m_individualtEvents.clear ();
 			m_events.clear ();
+			m_record.Clear ();
 		}
 
 	}
