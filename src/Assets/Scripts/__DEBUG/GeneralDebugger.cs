@@ -7,6 +7,8 @@ namespace GA
 	{
 		public static GeneralDebugger Instance;
 		
+		private Camera mainCamera;
+		
 		void Awake() { Instance = this; }
 		
 		void Start () {
@@ -24,7 +26,8 @@ namespace GA
 			
 			if(Input.touchCount == 10 || Input.GetKeyDown(KeyCode.F))
 			{
-				if(Camera.main.enabled)
+				if(mainCamera == null) mainCamera = Camera.main;
+				if(mainCamera.enabled)
 				{
 					Camera[] cams = GameObject.FindObjectsOfType<Camera>();
 					
@@ -33,7 +36,7 @@ namespace GA
 						if(cam.name == "FPSCamera")
 						{
 							cam.enabled = true;
-							Camera.main.enabled = false;
+							mainCamera.enabled = false;
 						}
 					}
 					
@@ -47,7 +50,7 @@ namespace GA
 						if(cam.name == "FPSCamera")
 						{
 							cam.enabled = false;
-							Camera.main.enabled = true;
+							mainCamera.enabled = true;
 						}
 					}
 				}
