@@ -64,7 +64,7 @@ public class SpinModelOnSwipe : MonoBehaviour
         touchActive = true;
 
         startTouchPos = GetInputPosition();
-        prevTouchPos = Vector2.zero;
+        prevTouchPos = startTouchPos;
         startEulers = modelTransform.localEulerAngles;
     }
 
