@@ -309,6 +309,7 @@ namespace GA.Social
 					if (rewardItems == null)
 					{
 						Debug.Log("SocialPanel.ClaimInviteReward: already attempting to claim reward " + page.rewardId);
+						return;
 					}
 
 					PopupChestUnlock.UnlockBundle unlockBundle = new PopupChestUnlock.UnlockBundle(chestKeys, rewardItems);
