@@ -245,9 +245,13 @@ namespace Tests
             Engine.Run(1f);
             Assert.Matches(@"^\d\d:\d\d:\d\d$", GameObject.Find("Canvas/Store/SpecialDeal/Banner/Timer").GetComponent<Text>().text);
             var listing = GA.Modules.Store.StoreModule.GetStoreData();
+            System.Func<List<Transform>> shelves = () => GameObject.Find("Canvas/Store/Scroll/Content").GetComponentsInChildren<Transform>(true).Where(t => t.name == "Shelf(Clone)" || t.name == "Spacer(Clone)").ToList();
+            var first = shelves().Count;
             Assert.Empty(Sent("LogEventRequest", "store_retrieve_listing"));
             Engine.Run(61f);
             Assert.Single(Sent("LogEventRequest", "store_retrieve_listing"));
+            Assert.Equal(first, shelves().Count(t => t.gameObject.activeSelf));
+            Assert.Equal(first, shelves().Count);
             Assert.True(GA.Modules.Store.StoreModule.GetStoreData().next_update > listing.next_update);
 
             DoozyHelper.Get.ShowModalWindow("PopupContentUnavailable", TapjoyUnity.TJPlacement.CreatePlacement("SpecialDeal"));

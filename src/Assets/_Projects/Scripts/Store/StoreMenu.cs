@@ -33,6 +33,7 @@ public class StoreMenu : MonoBase
 	public int startContentScrollOffset = 70;
 	
 	private List<Vector2> categoryPosList;
+	private List<RectTransform> spawnedShelves = new List<RectTransform>();
 
 	protected override void Awake()
 	{
@@ -139,6 +140,16 @@ public class StoreMenu : MonoBase
 			return;
 		}
 
+		//remove previously created shelves
+		for (int i = 0; i < spawnedShelves.Count; i++)
+		{
+			if (spawnedShelves[i] != null)
+			{
+				Destroy(spawnedShelves[i].gameObject);
+			}
+		}
+		spawnedShelves.Clear();
+
 		//create new shelves
 		for (int i = stores.Length - 1; i >= 0; i-- )
 		{			
@@ -177,6 +188,8 @@ public class StoreMenu : MonoBase
 		RectTransform spacer = Instantiate(shelfSpacerPrefab);
 		spacer.SetParent(shelfContainer);
 		spacer.localScale = Vector3.one;
+		spacer.gameObject.SetActive(true);
+		spawnedShelves.Add(spacer);
 	}
 	
 	//--------
@@ -185,6 +198,8 @@ public class StoreMenu : MonoBase
 		RectTransform shelf = Instantiate(shelfPrefab);
 		shelf.SetParent(shelfContainer);
 		shelf.localScale = Vector3.one;
+		shelf.gameObject.SetActive(true);
+		spawnedShelves.Add(shelf);
 	}
 }
 }
