@@ -15,6 +15,8 @@ namespace GA
 		[SerializeField]
 		private List<GameObject> arrowList;
 
+		private Dictionary<GameObject, GameObject> arrowTargets = new Dictionary<GameObject, GameObject>();
+
 		//Temp variables
 		GameObject targetObj;
 
@@ -47,7 +49,7 @@ namespace GA
 		public void SetupTarget(GameObject target)
 		{
 			// If arrow is already existing, skip this operator
-			if(arrowList.Contains(target)){
+			if(arrowTargets.ContainsValue(target)){
 				return;
 			}
 
@@ -55,11 +57,13 @@ namespace GA
 			arrowObj.transform.SetParent(this.transform);
 			arrowObj.GetComponent<ArrowObject>().SetupArrow(target);
 			arrowList.Add(arrowObj);
+			arrowTargets[arrowObj] = target;
 		}
 
 		public void RemoveArrowObject(GameObject arrowObj)
 		{
 			arrowList.Remove(arrowObj);
+			arrowTargets.Remove(arrowObj);
 		}
 	}
 }
