@@ -69,14 +69,24 @@ namespace GA
 			}
 			else
 			{
+				bool found = false;
+
 				MountDot[] dots = GetComponents<MountDot>();
 
 				foreach (var dot in dots)
 				{
 					if (dot.type == type)
 					{
+						found = true;
 						dot.RefreshDot();
 					}
+				}
+
+				if (!found)
+				{
+					MountDot dot = gameObject.AddComponent<MountDot>();
+
+					dot.Dot(type, amount, duration, interval);
 				}
 			}
 		}
