@@ -108,8 +108,8 @@ public class MountCamera : MonoBehaviour
         float angle = Vector3.Angle(camTransform.forward, Vector3.down);    
         
         followOffset.x = 0;
-        followOffset.y = Mathf.Sin(angle) * followDistance;
-        followOffset.z = -1 * Mathf.Cos(angle) * followDistance;
+        followOffset.y = Mathf.Sin(angle * Mathf.Deg2Rad) * followDistance;
+        followOffset.z = -1 * Mathf.Cos(angle * Mathf.Deg2Rad) * followDistance;
     }
 
     void Awake()
