@@ -156,6 +156,9 @@ public class VideoReplayUI : MonoBehaviour
 			video = VideoList [i];
 			break;
 		}
+		if (video == null) {
+			return;
+		}
 		videoPlayer.Load (videoURL);
 		videoPlayer.OnReady = null;
 		videoPlayer.OnReady += onReadyVideo;
@@ -280,8 +283,8 @@ public class VideoReplayUI : MonoBehaviour
 		HighlightSection.SetActive (true);
 		HighlightPlayername.GetComponent<Text> ().text = username;
 		HighlightTags.GetComponent<Text> ().text = tags.Replace ("#", " #").Trim();
-		int rank = GA.MetaCloud.GetPrestigeRank ("free_for_all", int.Parse(prestige));
-		if (HighlightDivIcon != null) {
+		if (HighlightDivIcon != null && !string.IsNullOrEmpty(prestige)) {
+			int rank = GA.MetaCloud.GetPrestigeRank ("free_for_all", int.Parse(prestige));
 			HighlightDivIcon.GetComponent<IconImage> ().Init ("division_" + rank);
 		}
 	}
