@@ -55,6 +55,7 @@ public class LoginProcess : MonoBase
     [HideInInspector]
     public bool done = false;
     private bool connectedAndLoggedIn = false;
+    private bool deviceLoginSent = false;
 
     public GA.SplashLoading loading;
 
@@ -263,6 +264,7 @@ public class LoginProcess : MonoBase
     {
         Trace.Instance.Log(traceType.kInformation, "login_process", "Logging in as Device");
         String deviceId = GSAccount.GetDisplayName();
+        deviceLoginSent = true;
         Debug.Log("Logging in as Device ");
         GSAccount.LoginWithDeviceID(deviceId, OnLogin);
     }
@@ -276,10 +278,19 @@ public class LoginProcess : MonoBase
             connectedAndLoggedIn = true;
             loading.currentLoadingStep = SplashLoadingType.kLogin;
         }
+        else if (deviceLoginSent) {
+            StartCoroutine(RetryDeviceLogin());
+        }
         else {
             LoginViaDevice();
         }
         Trace.Instance.Log(traceType.kInformation, "login_process", "OnLogin status " + connected);
+    }
+
+    private IEnumerator RetryDeviceLogin()
+    {
+        yield return new WaitForSeconds(reconnectAttemptTime);
+        LoginViaDevice();
     }
 
     void LoginViaGSAccount()
