@@ -72,14 +72,18 @@ namespace GA
 
         public IconResource.Item GetItem(string type, string packageID = null)
         {
-            for (int i = 0; i < resources.Length; i++)
+            if (!string.IsNullOrEmpty(packageID))
             {
-                if (!string.IsNullOrEmpty(packageID))
+                for (int i = 0; i < resources.Length; i++)
                 {
+                    if (!packageID.Equals(resources[i].packageID)) continue;
                     IconResource.Item packageItem = resources[i].iconResourceList.Find(x => x.type.Equals(type));
                     if (packageItem != null) return packageItem;
                 }
+            }
 
+            for (int i = 0; i < resources.Length; i++)
+            {
                 IconResource.Item item = resources[i].iconResourceList.Find(x => x.type.Equals(type));
 
                 if (item == null)
