@@ -245,7 +245,7 @@ namespace GA
             int curParticipants = message.Participants.Count();
             if (curParticipants >= 3 && !gameWillStart)
                 ChangeState(true);
-            else
+            else if (curParticipants < 3)
                 ChangeState(false);
 
             UpdatePlayerText(curParticipants, 4);
