@@ -119,13 +119,16 @@ namespace GA
 
 		void Close() {
 			opended = false;
+
+			StopCountDownCoroutine ();
+		}
+
+		void OnDestroy() {
 			GA.Network.PhotonNetwork.Instance.OnJoin -= OnJoinedPlayer;
 			GA.Network.PhotonNetwork.Instance.OnLeave -= OnLeavedPlayer;
 
 			PhotonMatchmaking.Instance.OnPrepareToPlay -= OnPrepareToPlay;
 			PhotonMatchmaking.Instance.OnMatchCancelled -= OnMatchCancelled;
-
-			StopCountDownCoroutine ();
 		}
 
 		void OnDisable() {			
