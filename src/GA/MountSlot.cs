@@ -89,7 +89,7 @@ public class MountSlot : MonoBase {
 		mldConv.attack_speed = float.Parse (mld.attack_speed);
 		mldConv.name = mld.name;
 		mldConv.group = mld.group;
-		mldConv.rotate_speed = float.Parse (mld.attack_speed);
+		mldConv.rotate_speed = float.Parse (mld.rotate_speed);
 		mldConv.body_width = float.Parse (mld.body_width);
 		mldConv.hp = float.Parse (mld.hp);
 		mldConv.damage =  float.Parse (mld.damage);
