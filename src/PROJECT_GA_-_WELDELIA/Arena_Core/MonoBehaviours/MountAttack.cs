@@ -398,10 +398,11 @@ namespace GA
                     currentTarget = currentTargets[0];
                 else
                 {
-                    for (int i = 0; i < currentTargets.Count - 1; ++i)
+                    currentTarget = currentTargets[0];
+                    for (int i = 1; i < currentTargets.Count; ++i)
                     {
                         if (TargetDistance(currentTargets[i]) <
-                            TargetDistance(currentTargets[i + 1]))
+                            TargetDistance(currentTarget))
                         {
                             currentTarget = currentTargets[i];
                         }
