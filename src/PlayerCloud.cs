@@ -316,7 +316,7 @@ namespace GA
 					return i;
 				}
 			}
-			return 0;
+			return rankNum.Count;
 		}
 
 		public static BattleChestItem GetChest(int index)
@@ -399,7 +399,6 @@ namespace GA
 				.SetMaxResponseTimeInSeconds(5)
 				.SetDurable(true)
 				.Send((response) => { 				
-					if(callback != null) callback(response);
 					if (!response.HasErrors)
 					{
 						List<GSData> mountListData = response.ScriptData.GetGSDataList ("mount_level_data");
@@ -413,12 +412,13 @@ namespace GA
 					{		
 						Notification.Post("GAMESPARKS_ERROR", response);
 					}
+					if(callback != null) callback(response);
 				});
 		}	
 		public static MountLevelData getMountLevelData(string type)
 		{
 			int index = mdo.FindIndex(x => x.name.Equals(type));
-			MountLevelData match = mdo[index];
+			MountLevelData match = index >= 0 ? mdo[index] : null;
 			return match;
 		}	
 
