@@ -87,7 +87,7 @@ public class ChestTimer:MonoBehaviour
 		}
 		if(battleChest != null)
 		{
-			targetRealTimeUTC = battleChest.openDateTime;
+			targetRealTimeUTC = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc).AddMilliseconds(battleChest.openDateTime).ToFileTime();
 		}
 		else
 			targetRealTimeUTC = System.DateTime.UtcNow.AddMinutes(10000).ToFileTime();
