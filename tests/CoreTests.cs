@@ -97,6 +97,14 @@ namespace Tests
             Engine.PressKey(KeyCode.Escape);
             Engine.Run(0.2f);
             Assert.Equal("Home", ui.CurrentUiName);
+
+            ui.OpenUI("Shop");
+            JalviLio.Get.Popup.OpenPopup("Popup");
+            Engine.Run(0.5f);
+            Engine.PressKey(KeyCode.Escape);
+            Engine.Run(0.5f);
+            Assert.False(JalviLio.Get.Popup.IsBlocking);
+            Assert.Equal("Shop", ui.CurrentUiName);
         }
 
         [Fact]

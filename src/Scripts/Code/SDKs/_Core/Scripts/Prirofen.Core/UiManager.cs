@@ -83,7 +83,11 @@ namespace Prirofen.Core
         {
             if (Input.GetKeyDown(KeyCode.Escape))
             {
-                Back();
+                PopupManager popups = FindObjectOfType<PopupManager>();
+                if (popups == null || !popups.IsBlocking)
+                {
+                    Back();
+                }
             }
         }
     }
