@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using GA;
 using System;
+using System.Globalization;
 using DoozyUI;
 using Prirofen.Gamesparks;
 using Prirofen.Gamesparks.Modules.Inventory;
@@ -86,18 +87,18 @@ public class MountSlot : MonoBase {
 
 	public static MountLevelDataConverted convertMountLevelData(MountLevelData mld){
 		MountLevelDataConverted mldConv = new MountLevelDataConverted ();
-		mldConv.attack_speed = float.Parse (mld.attack_speed);
+		mldConv.attack_speed = float.Parse (mld.attack_speed, CultureInfo.InvariantCulture);
 		mldConv.name = mld.name;
 		mldConv.group = mld.group;
-		mldConv.rotate_speed = float.Parse (mld.rotate_speed);
-		mldConv.body_width = float.Parse (mld.body_width);
-		mldConv.hp = float.Parse (mld.hp);
-		mldConv.damage =  float.Parse (mld.damage);
-		mldConv.attack_angle = float.Parse (mld.attack_angle);
-		mldConv.range = float.Parse (mld.range);
+		mldConv.rotate_speed = float.Parse (mld.rotate_speed, CultureInfo.InvariantCulture);
+		mldConv.body_width = float.Parse (mld.body_width, CultureInfo.InvariantCulture);
+		mldConv.hp = float.Parse (mld.hp, CultureInfo.InvariantCulture);
+		mldConv.damage =  float.Parse (mld.damage, CultureInfo.InvariantCulture);
+		mldConv.attack_angle = float.Parse (mld.attack_angle, CultureInfo.InvariantCulture);
+		mldConv.range = float.Parse (mld.range, CultureInfo.InvariantCulture);
 		mldConv.attack_as_fraction = bool.Parse (mld.attack_as_fraction);
 		mldConv.ability_format = mld.ability_format;
-		mldConv.move_speed = float.Parse (mld.move_speed);
+		mldConv.move_speed = float.Parse (mld.move_speed, CultureInfo.InvariantCulture);
 		mldConv.skills = new SkillLevelDataConverted[mld.skills.Length];
 
 		for (int i = 0; i < mld.skills.Length; i++) {
@@ -117,12 +118,12 @@ public class MountSlot : MonoBase {
 	
 		SkillLevelDataConverted skldConv = new SkillLevelDataConverted ();
 		skldConv.id = sld.id;
-		if (float.TryParse (sld.damage, out skldConv.damage) == false) {
+		if (float.TryParse (sld.damage, NumberStyles.Float, CultureInfo.InvariantCulture, out skldConv.damage) == false) {
 		
 			skldConv.damage = 0;
 		}
 
-		if (float.TryParse (sld.cool_down, out skldConv.cool_down) == false) {
+		if (float.TryParse (sld.cool_down, NumberStyles.Float, CultureInfo.InvariantCulture, out skldConv.cool_down) == false) {
 		
 			skldConv.cool_down = 0;
 		}

@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using DarkTonic.MasterAudio;
 using GreatArcStudios;
 
@@ -65,20 +66,20 @@ namespace GA {
 		}
 
 		private void ApplyStatsSettings() {
-			statsSettings.maxHp = float.Parse(mountLevelData.hp);
+			statsSettings.maxHp = float.Parse(mountLevelData.hp, CultureInfo.InvariantCulture);
 		}
 
 		private void ApplyAttackSettings() {
-			attackSettings.attackAngle = float.Parse(mountLevelData.attack_angle);
-			attackSettings.attackRange = float.Parse(mountLevelData.range);
-			attackSettings.attackRate = float.Parse(mountLevelData.attack_speed);
-			attackSettings.attackDamage = float.Parse(mountLevelData.damage);
+			attackSettings.attackAngle = float.Parse(mountLevelData.attack_angle, CultureInfo.InvariantCulture);
+			attackSettings.attackRange = float.Parse(mountLevelData.range, CultureInfo.InvariantCulture);
+			attackSettings.attackRate = float.Parse(mountLevelData.attack_speed, CultureInfo.InvariantCulture);
+			attackSettings.attackDamage = float.Parse(mountLevelData.damage, CultureInfo.InvariantCulture);
 		}
 
 		private void ApplyMovementSettings() {
-			movementSettings.moveSpeed = float.Parse(mountLevelData.move_speed) * speedModifier;
-			movementSettings.rotationSpeed = float.Parse(mountLevelData.rotate_speed);
-			movementSettings.bodyWidth = float.Parse(mountLevelData.body_width);
+			movementSettings.moveSpeed = float.Parse(mountLevelData.move_speed, CultureInfo.InvariantCulture) * speedModifier;
+			movementSettings.rotationSpeed = float.Parse(mountLevelData.rotate_speed, CultureInfo.InvariantCulture);
+			movementSettings.bodyWidth = float.Parse(mountLevelData.body_width, CultureInfo.InvariantCulture);
 		}
 
 		private void ApplySkillSettings(int mountLevel) {

@@ -93,7 +93,7 @@ namespace GA.Network
                 return;
 
             MountBuff.Type type = (MountBuff.Type)System.Enum.Parse(typeof(MountBuff.Type), data.type);
-            mount.GetComponent<MountBuffManager>().AddBuff_RefreshAble(type, float.Parse(data.custom_value_1), float.Parse(data.custom_value_2));
+            mount.GetComponent<MountBuffManager>().AddBuff_RefreshAble(type, float.Parse(data.custom_value_1, System.Globalization.CultureInfo.InvariantCulture), float.Parse(data.custom_value_2, System.Globalization.CultureInfo.InvariantCulture));
         }
 
         public void SetItemAmount(int itemIndex, int amount)
