@@ -25,7 +25,7 @@ namespace GA.UI
 
         public void ShiftSlider(float toPercent, float timeSeconds)
         {
-            lerpTime = timeSeconds * 60;
+            lerpTime = timeSeconds;
             currentLerpTime = 0;
             targetValue = toPercent;
 
