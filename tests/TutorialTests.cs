@@ -340,6 +340,7 @@ namespace Tests
             {
                 Engine.Tap("PopupChestUnlock(Clone)/PopupChestUnlock/Next");
                 Engine.Run(2.6f);
+                if (i == 0) Assert.Equal("BEAR 4 / 4", TextOf("PopupChestUnlock(Clone)/PopupChestUnlock/Card/Type") + " " + TextOf("PopupChestUnlock(Clone)/PopupChestUnlock/Card/XPBar/Progress"));
             }
             Assert.Equal("MainMenu", Engine.ActiveScene);
             Engine.Step();

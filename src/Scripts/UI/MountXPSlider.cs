@@ -56,6 +56,7 @@ namespace GA.UI
 			
 			int prev = MetaCloud.GetMountTotalXPAtLevel(mount.level);
 			currentXP = mount.xp - prev;
+			nextXP -= prev;
 
 			GA.Modules.Mount.MountConfigData mfd = MetaCloud.GetMountModuleInfo();
 			mountMaxLevel = mfd.maxLevel;
