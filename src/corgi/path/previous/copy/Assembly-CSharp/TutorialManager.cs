@@ -1141,7 +1141,7 @@ public class TutorialManager : MonoBehaviour
 
     public void PlayMusicToPodium()
     {
-		StartCoroutine (_PlayMusicToPodium ());
+		StartCoroutine ("_PlayMusicToPodium");
     }
 
 	IEnumerator _PlayMusicToPodium()
@@ -1157,6 +1157,7 @@ public class TutorialManager : MonoBehaviour
 	{
 		StopCoroutine(PlayRealBattleBGM());
 		StopCoroutine("_PlayMusicToPodium");
+		DarkTonic.MasterAudio.MasterAudio.FadePlaylistToVolume (1.0f, 0.01f);
 		PlayMusicToMainMenu ();
 	}
 
