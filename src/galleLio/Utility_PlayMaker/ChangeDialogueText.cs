@@ -49,6 +49,9 @@ namespace HutongGames.PlayMaker.Actions {
         }
 
         public override void OnEnter() {
+            timer = 0f;
+            dialogueDone = false;
+            focusDone = false;
             if (preSpawnDelay <= 0.0f) {
                 DisplayDialogueText();
             }
