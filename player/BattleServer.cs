@@ -73,7 +73,7 @@ namespace Player
         {
             var riders = Server.Players.ToList();
             var points = riders.ToDictionary(p => p.Actor, p => NetplayServer.FanPoints(p.Actor));
-            NetplayServer2.FanPoints(points.SelectMany(p => new[] { p.Key, p.Value }).ToArray());
+            NetplayWorldServer.FanPoints(points.SelectMany(p => new[] { p.Key, p.Value }).ToArray());
             Server.Raise(CustomEventCode.NotiEndBattle, Content());
             var values = new List<object>();
             var result = Reward(actor, Place(points, actor), values);

@@ -19,8 +19,8 @@ namespace Player
             var skill = (int)NetplayServer.MountSkills((int)Mount).First(s => (string)s["type"] == "active")["id"];
             Server.After(start + 0.5f, () => NetplayServer.Spawn(bot, Mount, Home));
             At(start + 1.5f, bot, () => NetplayServer.Move(bot, Home + new Vector3(6, 0, 0), Vector3.right));
-            Server.After(start + 3f, () => { NetplayServer2.BuffSpawn(0); NetplayServer2.BuffSpawn(1); });
-            Server.After(start + 4f, () => { NetplayServer2.Crystals.Remove(0); Server.Raise(CustomEventCode.NotiBuffChange, BattleServer.Content(0)); });
+            Server.After(start + 3f, () => { NetplayWorldServer.BuffSpawn(0); NetplayWorldServer.BuffSpawn(1); });
+            Server.After(start + 4f, () => { NetplayWorldServer.Crystals.Remove(0); Server.Raise(CustomEventCode.NotiBuffChange, BattleServer.Content(0)); });
             At(start + 4.5f, bot, () =>
             {
                 var target = Target(bot);
@@ -51,9 +51,9 @@ namespace Player
                 var at = NetplayServer.Riders[bot].Position;
                 Server.Raise(CustomEventCode.NotiActiveDropWeapon, BattleServer.Content((int)NetplayServer.DropWeaponRow(skill)["id"], at.x, at.z, bot));
             });
-            At(start + 7.5f, bot, () => NetplayServer2.PickUp(bot, 1, 1));
+            At(start + 7.5f, bot, () => NetplayWorldServer.PickUp(bot, 1, 1));
             Server.After(start + 8.5f, () => Scores(bot));
-            At(start + 16f, bot, () => NetplayServer2.Retreat(bot, (int)Mount));
+            At(start + 16f, bot, () => NetplayWorldServer.Retreat(bot, (int)Mount));
         }
 
         /// <summary>Runs a step of the bot's if its mount is in the arena.</summary>
@@ -82,9 +82,9 @@ namespace Player
         static void Scores(int bot)
         {
             var points = Server.Players.SelectMany(p => new[] { p.Actor, NetplayServer.FanPoints(p.Actor) }).ToArray();
-            NetplayServer2.FanPoints(points);
+            NetplayWorldServer.FanPoints(points);
             var name = Server.Players.First(p => p.Actor == bot).NickName;
-            NetplayServer2.ShoutOut(0, NetplayServer.FanPoints(bot), name, (byte)(NetplayServer.Kills.ContainsKey(bot) ? NetplayServer.Kills[bot] : 0));
+            NetplayWorldServer.ShoutOut(0, NetplayServer.FanPoints(bot), name, (byte)(NetplayServer.Kills.ContainsKey(bot) ? NetplayServer.Kills[bot] : 0));
         }
     }
 }

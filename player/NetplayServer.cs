@@ -82,7 +82,7 @@ namespace Player
                 Server.Raise(CustomEventCode.ResUseItem, BattleServer.Content(left >= 0 ? (byte)0 : (byte)1, itemIndex, 1, Mathf.Max(0, left)));
             });
 
-            NetplayServer2.Hand();
+            NetplayWorldServer.Hand();
         }
 
         /// <summary>A rider's hits (victim, damage, particle)...: the room takes the damage off the victims' HP, tells the room the attack and the HP, and the dead.</summary>

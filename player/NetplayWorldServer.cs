@@ -6,7 +6,7 @@ using PhotonStandIn;
 
 namespace Player
 {
-    public static class NetplayServer2
+    public static class NetplayWorldServer
     {
         /// <summary>The crystals up in the arena.</summary>
         public static readonly List<int> Crystals = new List<int>();
