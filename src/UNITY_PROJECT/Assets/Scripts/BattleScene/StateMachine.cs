@@ -340,13 +340,13 @@ public class InBattleState : IMatchState
     public void OnNotiPreActiveSkill(GAPacket packet)
 	{
 		int peerId		= packet.GetInt();
-		int stuff		= packet.GetInt();
+		int skillId		= packet.GetInt();
 
         GAPlayer p = PhotonNetwork.Instance.LocalRoom.GetPlayer(peerId) as GAPlayer;
 
         if (p != null)
         {
-            p.Attacker_OnPreSkillStarted(stuff);
+            p.Attacker_OnPreSkillStarted(skillId);
         }
         else
         {
@@ -361,19 +361,19 @@ public class InBattleState : IMatchState
 	public void OnNotiActiveSkillStart(GAPacket packet)
 	{
 		int peerId		= packet.GetInt();
-		int stuff		= packet.GetInt();
+		int skillId		= packet.GetInt();
 
         GAPlayer p = PhotonNetwork.Instance.LocalRoom.GetPlayer(peerId) as GAPlayer;
 
         if (p != null)
         {
-            if (MountStats.IsItemSkill((SkillType)stuff) == true)
+            if (MountStats.IsItemSkill((SkillType)skillId) == true)
             {
-                p.Attacker_OnItemSkillStarted(stuff);
+                p.Attacker_OnItemSkillStarted(skillId);
             }
             else
             {
-                p.Attacker_OnSkillStarted(stuff);
+                p.Attacker_OnSkillStarted(skillId);
             }
         }
         else
@@ -387,16 +387,16 @@ public class InBattleState : IMatchState
         Debug.Log("Recv Packet -> OnRes Act Skill Stop");
 
 		byte ret 		= packet.GetByte();
-		int stuff		= packet.GetInt();
+		int skillId		= packet.GetInt();
 
 		if (ret == 0)
 		{
             GAPlayer p = PhotonNetwork.Instance.LocalPlayer;
             if (p != null )
             {
-                if (MountStats.IsItemSkill((SkillType)stuff) == true)
+                if (MountStats.IsItemSkill((SkillType)skillId) == true)
                 {
-                    p.Attacker_OnResItemSkillStopped(stuff);
+                    p.Attacker_OnResItemSkillStopped(skillId);
                 }
             }
 		}
@@ -411,21 +411,21 @@ public class InBattleState : IMatchState
         Debug.Log("Recv Packet -> OnNoti Act Skill Stop");
 
 		int peerId		= packet.GetInt();
-		int stuff 		= packet.GetInt();
+		int skillId 		= packet.GetInt();
 
-        Debug.Log("targetPeerID:" + peerId + "  skillID:" + stuff);
+        Debug.Log("targetPeerID:" + peerId + "  skillID:" + skillId);
 
         GAPlayer p = PhotonNetwork.Instance.LocalRoom.GetPlayer(peerId) as GAPlayer;
 
 		if( p != null )
 		{
-            if (MountStats.IsItemSkill((SkillType)stuff) == true )
+            if (MountStats.IsItemSkill((SkillType)skillId) == true )
             {
-                p.Attacker_OnItemSkillStopped(stuff);
+                p.Attacker_OnItemSkillStopped(skillId);
             }
             else
             {
-                p.Attacker_OnSkillStopped(stuff);
+                p.Attacker_OnSkillStopped(skillId);
             }
 		}
 		else
@@ -439,7 +439,7 @@ public class InBattleState : IMatchState
         Debug.Log("Recv Packet -> OnNoti Act Skill Effect");
 
 		int attackerPeerId	= packet.GetInt();
-		int stuff			= packet.GetInt();
+		int skillId			= packet.GetInt();
 		byte victimCount	= packet.GetByte();
 
 		for(int i=0; i<victimCount; ++i)
@@ -450,7 +450,7 @@ public class InBattleState : IMatchState
             GAPlayer p = PhotonNetwork.Instance.LocalRoom.GetPlayer(victimPeerId) as GAPlayer;
             if (p != null)
             {
-                p.Victim_OnSkillEffect(attackerPeerId, stuff, receivedHP);
+                p.Victim_OnSkillEffect(attackerPeerId, skillId, receivedHP);
             }
 		}
 	}
