@@ -120,9 +120,9 @@ public class UnityAnalyticsJsonParser : MonoSingleton<UnityAnalyticsJsonParser>
 
             int numOfKillsBy = data["mount_instance_use"][i]["kill_list"].Count;
 			AnalyticObjects.MountInstanceUse mountInstanceUse = JsonUtility.FromJson<AnalyticObjects.MountInstanceUse>(instance.ToString());			
-			int dummy;
+			int equippedPotion;
 
-			if (mountItemPair.TryGetValue(mountInstanceUse.mount_index_id, out dummy)) {
+			if (mountItemPair.TryGetValue(mountInstanceUse.mount_index_id, out equippedPotion)) {
 				mountsUsage[mountInstanceUse.mount_index_id - 1]++;
 				itemUsage[mountInstanceUse.mount_index_id - 1] += mountInstanceUse.equipped_potion_use_count;
 				if(numOfKillsBy > killStreak[mountInstanceUse.mount_index_id - 1]){
@@ -159,11 +159,11 @@ public class UnityAnalyticsJsonParser : MonoSingleton<UnityAnalyticsJsonParser>
         {
 			JSONNode mountStats = data ["mount_stats"] [i];
             AnalyticObjects.MatchEndMountResults matchEndMountResults = JsonUtility.FromJson<AnalyticObjects.MatchEndMountResults>(mountStats.ToString());
-			int dummy;
-			if (mountItemPair.TryGetValue( matchEndMountResults.mount_id, out dummy)) {
+			int equippedPotion;
+			if (mountItemPair.TryGetValue( matchEndMountResults.mount_id, out equippedPotion)) {
 				 // in the set
 			} else {
-				dummy = 0;
+				equippedPotion = 0;
 			}
 
             int kills = matchEndMountResults.kills;
@@ -171,7 +171,7 @@ public class UnityAnalyticsJsonParser : MonoSingleton<UnityAnalyticsJsonParser>
 				MAXIMUN_KILLS = kills;
 				max_kills = matchEndMountResults.kills;
                 max_kills_mount = matchEndMountResults.mount_id;
-				mountitemPair = max_kills_mount.ToString() +  ":" + dummy.ToString();
+				mountitemPair = max_kills_mount.ToString() +  ":" + equippedPotion.ToString();
             }
 
         }
@@ -226,18 +226,18 @@ public class UnityAnalyticsJsonParser : MonoSingleton<UnityAnalyticsJsonParser>
 
         for(int i = 0; i < 9; i++){
 			int value_i = arr [i];
-			int dummy;
-			if (mountItemPair.TryGetValue(i+1, out dummy)) {
+			int equippedPotion;
+			if (mountItemPair.TryGetValue(i+1, out equippedPotion)) {
 				// in the set
 			} else {
-				dummy = 0;
+				equippedPotion = 0;
 			}
 
 			if (value_i > maxValue) {
 				maxValue = value_i;
 				value = arr [i];
 				maxId = i + 1;
-				maxitemPair = maxId.ToString() + ":" + dummy.ToString();
+				maxitemPair = maxId.ToString() + ":" + equippedPotion.ToString();
 			}
 		}
 		UnityEngine.Debug.Log (string.Format ("max kills death {0} is {1}", maxId, maxValue));
@@ -254,18 +254,18 @@ public class UnityAnalyticsJsonParser : MonoSingleton<UnityAnalyticsJsonParser>
 
         for(int i = 0; i < 9; i++){
             int value_i = arr [i];
-            int dummy;
-            if (mountItemPair.TryGetValue(i+1, out dummy)) {
+            int equippedPotion;
+            if (mountItemPair.TryGetValue(i+1, out equippedPotion)) {
                 // in the set
             } else {
-                dummy = 0;
+                equippedPotion = 0;
             }
 
             if (value_i > maxValue) {
                 maxValue = value_i;
                 value = arr [i];
                 maxId = i + 1;
-                maxitemPair = maxId.ToString() + ":" + dummy.ToString();
+                maxitemPair = maxId.ToString() + ":" + equippedPotion.ToString();
             }
         }
         ua_obj1.max_deaths = maxValue;
