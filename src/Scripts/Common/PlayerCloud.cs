@@ -326,8 +326,7 @@ namespace GA
         public static MountLevelData getMountLevelData(string type)
         {
             int index = mdo.FindIndex(x => x.name.Equals(type));
-            MountLevelData mA = mdo[index];
-            return mA;
+            return mdo[index];
         }
 
         #endregion
@@ -358,8 +357,7 @@ namespace GA
         public static BattleChestItem GetChest(int index)
         {
             List<object> chestArray = GetBattleChestArray();
-            BattleChestItem cA = CloudTools.GetObject<BattleChestItem>((Dictionary<string, object>)chestArray[index]);
-            return cA;
+            return CloudTools.GetObject<BattleChestItem>((Dictionary<string, object>)chestArray[index]);
 
         }
 
