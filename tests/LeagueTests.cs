@@ -233,7 +233,7 @@ namespace Tests
             Assert.True(Engine.RunUntil(() => GameObject.Find("PopupLeagueResult(Clone)") != null, 6f));
             Engine.Run(0.1f);
             Assert.Equal("Last league: 2nd place", GameObject.Find("PopupLeagueResult(Clone)/PopupLeagueResult/Result/Title").GetComponent<Text>().text);
-            Assert.Equal(1, BulletinModule.Posts.Single(p => p.postId == "league-placement-1").postType);
+            Assert.Equal(PostTypes.Popup, BulletinModule.Posts.Single(p => p.postId == "league-placement-1").postType);
             Engine.Run(4f);
             Assert.Null(GameObject.Find("PopupLeaguePlacement(Clone)"));
 

@@ -69,7 +69,7 @@ public class Leaderboard : MonoBase
                 List<BulletinPost> postList = BulletinModule.Posts.FindAll(x => x.category.Equals("leagueRewardPopup"));
                 for (int i = 0; i < postList.Count; i++)
                 {
-                    postList[i].postType = 1;
+                    postList[i].postType = PostTypes.Popup;
                 }
             }
         }

@@ -51,7 +51,7 @@ namespace Prirofen.Social.Bulletin
             
 			foreach (BulletinPost post in BulletinModule.Posts)
 			{
-				if (post.postType == 0 && categories.Contains(post.category))
+				if (post.postType == PostTypes.Board && categories.Contains(post.category))
 				{
 					ShowPostItem(post);
 				}

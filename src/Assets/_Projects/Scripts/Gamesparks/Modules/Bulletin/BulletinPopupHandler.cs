@@ -58,7 +58,7 @@ namespace GA.Social.Bulletin
 					foreach (BulletinPost post in BulletinModule.Posts)
 					{
 						//open first popup
-						if (post.postType == 1 && !post.hide)
+						if (post.postType == PostTypes.Popup && !post.hide)
 						{
 							ShowPostItem(post);
 							break;
