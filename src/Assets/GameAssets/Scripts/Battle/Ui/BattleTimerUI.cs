@@ -65,7 +65,7 @@ namespace GA
                 prevTime = curVal;
 
 
-                if (time.Contains("0:00") && time.Trim('0', ':').Length == 0)
+                if (time == "0:00")
                 {
                     if (!BattleSceneManager.Instance.MatchTimerFinished)
                     {
