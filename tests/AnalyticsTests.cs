@@ -58,7 +58,7 @@ namespace Tests
             Assert.Equal("Bear,Boar,Wolf,Scorpion", first.GetString("mount_id"));
             Assert.Equal("500", first.GetString("gold_balance"));
             Assert.Single(Analytics("install"));
-            Assert.Contains("[CoolaData] install {\"player_id\":\"" + Backend.PlayerId + "\",\"revision\":\"1.0\",\"bundleId\":\"com.ga.game\",\"test\":2.0}", text);
+            Assert.Contains("[CoolaData] install {\"player_id\":\"" + Backend.PlayerId + "\",\"revision\":\"1.0\",\"bundleId\":\"com.ga.game\",\"test\":2.0,\"os\":\"Android\",\"os_version\":\"", text);
             Assert.Contains("[Flurry] screen_first {test=2,", text);
         }
 

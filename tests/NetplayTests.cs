@@ -37,6 +37,8 @@ namespace Tests
             var mine = Local.mount;
             Server.Raise(CustomEventCode.NotiMountDie, new ExitGames.Client.Photon.Hashtable { { (byte)1, Local.ID }, { (byte)2, other.Actor } });
             Engine.Run(2f);
+            Server.Raise(CustomEventCode.NotiSkillEffect, Content(other.Actor, (int)SkillType.BurrowStrike, (byte)1, Local.ID, 40f));
+            Engine.Run(0.1f);
 
             Assert.Equal(PlayerColor.FindScene().GetColor(1), Local.killerColor);
             Assert.True(mine == null);

@@ -644,6 +644,8 @@ public class AnalyicEventTrigger : MonoBase
 
         string regexPattern = @"[^0-9.]";
         os_version = Regex.Replace(os_version, regexPattern, string.Empty);
+        stats.os = os;
+        stats.os_version = os_version;
 
         MonoSingleton<GameManager>.Get.analyticManager.SendAnalyticMessage(EVENT_INSTALL, stats);
 

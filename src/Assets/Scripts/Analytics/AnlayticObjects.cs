@@ -188,7 +188,8 @@ public class AnalyticObjects
 
     [Serializable]public class Install
     {
-
+        public string os;
+        public string os_version;
     }
 	[Serializable]
 	public class TutorialComplete

@@ -132,6 +132,7 @@ namespace GA
 			GAPacket packet = new GAPacket(CustomEventCode.DestructiblePodiumDamaged, null, true);
 			packet.SetInt(this.IndexOnMap);
 			packet.SetFloat(damage);
+			PhotonNetwork.Instance.Send(packet);
 			UnityEngine.Debug.Log("Buff Attacked");
 		}
 	}

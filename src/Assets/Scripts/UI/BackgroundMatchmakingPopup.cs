@@ -44,12 +44,12 @@ namespace GA
         {
             UpdateText(strSearching);
             BindEvents();
+            Notification.Post("BUTTON_GROUP_DISABLE", "fulllock");
             if (!PhotonNetwork.Instance.ConnectToServer())
             {
                 Debug.Log("Failed to connect to server");
                 DoozyUI.UIManager.HideUiElement(doozyElementName);
             }
-            Notification.Post("BUTTON_GROUP_DISABLE", "fulllock");
         }
 
         void OnClose()

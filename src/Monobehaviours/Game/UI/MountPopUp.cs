@@ -73,13 +73,13 @@ public class MountPopUp : MountSlot
 
         unowned = bundle.unowned;
         mountType = bundle.mountType;
+        if (bundle.stats != null)
+            PopUpMountStats = bundle.stats;
         PopUpMountStats.mount = mountType;
         PopUpMountStats.unowned = unowned;
 
         PopUpMountStats.fillLocalizedText();
         PopUpMountStats.populateStatsGrid();
-
-        PopUpMountStats = bundle.stats;
 
         updatePopUpPortrait();
 

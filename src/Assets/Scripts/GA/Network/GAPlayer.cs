@@ -142,7 +142,8 @@ namespace GA.Network
 
         public void Victim_OnSkillEffect(int attackerPeerId, int skillId, float hp)
         {
-            networkMountManager.OnSkillEffect(attackerPeerId, skillId, hp);
+            if (networkMountManager != null)
+                networkMountManager.OnSkillEffect(attackerPeerId, skillId, hp);
         }
 
         public void OnRetreatMount()
